@@ -1,0 +1,84 @@
+using System.Threading.Tasks;
+using QuataNia.Enums;
+using QuataNia.Services.Impl.Extensions;
+using QuataNia.Services.Interfaces;
+using QuataNia.Views;
+using System.Linq;
+using Plugin.Connectivity.Abstractions;
+using Plugin.Connectivity;
+using Xamarin;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
+using Rg.Plugins.Popup.Services;
+
+namespace QuataNia.Services.Impl
+{
+    /// <summary>
+    /// Tracks whether the no-connection popup is up so that repeated connectivity changes push at
+    /// most one popup.
+    /// </summary>
+    public class ConnectionMonitor : ReactiveObject, IConnectionMonitor
+    {
+        public IConnectivity Connectivity => CrossConnectivity.Current;
+
+        private bool IsCellularAllowed => DependencyService.Get<IApplicationInfo>().IsCellularDataAllowed();
+
+        [Reactive]
+        public bool IsConnectivityDialogShown { get; private set; }
+
+        public ConnectionMonitor()
+        {
+        }
+
+        public async Task OpenPopup()
+        {
+            // A second call while the popup is already shown returns without pushing another page.
+            if (IsConnectivityDialogShown)
+            {
+                return;
+            }
+
+            IsConnectivityDialogShown = true;
+            await PopupNavigation.Instance.PushAsync(new NoConnectionPage(this, false));
+        }
+
+        public async Task ClosePopup()
+        {
+            // The flag is cleared before popping, so OpenPopup can show the popup again even if
+            // nothing is on the stack.
+            IsConnectivityDialogShown = false;
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+                await PopupNavigation.Instance.PopAsync();
+        }
+
+        /// <summary>
+        /// Pushes the popup without checking or setting the flag, so ClosePopup's stack count is
+        /// what guards the pop.
+        /// </summary>
+        public async Task OpenPopupWitoutCheck()
+        {
+            await PopupNavigation.Instance.PushAsync(new NoConnectionPage(this, false));
+        }
+
+        /// <inheritdoc />
+        public InternetConnectionType GetInternetConnectionType()
+        {
+            var connectionProfiles = Xamarin.Essentials.Connectivity.ConnectionProfiles;
+            // Wi-Fi is checked first, so a device with both Wi-Fi and cellular profiles reports
+            // WiFi.
+            if (connectionProfiles.Contains(Xamarin.Essentials.ConnectionProfile.WiFi))
+            {
+                return InternetConnectionType.WiFi;
+            }
+
+            // Cellular is reported as CellularDisabled when the platform says cellular data is not
+            // allowed for the app.
+            if (connectionProfiles.Contains(Xamarin.Essentials.ConnectionProfile.Cellular))
+                return IsCellularAllowed ? InternetConnectionType.Cellular : InternetConnectionType.CellularDisabled;
+
+            return InternetConnectionType.None;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuataNia.Services.Interfaces
+{
+    /// <summary>
+    /// Reports whether the device offers a flashlight.
+    /// </summary>
+    public interface ICheckFlashlightAvailability
+    {
+        bool IsFlashlightAvailable();
+    }
+}

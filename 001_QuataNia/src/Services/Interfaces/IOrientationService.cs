@@ -1,0 +1,12 @@
+namespace QuataNia.Services.Interfaces
+{
+    /// <summary>
+    /// Forces the screen orientation.
+    /// </summary>
+    public interface IOrientationService
+    {
+        void RotateToLandscape();
+
+        void RotateToPortrait();
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuataNia.Services.Interfaces
+{
+    /// <summary>
+    /// Root directory for app files.
+    /// </summary>
+    public interface IRootDirectoryPath
+    {
+        string RootPath { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuataNia.Services.Interfaces
+{
+    /// <summary>
+    /// Source of the start video.
+    /// </summary>
+    public interface IVideoResources
+    {
+        string GetStartVideoPath();
+    }
+}

@@ -1,0 +1,11 @@
+namespace QuataNia.Views
+{
+    /// <summary>
+    /// Selects the day or week view of statistics.
+    /// </summary>
+    public enum DetailsStatisticViewMode
+    {
+        Day,
+        Week
+    }
+}

@@ -1,0 +1,19 @@
+using D = Android;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace QuataNia.Droid.Renderers
+{
+    public class ExtendedDatePickerRenderer : DatePickerRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<DatePicker> e)
+        {
+            base.OnElementChanged(e);
+
+            // Transparent background and zero padding, so the date picker shows only its text.
+            // This runs on every element change, detach included.
+            Control?.SetBackgroundColor(D.Graphics.Color.Transparent);
+            Control?.SetPadding(0, 0, 0, 0);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.IO;
+using QuataNia.Services.Interfaces;
+using QuataNia.Services.BaseServices;
+
+namespace QuataNia.Droid.Services
+{
+	public class AppRootService : BaseFileService, IRootDirectoryPath
+	{
+		/// <summary>
+		/// The cache root sits under the app's private Personal folder.
+		/// </summary>
+		public string RootPath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "dorbeNoCoachCache");
+	}
+}
