@@ -1,0 +1,90 @@
+// Stand-in for the Rg.Plugins.Popup package: PopupPage, the popup stack above the app's pages
+// (PopupNavigation.Instance) and the Android-side Popup.Init / Popup.SendBackPressed.
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Contracts;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+    }
+}
+
+namespace Rg.Plugins.Popup.Contracts
+{
+    public interface IPopupNavigation
+    {
+        IReadOnlyList<PopupPage> PopupStack { get; }
+        Task PushAsync(PopupPage page, bool animate = true);
+        Task PopAsync(bool animate = true);
+        Task PopAllAsync(bool animate = true);
+    }
+}
+
+namespace Rg.Plugins.Popup.Services
+{
+    public static class PopupNavigation
+    {
+        public static IPopupNavigation Instance { get; } = new PopupNavigationImpl();
+    }
+
+    // The last page in the list is the one on top. A popup joins the app's element tree (so app resources
+    // resolve) while it is shown.
+    internal class PopupNavigationImpl : IPopupNavigation
+    {
+        private readonly List<PopupPage> pages = new List<PopupPage>();
+
+        public IReadOnlyList<PopupPage> PopupStack => pages.ToArray();
+
+        public Task PushAsync(PopupPage page, bool animate = true)
+        {
+            pages.Add(page);
+            page.Parent = Application.Current;
+            page.SendAppearing();
+            return Task.CompletedTask;
+        }
+
+        public Task PopAsync(bool animate = true)
+        {
+            if (pages.Count == 0) throw new InvalidOperationException("No popup to pop");
+            Remove(pages[pages.Count - 1]);
+            return Task.CompletedTask;
+        }
+
+        public Task PopAllAsync(bool animate = true)
+        {
+            while (pages.Count > 0) Remove(pages[pages.Count - 1]);
+            return Task.CompletedTask;
+        }
+
+        private void Remove(PopupPage page)
+        {
+            pages.Remove(page);
+            page.SendDisappearing();
+            page.Parent = null;
+        }
+    }
+}
+
+namespace Rg.Plugins.Popup
+{
+    public static class Popup
+    {
+        // Android wires the popup renderer to the activity here; the stand-in host shows popups itself.
+        public static void Init(object context, object bundle)
+        {
+        }
+
+        // True while a popup is open (the caller then pops it); otherwise the normal back action runs.
+        public static bool SendBackPressed(Action backPressedHandler = null)
+        {
+            if (Services.PopupNavigation.Instance.PopupStack.Count > 0) return true;
+            backPressedHandler?.Invoke();
+            return false;
+        }
+    }
+}
