@@ -1,6 +1,6 @@
-// Stand-in for the ReactiveUI.XamForms package: Xamarin.Forms pages that are ReactiveUI views (IViewFor<T>), their
-// ViewModel kept in step with BindingContext, activated on Appearing and deactivated on Disappearing (ReactiveUI's
-// own CanActivateViewFetcher runs WhenActivated from ICanActivate).
+// Stand-in for the ReactiveUI.XamForms package: Xamarin.Forms pages that are ReactiveUI views (IViewFor<T>) whose
+// ViewModel is the BindingContext (so the XAML bindings see it), activated on Appearing and deactivated on
+// Disappearing (ReactiveUI's own CanActivateViewFetcher runs WhenActivated from ICanActivate).
 using System;
 using System.Reactive;
 using System.Reactive.Linq;
@@ -10,65 +10,22 @@ namespace ReactiveUI.XamForms
 {
     public class ReactiveContentPage<TViewModel> : ContentPage, IViewFor<TViewModel>, ICanActivate where TViewModel : class
     {
-        public static readonly BindableProperty ViewModelProperty = PageActivation.ViewModelProperty<ReactiveContentPage<TViewModel>, TViewModel>();
-
-        public TViewModel ViewModel
-        {
-            get => (TViewModel)GetValue(ViewModelProperty);
-            set => SetValue(ViewModelProperty, value);
-        }
-
-        object IViewFor.ViewModel
-        {
-            get => ViewModel;
-            set => ViewModel = (TViewModel)value;
-        }
-
+        public TViewModel ViewModel { get => BindingContext as TViewModel; set => BindingContext = value; }
+        object IViewFor.ViewModel { get => ViewModel; set => ViewModel = (TViewModel)value; }
         public IObservable<Unit> Activated => PageActivation.Appearing(this);
-
         public IObservable<Unit> Deactivated => PageActivation.Disappearing(this);
-
-        protected override void OnBindingContextChanged()
-        {
-            base.OnBindingContextChanged();
-            ViewModel = BindingContext as TViewModel;
-        }
     }
 
     public class ReactiveTabbedPage<TViewModel> : TabbedPage, IViewFor<TViewModel>, ICanActivate where TViewModel : class
     {
-        public static readonly BindableProperty ViewModelProperty = PageActivation.ViewModelProperty<ReactiveTabbedPage<TViewModel>, TViewModel>();
-
-        public TViewModel ViewModel
-        {
-            get => (TViewModel)GetValue(ViewModelProperty);
-            set => SetValue(ViewModelProperty, value);
-        }
-
-        object IViewFor.ViewModel
-        {
-            get => ViewModel;
-            set => ViewModel = (TViewModel)value;
-        }
-
+        public TViewModel ViewModel { get => BindingContext as TViewModel; set => BindingContext = value; }
+        object IViewFor.ViewModel { get => ViewModel; set => ViewModel = (TViewModel)value; }
         public IObservable<Unit> Activated => PageActivation.Appearing(this);
-
         public IObservable<Unit> Deactivated => PageActivation.Disappearing(this);
-
-        protected override void OnBindingContextChanged()
-        {
-            base.OnBindingContextChanged();
-            ViewModel = BindingContext as TViewModel;
-        }
     }
 
     internal static class PageActivation
     {
-        // Setting ViewModel makes it the page's BindingContext, so the XAML bindings see it.
-        public static BindableProperty ViewModelProperty<TView, TViewModel>() =>
-            BindableProperty.Create("ViewModel", typeof(TViewModel), typeof(TView), null,
-                propertyChanged: (page, _, viewModel) => page.BindingContext = viewModel);
-
         public static IObservable<Unit> Appearing(Page page) =>
             Observable.FromEventPattern(h => page.Appearing += h, h => page.Appearing -= h).Select(_ => Unit.Default);
 
