@@ -171,7 +171,7 @@ namespace QuataNia.ViewModels
             var attributes = new Dictionary<string, string> {
             { AnalyticsEventId.Environment.NorbeTiaParam, AnalyticsEventId.Exercise.SensorExcerciseParam.Backwardbend  }
         };
-            CrossFirebaseAnalytics.Current.SendEvent(Common.Enums.AnalyticsEventId.Exercise.SensorExerciseSuccessful, attributes);
+            CrossFirebaseAnalytics.Current.SendEvent(QuataNia.Common.Enums.AnalyticsEventId.Exercise.SensorExerciseSuccessful, attributes);
             IsStretchingBackwardChallengeStarted = false;
             IsStretchingBackwardChallengeCalibrated = false;
             _clipService.IsChallengeInProgress = false;

@@ -163,7 +163,7 @@ namespace QuataNia.ViewModels
             // Any other connection type leaves IsOffline unchanged.
             switch (ConnectionMonitor.GetInternetConnectionType())
             {
-                case Enums.InternetConnectionType.Wifi:
+                case Enums.InternetConnectionType.WiFi:
                 case Enums.InternetConnectionType.Cellular:
                     IsOffline = false;
                     break;

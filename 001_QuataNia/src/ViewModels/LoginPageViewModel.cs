@@ -84,7 +84,7 @@ namespace QuataNia.ViewModels
             var connectionType = ConnectionMonitor.GetInternetConnectionType();
             // Only Wi-Fi or cellular proceed to sign-in. Disabled cellular data gets its own
             // popup, and any other type gets the generic one.
-            if (connectionType == InternetConnectionType.Wifi || connectionType == InternetConnectionType.Cellular)
+            if (connectionType == InternetConnectionType.WiFi || connectionType == InternetConnectionType.Cellular)
             {
                 IsBusy = true;
 

@@ -1,5 +1,5 @@
 using QuataNia.Model;
-using QuataNia.Realm;
+using Realms;
 using System;
 using System.Threading.Tasks;
 

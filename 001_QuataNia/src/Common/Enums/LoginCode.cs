@@ -1,0 +1,12 @@
+namespace QuataNia.Common.Enums
+{
+    /// <summary>
+    /// Outcome of a login.
+    /// </summary>
+    public enum LoginCode
+    {
+        OK,
+        Unauthorized,
+        Unknown
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuataNia
+{
+    /// <summary>
+    /// App-wide constants (imported with using static).
+    /// </summary>
+    public static class Constants
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuataNia.Converters
+{
+    public class NegateBooleanConverter : BoolToValueConverter<bool>
+    {
+        public NegateBooleanConverter() : base(false, true)
+        {
+        }
+    }
+}

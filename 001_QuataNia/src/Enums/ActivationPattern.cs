@@ -1,0 +1,9 @@
+namespace QuataNia.Enums
+{
+    /// <summary>
+    /// How the clip signals the wearer.
+    /// </summary>
+    public enum ActivationPattern
+    {
+    }
+}

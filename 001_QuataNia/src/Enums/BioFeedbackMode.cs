@@ -1,0 +1,9 @@
+namespace QuataNia.Enums
+{
+    /// <summary>
+    /// Biofeedback setting of the clip.
+    /// </summary>
+    public enum BioFeedbackMode
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace QuataNia.Enums.Cards
+{
+    /// <summary>
+    /// Screen of the back mobilisation challenge.
+    /// </summary>
+    public enum BackMobilisationChallengeMode
+    {
+        Calibrated,
+        ActiveChallenge,
+        FinishResult
+    }
+}

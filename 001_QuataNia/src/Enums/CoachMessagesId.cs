@@ -1,0 +1,9 @@
+namespace QuataNia.Enums
+{
+    /// <summary>
+    /// Identifies a coach message.
+    /// </summary>
+    public enum CoachMessagesId
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuataNia.Enums
+{
+    /// <summary>
+    /// Category of a coach message.
+    /// </summary>
+    public enum CoachMessagesType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuataNia.Enums
+{
+    /// <summary>
+    /// Progress of an onboarding category.
+    /// </summary>
+    public enum OnboardingStatus
+    {
+    }
+}

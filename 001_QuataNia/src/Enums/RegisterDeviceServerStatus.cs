@@ -1,0 +1,9 @@
+namespace QuataNia.Enums
+{
+    /// <summary>
+    /// Server answer to registering or unregistering a clip.
+    /// </summary>
+    public enum RegisterDeviceServerStatus
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuataNia.Enums
+{
+    /// <summary>
+    /// Strength of the clip's vibration.
+    /// </summary>
+    public enum VibrationIntensity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuataNia.Model
+{
+    /// <summary>
+    /// A message of the office coach.
+    /// </summary>
+    public class CoachMessage
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using Newtonsoft.Json;
+
+namespace QuataNia.Model
+{
+    /// <summary>
+    /// A community feed post that links to a page.
+    /// </summary>
+    public class FeedPost : IFeedItem
+    {
+        [JsonProperty("date")]
+        public DateTimeOffset Date { get; set; }
+
+        [JsonProperty("link")]
+        public string Link { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuataNia.ViewModels
+{
+    /// <summary>
+    /// Result of a tab task.
+    /// </summary>
+    public enum TabTaskResult
+    {
+        Tapped
+    }
+}
