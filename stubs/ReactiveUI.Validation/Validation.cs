@@ -15,6 +15,13 @@ namespace ReactiveUI.Validation.Abstractions
     }
 }
 
-// Imported by the project's files, no member used.
-namespace ReactiveUI.Validation.Extensions { }
-namespace ReactiveUI.Validation.Helpers { }
+// Imported by the project's files, no member used; a namespace reaches other assemblies only with a type in it.
+namespace ReactiveUI.Validation.Extensions
+{
+    internal static class Marker { }
+}
+
+namespace ReactiveUI.Validation.Helpers
+{
+    internal static class Marker { }
+}
