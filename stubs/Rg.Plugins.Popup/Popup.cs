@@ -42,6 +42,7 @@ namespace Rg.Plugins.Popup.Services
 
         public Task PushAsync(PopupPage page, bool animate = true)
         {
+            if (pages.Contains(page)) throw new InvalidOperationException("The popup is already shown");
             pages.Add(page);
             page.Parent = Application.Current;
             page.SendAppearing();

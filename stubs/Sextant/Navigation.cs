@@ -94,7 +94,7 @@ namespace Sextant
 
         public IObservable<Unit> GoBack(int? steps = null, bool animate = true) => OnMainThread(async () =>
         {
-            var leftPage = TopPage();
+            var leftPage = TopPage() ?? throw new InvalidOperationException("There is no page to go back from");
             var navigation = View.Navigation;
             if (navigation.ModalStack.Count > 0) await navigation.PopModalAsync(animate);
             else
