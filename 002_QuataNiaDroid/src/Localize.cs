@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using QuataNia.Localization;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Localize))]
 namespace QuataNia.Droid
 {
     public class Localize : ILocalize

@@ -2,6 +2,8 @@ using Android.Views;
 using Google.Android.Material.BottomNavigation;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("QuataNia")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(QuataNia.Droid.Effects.NoShiftEffect), nameof(QuataNia.Droid.Effects.NoShiftEffect))]
 namespace QuataNia.Droid.Effects
 {
     public class NoShiftEffect : PlatformEffect

@@ -6,6 +6,7 @@ using Xamarin.Forms.Platform.Android;
 using QuataNia.Controls;
 using QuataNia.Droid.Renderers;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(QuataNia.Controls.ExtendedButton), typeof(QuataNia.Droid.Renderers.ExtendedButtonRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     /// <summary>

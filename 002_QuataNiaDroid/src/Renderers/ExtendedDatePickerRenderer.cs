@@ -2,6 +2,7 @@ using D = Android;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.DatePicker), typeof(QuataNia.Droid.Renderers.ExtendedDatePickerRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     public class ExtendedDatePickerRenderer : DatePickerRenderer

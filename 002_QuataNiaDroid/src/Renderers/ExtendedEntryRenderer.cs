@@ -8,6 +8,7 @@ using Android.Content;
 using Android.Widget;
 using Android.Views;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(QuataNia.Controls.ExtendedEntry), typeof(QuataNia.Droid.Renderers.ExtendedEntryRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     /// <summary>

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Frame), typeof(QuataNia.Droid.Renderers.ExtendedFrameRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     /// <summary>

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using QuataNia.Controls;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(QuataNia.Controls.ExtendedLabel), typeof(QuataNia.Droid.Renderers.ExtendedLabelRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     public class ExtendedLabelRenderer : LabelRenderer

@@ -2,6 +2,7 @@ using D = Android;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Picker), typeof(QuataNia.Droid.Renderers.ExtendedPickerRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     public class ExtendedPickerRenderer : PickerRenderer

@@ -5,6 +5,7 @@ using System.Reactive;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(QuataNia.Controls.ExtendedWebView), typeof(QuataNia.Droid.Renderers.ExtendedWebViewRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     /// <summary>

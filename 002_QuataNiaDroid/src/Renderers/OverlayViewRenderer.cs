@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using ColorExtensions = Xamarin.Forms.Platform.Android.ColorExtensions;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(QuataNia.Controls.OverlayView), typeof(QuataNia.Droid.Renderers.OverlayViewRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     /// <summary>

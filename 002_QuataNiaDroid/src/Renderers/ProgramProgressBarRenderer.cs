@@ -3,6 +3,7 @@ using Color = Android.Graphics.Color;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(QuataNia.Controls.ProgramProgressBar), typeof(QuataNia.Droid.Renderers.ProgramProgressBarRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     public class ProgramProgressBarRenderer : ProgressBarRenderer

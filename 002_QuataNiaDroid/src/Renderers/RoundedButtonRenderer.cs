@@ -8,6 +8,7 @@ using Android.Util;
 using Android.Content;
 using Android.Views;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(QuataNia.Controls.RoundedButton), typeof(QuataNia.Droid.Renderers.RoundedButtonRenderer))]
 namespace QuataNia.Droid.Renderers
 {
     public class RoundedButtonRenderer : Xamarin.Forms.Platform.Android.AppCompat.ButtonRenderer

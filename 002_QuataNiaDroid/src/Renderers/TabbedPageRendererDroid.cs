@@ -10,6 +10,7 @@ using QuataNia.ViewModels;
 using QuataNia.Views;
 using Android.Content;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(QuataNia.Views.AppTabbedPage), typeof(QuataNia.Droid.Renderers.TabbedPageRendererDroid))]
 namespace QuataNia.Droid.Renderers
 {
     /// <summary>

@@ -3,6 +3,7 @@ using System.IO;
 using QuataNia.Services.Interfaces;
 using QuataNia.Services.BaseServices;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.AppRootService))]
 namespace QuataNia.Droid.Services
 {
 	public class AppRootService : BaseFileService, IRootDirectoryPath

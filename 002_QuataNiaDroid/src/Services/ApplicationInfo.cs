@@ -5,6 +5,7 @@ using System;
 using QuataNia.Droid.Services;
 using QuataNia.Services.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.ApplicationInfo))]
 namespace QuataNia.Droid.Services
 {
     public class ApplicationInfo : IApplicationInfo

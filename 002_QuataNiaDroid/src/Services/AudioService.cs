@@ -10,6 +10,7 @@ using QuataNia.Services.Interfaces;
 using Xamarin.Forms;
 using Environment = System.Environment;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.AudioService))]
 namespace QuataNia.Droid.Services
 {
     public class AudioService : IAudioService

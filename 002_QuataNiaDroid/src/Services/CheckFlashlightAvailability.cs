@@ -1,6 +1,7 @@
 using Plugin.CurrentActivity;
 using QuataNia.Services.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.CheckFlashlightAvailability))]
 namespace QuataNia.Droid.Services
 {
     public class CheckFlashlightAvailability : ICheckFlashlightAvailability

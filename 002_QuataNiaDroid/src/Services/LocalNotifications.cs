@@ -6,6 +6,7 @@ using AndroidX.Core.App;
 using Plugin.CurrentActivity;
 using QuataNia.Services.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.LocalNotifications))]
 namespace QuataNia.Droid.Services
 {
     public class LocalNotifications : ILocalNotifications

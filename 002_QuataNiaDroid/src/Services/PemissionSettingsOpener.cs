@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Net;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.PemissionSettingsOpener))]
 namespace QuataNia.Droid.Services
 {
     public class PemissionSettingsOpener : QuataNia.Common.IPermissionSettingOpener

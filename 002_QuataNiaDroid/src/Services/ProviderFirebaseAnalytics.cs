@@ -4,6 +4,7 @@ using Firebase.Analytics;
 using Plugin.CurrentActivity;
 using QuataNia.Services.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.ProviderFirebaseAnalytics))]
 namespace QuataNia.Droid.Services
 {
     public static class AnalyticsProvider

@@ -6,6 +6,7 @@ using QuataNia.Services.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.StatusBarStyleManager))]
 namespace QuataNia.Droid.Services
 {
     public class StatusBarStyleManager : IStatusBarStyleManager

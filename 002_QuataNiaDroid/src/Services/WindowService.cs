@@ -8,6 +8,7 @@ using QuataNia.Services.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.WindowService))]
 namespace QuataNia.Droid.Services
 {
     public class WindowService : IWindowService

@@ -4,7 +4,8 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using static Xamarin.Essentials.Permissions;
 
-namespace QuataNia.Android.Services
+[assembly: Xamarin.Forms.Dependency(typeof(QuataNia.Droid.Services.DevicePermissions))]
+namespace QuataNia.Droid.Services
 {
     public class DevicePermissions : IDevicePermissions
     {

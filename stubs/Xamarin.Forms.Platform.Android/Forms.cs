@@ -1,0 +1,87 @@
+// Stand-in for Xamarin.Forms.Platform.Android (Forms, ExportRendererAttribute, FormsAppCompatActivity):
+// Forms.Init installs this machine's platform (AndroidPlatformServices, the device info, the system resources)
+// and registers every exported renderer, effect and dependency; LoadApplication makes the app the current one.
+using System;
+using System.Collections.Generic;
+using Android.OS;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+using AContext = Android.Content.Context;
+
+namespace Xamarin.Forms
+{
+    public static class Forms
+    {
+        private static readonly List<string> Flags = new List<string>();
+
+        public static bool IsInitialized { get; private set; }
+
+        [Obsolete("Context is obsolete as of version 2.5. Please use a local context instead.")]
+        public static AContext Context { get; private set; }
+
+        public static void SetFlags(params string[] flags)
+        {
+            if (IsInitialized)
+                throw new InvalidOperationException("SetFlags must be called before Init");
+            Flags.AddRange(flags);
+        }
+
+        public static void Init(AContext activity, Bundle bundle)
+        {
+            Context = activity;
+            if (IsInitialized)
+                return;
+            Device.SetFlags(Flags);
+            Device.PlatformServices = new AndroidPlatformServices();
+            Device.Info = new AndroidDeviceInfo();
+            Device.SetIdiom(TargetIdiom.Phone);
+            DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+            Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
+            IsInitialized = true;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class ExportRendererAttribute : HandlerAttribute
+    {
+        public ExportRendererAttribute(Type handler, Type target) : base(handler, target)
+        {
+        }
+    }
+}
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public class FormsAppCompatActivity : AndroidX.AppCompat.App.AppCompatActivity
+    {
+        private Application _application;
+        private bool _started;
+
+        public static int TabLayoutResource { get; set; }
+        public static int ToolbarResource { get; set; }
+
+        protected void LoadApplication(Application application)
+        {
+            _application = application ?? throw new ArgumentNullException(nameof(application));
+            Application.Current = application;
+        }
+
+        protected override void OnStart()
+        {
+            base.OnStart();
+            if (_started)
+                _application?.SendResume();
+            else
+                _application?.SendStart();
+            _started = true;
+        }
+
+        // The page on top handles back first (pops its navigation); only then does the activity close.
+        public override void OnBackPressed()
+        {
+            if (_application?.MainPage?.SendBackButtonPressed() == true)
+                return;
+            base.OnBackPressed();
+        }
+    }
+}
