@@ -262,8 +262,21 @@ namespace Android.Webkit
         public virtual bool ShouldOverrideUrlLoading(WebView view, IWebResourceRequest request) => false;
     }
 
+    // The page asks for full screen (a video) with OnShowCustomView and leaves it with OnHideCustomView.
     public class WebChromeClient : Java.Lang.Object
     {
+        public virtual void OnShowCustomView(View view, ICustomViewCallback callback)
+        {
+        }
+
+        public virtual void OnHideCustomView()
+        {
+        }
+
+        public interface ICustomViewCallback
+        {
+            void OnCustomViewHidden();
+        }
     }
 
     // Keeps the address it is told to load; the page itself is the screen's part.
