@@ -19,11 +19,13 @@ namespace Xamarin.Forms
         [Obsolete("Context is obsolete as of version 2.5. Please use a local context instead.")]
         public static AContext Context { get; private set; }
 
+        // Also after Init, so that an activity can be created again in the same process (the tests do).
         public static void SetFlags(params string[] flags)
         {
-            if (IsInitialized)
-                throw new InvalidOperationException("SetFlags must be called before Init");
-            Flags.AddRange(flags);
+            foreach (var flag in flags)
+                if (!Flags.Contains(flag))
+                    Flags.Add(flag);
+            Device.SetFlags(Flags.ToArray());
         }
 
         public static void Init(AContext activity, Bundle bundle)
@@ -31,7 +33,6 @@ namespace Xamarin.Forms
             Context = activity;
             if (IsInitialized)
                 return;
-            Device.SetFlags(Flags);
             Device.PlatformServices = new AndroidPlatformServices();
             Device.Info = new AndroidDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
