@@ -1,7 +1,6 @@
 // Stand-in for the Xamarin.Firebase.Crashlytics package (Firebase.Crashlytics): keeps the custom keys and the
 // user id, and writes log lines and recorded exceptions to the log.
 using System.Collections.Generic;
-using Android.Util;
 
 namespace Firebase.Crashlytics
 {

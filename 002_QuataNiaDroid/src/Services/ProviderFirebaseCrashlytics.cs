@@ -18,7 +18,7 @@ namespace QuataNia.Droid.Services
     {
         public void Crash()
         {
-            // Crashlytics reports this on the next start; here it ends the app the same way.
+            // An unhandled exception, as Crashlytics' test crash throws.
             throw new InvalidOperationException("Crash forced through IProviderCrash");
         }
 
