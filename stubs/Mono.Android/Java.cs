@@ -57,16 +57,17 @@ namespace Java.IO
 
 namespace Java.Util
 {
-    // The JVM's default locale is this machine's current culture, written the Java way ("de_DE").
+    // The default locale is this machine's current culture, written the Java way ("de_DE"); a phone always has
+    // one, so the invariant culture reads as en_US.
     public sealed class Locale : Java.Lang.Object
     {
-        private readonly CultureInfo _culture;
+        private readonly string _name;
 
-        private Locale(CultureInfo culture) => _culture = culture;
+        private Locale(CultureInfo culture) => _name = culture.Name.Length == 0 ? "en_US" : culture.Name.Replace('-', '_');
 
         public static Locale Default => new Locale(CultureInfo.CurrentCulture);
 
-        public override string ToString() => _culture.Name.Replace('-', '_');
+        public override string ToString() => _name;
     }
 }
 
