@@ -1,0 +1,11 @@
+using Newtonsoft.Json;
+using Realms;
+
+namespace QuataNia.Model
+{
+    public class Module : RealmObject
+    {
+        [JsonProperty("name")]
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,54 @@
+// Stand-in for the Xam.Plugin.Connectivity package: this machine's network state, which the phone's console can
+// switch off and on (SetConnected) to run the app offline.
+using System;
+using System.Linq;
+using System.Net.NetworkInformation;
+using Plugin.Connectivity.Abstractions;
+
+namespace Plugin.Connectivity.Abstractions
+{
+    public delegate void ConnectivityChangedEventHandler(object sender, ConnectivityChangedEventArgs e);
+
+    public class ConnectivityChangedEventArgs : EventArgs
+    {
+        public bool IsConnected { get; set; }
+    }
+
+    public interface IConnectivity
+    {
+        bool IsConnected { get; }
+        event ConnectivityChangedEventHandler ConnectivityChanged;
+    }
+}
+
+namespace Plugin.Connectivity
+{
+    public static class CrossConnectivity
+    {
+        private static readonly MachineConnectivity Connectivity = new MachineConnectivity();
+
+        public static IConnectivity Current => Connectivity;
+
+        // The phone's network switch; ConnectivityChanged is raised on the caller's thread when the state changes.
+        public static void SetConnected(bool on)
+        {
+            var was = Connectivity.IsConnected;
+            Connectivity.SwitchedOn = on;
+            if (was != Connectivity.IsConnected)
+                Connectivity.Raise();
+        }
+
+        private class MachineConnectivity : IConnectivity
+        {
+            public volatile bool SwitchedOn = true;
+
+            // The backend the app talks to runs on this machine, so an interface that is up or the loopback counts.
+            public bool IsConnected => SwitchedOn && NetworkInterface.GetAllNetworkInterfaces().Any(n =>
+                n.OperationalStatus == OperationalStatus.Up || n.NetworkInterfaceType == NetworkInterfaceType.Loopback);
+
+            public event ConnectivityChangedEventHandler ConnectivityChanged;
+
+            public void Raise() => ConnectivityChanged?.Invoke(this, new ConnectivityChangedEventArgs { IsConnected = IsConnected });
+        }
+    }
+}
