@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using QuataNia.Model;
 using QuataNia.Services.Interfaces;
-using Realms;
 using Splat;
 using Xunit;
 
@@ -13,9 +11,9 @@ namespace QuataNia.Tests
         [Fact]
         public void DescriptionsComeFromTheStoredCategoryOfTheOrderWithItsFirstModule()
         {
-            var config = new RealmConfiguration(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".realm"));
-            var realm = Realm.GetInstance(config);
-            Locator.CurrentMutable.RegisterConstant<IDataService>(new StoredData(realm));
+            var data = new TempStore();
+            Locator.CurrentMutable.RegisterConstant<IDataService>(data);
+            var realm = data.GetInstance();
             var start = new Category { Name = "Start", Order = 0 };
             start.CategoryModules.Add(new Module { Name = "Warm-up" });
             realm.Write(() =>
@@ -33,28 +31,7 @@ namespace QuataNia.Tests
 
             program.IsEndWeek = true;
             Assert.Equal(Tuple.Create("", ""), program.FirstProgramDescription);
-            Realm.DeleteRealm(config);
-        }
-
-        private class StoredData : IDataService
-        {
-            private readonly Realm _realm;
-
-            public StoredData(Realm realm) => _realm = realm;
-
-            public Realm GetInstance() => _realm;
-
-            public void DropCache() => throw new NotSupportedException();
-
-            public void DropProgramsCache() => throw new NotSupportedException();
-
-            public void DropUserCache() => throw new NotSupportedException();
-
-            public void DropDevicesCache() => throw new NotSupportedException();
-
-            public void DropDatabase() => throw new NotSupportedException();
-
-            public void CompactDatabase() => throw new NotSupportedException();
+            data.DropDatabase();
         }
     }
 }
