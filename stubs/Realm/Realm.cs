@@ -39,6 +39,7 @@ namespace Realms
                     realm.Load();
                     if (realm._schemaVersion > config.SchemaVersion)
                         throw new RealmException($"Provided schema version {config.SchemaVersion} is less than last set version {realm._schemaVersion}.");
+                    // The JSON file holds no free space, and it is rewritten below whatever the answer.
                     var size = (ulong)new FileInfo(realm._path).Length;
                     config.ShouldCompactOnLaunch?.Invoke(size, size);
                     if (realm._schemaVersion < config.SchemaVersion && config.MigrationCallback != null)
@@ -77,7 +78,7 @@ namespace Realms
             }
         }
 
-        // Closes the store: the next GetInstance reads the file again.
+        // Closes the store for every holder: the next GetInstance reads the file again.
         public void Dispose()
         {
             lock (Open)

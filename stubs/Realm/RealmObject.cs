@@ -1,10 +1,7 @@
 // Stand-in for the Realm package: RealmObject, the base of every stored model.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
-using System.Reflection;
 
 namespace Realms
 {
