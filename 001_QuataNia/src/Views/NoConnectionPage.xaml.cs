@@ -1,0 +1,31 @@
+using System;
+using QuataNia.Resx;
+using QuataNia.Services.Interfaces;
+using Xamarin.Forms.Xaml;
+
+namespace QuataNia.Views
+{
+    /// <summary>
+    /// The popup that says the phone is offline. With cellular data disabled for the app it says
+    /// that there is no data connection. Try again closes it once the phone is back online.
+    /// </summary>
+    public partial class NoConnectionPage : Rg.Plugins.Popup.Pages.PopupPage
+    {
+        private readonly IConnectionMonitor connectionMonitor;
+
+        public NoConnectionPage(IConnectionMonitor connectionMonitor, bool isCellularDisabled)
+        {
+            InitializeComponent();
+            this.connectionMonitor = connectionMonitor;
+            TitleLabel.Text = isCellularDisabled ? AppResources.NoDataConnectionText1 : AppResources.NoConnectionPopupTitle;
+            TextLabel.Text = isCellularDisabled ? AppResources.NoDataConnectionText2 : AppResources.NoConnectionPopupText;
+            TryAgainButton.Text = AppResources.TryAgain;
+        }
+
+        private async void OnTryAgainClicked(object sender, EventArgs e)
+        {
+            if (connectionMonitor.Connectivity.IsConnected)
+                await connectionMonitor.ClosePopup();
+        }
+    }
+}
