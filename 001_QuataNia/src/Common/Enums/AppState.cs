@@ -5,6 +5,7 @@ namespace QuataNia.Common.Enums
     /// </summary>
     public enum AppState
     {
-        Sleep
+        Sleep,
+        Resume
     }
 }

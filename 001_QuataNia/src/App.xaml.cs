@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using System.Reactive.Subjects;
+using Acr.UserDialogs;
+using Autofac;
+using QuataNia.Common;
+using QuataNia.Common.Enums;
+using QuataNia.Localization;
+using QuataNia.Services.Impl;
+using QuataNia.Services.Interfaces;
+using QuataNia.ViewModels;
+using ReactiveUI;
+using ReactiveUI.XamForms;
+using Rg.Plugins.Popup.Contracts;
+using Rg.Plugins.Popup.Services;
+using Sextant;
+using Splat.Autofac;
+using Xamarin.Forms;
+
+namespace QuataNia
+{
+    public partial class App : Application, IAppState
+    {
+        private readonly Subject<AppState> appStateChanged = new Subject<AppState>();
+
+        /// <summary>
+        /// The platform head registers its services in the builder; the shared ones are added here,
+        /// and the built container becomes Splat's locator, which the view models resolve from.
+        /// </summary>
+        public App(ContainerBuilder builder)
+        {
+            InitializeComponent();
+            RxApp.MainThreadScheduler = new XamarinFormsScheduler();
+            RxApp.DefaultExceptionHandler = new SextantDefaultExceptionHandler();
+
+            RegisterTypes(builder);
+            builder.Build().UseAutofacDependencyResolver();
+
+            Splat.Locator.Current.GetService<INavigationService>()
+                .Navigate<StartScreenPageViewModel>(setAsRootViewModel: true);
+        }
+
+        public string UserLanguage =>
+            (DependencyService.Get<ILocalize>()?.GetCurrentCultureInfo() ?? System.Globalization.CultureInfo.CurrentUICulture)
+                .TwoLetterISOLanguageName.ToUpper();
+
+        public IObservable<AppState> WhenAppStateChanged => appStateChanged;
+
+        private static void RegisterTypes(ContainerBuilder builder)
+        {
+            builder.RegisterType<DatabaseService>().As<IDataService>().SingleInstance();
+            builder.RegisterType<ConnectionMonitor>().As<IConnectionMonitor>().SingleInstance();
+            builder.RegisterType<PopUpNavigationService>().As<IPopUpNavigationService>().SingleInstance();
+            builder.RegisterType<DeviceManager>().As<IDeviceManager>().SingleInstance();
+            builder.RegisterType<ExerciseEventScheduler>().As<IExerciseEventScheduler>().SingleInstance();
+            builder.RegisterType<NavigationService>().As<INavigationService>().SingleInstance();
+            builder.RegisterInstance(UserDialogs.Instance).As<IUserDialogs>();
+            builder.RegisterInstance(PopupNavigation.Instance).As<IPopupNavigation>();
+
+            // Each page is the view of its view model (IViewFor<T>); view models are made anew for each page.
+            var assembly = typeof(App).Assembly;
+            builder.RegisterAssemblyTypes(assembly).AsClosedTypesOf(typeof(IViewFor<>));
+            builder.RegisterAssemblyTypes(assembly)
+                .Where(type => type.Name.EndsWith("ViewModel") && !type.IsAbstract && !type.ContainsGenericParameters);
+        }
+
+        protected override void OnSleep() => appStateChanged.OnNext(AppState.Sleep);
+
+        protected override void OnResume() => appStateChanged.OnNext(AppState.Resume);
+    }
+}
