@@ -54,7 +54,7 @@ namespace Syncfusion.SfPicker.XForms
 
         object selectionWhenOpened;
         bool multiColumn;
-        bool showing;
+        Grid shownColumns;
 
         // A source of lists has one column per list; any other source is a single column.
         (IList[] columns, bool multi) Columns()
@@ -71,15 +71,15 @@ namespace Syncfusion.SfPicker.XForms
             if (!IsOpen)
             {
                 Content = null;
+                shownColumns = null;
                 return;
             }
             if (Content == null)
                 selectionWhenOpened = SelectedItem;
-            showing = true;
             IList[] columns;
             (columns, multiColumn) = Columns();
             var headers = (ColumnHeaderText as IEnumerable)?.Cast<object>().ToList();
-            var grid = new Grid();
+            var grid = shownColumns = new Grid();
             for (int i = 0; i < columns.Length; i++)
             {
                 var loaded = new ColumnLoadedEventArgs { Column = i };
@@ -102,13 +102,12 @@ namespace Syncfusion.SfPicker.XForms
                     new StackLayout { Orientation = StackOrientation.Horizontal, IsVisible = ShowFooter, Children = { cancel, ok } },
                 },
             };
-            showing = false;
         }
 
-        // The user picked an item in one of the columns.
+        // The user picked an item in one of the shown columns.
         void Pick(Grid grid)
         {
-            if (showing)
+            if (grid != shownColumns)
                 return;
             var picked = grid.Children.OfType<Picker>().Select(p => p.SelectedItem).ToList();
             SelectedItem = multiColumn ? new ObservableCollection<object>(picked) : picked.FirstOrDefault();
