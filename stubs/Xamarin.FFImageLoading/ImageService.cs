@@ -1,16 +1,5 @@
-// Stand-in for the Android side of Xamarin.FFImageLoading(.Forms) that MainActivity initialises:
-// the renderer init and the image service with its configuration.
-namespace FFImageLoading.Forms.Platform
-{
-    public static class CachedImageRenderer
-    {
-        // The native renderer needs no set-up here: the view is drawn by the stand-in host.
-        public static void Init(bool? enableFastRenderer)
-        {
-        }
-    }
-}
-
+// Stand-in for the Xamarin.FFImageLoading package: the image service MainActivity initialises with its
+// configuration (the app imports the FFImageLoading namespace elsewhere without using it).
 namespace FFImageLoading.Config
 {
     public class Configuration
