@@ -5,5 +5,8 @@ namespace QuataNia.Enums
     /// </summary>
     public enum BioFeedbackMode
     {
+        Off,
+        Posture,
+        Motion
     }
 }

@@ -5,5 +5,8 @@ namespace QuataNia.Enums
     /// </summary>
     public enum VibrationIntensity
     {
+        Low,
+        Medium,
+        High
     }
 }

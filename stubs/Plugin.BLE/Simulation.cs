@@ -1,0 +1,563 @@
+// Stand-in for the phone's Bluetooth LE stack behind Plugin.BLE: one adapter, switched on or off, that finds
+// the simulated clips that are switched on and connects to them. SimulatedBle is also the control surface
+// for the phone's console and the tests (bluetooth on/off, the clips).
+// Stand-in for the posture clip itself: a BLE device with one service and three characteristics (clip
+// commands, event log, firmware upload) that answers the command bytes the app writes and notifies posture,
+// counters, battery, settings, event-log records and upload acknowledgements. It speaks the protocol
+// written down in 001_QuataNia/src/Services/Impl/ClipService.cs. Its posture, battery and presence are set
+// by the phone's console and the tests, which can also read what it received.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Plugin.BLE.Abstractions;
+using Plugin.BLE.Abstractions.Contracts;
+using Plugin.BLE.Abstractions.EventArgs;
+using Plugin.BLE.Abstractions.Exceptions;
+
+namespace Plugin.BLE.Simulation
+{
+    public static class SimulatedBle
+    {
+        private static readonly List<SimulatedClip> clips = new List<SimulatedClip>();
+
+        internal static readonly BleStack Stack = new BleStack();
+
+        static SimulatedBle() => AddClip("QuataNia Clip");
+
+        public static IReadOnlyList<SimulatedClip> Clips
+        {
+            get { lock (clips) return clips.ToArray(); }
+        }
+
+        /// <summary>The first clip, the one the console commands act on.</summary>
+        public static SimulatedClip Clip => Clips[0];
+
+        public static SimulatedClip AddClip(string name)
+        {
+            var clip = new SimulatedClip(name);
+            lock (clips) clips.Add(clip);
+            return clip;
+        }
+
+        public static bool BluetoothOn
+        {
+            get => Stack.IsOn;
+            set => Stack.SetOn(value);
+        }
+
+        /// <summary>Back to Bluetooth on and one fresh clip, switched on and not connected.</summary>
+        public static void Reset()
+        {
+            foreach (var clip in Clips) clip.IsOn = false;
+            lock (clips) clips.Clear();
+            AddClip("QuataNia Clip");
+            BluetoothOn = true;
+        }
+    }
+
+    internal sealed class BleStack : IBluetoothLE
+    {
+        public BluetoothState State { get; private set; } = BluetoothState.On;
+        public bool IsOn => State == BluetoothState.On;
+        public IAdapter Adapter => BleAdapter;
+        internal readonly SimAdapter BleAdapter = new SimAdapter();
+        public event EventHandler<BluetoothStateChangedArgs> StateChanged;
+
+        internal void SetOn(bool on)
+        {
+            var old = State;
+            if (old == (on ? BluetoothState.On : BluetoothState.Off)) return;
+            State = on ? BluetoothState.On : BluetoothState.Off;
+            if (!on) BleAdapter.DropAll("Bluetooth is off");
+            StateChanged?.Invoke(this, new BluetoothStateChangedArgs(old, State));
+        }
+    }
+
+    internal sealed class SimAdapter : IAdapter
+    {
+        private CancellationTokenSource scan;
+
+        public int ScanTimeout { get; set; } = 10000;
+        public bool IsScanning => scan != null;
+        public IReadOnlyList<IDevice> ConnectedDevices => SimulatedBle.Clips.Where(c => c.State == DeviceState.Connected).ToArray();
+        public event EventHandler<DeviceEventArgs> DeviceDiscovered;
+        public event EventHandler<DeviceEventArgs> DeviceConnected;
+        public event EventHandler<DeviceEventArgs> DeviceDisconnected;
+        public event EventHandler<DeviceErrorEventArgs> DeviceConnectionLost;
+
+        /// <summary>Reports every clip in range at once and those switched on later, until the timeout.</summary>
+        public async Task StartScanningForDevicesAsync(Guid[] serviceUuids = null, CancellationToken cancellationToken = default)
+        {
+            if (!SimulatedBle.Stack.IsOn) return;
+            var mine = scan = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+            var seen = new HashSet<Guid>();
+            try
+            {
+                for (var waited = 0; waited < ScanTimeout && !mine.IsCancellationRequested && SimulatedBle.Stack.IsOn; waited += 100)
+                {
+                    foreach (var clip in SimulatedBle.Clips.Where(c => c.IsOn && c.State == DeviceState.Disconnected && seen.Add(c.Id)))
+                        DeviceDiscovered?.Invoke(this, new DeviceEventArgs { Device = clip });
+                    await Task.Delay(100).ConfigureAwait(false);
+                }
+            }
+            finally
+            {
+                if (scan == mine) scan = null;
+            }
+        }
+
+        public Task StopScanningForDevicesAsync()
+        {
+            scan?.Cancel();
+            scan = null;
+            return Task.CompletedTask;
+        }
+
+        public Task ConnectToDeviceAsync(IDevice device, CancellationToken cancellationToken = default)
+        {
+            var clip = (SimulatedClip)device;
+            if (!SimulatedBle.Stack.IsOn || !clip.IsOn)
+                throw new DeviceConnectionException(clip.Id, clip.Name, SimulatedBle.Stack.IsOn ? "Device is not in range" : "Bluetooth is off");
+            if (clip.State != DeviceState.Connected)
+            {
+                clip.Connect();
+                DeviceConnected?.Invoke(this, new DeviceEventArgs { Device = clip });
+            }
+            return Task.CompletedTask;
+        }
+
+        public async Task<IDevice> ConnectToKnownDeviceAsync(Guid deviceGuid, CancellationToken cancellationToken = default)
+        {
+            var clip = SimulatedBle.Clips.FirstOrDefault(c => c.Id == deviceGuid)
+                ?? throw new DeviceConnectionException(deviceGuid, null, "Unknown device");
+            await ConnectToDeviceAsync(clip, cancellationToken).ConfigureAwait(false);
+            return clip;
+        }
+
+        public Task DisconnectDeviceAsync(IDevice device)
+        {
+            var clip = (SimulatedClip)device;
+            if (clip.State == DeviceState.Connected)
+            {
+                clip.Disconnect();
+                DeviceDisconnected?.Invoke(this, new DeviceEventArgs { Device = clip });
+            }
+            return Task.CompletedTask;
+        }
+
+        /// <summary>The link broke without the app asking (clip off or restarting, Bluetooth off).</summary>
+        internal void Lost(SimulatedClip clip, string reason)
+        {
+            if (clip.State != DeviceState.Connected) return;
+            clip.Disconnect();
+            DeviceConnectionLost?.Invoke(this, new DeviceErrorEventArgs { Device = clip, ErrorMessage = reason });
+        }
+
+        internal void DropAll(string reason)
+        {
+            StopScanningForDevicesAsync();
+            foreach (var clip in SimulatedBle.Clips) Lost(clip, reason);
+        }
+    }
+
+    public enum ClipPosture { Upright, Leanback, Left, Right, Forward, Backward }
+
+    /// <summary>One write the clip received: the characteristic ("clip", "eventlog", "oad") and the bytes in hex.</summary>
+    public sealed record ClipWrite(string Characteristic, string Hex);
+
+    public sealed class SimulatedClip : IDevice, IService
+    {
+        public static readonly Guid ServiceId = Guid.Parse("5175a7a0-c11b-4f00-8000-00805f9b34a0");
+        public static readonly Guid ClipCharacteristicId = Guid.Parse("5175a7a1-c11b-4f00-8000-00805f9b34a0");
+        public static readonly Guid EventLogCharacteristicId = Guid.Parse("5175a7a2-c11b-4f00-8000-00805f9b34a0");
+        public static readonly Guid OadCharacteristicId = Guid.Parse("5175a7a3-c11b-4f00-8000-00805f9b34a0");
+
+        // Tilt (sideways x, forwards y, degrees) the sensor measures for each posture.
+        private static readonly (sbyte X, sbyte Y)[] Tilt = { (0, 0), (0, -20), (-30, 0), (30, 0), (0, 45), (0, -40) };
+
+        private readonly object gate = new object();
+        private readonly List<ClipWrite> received = new List<ClipWrite>();
+        private readonly List<(ushort Id, uint Time, ushort Value)> log = new List<(ushort, uint, ushort)>();
+        private readonly SimCharacteristic clip, eventLog, oad;
+        private Timer ticker;
+        private bool isOn = true;
+        private ClipPosture posture;
+        private int battery = 80;
+        private (sbyte X, sbyte Y) reference;
+        private bool cardsSubscribed;
+        private DateTime cardsUntil;
+        private byte exercise;
+        private int exerciseSecondsLeft, exerciseSecondsInPosition;
+        private int ticks, uprightSeconds, leanbackSeconds;
+        private int oadExpected, oadBlocks;
+        private string oadVersion;
+
+        internal SimulatedClip(string name)
+        {
+            Name = name;
+            Id = new Guid(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(name)));
+            clip = new SimCharacteristic(this, ClipCharacteristicId, "clip");
+            eventLog = new SimCharacteristic(this, EventLogCharacteristicId, "eventlog");
+            oad = new SimCharacteristic(this, OadCharacteristicId, "oad");
+            ResetSettings();
+        }
+
+        public Guid Id { get; }
+        public string Name { get; }
+        public int Rssi => -50;
+        public DeviceState State { get; private set; }
+        IDevice IService.Device => this;
+
+        public string FirmwareVersion { get; set; } = "01.16.12";
+        public byte VibrationIntensity { get; private set; }
+        public byte ActivationPattern { get; private set; }
+        public byte BiofeedbackMode { get; private set; }
+        public int UprightMinutes { get; private set; }
+        public bool IsCalibrated { get; private set; }
+        public int UprightCount { get; private set; }
+        public int LeanbackCount { get; private set; }
+        public int Steps { get; private set; }
+        public int Movements { get; private set; }
+
+        public IReadOnlyList<ClipWrite> Received
+        {
+            get { lock (gate) return received.ToArray(); }
+        }
+
+        /// <summary>Switched on (in range) or off; off breaks a connection.</summary>
+        public bool IsOn
+        {
+            get => isOn;
+            set
+            {
+                isOn = value;
+                if (!value) SimulatedBle.Stack.BleAdapter.Lost(this, "Device is not in range");
+            }
+        }
+
+        public ClipPosture Posture
+        {
+            get => posture;
+            set
+            {
+                lock (gate)
+                {
+                    if (posture == value) return;
+                    posture = value;
+                    Movements++;
+                    if (value == ClipPosture.Upright) UprightCount++;
+                    if (value == ClipPosture.Leanback) LeanbackCount++;
+                    NotifyPosition();
+                    NotifyCounters();
+                }
+            }
+        }
+
+        public int Battery
+        {
+            get => battery;
+            set
+            {
+                battery = Math.Clamp(value, 0, 100);
+                clip.Notify(0x06, (byte)battery);
+            }
+        }
+
+        public void Walk(int steps)
+        {
+            lock (gate)
+            {
+                Steps += steps;
+                Movements++;
+                NotifyCounters();
+            }
+        }
+
+        /// <summary>Stores the ten-minute summary records (as the clip does every ten minutes worn).</summary>
+        public void RecordTenMinutes()
+        {
+            lock (gate)
+            {
+                AddLog(3010, Movements);
+                AddLog(3011, leanbackSeconds);
+                AddLog(3012, uprightSeconds);
+                AddLog(3013, Steps);
+                uprightSeconds = leanbackSeconds = 0;
+            }
+        }
+
+        public Task<IReadOnlyList<IService>> GetServicesAsync(CancellationToken cancellationToken = default) =>
+            Task.FromResult<IReadOnlyList<IService>>(new IService[] { this });
+
+        public Task<IService> GetServiceAsync(Guid id, CancellationToken cancellationToken = default) =>
+            Task.FromResult<IService>(id == ServiceId ? this : null);
+
+        public Task<IReadOnlyList<ICharacteristic>> GetCharacteristicsAsync() =>
+            Task.FromResult<IReadOnlyList<ICharacteristic>>(new ICharacteristic[] { clip, eventLog, oad });
+
+        public Task<ICharacteristic> GetCharacteristicAsync(Guid id) =>
+            Task.FromResult<ICharacteristic>(new[] { clip, eventLog, oad }.FirstOrDefault(c => c.Id == id));
+
+        internal void Connect()
+        {
+            State = DeviceState.Connected;
+            ticker = new Timer(_ => Tick(), null, 1000, 1000);
+        }
+
+        internal void Disconnect()
+        {
+            State = DeviceState.Disconnected;
+            ticker?.Dispose();
+            ticker = null;
+            lock (gate)
+            {
+                cardsSubscribed = false;
+                exercise = 0;
+                foreach (var c in new[] { clip, eventLog, oad }) c.Notifying = false;
+            }
+        }
+
+        private void ResetSettings()
+        {
+            VibrationIntensity = 1;
+            ActivationPattern = 0;
+            BiofeedbackMode = 0;
+            UprightMinutes = 60;
+            IsCalibrated = false;
+            reference = (0, 0);
+            UprightCount = LeanbackCount = Steps = Movements = 0;
+        }
+
+        private void Tick()
+        {
+            lock (gate)
+            {
+                if (posture == ClipPosture.Upright) uprightSeconds++;
+                if (posture == ClipPosture.Leanback) leanbackSeconds++;
+                if (++ticks % 600 == 0) RecordTenMinutes();
+                if (exercise == 0) return;
+                var now = Classify();
+                // The side stretch counts either side.
+                if (now == Target(exercise) || exercise == 2 && now == ClipPosture.Right) exerciseSecondsInPosition++;
+                NotifyPosition();
+                if (--exerciseSecondsLeft <= 0) EndExercise();
+            }
+        }
+
+        private static ClipPosture Target(byte exercise) =>
+            exercise switch { 2 => ClipPosture.Left, 3 => ClipPosture.Forward, 4 => ClipPosture.Backward, _ => ClipPosture.Upright };
+
+        private (sbyte X, sbyte Y) Measured() =>
+            ((sbyte)(Tilt[(int)posture].X - reference.X), (sbyte)(Tilt[(int)posture].Y - reference.Y));
+
+        /// <summary>The posture the clip reports: the tilt against the calibrated upright one.</summary>
+        private ClipPosture Classify()
+        {
+            var (x, y) = Measured();
+            if (x <= -20) return ClipPosture.Left;
+            if (x >= 20) return ClipPosture.Right;
+            if (y >= 30) return ClipPosture.Forward;
+            if (y <= -30) return ClipPosture.Backward;
+            return y <= -10 ? ClipPosture.Leanback : ClipPosture.Upright;
+        }
+
+        private void NotifyPosition()
+        {
+            if (exercise == 0) return;
+            var (x, y) = Measured();
+            clip.Notify(0x01, (byte)Classify(), (byte)x, (byte)y);
+        }
+
+        private void NotifyCounters()
+        {
+            if (!cardsSubscribed || DateTime.UtcNow > cardsUntil) return;
+            clip.Notify(new byte[] { 0x02, (byte)Classify() }.Concat(Be(UprightCount)).Concat(Be(LeanbackCount))
+                .Concat(Be(Steps)).Concat(Be(Movements)).ToArray());
+        }
+
+        private void EndExercise()
+        {
+            AddLog((ushort)(4000 + exercise - 1), exerciseSecondsInPosition);
+            exercise = 0;
+        }
+
+        private void AddLog(ushort id, int value) =>
+            log.Add((id, (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), (ushort)Math.Min(value, ushort.MaxValue)));
+
+        private static byte[] Be(int value) => new[] { (byte)(value >> 8), (byte)value };
+
+        private static int Word(byte[] data, int at) => data.Length > at + 1 ? data[at] << 8 | data[at + 1] : 0;
+
+        internal void Receive(SimCharacteristic target, byte[] data)
+        {
+            lock (gate)
+            {
+                received.Add(new ClipWrite(target.Name, Convert.ToHexString(data)));
+                if (target == oad) ReceiveOad(data);
+                else if (data.Length >= 3 && target == eventLog) ReceiveEventLog(data);
+                else if (data.Length >= 3) ReceiveCommand(data);
+            }
+        }
+
+        private void ReceiveCommand(byte[] c)
+        {
+            switch ((c[0], c[1]))
+            {
+                case (0x00, 0x0A):
+                    reference = Tilt[(int)posture];
+                    IsCalibrated = true;
+                    clip.Notify(0x0A, 0x01);
+                    break;
+                case (0x00, 0x0B):
+                    if (exercise != 0) EndExercise();
+                    exercise = c[2];
+                    exerciseSecondsLeft = Word(c, 3);
+                    exerciseSecondsInPosition = 0;
+                    NotifyPosition();
+                    break;
+                case (0x10, 0x0C):
+                    cardsUntil = c[2] == 1 ? DateTime.UtcNow.AddMinutes(5) : DateTime.MinValue;
+                    break;
+                case (0x10, 0x0D):
+                    UprightCount = LeanbackCount = Steps = Movements = 0;
+                    NotifyCounters();
+                    break;
+                case (0x10, 0x0E):
+                    cardsSubscribed = c[2] == 1;
+                    if (cardsSubscribed) cardsUntil = DateTime.UtcNow.AddMinutes(5);
+                    NotifyCounters();
+                    break;
+                case (0x20, 0x01):
+                    BiofeedbackMode = c[2];
+                    clip.Notify(0x07, BiofeedbackMode, (byte)(UprightMinutes >> 8), (byte)UprightMinutes);
+                    break;
+                case (0x20, 0x02):
+                    UprightMinutes = Word(c, 2);
+                    clip.Notify(0x07, BiofeedbackMode, (byte)(UprightMinutes >> 8), (byte)UprightMinutes);
+                    break;
+                case (0x20, 0x03):
+                    VibrationIntensity = c[2];
+                    clip.Notify(0x03, VibrationIntensity);
+                    break;
+                case (0x20, 0x04):
+                    ActivationPattern = c[2];
+                    clip.Notify(0x04, ActivationPattern);
+                    break;
+                case (0x30, var what):
+                    Answer(what);
+                    break;
+                case (0x40, 0x0F):
+                    ResetSettings();
+                    foreach (var what in new byte[] { 0x03, 0x04, 0x07 }) Answer(what);
+                    NotifyCounters();
+                    break;
+            }
+        }
+
+        private void Answer(byte what)
+        {
+            switch (what)
+            {
+                case 0x03: clip.Notify(0x03, VibrationIntensity); break;
+                case 0x04: clip.Notify(0x04, ActivationPattern); break;
+                case 0x05: clip.Notify(new byte[] { 0x05 }.Concat(FirmwareVersion.Split('.').Select(byte.Parse)).ToArray()); break;
+                case 0x06: clip.Notify(0x06, (byte)battery); break;
+                case 0x07: clip.Notify(0x07, BiofeedbackMode, (byte)(UprightMinutes >> 8), (byte)UprightMinutes); break;
+            }
+        }
+
+        private void ReceiveEventLog(byte[] c)
+        {
+            if ((c[0], c[1]) == (0x50, 0x01))
+            {
+                foreach (var (id, time, value) in log)
+                    eventLog.Notify(Be(id).Concat(new[] { (byte)(time >> 24), (byte)(time >> 16), (byte)(time >> 8), (byte)time }).Concat(Be(value)).ToArray());
+                eventLog.Notify(0xFF, 0xFF);
+            }
+            else if ((c[0], c[1]) == (0x50, 0x02))
+            {
+                log.Clear();
+            }
+        }
+
+        private void ReceiveOad(byte[] block)
+        {
+            var index = Word(block, 0);
+            if (index == 0 && block.Length >= 7)
+            {
+                oadVersion = string.Join(".", block.Skip(2).Take(3).Select(b => b.ToString("00")));
+                oadBlocks = Word(block, 5);
+                oadExpected = 1;
+                oad.Notify(0x00, 0x00);
+                return;
+            }
+            if (oadVersion == null || index != oadExpected)
+            {
+                oad.Notify(0xFF, 0xFE);
+                return;
+            }
+            oad.Notify(Be(index));
+            if (oadExpected++ < oadBlocks) return;
+            oad.Notify(0xFF, 0xFF);
+            FirmwareVersion = oadVersion;
+            oadVersion = null;
+            // The clip restarts with the new image: the link drops, the clip stays on.
+            Task.Delay(200).ContinueWith(_ => SimulatedBle.Stack.BleAdapter.Lost(this, "Device restarted"));
+        }
+    }
+
+    internal sealed class SimCharacteristic : ICharacteristic
+    {
+        private readonly SimulatedClip owner;
+        private Task queue = Task.CompletedTask;
+
+        internal SimCharacteristic(SimulatedClip owner, Guid id, string name)
+        {
+            this.owner = owner;
+            Id = id;
+            Name = name;
+        }
+
+        internal string Name { get; }
+        internal bool Notifying { get; set; }
+        public Guid Id { get; }
+        public IService Service => owner;
+        public byte[] Value { get; private set; } = Array.Empty<byte>();
+        public bool CanWrite => true;
+        public bool CanUpdate => true;
+        public event EventHandler<CharacteristicUpdatedEventArgs> ValueUpdated;
+
+        public Task<bool> WriteAsync(byte[] data, CancellationToken cancellationToken = default)
+        {
+            if (owner.State != DeviceState.Connected) throw new InvalidOperationException("Device is not connected");
+            owner.Receive(this, data);
+            return Task.FromResult(true);
+        }
+
+        public Task StartUpdatesAsync(CancellationToken cancellationToken = default)
+        {
+            Notifying = true;
+            return Task.CompletedTask;
+        }
+
+        public Task StopUpdatesAsync(CancellationToken cancellationToken = default)
+        {
+            Notifying = false;
+            return Task.CompletedTask;
+        }
+
+        /// <summary>Sends a notification, in order, off the caller's thread (as the radio does).</summary>
+        internal void Notify(params byte[] data)
+        {
+            if (!Notifying || owner.State != DeviceState.Connected) return;
+            lock (this)
+                queue = queue.ContinueWith(_ =>
+                {
+                    Value = data;
+                    ValueUpdated?.Invoke(this, new CharacteristicUpdatedEventArgs(this));
+                }, TaskScheduler.Default);
+        }
+    }
+}
