@@ -47,12 +47,46 @@ namespace Plugin.BLE.Simulation
             set => Stack.SetOn(value);
         }
 
-        /// <summary>Back to Bluetooth on and one fresh clip, switched on and not connected.</summary>
+        /// <summary>
+        /// The phone console's commands: "bt on|off", "clip on|off", "clip posture upright|leanback|left|right|forward|
+        /// backward", "clip battery N", "clip steps N", "clip" (state). Returns what to print, or null for another command.
+        /// </summary>
+        public static string Execute(string line)
+        {
+            var words = line.Trim().ToLowerInvariant().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var clip = Clip;
+            switch (words)
+            {
+                case ["bt", "on" or "off"]:
+                    BluetoothOn = words[1] == "on";
+                    break;
+                case ["clip", "on" or "off"]:
+                    clip.IsOn = words[1] == "on";
+                    break;
+                case ["clip", "posture", var name] when Enum.TryParse<ClipPosture>(name, true, out var posture):
+                    clip.Posture = posture;
+                    break;
+                case ["clip", "battery", var n] when int.TryParse(n, out var percent):
+                    clip.Battery = percent;
+                    break;
+                case ["clip", "steps", var n] when int.TryParse(n, out var steps):
+                    clip.Walk(steps);
+                    break;
+                case ["clip"]:
+                    break;
+                default:
+                    return null;
+            }
+            return $"bluetooth {(BluetoothOn ? "on" : "off")}; {clip.Name} {(clip.IsOn ? "on" : "off")}, {clip.State}, posture {clip.Posture}, " +
+                   $"battery {clip.Battery}%, firmware {clip.FirmwareVersion}, calibrated {clip.IsCalibrated}";
+        }
+
+        /// <summary>Back to Bluetooth on and the first clip only, as from the factory, switched on and not connected.</summary>
         public static void Reset()
         {
             foreach (var clip in Clips) clip.IsOn = false;
-            lock (clips) clips.Clear();
-            AddClip("QuataNia Clip");
+            lock (clips) clips.RemoveRange(1, clips.Count - 1);
+            Clip.Restore();
             BluetoothOn = true;
         }
     }
@@ -182,9 +216,9 @@ namespace Plugin.BLE.Simulation
         private readonly List<(ushort Id, uint Time, ushort Value)> log = new List<(ushort, uint, ushort)>();
         private readonly SimCharacteristic clip, eventLog, oad;
         private Timer ticker;
-        private bool isOn = true;
+        private bool isOn;
         private ClipPosture posture;
-        private int battery = 80;
+        private int battery;
         private (sbyte X, sbyte Y) reference;
         private bool cardsSubscribed;
         private DateTime cardsUntil;
@@ -201,7 +235,7 @@ namespace Plugin.BLE.Simulation
             clip = new SimCharacteristic(this, ClipCharacteristicId, "clip");
             eventLog = new SimCharacteristic(this, EventLogCharacteristicId, "eventlog");
             oad = new SimCharacteristic(this, OadCharacteristicId, "oad");
-            ResetSettings();
+            Restore();
         }
 
         public Guid Id { get; }
@@ -210,7 +244,7 @@ namespace Plugin.BLE.Simulation
         public DeviceState State { get; private set; }
         IDevice IService.Device => this;
 
-        public string FirmwareVersion { get; set; } = "01.16.12";
+        public string FirmwareVersion { get; set; }
         public byte VibrationIntensity { get; private set; }
         public byte ActivationPattern { get; private set; }
         public byte BiofeedbackMode { get; private set; }
@@ -317,6 +351,22 @@ namespace Plugin.BLE.Simulation
                 exercise = 0;
                 foreach (var c in new[] { clip, eventLog, oad }) c.Notifying = false;
             }
+        }
+
+        internal void Restore()
+        {
+            lock (gate)
+            {
+                ResetSettings();
+                posture = ClipPosture.Upright;
+                battery = 80;
+                FirmwareVersion = "01.16.12";
+                received.Clear();
+                log.Clear();
+                uprightSeconds = leanbackSeconds = ticks = 0;
+                oadVersion = null;
+            }
+            isOn = true;
         }
 
         private void ResetSettings()

@@ -97,6 +97,9 @@ namespace QuataNia.Bluetooth
 
                 _device = device;
                 await DiscoverCharacteristics(device);
+                // The link may have dropped again while the characteristics were read.
+                if (!IsDeviceConnected)
+                    return false;
                 _keepLastDevice = true;
                 CrossSettings.Current.AddOrUpdateValue(PreferencesKeys.LastBleDevice, deviceId);
                 _connectedStatusChanged.OnNext(new ConnectDeviceStatusArgs { DeviceId = deviceId, DeviceName = device.Name, IsConnected = true });
