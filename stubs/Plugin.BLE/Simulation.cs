@@ -224,7 +224,7 @@ namespace Plugin.BLE.Simulation
         private DateTime cardsUntil;
         private byte exercise;
         private int exerciseSecondsLeft, exerciseSecondsInPosition;
-        private int ticks, uprightSeconds, leanbackSeconds;
+        private int ticks, uprightSeconds, leanbackSeconds, summaryMovements, summarySteps;
         private int oadExpected, oadBlocks;
         private string oadVersion;
 
@@ -283,7 +283,6 @@ namespace Plugin.BLE.Simulation
                     Movements++;
                     if (value == ClipPosture.Upright) UprightCount++;
                     if (value == ClipPosture.Leanback) LeanbackCount++;
-                    NotifyPosition();
                     NotifyCounters();
                 }
             }
@@ -314,11 +313,12 @@ namespace Plugin.BLE.Simulation
         {
             lock (gate)
             {
-                AddLog(3010, Movements);
+                AddLog(3010, Movements - summaryMovements);
                 AddLog(3011, leanbackSeconds);
                 AddLog(3012, uprightSeconds);
-                AddLog(3013, Steps);
+                AddLog(3013, Steps - summarySteps);
                 uprightSeconds = leanbackSeconds = 0;
+                (summaryMovements, summarySteps) = (Movements, Steps);
             }
         }
 
@@ -377,7 +377,7 @@ namespace Plugin.BLE.Simulation
             UprightMinutes = 60;
             IsCalibrated = false;
             reference = (0, 0);
-            UprightCount = LeanbackCount = Steps = Movements = 0;
+            UprightCount = LeanbackCount = Steps = Movements = summaryMovements = summarySteps = 0;
         }
 
         private void Tick()
@@ -390,14 +390,14 @@ namespace Plugin.BLE.Simulation
                 if (exercise == 0) return;
                 var now = Classify();
                 // The side stretch counts either side.
-                if (now == Target(exercise) || exercise == 2 && now == ClipPosture.Right) exerciseSecondsInPosition++;
+                if (now == Target(exercise) || exercise == 3 && now == ClipPosture.Right) exerciseSecondsInPosition++;
                 NotifyPosition();
                 if (--exerciseSecondsLeft <= 0) EndExercise();
             }
         }
 
         private static ClipPosture Target(byte exercise) =>
-            exercise switch { 2 => ClipPosture.Left, 3 => ClipPosture.Forward, 4 => ClipPosture.Backward, _ => ClipPosture.Upright };
+            exercise switch { 2 => ClipPosture.Forward, 3 => ClipPosture.Left, 4 => ClipPosture.Backward, _ => ClipPosture.Upright };
 
         private (sbyte X, sbyte Y) Measured() =>
             ((sbyte)(Tilt[(int)posture].X - reference.X), (sbyte)(Tilt[(int)posture].Y - reference.Y));
@@ -413,9 +413,9 @@ namespace Plugin.BLE.Simulation
             return y <= -10 ? ClipPosture.Leanback : ClipPosture.Upright;
         }
 
+        /// <summary>Once a second while an exercise runs.</summary>
         private void NotifyPosition()
         {
-            if (exercise == 0) return;
             var (x, y) = Measured();
             clip.Notify(0x01, (byte)Classify(), (byte)x, (byte)y);
         }
@@ -465,13 +465,12 @@ namespace Plugin.BLE.Simulation
                     exercise = c[2];
                     exerciseSecondsLeft = Word(c, 3);
                     exerciseSecondsInPosition = 0;
-                    NotifyPosition();
                     break;
                 case (0x10, 0x0C):
                     cardsUntil = c[2] == 1 ? DateTime.UtcNow.AddMinutes(5) : DateTime.MinValue;
                     break;
                 case (0x10, 0x0D):
-                    UprightCount = LeanbackCount = Steps = Movements = 0;
+                    UprightCount = LeanbackCount = Steps = Movements = summaryMovements = summarySteps = 0;
                     NotifyCounters();
                     break;
                 case (0x10, 0x0E):

@@ -24,7 +24,8 @@ namespace QuataNia.Services.Impl
     /// Commands, written to the clip characteristic (three bytes: group, command, argument; some add a number):
     ///   00 0A 00          calibrate: the present posture becomes upright            answer 0A 01
     ///   00 0B ee ssss     stream the position for exercise ee for ssss seconds     answer 01 ... every second
-    ///                     (ee 01 upright, 02 side stretch, 03 forward bend, 04 backward stretch; 00 stops)
+    ///                     (ee 01 upright, 02 forward bend, 03 side stretch, 04 backward stretch, as the
+    ///                     4000s of StatisticIdsEnum; 00 stops; the clip logs 4000 + ee - 1 at the end)
     ///   10 0C 01 | 00     keep the card notifications on for 5 more minutes | stop them
     ///   10 0D 00          reset the office coach counters                          answer 02 ... (zeros)
     ///   10 0E 01 | 00     subscribe | unsubscribe the counters card                 answer 02 ... on each change
@@ -46,7 +47,9 @@ namespace QuataNia.Services.Impl
     ///   0A 01                     calibrated
     ///
     /// Event-log characteristic: write 50 01 00 to read the log, 50 02 00 to erase it. The clip notifies one
-    /// record per notification, iiii tttttttt vvvv (a StatisticIdsEnum id, Unix time, value), then FF FF.
+    /// record per notification, iiii tttttttt vvvv (a StatisticIdsEnum id, Unix time, value), then FF FF:
+    /// every ten minutes worn 3010-3013 (movements, leanback and upright seconds, steps), after each exercise
+    /// 4000-4003 (seconds held in the exercise's posture).
     ///
     /// OAD characteristic (firmware upload): write 0000 MM mm pp nnnn (new version, block count n), then blocks
     /// kkkk + up to 16 bytes for k = 1..n. The clip acknowledges each with kkkk (FF FE: unexpected block), after
@@ -62,6 +65,7 @@ namespace QuataNia.Services.Impl
         private const string ResetCoachDataCommand = "100D00";
         private const string ResetClipCommand = "400F00";
         private const string KpiCardName = "allKpiCard";
+        private const string KpiCardType = "kpi";
 
         private readonly IConnector _connector;
         private readonly IDataService _dataService;
@@ -124,6 +128,10 @@ namespace QuataNia.Services.Impl
 
         public Subject<RecievedDataArgs> WhenClipDataReceived { get; } = new Subject<RecievedDataArgs>();
 
+        /// <summary>
+        /// Creates the cards the clip updates, follows the link (each new clip characteristic is read and asked
+        /// for the clip's state) and reconnects to the last clip.
+        /// </summary>
         public void Initialize()
         {
             EnsureCards();
@@ -141,12 +149,16 @@ namespace QuataNia.Services.Impl
                 _bleDataService.SetIsClipLastStatusConnected(args.IsConnected);
                 ClipConnectionStatusChanged.OnNext(args.IsConnected);
             });
+            _connector.ReconnectToLastDevice();
         }
 
+        /// <summary>
+        /// Starts the counters card's stream and keeps it alive; with appStateCheck it stops when the app sleeps.
+        /// </summary>
         public void SubscribeCards(bool appStateCheck)
         {
             _isCardsSubscribed = true;
-            foreach (var card in GetActiveCards().Where(c => c.CardName == KpiCardName).ToList())
+            foreach (var card in GetActiveCards().Where(c => c.CardType == KpiCardType).ToList())
                 GetDataFromClipWithoutResponse(card.EnableNotification.FromHexString());
             StartTimers();
 
@@ -159,7 +171,7 @@ namespace QuataNia.Services.Impl
         {
             _isCardsSubscribed = false;
             _appStateSubscription?.Dispose();
-            foreach (var card in GetActiveCards().Where(c => c.CardName == KpiCardName).ToList())
+            foreach (var card in GetActiveCards().Where(c => c.CardType == KpiCardType).ToList())
                 GetDataFromClipWithoutResponse(card.DisableNotification.FromHexString());
             StopTimers();
         }
@@ -379,10 +391,10 @@ namespace QuataNia.Services.Impl
             var realm = _dataService.GetInstance();
             var cards = new[]
             {
-                NewCard(0, KpiCardName, "kpi", "100E01", "100E00", "02", true),
+                NewCard(0, KpiCardName, KpiCardType, "100E01", "100E00", "02", true),
                 NewCard(1, "postureChallenge", "challenge", "000B01", "000B00", "01", false),
-                NewCard(2, "backMobilisationChallenge", "challenge", "000B02", "000B00", "01", false),
-                NewCard(3, "leaningForwardChallenge", "challenge", "000B03", "000B00", "01", false),
+                NewCard(2, "leaningForwardChallenge", "challenge", "000B02", "000B00", "01", false),
+                NewCard(3, "backMobilisationChallenge", "challenge", "000B03", "000B00", "01", false),
                 NewCard(4, "backwardStretchingChallengeCard", "challenge", "000B04", "000B00", "01", false),
             };
             var stored = realm.All<OfficeCoachCard>().Select(c => c.CardName).ToList();
