@@ -14,6 +14,7 @@ using ReactiveUI.XamForms;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Services;
 using Sextant;
+using Splat;
 using Splat.Autofac;
 using Xamarin.Forms;
 
