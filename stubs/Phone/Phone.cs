@@ -1,0 +1,200 @@
+// Stand-in for the phone itself: it does Android's part and no more. It creates the app's launcher activity
+// (MainActivity) on the UI thread, calls OnCreate/OnStart, and is the screen and the finger: Show prints the
+// page on top (open dialogs and popups first), the other commands tap, type, toggle, pick and press back.
+// The console program (Program.cs) and the tests drive the same class.
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Plugin.BLE.Simulation;
+using Plugin.Connectivity;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Application = Xamarin.Forms.Application;
+
+namespace Phone
+{
+    public class Phone
+    {
+        private static readonly Handler Ui = new Handler(Looper.MainLooper);
+
+        public Activity Activity { get; private set; }
+
+        /// <summary>Launches the activity the app declares as its main launcher, as Android does.</summary>
+        public static Phone Start()
+        {
+            var app = Assembly.Load("QuataNia.Droid");
+            var launcher = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            var phone = new Phone();
+            phone.OnUi(() =>
+            {
+                phone.Activity = (Activity)Activator.CreateInstance(launcher);
+                phone.Activity.PerformCreate(null);
+                phone.Activity.PerformStart();
+                return true;
+            });
+            phone.Settle();
+            return phone;
+        }
+
+        public T OnUi<T>(Func<T> action)
+        {
+            var done = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
+            Ui.Post(() =>
+            {
+                try { done.SetResult(action()); }
+                catch (Exception e) { done.SetException(e); }
+            });
+            return done.Task.GetAwaiter().GetResult();
+        }
+
+        /// <summary>Lets the UI thread run what the last command queued.</summary>
+        public void Settle(int milliseconds = 300)
+        {
+            var until = DateTime.UtcNow.AddMilliseconds(milliseconds);
+            do
+            {
+                OnUi(() => true);
+                Thread.Sleep(20);
+            } while (DateTime.UtcNow < until);
+        }
+
+        private static UserDialogsImpl Dialogs => (UserDialogsImpl)UserDialogs.Instance;
+
+        private static Page Top => Screen.TopPage(Application.Current, PopupNavigation.Instance.PopupStack);
+
+        public string Show() => OnUi(() =>
+        {
+            var dialog = Dialogs.OpenDialogs.LastOrDefault();
+            if (dialog != null)
+                return $"dialog \"{dialog.Title}\": {dialog.Message}\n" + string.Concat(dialog.Buttons.Select(b => $" button \"{b}\"\n"));
+            return Application.Current == null ? "(no app)\n" : Screen.Print(Top);
+        });
+
+        /// <summary>Waits until the screen shows the text, and returns the screen.</summary>
+        public string WaitFor(string text, int seconds = 10)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            string screen;
+            while (!(screen = Show()).Contains(text) && DateTime.UtcNow < until)
+                Thread.Sleep(100);
+            return screen;
+        }
+
+        public void Tap(string target)
+        {
+            var tapped = OnUi(() =>
+            {
+                var dialog = Dialogs.OpenDialogs.LastOrDefault();
+                if (dialog != null)
+                {
+                    dialog.Tap(dialog.Buttons.First(b => string.Equals(b, target, StringComparison.OrdinalIgnoreCase)));
+                    return true;
+                }
+                return Screen.Tap(Top, target);
+            });
+            if (!tapped)
+                throw new InvalidOperationException($"nothing to tap: {target}");
+            Settle();
+        }
+
+        public void Type(string target, string text) => OnTop(target, element =>
+        {
+            switch (element)
+            {
+                case Entry entry: entry.Text = text; entry.SendCompleted(); break;
+                case Editor editor: editor.Text = text; break;
+                case SearchBar search: search.Text = text; break;
+                default: throw new InvalidOperationException($"no entry: {target}");
+            }
+        });
+
+        public void Toggle(string target) => OnTop(target, element =>
+        {
+            switch (element)
+            {
+                case Switch toggle: toggle.IsToggled = !toggle.IsToggled; break;
+                case CheckBox check: check.IsChecked = !check.IsChecked; break;
+                default: throw new InvalidOperationException($"no switch: {target}");
+            }
+        });
+
+        public void Pick(string target, string item) => OnTop(target, element =>
+        {
+            var picker = element as Picker ?? throw new InvalidOperationException($"no picker: {target}");
+            picker.SelectedIndex = picker.Items.IndexOf(item);
+        });
+
+        /// <summary>The web view on top goes to the address, telling the app as the Android web client does.</summary>
+        public void Open(string url) => OnTop(null, _ =>
+        {
+            var web = Screen.Walk(Top).Select(w => w.Element).OfType<WebView>().FirstOrDefault()
+                ?? throw new InvalidOperationException("no web view");
+            var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url);
+            web.SendNavigating(navigating);
+            if (navigating.Cancel)
+                return;
+            web.Source = url;
+            web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url, WebNavigationResult.Success));
+        });
+
+        public void Back()
+        {
+            OnUi(() => { Activity.OnBackPressed(); return true; });
+            Settle();
+        }
+
+        public void Net(bool on)
+        {
+            OnUi(() => { CrossConnectivity.SetConnected(on); return true; });
+            Settle();
+        }
+
+        public string Notifications()
+        {
+            var manager = (NotificationManager)Activity.GetSystemService(Context.NotificationService);
+            return string.Concat(manager.Posted.Select(n => $"notification \"{n.Title}\": {n.Text}\n"));
+        }
+
+        private void OnTop(string target, Action<Element> action)
+        {
+            OnUi(() =>
+            {
+                action(target == null ? null : Screen.Find(Top, target) ?? throw new InvalidOperationException($"not on screen: {target}"));
+                return true;
+            });
+            Settle();
+        }
+
+        /// <summary>Runs one console command and returns what the screen says to it.</summary>
+        public string Run(string line)
+        {
+            var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return "";
+            var rest = line.Trim().Substring(words[0].Length).Trim();
+            switch (words[0])
+            {
+                case "show": return Show();
+                case "tap": Tap(rest); return "";
+                case "type": Type(words[1], words.Length > 2 ? words[2] : ""); return "";
+                case "toggle": Toggle(rest); return "";
+                case "pick": Pick(words[1], words.Length > 2 ? words[2] : ""); return "";
+                case "open": Open(rest); return "";
+                case "back": Back(); return "";
+                case "wait": Settle((int)(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) * 1000)); return "";
+                case "net": Net(rest == "on"); return "";
+                case "notifications": return Notifications();
+            }
+            var clip = OnUi(() => SimulatedBle.Execute(line.Trim()));
+            Settle();
+            return clip ?? $"unknown command: {line}\n";
+        }
+    }
+}

@@ -1,0 +1,236 @@
+// Stand-in for the phone's screen and finger: walks the Xamarin.Forms page on top (dialogs and popups
+// first), prints its visible elements, and finds an element by its text or AutomationId for a tap.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Xamarin.Forms;
+
+namespace Phone
+{
+    public static class Screen
+    {
+        public static Page TopPage(Application app, IEnumerable<Page> popups)
+        {
+            var popup = popups?.LastOrDefault();
+            if (popup != null)
+                return popup;
+            var modal = app.MainPage?.Navigation.ModalStack.LastOrDefault();
+            return Current(modal ?? app.MainPage);
+        }
+
+        public static Page Current(Page page)
+        {
+            while (true)
+            {
+                switch (page)
+                {
+                    case NavigationPage navigation when navigation.CurrentPage != null:
+                        page = navigation.CurrentPage;
+                        break;
+                    case TabbedPage tabs when tabs.CurrentPage != null:
+                        return tabs;
+                    case FlyoutPage flyout when flyout.Detail != null:
+                        page = flyout.Detail;
+                        break;
+                    default:
+                        return page;
+                }
+            }
+        }
+
+        /// <summary>Visible elements in drawing order, with their depth; item templates are expanded.</summary>
+        public static IEnumerable<(Element Element, int Depth)> Walk(Element element, int depth = 0)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+                yield break;
+            yield return (element, depth);
+            foreach (var child in Children(element))
+                foreach (var item in Walk(child, depth + 1))
+                    yield return item;
+        }
+
+        private static readonly Dictionary<object, Element> templated = new Dictionary<object, Element>();
+
+        private static IEnumerable<Element> Children(Element element)
+        {
+            switch (element)
+            {
+                case TabbedPage tabs:
+                    return new Element[] { tabs.CurrentPage };
+                case ListView list:
+                    return ListCells(list);
+                case ItemsView items:
+                    return FromTemplate(items.ItemsSource, items.ItemTemplate, items);
+                case Layout layout when BindableLayout.GetItemsSource(layout) != null:
+                    return FromTemplate(BindableLayout.GetItemsSource(layout), BindableLayout.GetItemTemplate(layout) ?? BindableLayout.GetItemTemplateSelector(layout), layout);
+                case ViewCell cell:
+                    return new Element[] { cell.View };
+            }
+            var logical = ((IElementController)element).LogicalChildren.ToList();
+            var named = element.GetType().GetProperty("ItemTemplate");
+            var source = element.GetType().GetProperty("ItemsSource");
+            if (!logical.Any() && named != null && source != null)
+                return FromTemplate(source.GetValue(element) as IEnumerable, named.GetValue(element) as DataTemplate, element);
+            return logical;
+        }
+
+        private static IEnumerable<Element> ListCells(ListView list)
+        {
+            var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            for (var i = 0; i < cells.Count; i++)
+                yield return cells[i];
+        }
+
+        private static IEnumerable<Element> FromTemplate(IEnumerable source, DataTemplate template, Element parent)
+        {
+            if (source == null || template == null)
+                yield break;
+            foreach (var item in source)
+            {
+                if (!templated.TryGetValue(item, out var content))
+                {
+                    var chosen = template is DataTemplateSelector selector ? selector.SelectTemplate(item, parent) : template;
+                    content = chosen.CreateContent() as Element;
+                    if (content == null)
+                        continue;
+                    content.BindingContext = item;
+                    templated[item] = content;
+                }
+                yield return content;
+            }
+        }
+
+        public static string Describe(Element element)
+        {
+            var id = string.IsNullOrEmpty(element.AutomationId) ? "" : $" #{element.AutomationId}";
+            var off = element is VisualElement visual && !visual.IsEnabled ? " (disabled)" : "";
+            var tappable = IsTappable(element) ? " [tap]" : "";
+            switch (element)
+            {
+                case Page page:
+                    return $"== {page.Title} ({page.GetType().Name}){id}";
+                case Button button:
+                    return $"button \"{button.Text}\"{id}{off}";
+                case Label label:
+                    var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+                    return string.IsNullOrEmpty(text) && id == "" && tappable == "" ? null : $"label \"{text}\"{id}{tappable}{off}";
+                case Entry entry:
+                    return $"entry{id} placeholder=\"{entry.Placeholder}\" text=\"{(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}\"{off}";
+                case Editor editor:
+                    return $"editor{id} text=\"{editor.Text}\"{off}";
+                case Switch toggle:
+                    return $"switch{id} {(toggle.IsToggled ? "on" : "off")}{off}";
+                case CheckBox check:
+                    return $"checkbox{id} {(check.IsChecked ? "on" : "off")}{off}";
+                case Picker picker:
+                    return $"picker{id} \"{picker.SelectedItem}\" of [{string.Join(", ", picker.Items)}]{off}";
+                case DatePicker date:
+                    return $"date{id} {date.Date:yyyy-MM-dd}{off}";
+                case WebView web:
+                    return $"web{id} {(web.Source as UrlWebViewSource)?.Url}";
+                case TextCell cell:
+                    return $"item \"{cell.Text}\" {cell.Detail}{id}";
+                case ProgressBar bar:
+                    return $"progress{id} {bar.Progress:P0}";
+                case Slider slider:
+                    return $"slider{id} {slider.Value}";
+                case ActivityIndicator busy:
+                    return busy.IsRunning ? $"busy{id}" : null;
+            }
+            return id != "" || tappable != "" ? $"{element.GetType().Name}{id}{tappable}{off}" : null;
+        }
+
+        public static string Print(Page page)
+        {
+            var text = new StringBuilder();
+            if (page is TabbedPage tabs)
+                text.AppendLine("tabs: " + string.Join(" | ", tabs.Children.Select(c => (c == tabs.CurrentPage ? "*" : "") + (string.IsNullOrEmpty(c.AutomationId) ? c.Title : c.AutomationId))));
+            foreach (var (element, depth) in Walk(page))
+            {
+                var line = Describe(element);
+                if (line != null)
+                    text.Append(' ', depth).AppendLine(line);
+            }
+            foreach (var item in page.ToolbarItems)
+                text.AppendLine($"menu \"{item.Text}\"");
+            return text.ToString();
+        }
+
+        public static bool IsTappable(Element element) =>
+            element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+
+        public static string TextOf(Element element)
+        {
+            switch (element)
+            {
+                case Button button: return button.Text;
+                case Label label: return label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+                case TextCell cell: return cell.Text;
+                case Entry entry: return entry.Placeholder;
+                case Page page: return page.Title;
+            }
+            return null;
+        }
+
+        public static Element Find(Page page, string target)
+        {
+            var all = Walk(page).Select(e => e.Element).ToList();
+            return all.FirstOrDefault(e => e.AutomationId == target)
+                ?? all.FirstOrDefault(e => string.Equals(TextOf(e)?.Trim(), target, StringComparison.OrdinalIgnoreCase))
+                ?? all.FirstOrDefault(e => TextOf(e)?.IndexOf(target, StringComparison.OrdinalIgnoreCase) >= 0);
+        }
+
+        /// <summary>Taps what a finger on the element would reach: the element itself or the nearest tappable ancestor.</summary>
+        public static bool Tap(Page page, string target)
+        {
+            if (page is TabbedPage tabs)
+            {
+                var tab = tabs.Children.FirstOrDefault(c => c.AutomationId == target || c.Title == target);
+                if (tab != null)
+                {
+                    tabs.CurrentPage = tab;
+                    return true;
+                }
+            }
+            var menu = page.ToolbarItems.FirstOrDefault(t => t.Text == target || t.AutomationId == target);
+            if (menu != null)
+            {
+                ((IMenuItemController)menu).Activate();
+                return true;
+            }
+            var element = Find(page, target);
+            for (var e = element; e != null; e = e.Parent)
+            {
+                switch (e)
+                {
+                    case Button button when button.IsEnabled:
+                        button.SendClicked();
+                        return true;
+                    case View view when IsTappable(view):
+                        foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>())
+                            gesture.SendTapped(view);
+                        return true;
+                    case Cell cell when cell.Parent is ListView list:
+                        var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+                        list.NotifyRowTapped(cells.IndexOf(cell), cell);
+                        return true;
+                }
+                if (templated.ContainsValue(e))
+                {
+                    var owner = FindOwner(page, e);
+                    if (owner is CollectionView collection)
+                    {
+                        collection.SelectedItem = e.BindingContext;
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        private static Element FindOwner(Page page, Element content) =>
+            Walk(page).Select(w => w.Element).FirstOrDefault(e => Children(e).Contains(content));
+    }
+}
