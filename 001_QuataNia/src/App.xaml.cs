@@ -37,8 +37,32 @@ namespace QuataNia
             RegisterTypes(builder);
             builder.Build().UseAutofacDependencyResolver();
 
-            Splat.Locator.Current.GetService<INavigationService>()
-                .Navigate<StartScreenPageViewModel>(setAsRootViewModel: true);
+            ShowFirstPage();
+        }
+
+        /// <summary>
+        /// The start screen until someone is logged in (checked locally), then the welcome page
+        /// until the onboarding is done, then the tabs on the office tab.
+        /// </summary>
+        private static void ShowFirstPage()
+        {
+            var navigationService = Splat.Locator.Current.GetService<INavigationService>();
+            var userManagement = Splat.Locator.Current.GetService<IUserManagement>();
+            if (!userManagement.IsLogged())
+            {
+                navigationService.Navigate<StartScreenPageViewModel>(setAsRootViewModel: true);
+            }
+            else if (!userManagement.IsOnboardingCompleted())
+            {
+                navigationService.Navigate<WelcomePageViewModel>(setAsRootViewModel: true);
+            }
+            else
+            {
+                var param = new NavigationParameters();
+                param.CreateTabs(typeof(OfficeCoachCardsPageViewModel), typeof(ExerciseOverviewPageViewModel));
+                param.SelectTab(typeof(OfficeCoachCardsPageViewModel));
+                navigationService.Navigate<AppTabbedPageViewModel>(param, setAsRootViewModel: true);
+            }
         }
 
         public string UserLanguage =>
@@ -55,6 +79,9 @@ namespace QuataNia
             builder.RegisterType<DeviceManager>().As<IDeviceManager>().SingleInstance();
             builder.RegisterType<ExerciseEventScheduler>().As<IExerciseEventScheduler>().SingleInstance();
             builder.RegisterType<NavigationService>().As<INavigationService>().SingleInstance();
+            builder.RegisterType<UserSecurityStore>().As<IUserSecurityStore>().SingleInstance();
+            builder.RegisterType<NetworkService>().As<INetworkService>().SingleInstance();
+            builder.RegisterType<UserManagement>().As<IUserManagement>().SingleInstance();
             builder.RegisterInstance(UserDialogs.Instance).As<IUserDialogs>();
             builder.RegisterInstance(PopupNavigation.Instance).As<IPopupNavigation>();
 

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace QuataNia.Model
 {
     /// <summary>
@@ -5,5 +7,7 @@ namespace QuataNia.Model
     /// </summary>
     public class AppVersion
     {
+        [JsonProperty("min_version")]
+        public string MinVersion { get; set; }
     }
 }

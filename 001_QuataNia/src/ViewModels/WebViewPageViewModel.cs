@@ -30,6 +30,7 @@ namespace QuataNia.ViewModels
 		public Action<string> LinkToPageCommand { get; set; }
 		[Reactive]
 		public ReactiveCommand<Unit, Unit> GoBackCommand { get; set; }
+		public ReactiveCommand<Unit, Unit> UrlGoBackCommand => GoBackCommand;
 		[Reactive]
 		public UrlWebViewSource Url { get; set; }
 

@@ -5,9 +5,9 @@ namespace QuataNia.Common.Enums
     /// </summary>
     public static class Urls
     {
-        public static readonly string BaseUrl = "https://www.google.de/";
+        public static readonly string BaseUrl = System.Environment.GetEnvironmentVariable("QUATANIA_BASE_URL") ?? "https://www.google.de/";
 
-        public static readonly string ApiUrl = "https://www.google.de/";
+        public static readonly string ApiUrl = System.Environment.GetEnvironmentVariable("QUATANIA_API_URL") ?? "https://www.google.de/";
 
         /// <summary>
         /// BaseUrl ends in a slash and the path starts with one, so the result contains a double
