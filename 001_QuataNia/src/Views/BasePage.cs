@@ -150,6 +150,19 @@ namespace QuataNia.Views
         {
         }
 
+        /// <summary>
+        /// The template of the page's elements, set in XAML.
+        /// </summary>
+        public DataTemplate ElementTemplate
+        {
+            get => ( DataTemplate )GetValue( ElementTemplateProperty );
+            set => SetValue( ElementTemplateProperty, value );
+        }
+
+        public static readonly BindableProperty ElementTemplateProperty =
+            BindableProperty.Create( nameof( ElementTemplate ), typeof( DataTemplate ), typeof( BaseTabPage<> ), null,
+                BindingMode.OneWay );
+
         public bool IsNeedToHideBar
         {
             get => ( bool )GetValue( IsNeedToHideBarProperty );

@@ -10,6 +10,8 @@ using System.ComponentModel;
 using Net = Android.Net;
 using xf = Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+// QuataNia.Controls also has a VideoView (the iOS one); the player here is Android's.
+using VideoView = Android.Widget.VideoView;
 
 [assembly: xf.ExportRenderer(typeof(Video), typeof(NewVideoRender))]
 namespace QuataNia.Droid.Renderers
