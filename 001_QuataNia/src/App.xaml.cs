@@ -3,6 +3,8 @@ using System.Linq;
 using System.Reactive.Subjects;
 using Acr.UserDialogs;
 using Autofac;
+using QuataNia.Bluetooth;
+using QuataNia.Bluetooth.Interfaces;
 using QuataNia.Common;
 using QuataNia.Common.Enums;
 using QuataNia.Localization;
@@ -36,6 +38,7 @@ namespace QuataNia
 
             RegisterTypes(builder);
             builder.Build().UseAutofacDependencyResolver();
+            Splat.Locator.Current.GetService<IClipService>().Initialize();
 
             Splat.Locator.Current.GetService<INavigationService>()
                 .Navigate<StartScreenPageViewModel>(setAsRootViewModel: true);
@@ -57,6 +60,11 @@ namespace QuataNia
             builder.RegisterType<NavigationService>().As<INavigationService>().SingleInstance();
             builder.RegisterInstance(UserDialogs.Instance).As<IUserDialogs>();
             builder.RegisterInstance(PopupNavigation.Instance).As<IPopupNavigation>();
+            builder.RegisterInstance(BluetoothConnector.Instance).As<IConnector>();
+            builder.RegisterType<BleDataService>().As<IBleDataService>().SingleInstance();
+            builder.RegisterType<ClipService>().As<IClipService>().SingleInstance();
+            builder.RegisterType<InfrastructureMessageCommands>().As<IInfrastructureMessageCommands>().SingleInstance();
+            builder.RegisterType<InfrastructureMessageService>().As<IInfrastructureMessageService>().SingleInstance();
 
             // Each page is the view of its view model (IViewFor<T>); view models are made anew for each page.
             var assembly = typeof(App).Assembly;

@@ -5,5 +5,13 @@ namespace QuataNia.Enums
     /// </summary>
     public enum BlePushType
     {
+        Battery,
+        Posture,
+        Motion,
+        DailyExercise,
+        DailyGoalSteps,
+        DailyGoalMovements,
+        DailyGoalUpright,
+        DailyGoalLeanback
     }
 }

@@ -7,6 +7,7 @@ using QuataNia.Services;
 using QuataNia.Services.Impl.Firebase;
 using QuataNia.Common.Enums;
 using FFImageLoading;
+using Splat;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
@@ -37,6 +38,23 @@ namespace QuataNia.Views
 
         ~AppTabbedPage()
         {
+        }
+
+        /// <summary>
+        /// The tabs are the pages (IViewFor) of the view model's tab view models, in order.
+        /// </summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            Children.Clear();
+            foreach (var tab in ViewModel?.TabViewModels ?? Enumerable.Empty<BaseViewModel>())
+            {
+                var page = (Page)Locator.Current.GetService(typeof(IViewFor<>).MakeGenericType(tab.GetType()));
+                ((IViewFor)page).ViewModel = tab;
+                Children.Add(page);
+                if (tab == ViewModel.SelectedTab)
+                    CurrentPage = page;
+            }
         }
 
         /// <summary>

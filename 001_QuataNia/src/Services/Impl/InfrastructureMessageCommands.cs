@@ -1,0 +1,84 @@
+using System;
+using System.Reactive;
+using System.Reactive.Subjects;
+using QuataNia.Enums;
+using QuataNia.Model;
+using QuataNia.Services.Interfaces;
+using QuataNia.ViewModels;
+using QuataNia.Views;
+using ReactiveUI;
+using Sextant;
+
+namespace QuataNia.Services.Impl
+{
+    /// <summary>
+    /// The buttons of the coach messages. A message whose action has no command here gets no button. Opening the
+    /// clip connection (job 11) and the clip updates page (job 14) are left to their issues: they set
+    /// OpenConnectClipPopupCommand and GoToClipUpdatesPage. Each action ends with DoAction, which makes the message
+    /// service choose the message again.
+    /// </summary>
+    public class InfrastructureMessageCommands : IInfrastructureMessageCommands
+    {
+        private readonly INavigationService _navigationService;
+
+        public InfrastructureMessageCommands(INavigationService navigationService, IPopUpNavigationService popUpNavigationService)
+        {
+            _navigationService = navigationService;
+            ConnectionPopupCallback = ReactiveCommand.Create<object>(_ => DoAction.OnNext(CoachMessagesId.None));
+            OpenCalibrationPopupCommand = ReactiveCommand.CreateFromTask(() =>
+                popUpNavigationService.ShowPopUp(typeof(CalibrationPopup), typeof(CalibrationPopupViewModel), null, ConnectionPopupCallback));
+            OpenPageAction = OpenPage;
+        }
+
+        public ReactiveCommand<Unit, Unit> OpenCalibrationPopupCommand { get; set; }
+
+        public ReactiveCommand<Unit, Unit> GoToClipUpdatesPage { get; set; }
+
+        public ReactiveCommand<object, Unit> ConnectionPopupCallback { get; set; }
+
+        public ReactiveCommand<Unit, Unit> OpenConnectClipPopupCommand { get; set; }
+
+        public Action<Type, NavigationParameters, bool> OpenPageAction { get; set; }
+
+        public Subject<CoachMessagesId> DoAction { get; set; } = new Subject<CoachMessagesId>();
+
+        public ReactiveCommand<Unit, Unit> GetCommandByMessageType(CoachMessagesId messageType) => messageType switch
+        {
+            CoachMessagesId.NoClipPaired => OpenConnectClipPopupCommand,
+            CoachMessagesId.NewClipFirmware => GoToClipUpdatesPage,
+            CoachMessagesId.CalibrationRequired => OpenCalibrationPopupCommand,
+            _ => null,
+        };
+
+        /// <summary>
+        /// Pages opened from a push expire the message on arrival ("MessageExpire").
+        /// </summary>
+        public ReactiveCommand<Unit, Unit> GetCommandByPushType(BlePushType type, int value) => type switch
+        {
+            BlePushType.Battery => OpenCalibrationPopupCommand,
+            BlePushType.Posture or BlePushType.Motion => OpenPageCommand(typeof(BiofeedbackDetailsViewModel)),
+            BlePushType.DailyExercise => OpenPageCommand(typeof(UprightChallengePageViewModel)),
+            _ => null,
+        };
+
+        public ReactiveCommand<Unit, Unit> GetCommandForMessage(CoachMessage message) => message switch
+        {
+            BlePushCoachMessage push => GetCommandByPushType(push.PushType, push.Value),
+            null => null,
+            _ => GetCommandByMessageType(message.Id),
+        };
+
+        private ReactiveCommand<Unit, Unit> OpenPageCommand(Type viewModel) =>
+            ReactiveCommand.Create(() => OpenPageAction(viewModel, new NavigationParameters { { "MessageExpire", true } }, false));
+
+        /// <summary>
+        /// Navigate&lt;TViewModel&gt; for a view model type known only at run time.
+        /// </summary>
+        private void OpenPage(Type viewModel, NavigationParameters parameters, bool modal)
+        {
+            var navigate = typeof(INavigationService).GetMethod(nameof(INavigationService.Navigate)).MakeGenericMethod(viewModel);
+            ((IObservable<Unit>)navigate.Invoke(_navigationService, new object[] { parameters, null, false, modal, false }))
+                .Subscribe(_ => DoAction.OnNext(CoachMessagesId.None));
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Linq;
+using System.Reactive;
+using System.Reactive.Linq;
+using Sextant;
+using Splat;
+
+namespace QuataNia.ViewModels
+{
+    /// <summary>
+    /// The main tabs: one view model per type the CreateTabs parameter names, in that order, and the tab SelectTab
+    /// names shown first (else the first). The tabs take part in the tabbed page's navigation hooks.
+    /// </summary>
+    public class AppTabbedPageViewModel : BaseTabbedPageViewModel
+    {
+        public BaseViewModel SelectedTab { get; private set; }
+
+        public override IObservable<Unit> WhenNavigatingTo(INavigationParameters parameters)
+        {
+            TabViewModels.Clear();
+            if (parameters?[NavigationParametersExtensions.TabsKey] is Type[] tabs)
+                foreach (var tab in tabs)
+                    TabViewModels.Add((BaseViewModel)Locator.Current.GetService(tab));
+            var selected = parameters?[NavigationParametersExtensions.SelectedTabKey] as Type;
+            SelectedTab = TabViewModels.FirstOrDefault(tab => tab.GetType() == selected) ?? TabViewModels.FirstOrDefault();
+            return ForEachTab(tab => tab.WhenNavigatingTo(parameters)).Concat(base.WhenNavigatingTo(parameters));
+        }
+
+        public override IObservable<Unit> WhenNavigatedTo(INavigationParameters parameters) =>
+            ForEachTab(tab => tab.WhenNavigatedTo(parameters)).Concat(base.WhenNavigatedTo(parameters));
+
+        public override IObservable<Unit> WhenNavigatedFrom(INavigationParameters parameters)
+        {
+            ProcessNavigatedFromTab(parameters);
+            return base.WhenNavigatedFrom(parameters);
+        }
+
+        private IObservable<Unit> ForEachTab(Func<BaseViewModel, IObservable<Unit>> hook) =>
+            TabViewModels.Select(hook).Concat().LastOrDefaultAsync().Select(_ => Unit.Default);
+    }
+}
