@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using Realms;
 
 namespace QuataNia.Model
@@ -34,5 +35,10 @@ namespace QuataNia.Model
         }
 
         public IList<ChallengeHint> Hints { get; }
+
+        [JsonProperty("video_portrait")]
+        public string VideoPortrait { get; set; }
+
+        public string Thumbnail { get; set; }
     }
 }

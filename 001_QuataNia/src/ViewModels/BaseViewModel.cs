@@ -48,6 +48,7 @@ namespace QuataNia.ViewModels
         public bool IsOffline { get; set; }
         
         public ValidationContext ValidationContext { get; } = new ValidationContext();
+        public static System.Threading.Tasks.TaskCompletionSource<TabTaskResult> TabTsc = new System.Threading.Tasks.TaskCompletionSource<TabTaskResult>();
 
         
         public BaseViewModel()

@@ -32,6 +32,8 @@ namespace QuataNia.Views
                     return;
                 }
 
+                // The highlight sits in the item template, so it is found in the tapped item, not as a field.
+                var ClickEffect = visualElement.FindByName<BoxView>("ClickEffect");
                 ClickEffect.IsVisible = true;
                 BaseViewModel.TabTsc.TrySetResult(TabTaskResult.Tapped);
                 // Keeps the highlight visible for GridCell.AnimationTimeout before hiding it

@@ -56,6 +56,11 @@ namespace QuataNia.Services.Interfaces
 
         Task<List<Exercis>> GetAllExercises(string token);
 
+        /// <summary>
+        /// The exercise catalogue of the exercises tab (the same route as GetAllExercises, in its own shape); null on failure.
+        /// </summary>
+        Task<List<ExerciseListItem>> GetExerciseList();
+
         Task<System.IO.Stream> DownloadVideo(string url);
 
         Task<System.IO.Stream> DownloadThumbnail(string url);
