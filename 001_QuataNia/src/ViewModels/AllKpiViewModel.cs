@@ -4,7 +4,8 @@ using ReactiveUI.Fody.Helpers;
 namespace QuataNia.ViewModel
 {
     /// <summary>
-    /// The four counts of the KPI card (AllKpiCard's binding context), as the clip's counters card reports them.
+    /// The day's four counts that AllKpiCard shows (its binding context; its icons turn light while all are zero),
+    /// as the clip's counters card reports them; reactive, so the card follows them.
     /// </summary>
     public class AllKpiViewModel : ReactiveObject
     {
