@@ -12,6 +12,7 @@ namespace Acr.UserDialogs
     {
         IDisposable Alert(string message, string title = null, string okText = null);
         Task AlertAsync(string message, string title = null, string okText = null, CancellationToken? cancelToken = null);
+        Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null, CancellationToken? cancelToken = null);
         IDisposable ActionSheet(ActionSheetConfig config);
     }
 
@@ -55,6 +56,15 @@ namespace Acr.UserDialogs
         {
             var answered = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             var dialog = Show(title, message, new[] { (okText ?? "OK", (Action)null) }, () => answered.TrySetResult(true));
+            cancelToken?.Register(() => { dialog.Dispose(); answered.TrySetCanceled(); });
+            return answered.Task;
+        }
+
+        // True when the OK button is tapped, false for cancel.
+        public Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null, CancellationToken? cancelToken = null)
+        {
+            var answered = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var dialog = Show(title, message, new[] { (okText ?? "OK", (Action)(() => answered.TrySetResult(true))), (cancelText ?? "Cancel", (Action)(() => answered.TrySetResult(false))) }, null);
             cancelToken?.Register(() => { dialog.Dispose(); answered.TrySetCanceled(); });
             return answered.Task;
         }

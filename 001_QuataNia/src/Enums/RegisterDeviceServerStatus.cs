@@ -5,5 +5,10 @@ namespace QuataNia.Enums
     /// </summary>
     public enum RegisterDeviceServerStatus
     {
+        Registered,
+        AlreadyRegistered,
+        RegisteredToOtherUser,
+        Unregistered,
+        NotFound
     }
 }

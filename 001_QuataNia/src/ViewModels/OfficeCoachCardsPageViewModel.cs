@@ -55,7 +55,11 @@ namespace QuataNia.ViewModels
             // The Setup hub (ProfilePage) and the clip settings page have no view models yet (issue 19): the gear and
             // the clip picture only report the tap until then.
             GoToSettingsPage = ReactiveCommand.Create(() => CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.GearWheel));
-            GoToClipSettingsCommand = ReactiveCommand.Create(() => CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.ClipPicture));
+            GoToClipSettingsCommand = ReactiveCommand.CreateFromObservable(() =>
+            {
+                CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.ClipPicture);
+                return NavigationService.Navigate<ClipSettingsPageViewModel>();
+            });
         }
 
         public AllKpiViewModel AllKpi { get; } = new AllKpiViewModel();

@@ -245,9 +245,8 @@ namespace QuataNia.ViewModels
                 await Task.Delay(1000);
                 IsPostureChallengeCalibrated = true;
                 CurrentPostureChallengeMode = PostureChallengeMode.Calibrated;
-                // Whole minutes only, for example 90 seconds would pass 1, but the value always
-                // comes from the int parameter.
-                _clipService?.SubscribeClipPosition((int) PostureChallengeTime.TotalMinutes);
+                // SubscribeClipPosition takes the run time in seconds, as its interface says.
+                _clipService?.SubscribeClipPosition((int) PostureChallengeTime.TotalSeconds);
             });
         }
 
