@@ -6,7 +6,7 @@ using Acr.UserDialogs;
 using Plugin.Permissions.Abstractions;
 using QuataNia.Common;
 using Xunit;
-using Phone = Xamarin.Essentials;
+using Essentials = Xamarin.Essentials;
 
 namespace QuataNia.Tests
 {
@@ -17,13 +17,13 @@ namespace QuataNia.Tests
         {
             var dialogs = new Alerts();
             var helper = new PermissionHelper(dialogs);
-            Phone.Permissions.DialogAnswer = Phone.PermissionStatus.Denied;
+            Essentials.Permissions.DialogAnswer = Essentials.PermissionStatus.Denied;
 
             Assert.False(await PermissionHelper.IsPermissionGrantedAsync(Permission.Camera));
             Assert.False(await helper.IsPermissionGranted(Permission.Camera));
             Assert.Equal(new[] { "Permissions Denied" }, dialogs.Shown);
 
-            Phone.Permissions.DialogAnswer = Phone.PermissionStatus.Granted;
+            Essentials.Permissions.DialogAnswer = Essentials.PermissionStatus.Granted;
             Assert.True(await helper.IsPermissionGranted(Permission.Camera));
             Assert.True(await PermissionHelper.IsPermissionGrantedAsync(Permission.Camera));
             Assert.Single(dialogs.Shown);

@@ -62,6 +62,7 @@ namespace QuataNia.ViewModels
             // a repeated true from stacking a second overlay or a repeated false from closing an
             // unrelated popup.
             this.WhenAnyValue(x => x.IsBusy)
+                .Skip(1) // a change, not the initial false: that would close whatever popup is open
                 .DistinctUntilChanged()
                 .ObserveOn(RxApp.MainThreadScheduler)
                 .SubscribeOn(RxApp.TaskpoolScheduler)

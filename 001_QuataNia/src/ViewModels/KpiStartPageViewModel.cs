@@ -83,7 +83,7 @@ namespace QuataNia.ViewModels
                     typeof(MockedOfficeCoachCardsPageViewModel),
                     typeof(ExerciseOverviewPageViewModel));
 
-                param.SelectTab(typeof(MockedProfilePageViewModel));
+                param.SelectTab(typeof(MockedOfficeCoachCardsPageViewModel));
 
                 param.Add(DataKey.ClickableTab, "office");
                 param.Add(DataKey.ClipOnboardingCategory, "connect_clip");

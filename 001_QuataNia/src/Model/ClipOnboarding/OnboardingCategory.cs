@@ -1,3 +1,8 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using QuataNia.Enums;
+
 namespace QuataNia.Model.ClipOnboarding
 {
     /// <summary>
@@ -5,5 +10,15 @@ namespace QuataNia.Model.ClipOnboarding
     /// </summary>
     public class OnboardingCategory
     {
+        [JsonProperty(PropertyName = "category")]
+        [JsonConverter(typeof(StringEnumConverter))]
+        public OndoardingCategoryType Category { get; set; }
+
+        [JsonProperty(PropertyName = "status")]
+        [JsonConverter(typeof(StringEnumConverter))]
+        public OnboardingStatus Status { get; set; }
+
+        [JsonProperty(PropertyName = "details")]
+        public List<CategoryDetails> Details { get; set; }
     }
 }

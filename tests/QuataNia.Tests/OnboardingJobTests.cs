@@ -1,0 +1,159 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Text.Json;
+using System.Threading;
+using Plugin.BLE.Simulation;
+using QuataNia.Backend;
+using QuataNia.Bluetooth;
+using QuataNia.Services.Interfaces;
+using QuataNia.Views.Profile;
+using QuataNia.ViewModels;
+using Rg.Plugins.Popup.Services;
+using Splat;
+using Xunit;
+
+namespace QuataNia.Tests
+{
+    /// <summary>
+    /// The onboarding jobs through the phone, with the backend in-process: a new account logs in
+    /// and the app, started again, walks the onboarding.
+    /// </summary>
+    [Collection("Phone")]
+    public class OnboardingJobTests
+    {
+        private static readonly Lazy<string> Backend = new Lazy<string>(() =>
+        {
+            var app = BackendServer.Create(new[] { "--port", "0" });
+            app.StartAsync().GetAwaiter().GetResult();
+            var url = app.Urls.First() + "/";
+            Environment.SetEnvironmentVariable("QUATANIA_API_URL", url);
+            Environment.SetEnvironmentVariable("QUATANIA_BASE_URL", url);
+            return url;
+        });
+
+        private static readonly HttpClient Http = new HttpClient();
+
+        /// <summary>
+        /// A new account (onboarded or not), logged in; the app started again opens on its first page.
+        /// No clip is connected and no popup is left open by an earlier test.
+        /// </summary>
+        private static Phone.Phone StartLoggedIn(string user, bool onboarded = false)
+        {
+            BluetoothConnector.Instance.Disconnect().Wait();
+            SimulatedBle.Reset();
+            PopupNavigation.Instance.PopAllAsync().Wait();
+            Http.PostAsJsonAsync(Backend.Value + "stand-in/accounts",
+                new { username = user, password = "secret1", onboarded = onboarded ? "true" : "false" }).Result.EnsureSuccessStatusCode();
+            var phone = Phone.Phone.Start();
+            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
+            return Phone.Phone.Start();
+        }
+
+        private static void ThroughBasics(Phone.Phone phone)
+        {
+            Assert.Contains("Welcome to 8Sense!", phone.WaitFor("WelcomePage"));
+            phone.Tap("WelcomeContinue");
+            for (var slide = 0; slide < 4; slide++)
+                phone.Tap("NextKeyFunction");
+            Assert.Contains("Basic Setup completed", phone.Show());
+            phone.Tap("ConnectClipStep");
+        }
+
+        private static JsonElement OnboardingOnServer(string user)
+        {
+            var token = Http.PostAsJsonAsync(Backend.Value + "wp-json/jwt-auth/v1/token", new { username = user, password = "secret1" })
+                .Result.Content.ReadFromJsonAsync<JsonElement>().Result.GetProperty("token").GetString();
+            var request = new HttpRequestMessage(HttpMethod.Get, Backend.Value + "user/me/onboarding");
+            request.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
+            return Http.Send(request).Content.ReadFromJsonAsync<JsonElement>().Result;
+        }
+
+        private static string StatusOf(JsonElement onboarding, string category) =>
+            onboarding.EnumerateArray().Single(c => c.GetProperty("category").GetString() == category).GetProperty("status").GetString();
+
+        [Fact]
+        public void NewUserContinuesWithoutClipToTheTabsAndStartsThereNextTime()
+        {
+            var phone = StartLoggedIn("onboarding-without-clip");
+            ThroughBasics(phone);
+            Assert.Contains("Do you have your Clip?", phone.WaitFor("FirstSetupPage"));
+            phone.Tap("ContinueWithoutClip");
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
+
+            Assert.Contains("(AppTabbedPage)", Phone.Phone.Start().WaitFor("(AppTabbedPage)"));
+        }
+
+        [Fact]
+        public void SkippingAsksFirstThenOpensTheTabs()
+        {
+            var phone = StartLoggedIn("onboarding-skip");
+            phone.WaitFor("WelcomePage");
+            phone.Tap("WelcomeContinue");
+            phone.Tap("SkipOnboarding");
+            Assert.Contains("Skip Setup?", phone.Show());
+            phone.Tap("ConfirmationYes");
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
+            var onboarding = OnboardingOnServer("onboarding-skip");
+            Assert.Equal("skipped", StatusOf(onboarding, "connect_clip"));
+            Assert.Equal("skipped", StatusOf(onboarding, "calibrate"));
+        }
+
+        [Fact]
+        public void FirstCalibrationCalibratesTheConnectedClip()
+        {
+            var phone = StartLoggedIn("onboarding-calibrate");
+            var clip = SimulatedBle.Clip;
+            Assert.True(BluetoothConnector.Instance.ConnectToDevice(clip.Id.ToString()).Result);
+            ThroughBasics(phone);
+            Assert.Contains("Clip connected", phone.WaitFor("OverviewConnectFinishPage"));
+            phone.Tap("CONTINUE");
+            phone.WaitFor("FirstCalibrationPage");
+            phone.Tap("CalibrationSlideButton");
+            phone.Tap("CalibrationSlideButton");
+            phone.Tap("StartCalibration");
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 20));
+            Assert.Contains(clip.Received, w => w.Hex == "000A00");
+            Assert.True(clip.IsCalibrated);
+        }
+
+        [Fact]
+        public void GuidedTourRunsFromKpiStartToKpiFinish()
+        {
+            var phone = StartLoggedIn("onboarding-tour", onboarded: true);
+            phone.WaitFor("(AppTabbedPage)");
+            phone.OnUi(() => Locator.Current.GetService<IPopUpNavigationService>()
+                .ShowPopUp(typeof(TutorialsReminderPopup), typeof(TutorialsReminderPopupViewModel)));
+            phone.Settle();
+            phone.Tap("Start");
+            phone.WaitFor("KpiStartPage");
+            phone.Tap("Continue");
+            Assert.Contains("Ooops!", phone.WaitFor("OADClipNotConnectedPopup"));
+            phone.Tap("InfoPopupCancel");
+
+            Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).Result);
+            phone.Tap("Continue");
+            Assert.Contains("link to calibrate and sync", phone.WaitFor("OpenSetupOverlayPopup"));
+            phone.Tap("OpenSetup");
+            Assert.Contains("firmware updates", phone.WaitFor("MockedProfilePage"));
+            phone.Tap("SetupOverlayNext");
+            Assert.Contains("vibration intensity", phone.Show());
+            phone.Tap("SetupOverlayNext");
+            Assert.Contains("There you have it", phone.WaitFor("KpiFinishPage"));
+            phone.Tap("CONTINUE");
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
+        }
+    }
+}
+
+namespace QuataNia.Tests
+{
+    /// <summary>
+    /// One app per process: the phone tests run alone, not beside the clip tests either (they share the simulated clip).
+    /// </summary>
+    [CollectionDefinition("Phone", DisableParallelization = true)]
+    public class PhoneCollection
+    {
+    }
+}
