@@ -14,11 +14,18 @@ namespace QuataNia.Views
         {
             NavigationPage.SetHasNavigationBar(this, false);
             InitializeComponent();
+        }
 
-            // HintsList raises no change; the view model sets it just before the recommended list,
-            // which does, so the hints are read again then.
-            this.WhenAnyValue(x => x.ViewModel.RecommendedExercisesList)
-                .Subscribe(_ => BindableLayout.SetItemsSource(HintsView, ViewModel?.HintsList));
+        /// <summary>
+        /// HintsList raises no change; the view model sets it just before the recommended list,
+        /// which does, so the hints are read again then.
+        /// </summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            var viewModel = ViewModel;
+            viewModel?.WhenAnyValue(x => x.RecommendedExercisesList)
+                .Subscribe(_ => BindableLayout.SetItemsSource(HintsView, viewModel.HintsList));
         }
 
         private void OnFullScreenTapped(object sender, EventArgs e)
