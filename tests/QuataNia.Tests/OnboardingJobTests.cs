@@ -5,7 +5,6 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Threading;
 using Plugin.BLE.Simulation;
-using QuataNia.Backend;
 using QuataNia.Bluetooth;
 using QuataNia.Services.Interfaces;
 using QuataNia.Views.Profile;
@@ -23,16 +22,6 @@ namespace QuataNia.Tests
     [Collection("Phone")]
     public class OnboardingJobTests
     {
-        private static readonly Lazy<string> Backend = new Lazy<string>(() =>
-        {
-            var app = BackendServer.Create(new[] { "--port", "0" });
-            app.StartAsync().GetAwaiter().GetResult();
-            var url = app.Urls.First() + "/";
-            Environment.SetEnvironmentVariable("QUATANIA_API_URL", url);
-            Environment.SetEnvironmentVariable("QUATANIA_BASE_URL", url);
-            return url;
-        });
-
         private static readonly HttpClient Http = new HttpClient();
 
         /// <summary>
@@ -44,11 +33,10 @@ namespace QuataNia.Tests
             BluetoothConnector.Instance.Disconnect().Wait();
             SimulatedBle.Reset();
             PopupNavigation.Instance.PopAllAsync().Wait();
-            Http.PostAsJsonAsync(Backend.Value + "stand-in/accounts",
-                new { username = user, password = "secret1", onboarded = onboarded ? "true" : "false" }).Result.EnsureSuccessStatusCode();
-            var phone = Phone.Phone.Start();
+            TestApp.CreateAccount(user, "secret1", onboarded);
+            var phone = TestApp.Start();
             phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
-            return Phone.Phone.Start();
+            return TestApp.Start();
         }
 
         private static void ThroughBasics(Phone.Phone phone)
@@ -63,9 +51,9 @@ namespace QuataNia.Tests
 
         private static JsonElement OnboardingOnServer(string user)
         {
-            var token = Http.PostAsJsonAsync(Backend.Value + "wp-json/jwt-auth/v1/token", new { username = user, password = "secret1" })
+            var token = Http.PostAsJsonAsync(TestApp.BackendUrl + "wp-json/jwt-auth/v1/token", new { username = user, password = "secret1" })
                 .Result.Content.ReadFromJsonAsync<JsonElement>().Result.GetProperty("token").GetString();
-            var request = new HttpRequestMessage(HttpMethod.Get, Backend.Value + "user/me/onboarding");
+            var request = new HttpRequestMessage(HttpMethod.Get, TestApp.BackendUrl + "user/me/onboarding");
             request.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
             return Http.Send(request).Content.ReadFromJsonAsync<JsonElement>().Result;
         }
@@ -82,7 +70,7 @@ namespace QuataNia.Tests
             phone.Tap("ContinueWithoutClip");
             Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
 
-            Assert.Contains("(AppTabbedPage)", Phone.Phone.Start().WaitFor("(AppTabbedPage)"));
+            Assert.Contains("(AppTabbedPage)", TestApp.Start().WaitFor("(AppTabbedPage)"));
         }
 
         [Fact]
@@ -144,16 +132,5 @@ namespace QuataNia.Tests
             phone.Tap("CONTINUE");
             Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
         }
-    }
-}
-
-namespace QuataNia.Tests
-{
-    /// <summary>
-    /// One app per process: the phone tests run alone, not beside the clip tests either (they share the simulated clip).
-    /// </summary>
-    [CollectionDefinition("Phone", DisableParallelization = true)]
-    public class PhoneCollection
-    {
     }
 }
