@@ -164,8 +164,10 @@ namespace QuataNia.ViewModels
             IsPairing = true;
 
             var aborted = this.WhenAnyValue(x => x.IsPairing).Where(pairing => !pairing).Select(_ => (DeviceScanArgs)null);
-            var found = _connector.WhenDeviceFound.Take(1).Merge(aborted).Timeout(SearchTime, Observable.Return<DeviceScanArgs>(null)).FirstAsync().ToTask();
-            await _connector.StartScan();
+            var found = _connector.WhenDeviceFound.Take(1).Merge(aborted).Timeout(SearchTime, Observable.Return<DeviceScanArgs>(null))
+                .FirstAsync().ObserveOn(RxApp.MainThreadScheduler).ToTask();
+            // The scan runs until it is stopped: the first clip found ends the wait.
+            _ = _connector.StartScan();
             var clip = await found;
             await _connector.StopScan();
             if (clip == null || !IsPairing || !await _connector.ConnectToDevice(clip.DeviceId))
