@@ -25,12 +25,17 @@ namespace QuataNia.Tests
     {
         private const string Password = "secret1";
         private static readonly HttpClient Http = new HttpClient();
+        private static string clipOwner;
 
         /// <summary>
-        /// A new onboarded account, logged in, on the office tab; no clip connected or remembered.
+        /// A new onboarded account, logged in, on the office tab; no clip connected or remembered, and the clip
+        /// (the same one in every test) no longer registered to the account of an earlier test.
         /// </summary>
         private static Phone.Phone OfficeTab(string user)
         {
+            if (clipOwner != null)
+                Backend(clipOwner, HttpMethod.Post, $"user/me/device/{SimulatedBle.Clip.Id}/unregister");
+            clipOwner = user;
             BluetoothConnector.Instance.Disconnect().Wait();
             SimulatedBle.Reset();
             CrossSettings.Current.AddOrUpdateValue(PreferencesKeys.LastBleDevice, string.Empty);
