@@ -3,6 +3,8 @@ using System.Linq;
 using System.Reactive.Subjects;
 using Acr.UserDialogs;
 using Autofac;
+using QuataNia.Bluetooth;
+using QuataNia.Bluetooth.Interfaces;
 using QuataNia.Common;
 using QuataNia.Common.Enums;
 using QuataNia.Localization;
@@ -36,9 +38,34 @@ namespace QuataNia
 
             RegisterTypes(builder);
             builder.Build().UseAutofacDependencyResolver();
+            Splat.Locator.Current.GetService<IClipService>().Initialize();
 
-            Splat.Locator.Current.GetService<INavigationService>()
-                .Navigate<StartScreenPageViewModel>(setAsRootViewModel: true);
+            ShowFirstPage();
+        }
+
+        /// <summary>
+        /// The start screen until someone is logged in (checked locally), then the welcome page
+        /// until the onboarding is done, then the tabs on the office tab.
+        /// </summary>
+        private static void ShowFirstPage()
+        {
+            var navigationService = Splat.Locator.Current.GetService<INavigationService>();
+            var userManagement = Splat.Locator.Current.GetService<IUserManagement>();
+            if (!userManagement.IsLogged())
+            {
+                navigationService.Navigate<StartScreenPageViewModel>(setAsRootViewModel: true);
+            }
+            else if (!userManagement.IsOnboardingCompleted())
+            {
+                navigationService.Navigate<WelcomePageViewModel>(setAsRootViewModel: true);
+            }
+            else
+            {
+                var param = new NavigationParameters();
+                param.CreateTabs(typeof(OfficeCoachCardsPageViewModel), typeof(ExerciseOverviewPageViewModel));
+                param.SelectTab(typeof(OfficeCoachCardsPageViewModel));
+                navigationService.Navigate<AppTabbedPageViewModel>(param, setAsRootViewModel: true);
+            }
         }
 
         public string UserLanguage =>
@@ -55,8 +82,16 @@ namespace QuataNia
             builder.RegisterType<DeviceManager>().As<IDeviceManager>().SingleInstance();
             builder.RegisterType<ExerciseEventScheduler>().As<IExerciseEventScheduler>().SingleInstance();
             builder.RegisterType<NavigationService>().As<INavigationService>().SingleInstance();
+            builder.RegisterType<UserSecurityStore>().As<IUserSecurityStore>().SingleInstance();
+            builder.RegisterType<NetworkService>().As<INetworkService>().SingleInstance();
+            builder.RegisterType<UserManagement>().As<IUserManagement>().SingleInstance();
             builder.RegisterInstance(UserDialogs.Instance).As<IUserDialogs>();
             builder.RegisterInstance(PopupNavigation.Instance).As<IPopupNavigation>();
+            builder.RegisterInstance(BluetoothConnector.Instance).As<IConnector>();
+            builder.RegisterType<BleDataService>().As<IBleDataService>().SingleInstance();
+            builder.RegisterType<ClipService>().As<IClipService>().SingleInstance();
+            builder.RegisterType<InfrastructureMessageCommands>().As<IInfrastructureMessageCommands>().SingleInstance();
+            builder.RegisterType<InfrastructureMessageService>().As<IInfrastructureMessageService>().SingleInstance();
 
             // Each page is the view of its view model (IViewFor<T>); view models are made anew for each page.
             var assembly = typeof(App).Assembly;
