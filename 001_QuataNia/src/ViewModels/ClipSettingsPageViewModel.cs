@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
@@ -182,12 +183,13 @@ namespace QuataNia.ViewModels
 
             var firmware = await _clipService.CurrentClipFirmwareVersion.Where(v => !string.IsNullOrEmpty(v))
                 .Timeout(FirmwareWait, Observable.Return(string.Empty)).FirstAsync();
-            var status = await _networkService.RegisterDevice(clip.DeviceId, firmware);
-            if (status == RegisterDeviceServerStatus.RegisteredToOtherUser)
+            var status = await Registration(() => _networkService.RegisterDevice(clip.DeviceId, firmware));
+            if (status != RegisterDeviceServerStatus.Registered && status != RegisterDeviceServerStatus.AlreadyRegistered)
             {
                 await ForgetClip();
                 IsPairing = false;
-                await PopUpNavigationService.ShowPopUp(typeof(DeviceAlreadyRegisteredPopup));
+                if (status == RegisterDeviceServerStatus.RegisteredToOtherUser)
+                    await PopUpNavigationService.ShowPopUp(typeof(DeviceAlreadyRegisteredPopup));
                 return;
             }
 
@@ -232,13 +234,27 @@ namespace QuataNia.ViewModels
             var clipId = _connector.ConnectedDeviceId ?? CrossSettings.Current.GetValueOrDefault(DataKey.LastConnectedClipId, string.Empty);
             if (string.IsNullOrEmpty(clipId))
                 return;
-            var status = await _networkService.UnregisterDevice(clipId);
+            var status = await Registration(() => _networkService.UnregisterDevice(clipId));
             if (status == RegisterDeviceServerStatus.RegisteredToOtherUser)
-            {
                 await PopUpNavigationService.ShowPopUp(typeof(DeviceAlreadyRegisteredPopup));
-                return;
+            else if (status != null)
+                await ForgetClip();
+        }
+
+        /// <summary>
+        /// The backend's answer, or null (said in an alert) when it could not be asked.
+        /// </summary>
+        private async Task<RegisterDeviceServerStatus?> Registration(Func<Task<RegisterDeviceServerStatus>> call)
+        {
+            try
+            {
+                return await call();
             }
-            await ForgetClip();
+            catch (HttpRequestException)
+            {
+                await UserDialogs.AlertAsync(AppResources.NoInternetConnectionMessage);
+                return null;
+            }
         }
 
         private async Task ForgetClip()
