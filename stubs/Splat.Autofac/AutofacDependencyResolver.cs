@@ -1,6 +1,6 @@
 // Stand-in for the Splat.Autofac package: Splat's locator answered from an Autofac container. What the
 // container does not hold (ReactiveUI's own registrations, anything registered later) goes to a
-// mutable Splat resolver beside it; a service registered nowhere reads as null.
+// mutable Splat resolver beside it, which answers first; a service registered nowhere reads as null.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,9 +18,11 @@ namespace Splat.Autofac
             this.container = container;
         }
 
+        // As in Splat, what was registered last wins: a registration made after the container was built comes first.
         public object GetService(Type serviceType, string contract = null) =>
-            (contract == null ? container.ResolveOptional(serviceType) : container.TryResolveNamed(contract, serviceType, out var named) ? named : null)
-            ?? others.GetService(serviceType, contract);
+            others.HasRegistration(serviceType, contract) ? others.GetService(serviceType, contract)
+            : contract == null ? container.ResolveOptional(serviceType)
+            : container.TryResolveNamed(contract, serviceType, out var named) ? named : null;
 
         public IEnumerable<object> GetServices(Type serviceType, string contract = null)
         {
