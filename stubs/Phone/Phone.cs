@@ -34,6 +34,10 @@ namespace Phone
             var phone = new Phone();
             phone.OnUi(() =>
             {
+                // A new start is a new process: what was on the screen before is gone.
+                PopupNavigation.Instance.PopAllAsync(false);
+                foreach (var dialog in Dialogs.OpenDialogs.ToList())
+                    dialog.Dispose();
                 phone.Activity = (Activity)Activator.CreateInstance(launcher);
                 phone.Activity.PerformCreate(null);
                 phone.Activity.PerformStart();

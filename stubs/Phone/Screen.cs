@@ -43,7 +43,7 @@ namespace Phone
         /// <summary>Visible elements in drawing order, with their depth; item templates are expanded.</summary>
         public static IEnumerable<(Element Element, int Depth)> Walk(Element element, int depth = 0)
         {
-            if (element is VisualElement visual && !visual.IsVisible)
+            if (element == null || element is VisualElement visual && !visual.IsVisible)
                 yield break;
             yield return (element, depth);
             foreach (var child in Children(element))
@@ -58,7 +58,7 @@ namespace Phone
             switch (element)
             {
                 case TabbedPage tabs:
-                    return new Element[] { tabs.CurrentPage };
+                    return tabs.CurrentPage == null ? new Element[0] : new Element[] { tabs.CurrentPage };
                 case ListView list:
                     return ListCells(list);
                 case ItemsView items:

@@ -7,7 +7,7 @@ namespace QuataNia.Views
 {
     /// <summary>
     /// The popup that says the phone is offline. With cellular data disabled for the app it says
-    /// that there is no data connection. Try again closes it once the phone is back online.
+    /// that no internet connection is available. Try again closes it once the phone is back online.
     /// </summary>
     public partial class NoConnectionPage : Rg.Plugins.Popup.Pages.PopupPage
     {
@@ -17,8 +17,8 @@ namespace QuataNia.Views
         {
             InitializeComponent();
             this.connectionMonitor = connectionMonitor;
-            TitleLabel.Text = isCellularDisabled ? AppResources.NoDataConnectionText1 : AppResources.NoConnectionPopupTitle;
-            TextLabel.Text = isCellularDisabled ? AppResources.NoDataConnectionText2 : AppResources.NoConnectionPopupText;
+            TitleLabel.Text = isCellularDisabled ? AppResources.NoInternetConnectionMessage : AppResources.NoDataConnectionText1;
+            TextLabel.Text = AppResources.NoDataConnectionText2;
             TryAgainButton.Text = AppResources.TryAgain;
         }
 
