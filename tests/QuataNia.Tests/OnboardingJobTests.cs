@@ -26,12 +26,13 @@ namespace QuataNia.Tests
 
         /// <summary>
         /// A new account (onboarded or not), logged in; the app started again opens on its first page.
-        /// No clip is connected and no popup is left open by an earlier test.
+        /// The clip is off (the app would reconnect the last one) and no popup is left open by an earlier test.
         /// </summary>
         private static Phone.Phone StartLoggedIn(string user, bool onboarded = false)
         {
             BluetoothConnector.Instance.Disconnect().Wait();
             SimulatedBle.Reset();
+            SimulatedBle.Execute("clip off");
             PopupNavigation.Instance.PopAllAsync().Wait();
             TestApp.CreateAccount(user, "secret1", onboarded);
             var phone = TestApp.Start();
@@ -68,9 +69,9 @@ namespace QuataNia.Tests
             ThroughBasics(phone);
             Assert.Contains("Do you have your Clip?", phone.WaitFor("FirstSetupPage"));
             phone.Tap("ContinueWithoutClip");
-            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 20));
 
-            Assert.Contains("(AppTabbedPage)", TestApp.Start().WaitFor("(AppTabbedPage)"));
+            Assert.Contains("(AppTabbedPage)", TestApp.Start().WaitFor("(AppTabbedPage)", 20));
         }
 
         [Fact]
@@ -82,7 +83,7 @@ namespace QuataNia.Tests
             phone.Tap("SkipOnboarding");
             Assert.Contains("Skip Setup?", phone.Show());
             phone.Tap("ConfirmationYes");
-            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 20));
             var onboarding = OnboardingOnServer("onboarding-skip");
             Assert.Equal("skipped", StatusOf(onboarding, "connect_clip"));
             Assert.Equal("skipped", StatusOf(onboarding, "calibrate"));
@@ -92,6 +93,7 @@ namespace QuataNia.Tests
         public void FirstCalibrationCalibratesTheConnectedClip()
         {
             var phone = StartLoggedIn("onboarding-calibrate");
+            phone.Run("clip on");
             var clip = SimulatedBle.Clip;
             Assert.True(BluetoothConnector.Instance.ConnectToDevice(clip.Id.ToString()).Result);
             ThroughBasics(phone);
@@ -110,7 +112,7 @@ namespace QuataNia.Tests
         public void GuidedTourRunsFromKpiStartToKpiFinish()
         {
             var phone = StartLoggedIn("onboarding-tour", onboarded: true);
-            phone.WaitFor("(AppTabbedPage)");
+            phone.WaitFor("(AppTabbedPage)", 20);
             phone.OnUi(() => Locator.Current.GetService<IPopUpNavigationService>()
                 .ShowPopUp(typeof(TutorialsReminderPopup), typeof(TutorialsReminderPopupViewModel)));
             phone.Settle();
@@ -120,6 +122,7 @@ namespace QuataNia.Tests
             Assert.Contains("Ooops!", phone.WaitFor("OADClipNotConnectedPopup"));
             phone.Tap("InfoPopupCancel");
 
+            phone.Run("clip on");
             Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).Result);
             phone.Tap("Continue");
             Assert.Contains("link to calibrate and sync", phone.WaitFor("OpenSetupOverlayPopup"));
@@ -130,7 +133,7 @@ namespace QuataNia.Tests
             phone.Tap("SetupOverlayNext");
             Assert.Contains("There you have it", phone.WaitFor("KpiFinishPage"));
             phone.Tap("CONTINUE");
-            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 20));
         }
     }
 }

@@ -12,6 +12,7 @@ namespace QuataNia.Tests
         public void DescriptionsComeFromTheStoredCategoryOfTheOrderWithItsFirstModule()
         {
             var data = new TempStore();
+            Locator.SetLocator(new ModernDependencyResolver()); // not the container of an app a phone test started
             Locator.CurrentMutable.RegisterConstant<IDataService>(data);
             var realm = data.GetInstance();
             var start = new Category { Name = "Start", Order = 0 };
