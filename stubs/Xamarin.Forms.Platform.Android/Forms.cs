@@ -3,6 +3,7 @@
 // and registers every exported renderer, effect and dependency; LoadApplication makes the app the current one.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.OS;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
@@ -38,7 +39,18 @@ namespace Xamarin.Forms
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
+            RegisterDependencies();
             IsInitialized = true;
+        }
+
+        // DependencyService reads the [assembly: Dependency] attributes only once, on its first use; when that came
+        // before the app's assemblies were loaded, they are registered here.
+        private static void RegisterDependencies()
+        {
+            var register = typeof(DependencyService).GetMethods().Single(m => m.Name == nameof(DependencyService.Register) && m.GetGenericArguments().Length == 1 && m.GetParameters().Length == 0);
+            foreach (var assembly in Device.GetAssemblies())
+                foreach (var attribute in assembly.GetCustomAttributesData().Where(a => a.AttributeType == typeof(DependencyAttribute)))
+                    register.MakeGenericMethod((Type)attribute.ConstructorArguments[0].Value).Invoke(null, null);
         }
     }
 
