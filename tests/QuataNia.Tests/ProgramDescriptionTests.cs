@@ -12,6 +12,7 @@ namespace QuataNia.Tests
         public void DescriptionsComeFromTheStoredCategoryOfTheOrderWithItsFirstModule()
         {
             var data = new TempStore();
+            Locator.SetLocator(new ModernDependencyResolver()); // a phone test may have left the app's container
             Locator.CurrentMutable.RegisterConstant<IDataService>(data);
             var realm = data.GetInstance();
             var start = new Category { Name = "Start", Order = 0 };

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using QuataNia.Services.Impl;
+using Xunit;
+
+namespace QuataNia.Tests
+{
+    /// <summary>
+    /// Jobs 2 and 3 through the phone, with the backend stand-in in this process: log in, register
+    /// in the web view, and stay logged in over a restart.
+    /// </summary>
+    [Collection("Phone")]
+    public class LoginJobTests
+    {
+        private const string Password = "secret1";
+
+        [Fact]
+        public void LoginOpensWelcomeOrTabsAndAWrongPasswordStays()
+        {
+            var phone = LogIn(StartLoggedOut(), Account(onboarded: false), "wrong");
+            Assert.Contains("(LoginPage)", phone.WaitFor("#WrongLogin"));
+            Assert.Contains("#WrongLogin", phone.Show());
+
+            phone.Type("Password", Password);
+            phone.Tap("Login");
+            Assert.Contains("(WelcomePage)", phone.WaitFor("(WelcomePage)"));
+
+            phone = LogIn(StartLoggedOut(), Account(onboarded: true), Password);
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
+        }
+
+        [Fact]
+        public void RegisteringInTheWebViewLogsInAndOpensTheWelcomePage()
+        {
+            var phone = StartLoggedOut();
+            phone.WaitFor("#Register");
+            phone.Tap("Register");
+            Assert.Contains("/register?opened_from_app", phone.WaitFor("(WebViewPage)"));
+
+            // What the web view sends when the form is filled in; its redirect carries the token.
+            var email = $"rosa{Guid.NewGuid():N}@example.org";
+            using (var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
+            {
+                var answer = client.PostAsync(TestApp.BackendUrl + "en/register/", new FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "first_name", "Rosa" }, { "last_name", "Reg" }, { "email", email },
+                    { "password", Password }, { "terms", "yes" }
+                })).GetAwaiter().GetResult();
+                phone.Open(answer.Headers.Location.ToString());
+            }
+            Assert.Contains("(WelcomePage)", phone.WaitFor("(WelcomePage)"));
+        }
+
+        [Fact]
+        public void ALoggedInUserWhoRestartsLandsPastTheStartScreen()
+        {
+            var phone = LogIn(StartLoggedOut(), Account(onboarded: true), Password);
+            phone.WaitFor("(AppTabbedPage)");
+
+            Assert.Contains("(AppTabbedPage)", TestApp.Start().WaitFor("(AppTabbedPage)"));
+        }
+
+        /// <summary>
+        /// A new account, its user name an e-mail address; onboarded: every onboarding category done.
+        /// </summary>
+        internal static string Account(bool onboarded)
+        {
+            var user = $"user{Guid.NewGuid():N}@example.org";
+            TestApp.CreateAccount(user, Password, onboarded);
+            return user;
+        }
+
+        private static Phone.Phone StartLoggedOut()
+        {
+            new UserSecurityStore().DeleteAccountData();
+            return TestApp.Start();
+        }
+
+        private static Phone.Phone LogIn(Phone.Phone phone, string user, string password)
+        {
+            phone.WaitFor("#Login");
+            phone.Tap("Login");
+            phone.WaitFor("#Username");
+            phone.Type("Username", user);
+            phone.Type("Password", password);
+            phone.Tap("Login");
+            return phone;
+        }
+    }
+}
