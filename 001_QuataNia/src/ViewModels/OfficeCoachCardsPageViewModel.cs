@@ -52,8 +52,7 @@ namespace QuataNia.ViewModels
             BiofeedbackDetailsCommand = NavigateCommand<BiofeedbackDetailsViewModel>();
             GoToPostureDetailsCommand = UprightPeriodsDetailsCommand = LeanbacksDetailsCommand = NavigateCommand<UprightPhasesDetailsViewModel>();
             GoToMovementsDetailsCommand = NavigateCommand<NorbetiaDetailsViewModel>();
-            // The Setup hub (ProfilePage) and the clip settings page have no view models yet (issue 19): the gear and
-            // the clip picture only report the tap until then.
+            // The Setup hub (ProfilePage) has no view model yet (issue 19): the gear only reports the tap until then.
             GoToSettingsPage = ReactiveCommand.Create(() => CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.GearWheel));
             GoToClipSettingsCommand = ReactiveCommand.CreateFromObservable(() =>
             {

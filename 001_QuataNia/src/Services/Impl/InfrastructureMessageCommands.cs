@@ -24,7 +24,12 @@ namespace QuataNia.Services.Impl
         public InfrastructureMessageCommands(INavigationService navigationService, IPopUpNavigationService popUpNavigationService)
         {
             _navigationService = navigationService;
-            ConnectionPopupCallback = ReactiveCommand.Create<object>(_ => DoAction.OnNext(CoachMessagesId.None));
+            // The popups report to their opener, which closes them.
+            ConnectionPopupCallback = ReactiveCommand.CreateFromTask<object>(async _ =>
+            {
+                await popUpNavigationService.ClosePopUp();
+                DoAction.OnNext(CoachMessagesId.None);
+            });
             OpenCalibrationPopupCommand = ReactiveCommand.CreateFromTask(() =>
                 popUpNavigationService.ShowPopUp(typeof(CalibrationPopup), typeof(CalibrationPopupViewModel), null, ConnectionPopupCallback));
             OpenPageAction = OpenPage;

@@ -1,0 +1,116 @@
+using System;
+using System.Linq;
+using System.Reactive.Threading.Tasks;
+using System.Threading;
+using Plugin.BLE.Simulation;
+using Plugin.Settings;
+using QuataNia.Bluetooth;
+using QuataNia.Common.Enums;
+using QuataNia.ViewModels;
+using Sextant;
+using Splat;
+using Xunit;
+
+namespace QuataNia.Tests
+{
+    /// <summary>
+    /// The office tab through the phone, with the simulated clip connected.
+    /// </summary>
+    [Collection("Phone")]
+    public class OfficeTabTests
+    {
+        /// <summary>
+        /// The app started with the clip connected, and the main tabs opened on the office tab as the app opens
+        /// them for a logged-in user (App.ShowFirstPage, LoginPageViewModel).
+        /// </summary>
+        private static Phone.Phone OfficeTab(bool calibrated = true)
+        {
+            SimulatedBle.Reset();
+            CrossSettings.Current.AddOrUpdateValue(DataKey.IsClipCalibrationFirstTime, !calibrated);
+            var phone = TestApp.Start();
+            Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).GetAwaiter().GetResult());
+            phone.OnUi(() =>
+            {
+                var parameters = new NavigationParameters();
+                parameters.CreateTabs(typeof(OfficeCoachCardsPageViewModel), typeof(ExerciseOverviewPageViewModel));
+                parameters.SelectTab(typeof(OfficeCoachCardsPageViewModel));
+                return Locator.Current.GetService<INavigationService>().Navigate<AppTabbedPageViewModel>(parameters, setAsRootViewModel: true);
+            }).ToTask().GetAwaiter().GetResult();
+            Assert.Contains("tabs: *office", phone.WaitFor("tabs: *office"));
+            return phone;
+        }
+
+        private static void Until(Func<bool> condition)
+        {
+            for (var waited = 0; !condition(); waited += 50)
+            {
+                Assert.True(waited < 10000, "timed out");
+                Thread.Sleep(50);
+            }
+        }
+
+        [Fact]
+        public void TheOfficeTabShowsTheClipsCountsAsTheyChange()
+        {
+            var phone = OfficeTab();
+            phone.Run("clip posture left");
+            phone.Run("clip posture upright");
+            phone.Run("clip steps 1234");
+            var screen = phone.WaitFor("label \"1234\"");
+            Assert.Contains("label \"1 min\"", screen);
+            Assert.Contains("80%", screen);
+
+            phone.Run("clip steps 100");
+            phone.Run("clip posture leanback");
+            screen = phone.WaitFor("label \"1334\"");
+            Assert.Contains("label \"1 min\"", screen);
+        }
+
+        [Fact]
+        public void TheCoachAsksForCalibrationAndItsButtonOpensIt()
+        {
+            var phone = OfficeTab(calibrated: false);
+            var screen = phone.WaitFor("recalibrate your 8Sense Clip today");
+            Assert.Contains("#CoachButton", screen);
+
+            phone.Tap("CoachButton");
+            phone.WaitFor("#StartCalibration");
+            phone.Tap("StartCalibration");
+            Until(() => SimulatedBle.Clip.IsCalibrated);
+            // The popup closes by itself; the coach then says calibration is done.
+            Assert.Contains("simply wear the Clip tomorrow.\" #CoachMessage", phone.WaitFor("tabs: *office"));
+        }
+
+        [Fact]
+        public void TheBiofeedbackChoiceReachesTheClip()
+        {
+            var phone = OfficeTab();
+            phone.Toggle("BiofeedbackSwitch");
+            Until(() => SimulatedBle.Clip.BiofeedbackMode == 1);
+            phone.WaitFor("label \"Posture feedback\" #BiofeedbackMode");
+            phone.Tap("MotionFeedback");
+            Until(() => SimulatedBle.Clip.BiofeedbackMode == 2);
+            Assert.Contains("label \"Motion feedback\" #BiofeedbackMode", phone.WaitFor("label \"Motion feedback\" #BiofeedbackMode"));
+
+            phone.Toggle("BiofeedbackSwitch");
+            Until(() => SimulatedBle.Clip.BiofeedbackMode == 0);
+        }
+
+        [Fact]
+        public void AKpiCardOpensItsDetailsAndBackReturnsToTheOfficeTab()
+        {
+            var phone = OfficeTab();
+            phone.Tap("Effects");
+            Assert.Contains("monitors your movements", phone.WaitFor("monitors your movements"));
+
+            phone.Back();
+            phone.WaitFor("tabs: *office");
+            phone.Tap("exercises");
+            phone.WaitFor("tabs: office | *exercises");
+            phone.Back();
+            Assert.Contains("tabs: *office", phone.WaitFor("tabs: *office"));
+            phone.Back();
+            Assert.Contains("tabs: *office", phone.Show());
+        }
+    }
+}
