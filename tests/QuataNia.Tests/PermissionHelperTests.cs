@@ -42,6 +42,8 @@ namespace QuataNia.Tests
             public IDisposable Alert(string message, string title = null, string okText = null) => throw new NotSupportedException();
 
             public IDisposable ActionSheet(ActionSheetConfig config) => throw new NotSupportedException();
+
+            public Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null, CancellationToken? cancelToken = null) => throw new NotSupportedException();
         }
     }
 }

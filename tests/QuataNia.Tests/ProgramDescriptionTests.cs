@@ -12,6 +12,8 @@ namespace QuataNia.Tests
         public void DescriptionsComeFromTheStoredCategoryOfTheOrderWithItsFirstModule()
         {
             var data = new TempStore();
+            // A phone test before this one leaves the app's container as the locator.
+            Locator.SetLocator(new ModernDependencyResolver());
             Locator.CurrentMutable.RegisterConstant<IDataService>(data);
             var realm = data.GetInstance();
             var start = new Category { Name = "Start", Order = 0 };

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
@@ -18,7 +17,7 @@ namespace QuataNia.ViewModels
 {
     /// <summary>
     /// The exercises tab: favourites, the sensor exercises and the categories of compensatory
-    /// exercises, all from the stored exercise catalogue (downloaded once when none is stored).
+    /// exercises, all from the stored exercise catalogue, downloaded anew when the tab is made.
     /// </summary>
     public class ExerciseOverviewPageViewModel : BaseViewModel
     {
@@ -39,7 +38,6 @@ namespace QuataNia.ViewModels
 
         private readonly IDataService _dataService;
         private readonly INetworkService _networkService;
-        private readonly HashSet<ExerciseListItem> _watched = new HashSet<ExerciseListItem>();
         private bool _isClipConnected;
 
         [Reactive] public List<HabitVM> Favorites { get; set; }
@@ -63,20 +61,33 @@ namespace QuataNia.ViewModels
 
             NavigateToCategoryCommand = ReactiveCommand.CreateFromTask<HabitVM>(NavigateToCategory);
 
-            Observable.FromAsync(DownloadExercisesIfNoneStored)
+            // The stored catalogue shows at once and again when the downloaded one has replaced it.
+            ShowExercises();
+            Observable.FromAsync(_networkService.GetExerciseList)
                 .ObserveOn(RxApp.MainThreadScheduler)
                 .Subscribe(StoreAndShowExercises);
         }
 
-        private async Task<List<ExerciseListItem>> DownloadExercisesIfNoneStored() =>
-            _dataService.GetInstance().All<ExerciseListItem>().Any() ? null : await _networkService.GetExerciseList();
-
+        /// <summary>
+        /// Replaces the stored catalogue with the downloaded one (none when offline: the stored one
+        /// stays); the favourites are the user's and are kept.
+        /// </summary>
         private void StoreAndShowExercises(List<ExerciseListItem> downloaded)
         {
             if (downloaded != null)
             {
                 var realm = _dataService.GetInstance();
-                realm.Write(() => downloaded.ForEach(exercise => realm.Add(exercise, true)));
+                var favorites = realm.All<ExerciseListItem>().Where(x => x.IsFavorite).Select(x => x.Id).ToList();
+                realm.Write(() =>
+                {
+                    realm.RemoveAll<ChallengeHint>();
+                    realm.RemoveAll<ExerciseListItem>();
+                    foreach (var exercise in downloaded)
+                    {
+                        exercise.IsFavorite = favorites.Contains(exercise.Id);
+                        realm.Add(exercise);
+                    }
+                });
             }
             ShowExercises();
         }
@@ -84,12 +95,6 @@ namespace QuataNia.ViewModels
         private void ShowExercises()
         {
             var exercises = _dataService.GetInstance().All<ExerciseListItem>().ToList();
-            // A favourite toggled on any page changes the stored object, which refreshes the lists.
-            foreach (var exercise in exercises.Where(_watched.Add))
-            {
-                exercise.PropertyChanged += OnExerciseChanged;
-            }
-
             Favorites = exercises.Where(x => x.IsFavorite).Select(Tile).ToList();
             SensorExercises = exercises.Where(x => x.ExerciseType == SensorExerciseType).Select(Tile).ToList();
             CompensatoryCategories = exercises
@@ -114,14 +119,6 @@ namespace QuataNia.ViewModels
             ExerciseType = exercise.ExerciseType,
             ExercisePool = exercise.ExercisePool,
         };
-
-        private void OnExerciseChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName == nameof(ExerciseListItem.IsFavorite))
-            {
-                ShowExercises();
-            }
-        }
 
         /// <summary>
         /// Opens what a tile stands for: a sensor exercise (only with the clip connected, else the
@@ -168,8 +165,13 @@ namespace QuataNia.ViewModels
             }
         }
 
+        /// <summary>
+        /// The tabs are navigated to again when a page opened from them is left, so a favourite
+        /// toggled there shows.
+        /// </summary>
         public override IObservable<Unit> WhenNavigatedTo(INavigationParameters parameters)
         {
+            ShowExercises();
             CrossFirebaseAnalytics.Current.SetCurrentScreen(AnalyticsEventId.Exercise.ExercisePage,
                 nameof(ExerciseOverviewPageViewModel));
             return base.WhenNavigatedTo(parameters);
