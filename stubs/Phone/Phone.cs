@@ -74,7 +74,8 @@ namespace Phone
             var dialog = Dialogs.OpenDialogs.LastOrDefault();
             if (dialog != null)
                 return $"dialog \"{dialog.Title}\": {dialog.Message}\n" + string.Concat(dialog.Buttons.Select(b => $" button \"{b}\"\n"));
-            return Application.Current == null ? "(no app)\n" : Screen.Print(Top);
+            // No page yet while the app starts.
+            return Application.Current?.MainPage == null ? "(no app)\n" : Screen.Print(Top);
         });
 
         /// <summary>Waits until the screen shows the text, and returns the screen.</summary>

@@ -198,8 +198,9 @@ namespace QuataNia.ViewModels
             IsClipConnectedSucceed = true;
             await Task.Delay(1500);
             IsPairing = false;
+            // In the onboarding the connect step ends on its finish page.
             if (_isFirstConnectClip)
-                await NavigationService.GoBack().ToTask();
+                await NavigationService.Navigate<OverviewConnectFinishPageViewModel>().ToTask();
         }
 
         private void SetVibrationIntensity(string intensity)
