@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reactive;
 using Sextant;
 
 namespace QuataNia.ViewModels
@@ -11,6 +12,17 @@ namespace QuataNia.ViewModels
     public class BaseTabbedPageViewModel : BaseViewModel
     {
         public IList<BaseViewModel> TabViewModels { get; } = new List<BaseViewModel>();
+
+        /// <summary>
+        /// The parameters the tabbed page was opened with (CreateTabs, SelectTab, ...), kept for its page.
+        /// </summary>
+        public INavigationParameters Parameters { get; private set; }
+
+        public override IObservable<Unit> WhenNavigatingTo(INavigationParameters parameters)
+        {
+            Parameters = parameters;
+            return base.WhenNavigatingTo(parameters);
+        }
 
         /// <summary>
         /// Leaving the tabbed page leaves each of its tabs too.
