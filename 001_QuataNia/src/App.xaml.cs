@@ -90,6 +90,7 @@ namespace QuataNia
             builder.RegisterInstance(BluetoothConnector.Instance).As<IConnector>();
             builder.RegisterType<BleDataService>().As<IBleDataService>().SingleInstance();
             builder.RegisterType<ClipService>().As<IClipService>().SingleInstance();
+            builder.RegisterType<MediaFilesService>().As<IMediaFilesService>().SingleInstance();
             builder.RegisterType<InfrastructureMessageCommands>().As<IInfrastructureMessageCommands>().SingleInstance();
             builder.RegisterType<InfrastructureMessageService>().As<IInfrastructureMessageService>().SingleInstance();
 

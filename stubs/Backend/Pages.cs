@@ -1,5 +1,6 @@
 // Stand-in for the app's backend server: the website pages the app opens in its web view (register, lost
-// password, the legal pages a register form links to, a community post), in plain HTML.
+// password, the legal pages a register form links to, a community post), in plain HTML; and the user manual, a
+// one-page PDF.
 using System;
 using System.Linq;
 using System.Net;
@@ -37,6 +38,26 @@ namespace QuataNia.Backend
             "<form method=\"post\">" + Field("User name or email", "user_login") +
             "<p><button type=\"submit\" id=\"reset\">Get new password</button></p></form>" +
             $"<p><a href=\"{AppLogin}\" id=\"login\">Back to login</a></p>", status);
+
+        /// <summary>A one-page PDF saying "User manual", with its cross-reference table.</summary>
+        static byte[] Manual()
+        {
+            var objects = new[]
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Contents 4 0 R /Resources << /Font << /F1 5 0 R >> >> >>",
+                "<< /Length 42 >>\nstream\nBT /F1 24 Tf 72 760 Td (User manual) Tj ET\nendstream",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
+            };
+            var pdf = new System.Text.StringBuilder("%PDF-1.4\n");
+            var offsets = objects.Select((o, i) => { var at = pdf.Length; pdf.Append($"{i + 1} 0 obj\n{o}\nendobj\n"); return at; }).ToList();
+            var xref = pdf.Length;
+            pdf.Append($"xref\n0 {objects.Length + 1}\n0000000000 65535 f \n");
+            offsets.ForEach(o => pdf.Append($"{o:D10} 00000 n \n"));
+            pdf.Append($"trailer\n<< /Size {objects.Length + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
+            return System.Text.Encoding.ASCII.GetBytes(pdf.ToString());
+        }
 
         public static void Map(WebApplication app, Store store)
         {
@@ -78,6 +99,7 @@ namespace QuataNia.Backend
                 Html("Terms of use", "<p>The posture clip and this app give advice on posture; they are not a medical device.</p>"));
             app.MapGet("/{lang:alpha:length(2)}/consent-declaration", () =>
                 Html("Consent declaration", "<p>I agree that my posture and activity data are stored for my statistics and shown to the friends I choose.</p>"));
+            app.MapGet("/uploads/manual.pdf", () => Results.Bytes(Manual(), "application/pdf"));
             app.MapGet("/community/{id:int}", (int id) =>
             {
                 lock (store)

@@ -191,6 +191,7 @@ namespace Phone
                 case "wait": Settle((int)(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) * 1000)); return "";
                 case "net": Net(rest == "on"); return "";
                 case "notifications": return Notifications();
+                case "picture": Plugin.Media.CrossMedia.NextPicture = rest; return "";
             }
             var clip = OnUi(() => SimulatedBle.Execute(line.Trim()));
             Settle();

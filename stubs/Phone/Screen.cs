@@ -169,6 +169,7 @@ namespace Phone
                 case Label label: return label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                 case TextCell cell: return cell.Text;
                 case Entry entry: return entry.Placeholder;
+                case Picker picker: return picker.Title;
                 case Page page: return page.Title;
             }
             return null;

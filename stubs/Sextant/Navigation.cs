@@ -84,6 +84,8 @@ namespace Sextant
                 if (setAsRootViewModel || clearNavigation || View == null)
                 {
                     View = new NavigationPage(page);
+                    // A pop, by GoBack or by the back button, tells the pages and view models as a navigation does.
+                    View.Popped += (s, e) => Arrive(e.Page, new NavigationParameters());
                     Application.Current.MainPage = View;
                 }
                 else if (modal) await View.Navigation.PushModalAsync(page);
@@ -96,14 +98,17 @@ namespace Sextant
         {
             var leftPage = TopPage() ?? throw new InvalidOperationException("There is no page to go back from");
             var navigation = View.Navigation;
-            if (navigation.ModalStack.Count > 0) await navigation.PopModalAsync(animate);
+            if (navigation.ModalStack.Count > 0)
+            {
+                await navigation.PopModalAsync(animate);
+                await Arrive(leftPage, new NavigationParameters());
+            }
             else
             {
                 var count = Math.Min(steps ?? 1, navigation.NavigationStack.Count - 1);
                 for (var i = 1; i < count; i++) navigation.RemovePage(navigation.NavigationStack[navigation.NavigationStack.Count - 2]);
                 if (count > 0) await navigation.PopAsync(animate);
             }
-            await Arrive(leftPage, new NavigationParameters());
         });
 
         // The page left disappears and the page now on top appears (what the platform does; a second call is a no-op),

@@ -54,7 +54,7 @@ namespace QuataNia.ViewModels
             GoToMovementsDetailsCommand = NavigateCommand<NorbetiaDetailsViewModel>();
             // The Setup hub (ProfilePage) and the clip settings page have no view models yet (issue 19): the gear and
             // the clip picture only report the tap until then.
-            GoToSettingsPage = ReactiveCommand.Create(() => CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.GearWheel));
+            GoToSettingsPage = ReactiveCommand.CreateFromObservable(() => { CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.GearWheel); return NavigationService.Navigate<ProfilePageViewModel>(); });
             GoToClipSettingsCommand = ReactiveCommand.Create(() => CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.ClipPicture));
         }
 

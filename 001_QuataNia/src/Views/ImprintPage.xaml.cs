@@ -12,7 +12,7 @@ namespace QuataNia.Views
         public ImprintPage()
         {
             // Hide the standard bar so only the custom dark title bar in the XAML shows.
-            NavigationPage.SetHasNavigationBar(this, false);
+            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
             InitializeComponent();
         }
     }

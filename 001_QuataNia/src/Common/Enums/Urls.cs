@@ -115,7 +115,7 @@ namespace QuataNia.Common.Enums
 
         public static readonly string PrivacyPolicy = "https://vendor.example/legal/privacy.pdf";
 
-        public static readonly string UserManual = "https://vendor.example/uploads/manual.pdf";
+        public static readonly string UserManual = (System.Environment.GetEnvironmentVariable("QUATANIA_BASE_URL") ?? "https://vendor.example/") + "uploads/manual.pdf";
 
         public static readonly string Faq = "https://support.vendor.example/servicedesk/customer/portals";
 

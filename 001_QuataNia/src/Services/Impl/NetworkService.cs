@@ -135,6 +135,8 @@ namespace QuataNia.Services.Impl
 
         public Task<List<Exercis>> GetAllExercises(string token) => Call<List<Exercis>>(HttpMethod.Get, Urls.GetAllExercises, token: token);
 
+        public Task<List<ExerciseListItem>> GetExerciseList() => Call<List<ExerciseListItem>>(HttpMethod.Get, Urls.GetAllExercises);
+
         public Task<string> GetExercisesDataSize(string token) => Call<string>(HttpMethod.Get, Urls.GetAllExercises + "/size", token: token);
 
         #endregion
