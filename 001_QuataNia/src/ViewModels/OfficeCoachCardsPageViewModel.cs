@@ -52,10 +52,16 @@ namespace QuataNia.ViewModels
             BiofeedbackDetailsCommand = NavigateCommand<BiofeedbackDetailsViewModel>();
             GoToPostureDetailsCommand = UprightPeriodsDetailsCommand = LeanbacksDetailsCommand = NavigateCommand<UprightPhasesDetailsViewModel>();
             GoToMovementsDetailsCommand = NavigateCommand<NorbetiaDetailsViewModel>();
-            // The Setup hub (ProfilePage) and the clip settings page have no view models yet (issue 19): the gear and
-            // the clip picture only report the tap until then.
-            GoToSettingsPage = ReactiveCommand.CreateFromObservable(() => { CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.GearWheel); return NavigationService.Navigate<ProfilePageViewModel>(); });
-            GoToClipSettingsCommand = ReactiveCommand.Create(() => CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.ClipPicture));
+            GoToSettingsPage = ReactiveCommand.CreateFromObservable(() =>
+            {
+                CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.GearWheel);
+                return NavigationService.Navigate<ProfilePageViewModel>();
+            });
+            GoToClipSettingsCommand = ReactiveCommand.CreateFromObservable(() =>
+            {
+                CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.ClipPicture);
+                return NavigationService.Navigate<ClipSettingsPageViewModel>();
+            });
         }
 
         public AllKpiViewModel AllKpi { get; } = new AllKpiViewModel();
