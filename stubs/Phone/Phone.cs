@@ -125,9 +125,11 @@ namespace Phone
             }
         });
 
-        public void Pick(string target, string item) => OnTop(target, element =>
+        /// <summary>Picks in the picker with that AutomationId or title (a dialog picker's column is titled by its header).</summary>
+        public void Pick(string target, string item) => OnTop(null, _ =>
         {
-            var picker = element as Picker ?? throw new InvalidOperationException($"no picker: {target}");
+            var picker = Screen.Walk(Top).Select(w => w.Element).OfType<Picker>().FirstOrDefault(p => p.AutomationId == target || p.Title == target)
+                ?? throw new InvalidOperationException($"no picker: {target}");
             picker.SelectedIndex = picker.Items.IndexOf(item);
         });
 

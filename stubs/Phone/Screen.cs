@@ -125,7 +125,7 @@ namespace Phone
                 case CheckBox check:
                     return $"checkbox{id} {(check.IsChecked ? "on" : "off")}{off}";
                 case Picker picker:
-                    return $"picker{id} \"{picker.SelectedItem}\" of [{string.Join(", ", picker.Items)}]{off}";
+                    return $"picker{id} \"{(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : null)}\" of [{string.Join(", ", picker.Items)}]{off}";
                 case DatePicker date:
                     return $"date{id} {date.Date:yyyy-MM-dd}{off}";
                 case WebView web:
@@ -169,7 +169,6 @@ namespace Phone
                 case Label label: return label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
                 case TextCell cell: return cell.Text;
                 case Entry entry: return entry.Placeholder;
-                case Picker picker: return picker.Title;
                 case Page page: return page.Title;
             }
             return null;

@@ -48,13 +48,13 @@ namespace QuataNia.ViewModels
             _pushNotificationsItem = Item("PushNotifications", "notifications.svg", null, TogglePushNotifications);
             ShowPushNotificationsState();
 
-            // Clip settings ([clip settings]), Updates ([firmware]), Tutorials ([onboarding]) and Privacy ([community])
+            // Updates ([firmware]), Tutorials ([onboarding]) and Privacy ([community])
             // get their action with their pages' view models.
             MenuList = new List<ProfileMenuItem>
             {
                 Item("ProfileMenuItem", "profile.svg", AppResources.ProfilePageMenuItem, NavigateTo<UserProfilePageViewModel>),
                 Item("MembershipMenuItem", "membership.svg", AppResources.UserMembership, NavigateTo<UserMembershipPageViewModel>),
-                Item("ClipSettingsMenuItem", "clip.svg", AppResources.ClipSettingsTitle, null),
+                Item("ClipSettingsMenuItem", "clip.svg", AppResources.ClipSettingsTitle, NavigateTo<ClipSettingsPageViewModel>),
                 Item("UpdatesMenuItem", "updates.svg", AppResources.Updates, null),
                 Item("LEDLightsMenuItem", "led.svg", AppResources.LEDLightsTitle, NavigateTo<LEDLightsPageViewModel>),
                 Item("TutorialsMenuItem", "tutorials.svg", AppResources.Tutorials, null),

@@ -103,6 +103,8 @@ namespace QuataNia.Services.Impl
         {
             var form = new MultipartFormDataContent { { new ByteArrayContent(imageArray), "file", "profile_picture.jpg" } };
             Keep(await _networkService.UploadUserProfilePicture(form));
+            // The new picture is kept locally too, so the profile shows it (and offers to delete it).
+            await GetProfilePicture();
         }
 
         public async Task DeleteProfilePicture() => Keep(await _networkService.DeleteProfilePicture());

@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using QuataNia.Services.Impl;
+using QuataNia.Services.Interfaces;
+using Splat;
+using Xunit;
+
+namespace QuataNia.Tests
+{
+    /// <summary>
+    /// Jobs 15 and 29-32 through the phone: the Setup hub behind the office tab's gear and its pages.
+    /// </summary>
+    [Collection("Phone")]
+    public class SetupJobTests
+    {
+        private const string Password = "secret1";
+
+        [Fact]
+        public void EditedProfileReachesTheBackendOnLeavingAndShowsAfterARestart_APictureIsUploadedAndDeleted()
+        {
+            var user = Account();
+            var phone = OpenSetup(LogIn(user));
+            phone.Tap("ProfileMenuItem");
+            phone.WaitFor("(UserProfilePage)");
+            phone.Pick("WeightPicker", "82");
+            phone.Pick("CountryPicker", "Austria");
+            phone.Back();
+            var profile = Until(user, p => (int?)p["weight"] == 82);
+            Assert.Equal("at", (string)profile["country"]);
+
+            var picture = Path.Combine(Path.GetTempPath(), $"face{Guid.NewGuid():N}.png");
+            File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
+            phone.Run("picture " + picture);
+            phone.Tap("ProfileMenuItem");
+            phone.WaitFor("(UserProfilePage)");
+            phone.Tap("ProfilePicture");
+            phone.WaitFor("Take photo");
+            phone.Tap("Take photo");
+            Until(user, p => !string.IsNullOrEmpty((string)p["profile_picture"]));
+            phone.Back();
+            phone.Tap("ProfileMenuItem");
+            phone.WaitFor("(UserProfilePage)");
+            phone.Tap("ProfilePicture");
+            phone.WaitFor("Delete profile picture");
+            phone.Tap("Delete profile picture");
+            Until(user, p => string.IsNullOrEmpty((string)p["profile_picture"]));
+
+            phone = OpenSetup(TestApp.Start());
+            phone.Tap("ProfileMenuItem");
+            var screen = phone.WaitFor("(UserProfilePage)");
+            Assert.Contains("#WeightPicker \"82\"", screen);
+            Assert.Contains("#CountryPicker \"Austria\"", screen);
+        }
+
+        [Fact]
+        public void MembershipShowsTheAccountsPackageAndPeriod()
+        {
+            var user = Account();
+            var phone = OpenSetup(LogIn(user));
+            phone.Tap("MembershipMenuItem");
+            var profile = Profile(user);
+            var screen = phone.WaitFor((string)profile["package"]);
+            Assert.Contains(DateTimeOffset.Parse((string)profile["period_start"]).LocalDateTime.ToString("d"), screen);
+            Assert.Contains(DateTimeOffset.Parse((string)profile["period_end"]).LocalDateTime.ToString("d"), screen);
+        }
+
+        [Fact]
+        public void AboutShowsTheVersion_ImprintAndUserManualOpen()
+        {
+            var phone = OpenSetup(LogIn(Account()));
+            var info = phone.OnUi(() => Locator.Current.GetService<IApplicationInfo>());
+            phone.Tap("AboutMenuItem");
+            Assert.Contains($"{info.GetAppVersion()} ({info.GetAppBuildNumber()})", phone.WaitFor("(AboutPage)"));
+            phone.Back();
+            phone.Tap("ImprintMenuItem");
+            Assert.Contains("#ImprintText", phone.WaitFor("(ImprintPage)"));
+            phone.Back();
+            phone.Tap("UserManualMenuItem");
+            phone.WaitFor("(UserManualWebViewPage)");
+            var manual = phone.OnUi(() => ((ViewModels.UserManualWebViewPageViewModel)TopPage().BindingContext).Url);
+            Assert.StartsWith("%PDF", File.ReadAllText(manual));
+        }
+
+        [Fact]
+        public void TheLedGuideExplainsAPickedColourAndPattern()
+        {
+            var phone = OpenSetup(LogIn(Account()));
+            phone.Tap("LEDLightsMenuItem");
+            phone.WaitFor("(LEDLightsPage)");
+            phone.Tap("OpenLEDLights");
+            phone.Pick("Colour", "Orange");
+            phone.Pick("Pattern", "Flashing");
+            phone.Tap("OK");
+            var screen = phone.WaitFor("needs to be recharged");
+            Assert.Contains("Battery low", screen);
+        }
+
+        [Fact]
+        public void LogOutAsksThenReturnsToTheStartScreenAndStaysLoggedOut()
+        {
+            var phone = OpenSetup(LogIn(Account()));
+            phone.Tap("LogOutMenuItem");
+            Assert.Contains("Logout?", phone.Show());
+            phone.Tap("Yes");
+            Assert.Contains("(StartScreenPage)", phone.WaitFor("(StartScreenPage)"));
+            Assert.Contains("(StartScreenPage)", TestApp.Start().WaitFor("(StartScreenPage)"));
+        }
+
+        private static string Account()
+        {
+            var user = $"setup{Guid.NewGuid():N}@example.org";
+            TestApp.CreateAccount(user, Password, onboarded: true);
+            return user;
+        }
+
+        private static Phone.Phone LogIn(string user)
+        {
+            new UserSecurityStore().DeleteAccountData();
+            var phone = TestApp.Start();
+            phone.Net(true);
+            phone.WaitFor("#Login");
+            phone.Tap("Login");
+            phone.WaitFor("#Username");
+            phone.Type("Username", user);
+            phone.Type("Password", Password);
+            phone.Tap("Login");
+            return phone;
+        }
+
+        /// <summary>The gear in the office tab's header opens the Setup hub.</summary>
+        private static Phone.Phone OpenSetup(Phone.Phone phone)
+        {
+            Assert.Contains("#SetupWheelButton", phone.WaitFor("#SetupWheelButton", 20));
+            phone.Tap("SetupWheelButton");
+            phone.WaitFor("(ProfilePage)");
+            return phone;
+        }
+
+        private static Xamarin.Forms.Page TopPage() =>
+            global::Phone.Screen.TopPage(Xamarin.Forms.Application.Current, Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack);
+
+        /// <summary>The account's profile as the backend holds it.</summary>
+        private static JsonObject Profile(string user)
+        {
+            using var http = new HttpClient();
+            var login = $"{{\"username\":\"{user}\",\"password\":\"{Password}\"}}";
+            var answer = http.PostAsync(TestApp.BackendUrl + "wp-json/jwt-auth/v1/token", new StringContent(login, Encoding.UTF8, "application/json"))
+                .GetAwaiter().GetResult().Content.ReadAsStringAsync().GetAwaiter().GetResult();
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)JsonNode.Parse(answer)["token"]);
+            return JsonNode.Parse(http.GetStringAsync(TestApp.BackendUrl + "user/me").GetAwaiter().GetResult()).AsObject();
+        }
+
+        private static JsonObject Until(string user, Func<JsonObject, bool> stored)
+        {
+            var until = DateTime.UtcNow.AddSeconds(10);
+            var profile = Profile(user);
+            while (!stored(profile) && DateTime.UtcNow < until)
+            {
+                Thread.Sleep(200);
+                profile = Profile(user);
+            }
+            Assert.True(stored(profile), profile.ToJsonString());
+            return profile;
+        }
+    }
+}
