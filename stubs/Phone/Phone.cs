@@ -78,7 +78,8 @@ namespace Phone
             var dialog = Dialogs.OpenDialogs.LastOrDefault();
             if (dialog != null)
                 return $"dialog \"{dialog.Title}\": {dialog.Message}\n" + string.Concat(dialog.Buttons.Select(b => $" button \"{b}\"\n"));
-            return Application.Current == null ? "(no app)\n" : Screen.Print(Top);
+            // No page yet while the app starts.
+            return Application.Current?.MainPage == null ? "(no app)\n" : Screen.Print(Top);
         });
 
         /// <summary>Waits until the screen shows the text, and returns the screen.</summary>
@@ -129,9 +130,11 @@ namespace Phone
             }
         });
 
-        public void Pick(string target, string item) => OnTop(target, element =>
+        /// <summary>Picks in the picker with that AutomationId or title (a dialog picker's column is titled by its header).</summary>
+        public void Pick(string target, string item) => OnTop(null, _ =>
         {
-            var picker = element as Picker ?? throw new InvalidOperationException($"no picker: {target}");
+            var picker = Screen.Walk(Top).Select(w => w.Element).OfType<Picker>().FirstOrDefault(p => p.AutomationId == target || p.Title == target)
+                ?? throw new InvalidOperationException($"no picker: {target}");
             picker.SelectedIndex = picker.Items.IndexOf(item);
         });
 
@@ -195,6 +198,7 @@ namespace Phone
                 case "wait": Settle((int)(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) * 1000)); return "";
                 case "net": Net(rest == "on"); return "";
                 case "notifications": return Notifications();
+                case "picture": Plugin.Media.CrossMedia.NextPicture = rest; return "";
             }
             var clip = OnUi(() => SimulatedBle.Execute(line.Trim()));
             Settle();

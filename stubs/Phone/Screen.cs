@@ -125,7 +125,7 @@ namespace Phone
                 case CheckBox check:
                     return $"checkbox{id} {(check.IsChecked ? "on" : "off")}{off}";
                 case Picker picker:
-                    return $"picker{id} \"{picker.SelectedItem}\" of [{string.Join(", ", picker.Items)}]{off}";
+                    return $"picker{id} \"{(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : null)}\" of [{string.Join(", ", picker.Items)}]{off}";
                 case DatePicker date:
                     return $"date{id} {date.Date:yyyy-MM-dd}{off}";
                 case WebView web:

@@ -52,8 +52,11 @@ namespace QuataNia.ViewModels
             BiofeedbackDetailsCommand = NavigateCommand<BiofeedbackDetailsViewModel>();
             GoToPostureDetailsCommand = UprightPeriodsDetailsCommand = LeanbacksDetailsCommand = NavigateCommand<UprightPhasesDetailsViewModel>();
             GoToMovementsDetailsCommand = NavigateCommand<NorbetiaDetailsViewModel>();
-            // The Setup hub (ProfilePage) has no view model yet (issue 19): the gear only reports the tap until then.
-            GoToSettingsPage = ReactiveCommand.Create(() => CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.GearWheel));
+            GoToSettingsPage = ReactiveCommand.CreateFromObservable(() =>
+            {
+                CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.GearWheel);
+                return NavigationService.Navigate<ProfilePageViewModel>();
+            });
             GoToClipSettingsCommand = ReactiveCommand.CreateFromObservable(() =>
             {
                 CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.ClipPicture);
