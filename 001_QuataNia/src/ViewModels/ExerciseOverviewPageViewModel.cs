@@ -152,7 +152,6 @@ namespace QuataNia.ViewModels
                 return;
             }
 
-            // leaningForwardChallenge opens LeaningForwardChallengePageViewModel once it is written.
             switch (id)
             {
                 case "postureChallenge":
@@ -161,6 +160,9 @@ namespace QuataNia.ViewModels
                     break;
                 case "backMobilisationChallenge":
                     await NavigationService.Navigate<StretchingChallengePageViewModel>();
+                    break;
+                case "leaningForwardChallenge":
+                    await NavigationService.Navigate<LeaningForwardChallengePageViewModel>();
                     break;
                 case "backwardStretchingChallengeCard":
                     await NavigationService.Navigate<BackwardStretchingChallengePageViewModel>();

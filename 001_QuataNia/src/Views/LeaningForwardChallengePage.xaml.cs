@@ -1,5 +1,8 @@
 using QuataNia.Controls;
+using System;
 using QuataNia.Enums;
+using QuataNia.Enums.Cards;
+using QuataNia.Resx;
 using QuataNia.Localization;
 using QuataNia.ViewModels;
 using FFImageLoading.Svg.Forms;
@@ -14,6 +17,20 @@ namespace QuataNia.Views
 {
     public partial class LeaningForwardChallengePage : BasePage<LeaningForwardChallengePageViewModel>
     {
+        public LeaningForwardChallengePage()
+        {
+            InitializeComponent();
+            var follower = new ExerciseFollower(this, ChallengeView, FinalView, NavBarCountdownProgressBar, FinalResultLabel,
+                ExerciseFollower.BendTilt, AppResources.BackMobilisationLeanForwardFinishText,
+                new ExerciseTarget(AppResources.BackMobilisationLeanForward, "movements_dark.svg", card => card.UprightChallengePositionY > 0, RightFinishedIcon, RightNotFinishedIcon));
+            this.WhenActivated(disposables => follower.Follow(
+                    this.WhenAnyValue(x => x.ViewModel.IsLeaningForwardChallengeCalibrated), () => ViewModel.Model,
+                    () => ViewModel.CountdownTime, (left, share) => (ViewModel.CountdownTime, ViewModel.NavBarCountdownProgress) = (left, share),
+                    () => ViewModel.LeaningForwardChallengeCommand.Execute(ChallengeCommandType.finished).Subscribe(),
+                    () => ViewModel.FinishLeaningForwardChallenge())
+                .DisposeWith(disposables));
+        }
+
         /// <summary>
         /// Builds the page in code instead of XAML; OnPlatform font is needed because Android takes
         /// a file#family path while iOS takes the family name.

@@ -1,9 +1,14 @@
 using QuataNia.Controls;
+using System;
+using System.Reactive.Disposables;
 using QuataNia.Enums;
+using QuataNia.Enums.Cards;
+using QuataNia.Resx;
 using QuataNia.Localization;
 using QuataNia.ViewModels;
 using FFImageLoading.Svg.Forms;
 using FFImageLoading.Transformations;
+using ReactiveUI;
 using Syncfusion.XForms.Border;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -16,6 +21,16 @@ namespace QuataNia.Views
         public StretchingChallengePage()
         {
             InitializeComponent();
+            var follower = new ExerciseFollower(this, ChallengeView, FinalView, NavBarCountdownProgressBar, FinalResultLabel,
+                ExerciseFollower.SideTilt, AppResources.BackMobilisationFinishText,
+                new ExerciseTarget(AppResources.BackMobilisationStretchRight, "iconfrontalrechts3.svg", card => card.UprightChallengePositionX > 0, RightFinishedIcon, RightNotFinishedIcon),
+                new ExerciseTarget(AppResources.BackMobilisationStretchLeft, "iconfrontallinks3.svg", card => card.UprightChallengePositionX < 0, LeftFinishedIcon, LeftNotFinishedIcon));
+            this.WhenActivated(disposables => follower.Follow(
+                    this.WhenAnyValue(x => x.ViewModel.IsBackMobilisationChallengeCalibrated), () => ViewModel.Model,
+                    () => ViewModel.CountdownTime, (left, share) => (ViewModel.CountdownTime, ViewModel.NavBarCountdownProgress) = (left, share),
+                    () => ViewModel.BackMobilisationChallengeCommand.Execute(ChallengeCommandType.finished).Subscribe(),
+                    () => ViewModel.FinishBackMobilisationChallenge())
+                .DisposeWith(disposables));
         }
 
         /// <summary>
@@ -488,7 +503,7 @@ namespace QuataNia.Views
             var hintsList = new CollectionView();
             hintsList.SetBinding(ItemsView.ItemsSourceProperty, "HintsList");
             Grid.SetRow(hintsList, 1);
-            var hintTemplateLoader = new HintTemplateLoader();
+            var hintTemplateLoader = new HintsTemplateLoader();
             hintTemplateLoader.root = this;
             hintsList.ItemTemplate = new DataTemplate(hintTemplateLoader.LoadDataTemplate);
             HintsArea.Children.Add(hintsList);
