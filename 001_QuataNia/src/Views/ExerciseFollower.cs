@@ -108,33 +108,37 @@ namespace QuataNia.Views
                 .Subscribe(_ => Device.BeginInvokeOnMainThread(() =>
                 {
                     if (!run.IsDisposed)
-                        Start(run, card(), countdown(), showCountdown, finished);
+                        Start(run, card(), countdown, showCountdown, finished);
                 }))
                 .DisposeWith(run);
             Disposable.Create(() => _isRunning = false).DisposeWith(run);
             return run;
         }
 
-        private void Start(CompositeDisposable run, OfficeCoachCard card, TimeSpan total, Action<TimeSpan, float> showCountdown, Action finished)
+        private void Start(CompositeDisposable run, OfficeCoachCard card, Func<TimeSpan> countdown, Action<TimeSpan, float> showCountdown, Action finished)
         {
             _isRunning = true;
             _page.IsCalibrationFinished = true;
             _progressBar.IsVisible = true;
-            OnPosition(card, finished);
             if (card != null)
             {
-                // The clip's notification sets several properties of the card in turn: it is read once they are set.
+                // The card keeps the last run's values until the view model starts the stream, which resets it: only
+                // changes count. The clip's notification sets several properties in turn: it is read once they are set.
                 Observable.FromEventPattern(card, nameof(card.PropertyChanged))
                     .Throttle(TimeSpan.FromMilliseconds(100))
                     .Subscribe(_ => Device.BeginInvokeOnMainThread(() => OnPosition(card, finished)))
                     .DisposeWith(run);
             }
 
-            var left = total;
+            // The view model sets the exercise time just after the calibrated flag: it is read on the first tick.
+            var total = TimeSpan.Zero;
+            var left = TimeSpan.Zero;
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
                 if (!_isRunning)
                     return false;
+                if (total == TimeSpan.Zero)
+                    left = total = countdown();
                 left = left > TimeSpan.FromSeconds(1) ? left - TimeSpan.FromSeconds(1) : TimeSpan.Zero;
                 showCountdown(left, total > TimeSpan.Zero ? (float)(left.TotalSeconds / total.TotalSeconds) : 0);
                 if (left == TimeSpan.Zero)

@@ -1,0 +1,120 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Plugin.BLE.Simulation;
+using QuataNia.Bluetooth;
+using QuataNia.Services.Interfaces;
+using Rg.Plugins.Popup.Services;
+using Splat;
+using Xunit;
+
+namespace QuataNia.Tests
+{
+    /// <summary>
+    /// The sensor exercises through the phone with the simulated clip: opened from the exercises tab of an
+    /// onboarded account with the clip connected, each calibrates the clip, follows the posture the console
+    /// gives the clip and ends with its result.
+    /// </summary>
+    [Collection("Phone")]
+    public class ChallengeJobTests
+    {
+        private static Phone.Phone ExercisesTab(string user)
+        {
+            BluetoothConnector.Instance.Disconnect().Wait();
+            SimulatedBle.Reset();
+            PopupNavigation.Instance.PopAllAsync().Wait();
+            TestApp.CreateAccount(user, "secret1", onboarded: true);
+            var phone = TestApp.Start();
+            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
+            phone = TestApp.Start();
+            phone.WaitFor("(AppTabbedPage)");
+            Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).Result);
+            phone.Tap("exercises");
+            phone.WaitFor("Backward stretching");
+            return phone;
+        }
+
+        private static void Until(Func<bool> condition, int seconds = 5)
+        {
+            for (var until = DateTime.UtcNow.AddSeconds(seconds); !condition(); Thread.Sleep(50))
+                Assert.True(DateTime.UtcNow < until, "timed out");
+        }
+
+        private static bool ClipGot(string hex, int since = 0) => SimulatedBle.Clip.Received.Skip(since).Any(w => w.Hex == hex);
+
+        /// <summary>
+        /// Opens the exercise: the clip is told at once to keep its notifications quiet (100C01) and, after the
+        /// calibration countdown, is calibrated (000A00) before the coach names the first position.
+        /// </summary>
+        private static string Start(Phone.Phone phone, string exercise, string page, string firstStep)
+        {
+            var since = SimulatedBle.Clip.Received.Count;
+            phone.Tap(exercise);
+            Assert.Contains("Countdown for the calibration", phone.WaitFor(page));
+            Until(() => ClipGot("100C01", since));
+            var screen = phone.WaitFor(firstStep, 12);
+            Assert.True(ClipGot("000A00", since));
+            return screen;
+        }
+
+        private static void LeaveFromResult(Phone.Phone phone)
+        {
+            phone.Tap("CheckMarkIcon");
+            Assert.DoesNotContain("ChallengePage)", phone.WaitFor("(AppTabbedPage)"));
+        }
+
+        [Fact]
+        public void UprightChallengeFollowsThePostureToItsResultAndStopsWhenTheClipIsGone()
+        {
+            var phone = ExercisesTab("challenge-upright");
+            phone.Tap("Upright challenge");
+            Assert.Contains("(UprightChallengePage)", phone.WaitFor("0:03"));
+            var screen = phone.WaitFor("#UprightLabel", 12);
+            Assert.Contains("Keep straight", screen);
+            Assert.True(ClipGot("100C01") && ClipGot("000A00"));
+
+            phone.Run("clip posture leanback");
+            Until(() => !phone.Show().Contains("#UprightLabel"));
+            phone.Run("clip posture upright");
+            screen = phone.WaitFor("#TrophyIcon", 70);
+            Assert.Contains("Feedback sequence completed", screen);
+            Assert.Matches(@"Upright: [1-9]\d* s", screen);
+            LeaveFromResult(phone);
+
+            phone.Tap("Upright challenge");
+            phone.WaitFor("(UprightChallengePage)");
+            phone.Run("clip off");
+            Assert.DoesNotContain("(UprightChallengePage)", phone.WaitFor("(AppTabbedPage)"));
+        }
+
+        [Fact]
+        public void LateralStretchMarksBothSidesDone()
+        {
+            var phone = ExercisesTab("challenge-stretch");
+            Assert.Contains("#LeftSideNotFinishedIcon", Start(phone, "Back mobilisation", "(StretchingChallengePage)", "Lean to the right"));
+            phone.Run("clip posture right");
+            var screen = phone.WaitFor("Lean to the left");
+            Assert.Contains("#LeftSideNotFinishedIcon", screen);
+            phone.Run("clip posture left");
+            screen = phone.WaitFor("#TrophyIcon");
+            Assert.Contains("Challenge complete!", screen);
+            Assert.Contains("Done: 3 * 2", screen);
+            LeaveFromResult(phone);
+        }
+
+        [Theory]
+        [InlineData("Forward bend", "(LeaningForwardChallengePage)", "Bend over forward", "forward", "Challenge complete!")]
+        [InlineData("Backward stretching", "(BackwardStretchingChallengePage)", "Lean back", "backward", "Challenge completed.")]
+        public void BendReachesItsResultOnceHeld(string exercise, string page, string firstStep, string posture, string result)
+        {
+            var phone = ExercisesTab("challenge-" + posture);
+            Start(phone, exercise, page, firstStep);
+            phone.Run("clip posture " + posture);
+            Assert.Contains("Hold that position", phone.WaitFor("Hold that position"));
+            var screen = phone.WaitFor("#TrophyIcon");
+            Assert.Contains(result, screen);
+            Assert.Contains("Done: 3 * 1", screen);
+            LeaveFromResult(phone);
+        }
+    }
+}
