@@ -120,6 +120,7 @@ namespace QuataNia.Views
             _isRunning = true;
             _page.IsCalibrationFinished = true;
             _progressBar.IsVisible = true;
+            Show(_targets[0].Instruction, _targets[0].Icon);
             if (card != null)
             {
                 // The card keeps the last run's values until the view model starts the stream, which resets it: only
