@@ -52,7 +52,7 @@ namespace QuataNia.Tests
             phone.Tap(exercise);
             Assert.Contains("Countdown for the calibration", phone.WaitFor(page));
             Until(() => ClipGot("100C01", since));
-            var screen = phone.WaitFor(firstStep, 12);
+            var screen = phone.WaitFor($"\"{firstStep}\" #InstructionTextLabel", 12);
             Assert.True(ClipGot("000A00", since));
             return screen;
         }
