@@ -149,7 +149,6 @@ namespace QuataNia.ViewModels
                 return;
             }
 
-            // leaningForwardChallenge opens LeaningForwardChallengePageViewModel once it is written.
             switch (id)
             {
                 case "postureChallenge":
@@ -158,6 +157,9 @@ namespace QuataNia.ViewModels
                     break;
                 case "backMobilisationChallenge":
                     await NavigationService.Navigate<StretchingChallengePageViewModel>();
+                    break;
+                case "leaningForwardChallenge":
+                    await NavigationService.Navigate<LeaningForwardChallengePageViewModel>();
                     break;
                 case "backwardStretchingChallengeCard":
                     await NavigationService.Navigate<BackwardStretchingChallengePageViewModel>();
