@@ -58,7 +58,7 @@ namespace QuataNia.Tests
         /// <summary>
         /// An onboarded user's login opens the tabs, and so does the app started again.
         /// </summary>
-        [Fact(Skip = "In about half the full runs the login's navigation to AppTabbedPage fails (LoginPageViewModel swallows the error) and the login page stays; alone it passes")]
+        [Fact]
         public void AnOnboardedUserLogsInToTheTabsAndARestartLandsThereAgain()
         {
             var phone = LogIn(StartLoggedOut(), Account(onboarded: true), Password);
