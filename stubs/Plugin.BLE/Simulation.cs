@@ -49,7 +49,8 @@ namespace Plugin.BLE.Simulation
 
         /// <summary>
         /// The phone console's commands: "bt on|off", "clip on|off", "clip posture upright|leanback|left|right|forward|
-        /// backward", "clip battery N", "clip steps N", "clip" (state). Returns what to print, or null for another command.
+        /// backward", "clip battery N", "clip steps N", "clip firmware NN.NN.NN", "clip" (state). Returns what to print, or
+        /// null for another command.
         /// </summary>
         public static string Execute(string line)
         {
@@ -71,6 +72,9 @@ namespace Plugin.BLE.Simulation
                     break;
                 case ["clip", "steps", var n] when int.TryParse(n, out var steps):
                     clip.Walk(steps);
+                    break;
+                case ["clip", "firmware", var version] when System.Text.RegularExpressions.Regex.IsMatch(version, @"^\d\d\.\d\d\.\d\d$"):
+                    clip.FirmwareVersion = version;
                     break;
                 case ["clip"]:
                     break;
@@ -227,6 +231,7 @@ namespace Plugin.BLE.Simulation
         private int ticks, uprightSeconds, leanbackSeconds, summaryMovements, summarySteps;
         private int oadExpected, oadBlocks;
         private string oadVersion;
+        private readonly List<byte> oadImage = new List<byte>();
 
         internal SimulatedClip(string name)
         {
@@ -539,6 +544,7 @@ namespace Plugin.BLE.Simulation
                 oadVersion = string.Join(".", block.Skip(2).Take(3).Select(b => b.ToString("00")));
                 oadBlocks = Word(block, 5);
                 oadExpected = 1;
+                oadImage.Clear();
                 oad.Notify(0x00, 0x00);
                 return;
             }
@@ -548,10 +554,20 @@ namespace Plugin.BLE.Simulation
                 return;
             }
             oad.Notify(Be(index));
+            oadImage.AddRange(block.Skip(2));
             if (oadExpected++ < oadBlocks) return;
-            oad.Notify(0xFF, 0xFF);
-            FirmwareVersion = oadVersion;
+            // A whole image of the announced version: "QNFW", the version, the payload length, ..., the payload.
+            var image = oadImage.ToArray();
+            var version = oadVersion;
             oadVersion = null;
+            if (image.Length < 20 || System.Text.Encoding.ASCII.GetString(image, 0, 12) != "QNFW" + version ||
+                BitConverter.ToUInt32(image, 12) != image.Length - 20)
+            {
+                oad.Notify(0xFF, 0xFE);
+                return;
+            }
+            oad.Notify(0xFF, 0xFF);
+            FirmwareVersion = version;
             // The clip restarts with the new image: the link drops, the clip stays on.
             Task.Delay(200).ContinueWith(_ => SimulatedBle.Stack.BleAdapter.Lost(this, "Device restarted"));
         }

@@ -19,6 +19,12 @@ namespace QuataNia.Model
         [JsonProperty("status")]
         public string Status { get; set; }
 
+        /// <summary>
+        /// Where the image is downloaded from; none for the firmware that comes with the app.
+        /// </summary>
+        [JsonProperty("url")]
+        public string Url { get; set; }
+
         [JsonIgnore]
         public byte[] FileBytes { get; set; }
     }

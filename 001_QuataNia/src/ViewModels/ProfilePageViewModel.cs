@@ -55,7 +55,7 @@ namespace QuataNia.ViewModels
                 Item("ProfileMenuItem", "profile.svg", AppResources.ProfilePageMenuItem, NavigateTo<UserProfilePageViewModel>),
                 Item("MembershipMenuItem", "membership.svg", AppResources.UserMembership, NavigateTo<UserMembershipPageViewModel>),
                 Item("ClipSettingsMenuItem", "clip.svg", AppResources.ClipSettingsTitle, NavigateTo<ClipSettingsPageViewModel>),
-                Item("UpdatesMenuItem", "updates.svg", AppResources.Updates, null),
+                Item("UpdatesMenuItem", "updates.svg", AppResources.Updates, NavigateTo<UpdatesPageViewModel>),
                 Item("LEDLightsMenuItem", "led.svg", AppResources.LEDLightsTitle, NavigateTo<LEDLightsPageViewModel>),
                 Item("TutorialsMenuItem", "tutorials.svg", AppResources.Tutorials, null),
                 Item("UserManualMenuItem", "manual.svg", AppResources.UserManualMenuItem, OpenUserManual),

@@ -18,9 +18,6 @@ namespace QuataNia.Views
             NavigationPage.SetHasNavigationBar(this, false);
 
             InitializeComponent();
-            // Popup requests that FirmwareUpdater sends under "ShowPopup" are passed on to the
-            // view model, with this page as the subscriber key.
-            MessagingCenter.Subscribe<FirmwareUpdater, UpdateClipPopupType>(this, "ShowPopup", Handle_ShowPopup);
         }
 
         protected override void OnBindingContextChanged()
@@ -53,6 +50,9 @@ namespace QuataNia.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            // Popup requests that FirmwareUpdater sends under "ShowPopup" are passed on to the
+            // view model, with this page as the subscriber key; again each time the page is back on top.
+            MessagingCenter.Subscribe<FirmwareUpdater, UpdateClipPopupType>(this, "ShowPopup", Handle_ShowPopup);
         }
 
         protected override void OnDisappearing()

@@ -33,6 +33,7 @@ namespace QuataNia.Services.Impl
             OpenCalibrationPopupCommand = ReactiveCommand.CreateFromTask(() =>
                 popUpNavigationService.ShowPopUp(typeof(CalibrationPopup), typeof(CalibrationPopupViewModel), null, ConnectionPopupCallback));
             OpenPageAction = OpenPage;
+            GoToClipUpdatesPage = ReactiveCommand.Create(() => OpenPageAction(typeof(UpdatesPageViewModel), null, false));
         }
 
         public ReactiveCommand<Unit, Unit> OpenCalibrationPopupCommand { get; set; }

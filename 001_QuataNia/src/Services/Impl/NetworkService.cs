@@ -233,6 +233,8 @@ namespace QuataNia.Services.Impl
             return answer?.Value<bool?>("update_required") == true;
         }
 
+        public Task<FirmwareInfo> GetLatestFirmware() => Call<FirmwareInfo>(HttpMethod.Get, Urls.FirmwarePath);
+
         /// <summary>
         /// The clip's event log is read and kept by the event-log sync (job 20), which has not
         /// been written: there is nothing yet to post to Urls.SendEvent.

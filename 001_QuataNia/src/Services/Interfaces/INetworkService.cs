@@ -143,6 +143,11 @@ namespace QuataNia.Services.Interfaces
         Task<bool> CheckLatestFirmware(string deviceSerial, string firmwareVersion = null);
 
         /// <summary>
+        /// The newest clip firmware the server has (version and download address); null when it cannot be asked.
+        /// </summary>
+        Task<FirmwareInfo> GetLatestFirmware();
+
+        /// <summary>
         /// Download state is reported through onProgress.
         /// </summary>
         Task<bool> DownloadFirmware(string url, System.Reactive.Subjects.Subject<OADState> onProgress);
