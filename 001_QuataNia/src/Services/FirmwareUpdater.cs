@@ -132,12 +132,13 @@ namespace QuataNia.Services
             SetProgress(100, 0, 0);
             if (_latest?.FileBytes == null && _latest?.Url != null)
             {
-                if (CheckFirmwareCached() || await _networkService.DownloadFirmware(_latest.Url, WhenStateChanged))
+                if (CheckFirmwareCached())
                     _latest.FileBytes = ReadCachedImage();
                 if (ImageVersion(_latest.FileBytes) != _latest.Version)
                 {
-                    _latest.FileBytes = null;
+                    // The store keeps a file under the last segment of its address, which other images share.
                     _fileService.DeleteFile(_latest.Url);
+                    _latest.FileBytes = await _networkService.DownloadFirmware(_latest.Url, WhenStateChanged) ? ReadCachedImage() : null;
                 }
             }
             if (ImageVersion(_latest?.FileBytes) == null)
