@@ -115,7 +115,7 @@ namespace Phone
             {
                 case Entry entry: entry.Text = text; entry.SendCompleted(); break;
                 case Editor editor: editor.Text = text; break;
-                case SearchBar search: search.Text = text; break;
+                case SearchBar search: search.Text = text; search.OnSearchButtonPressed(); break;
                 default: throw new InvalidOperationException($"no entry: {target}");
             }
         });
@@ -128,6 +128,15 @@ namespace Phone
                 case CheckBox check: check.IsChecked = !check.IsChecked; break;
                 default: throw new InvalidOperationException($"no switch: {target}");
             }
+        });
+
+        /// <summary>Scrolls the list to its end: its last row appears, as under a finger.</summary>
+        public void Scroll(string target) => OnTop(target, element =>
+        {
+            var list = element as ListView ?? throw new InvalidOperationException($"no list: {target}");
+            var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            if (cells.Count > 0)
+                list.SendCellAppearing(cells[cells.Count - 1]);
         });
 
         /// <summary>Picks in the picker with that AutomationId or title (a dialog picker's column is titled by its header).</summary>
@@ -192,6 +201,7 @@ namespace Phone
                 case "tap": Tap(rest); return "";
                 case "type": Type(words[1], words.Length > 2 ? words[2] : ""); return "";
                 case "toggle": Toggle(rest); return "";
+                case "scroll": Scroll(rest); return "";
                 case "pick": Pick(words[1], words.Length > 2 ? words[2] : ""); return "";
                 case "open": Open(rest); return "";
                 case "back": Back(); return "";

@@ -146,7 +146,8 @@ namespace Phone
         {
             var text = new StringBuilder();
             if (page is TabbedPage tabs)
-                text.AppendLine("tabs: " + string.Join(" | ", tabs.Children.Select(c => (c == tabs.CurrentPage ? "*" : "") + (string.IsNullOrEmpty(c.AutomationId) ? c.Title : c.AutomationId))));
+                text.AppendLine("tabs: " + string.Join(" | ", tabs.Children.Select(c => (c == tabs.CurrentPage ? "*" : "") + (string.IsNullOrEmpty(c.AutomationId) ? c.Title : c.AutomationId)
+                    + (Plugin.Badge.Abstractions.TabBadge.GetBadgeText(c) is string badge ? $" (badge {badge})" : ""))));
             foreach (var (element, depth) in Walk(page))
             {
                 var line = Describe(element);

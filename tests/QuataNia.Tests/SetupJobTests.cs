@@ -119,7 +119,7 @@ namespace QuataNia.Tests
             return user;
         }
 
-        private static Phone.Phone LogIn(string user)
+        internal static Phone.Phone LogIn(string user)
         {
             new UserSecurityStore().DeleteAccountData();
             var phone = TestApp.Start();
@@ -134,7 +134,7 @@ namespace QuataNia.Tests
         }
 
         /// <summary>The gear in the office tab's header opens the Setup hub.</summary>
-        private static Phone.Phone OpenSetup(Phone.Phone phone)
+        internal static Phone.Phone OpenSetup(Phone.Phone phone)
         {
             Assert.Contains("#SetupWheelButton", phone.WaitFor("#SetupWheelButton", 20));
             phone.Tap("SetupWheelButton");

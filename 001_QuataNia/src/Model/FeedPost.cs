@@ -13,5 +13,14 @@ namespace QuataNia.Model
 
         [JsonProperty("link")]
         public string Link { get; set; }
+
+        [JsonProperty("title")]
+        public string Title { get; set; }
+
+        [JsonProperty("text")]
+        public string Text { get; set; }
+
+        [JsonIgnore]
+        public string TimeAgoText => Date.DateTime.TimeAgo();
     }
 }

@@ -209,7 +209,7 @@ namespace QuataNia.ViewModels
                     // The oldest loaded date is the paging cursor. With an empty feed, Min throws
                     // and the call only logs.
                     var last = Feed.Min(f => f.Date);
-                    var newItems = await NetworkService.GetCommunityFeed(LoadBy, fromDate: last.UtcDateTime);
+                    var newItems = await NetworkService.GetCommunityFeed(LoadBy, afterDateUtc: last.UtcDateTime);
 
                     //There are no more previous items to load
                     if (!newItems.Any())

@@ -59,7 +59,7 @@ namespace QuataNia.ViewModels
                 Item("LEDLightsMenuItem", "led.svg", AppResources.LEDLightsTitle, NavigateTo<LEDLightsPageViewModel>),
                 Item("TutorialsMenuItem", "tutorials.svg", AppResources.Tutorials, null),
                 Item("UserManualMenuItem", "manual.svg", AppResources.UserManualMenuItem, OpenUserManual),
-                Item("PrivacyMenuItem", "privacy.svg", AppResources.PrivacyPageBannerTitle, null),
+                Item("PrivacyMenuItem", "privacy.svg", AppResources.PrivacyPageBannerTitle, NavigateTo<PrivacyPageViewModel>),
                 _pushNotificationsItem,
                 Item("SupportMenuItem", "support.svg", AppResources.SupportMenuItem, WriteToSupport),
                 Item("FaqMenuItem", "faq.svg", "FAQ", () => Open(Urls.Faq)),

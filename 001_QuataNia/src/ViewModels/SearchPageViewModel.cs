@@ -59,6 +59,11 @@ namespace QuataNia.ViewModels
 		[Reactive] public Friendlist FriendlistResult { get; set; }
 		[Reactive] public bool IsShowNoSearchResultMessage { get; set; }
 
+		/// <summary>
+		/// Looks up people by name; the command's parameter is the name.
+		/// </summary>
+		[Reactive] public ReactiveCommand<string, Unit> SearchCommand { get; set; }
+
 		IDataService _dataService;
 		public INetworkService _networkService;
 		public SearchPageViewModel(IDataService dataService, INetworkService networkService)
@@ -72,6 +77,18 @@ namespace QuataNia.ViewModels
 			});
 
 			AddFriend = ReactiveCommand.CreateFromTask<FriendsSearchResult>(AddFriend_Handler);
+			SearchCommand = ReactiveCommand.CreateFromTask<string>(Search_Handler);
+		}
+
+		/// <summary>
+		/// A failed call shows as no result.
+		/// </summary>
+		async Task Search_Handler(string name)
+		{
+			IsBusy = true;
+			FriendsSearchResult = await _networkService.GetFriendsSearchResult(name ?? string.Empty) ?? new List<FriendsSearchResult>();
+			IsShowNoSearchResultMessage = FriendsSearchResult.Count == 0;
+			IsBusy = false;
 		}
 
 		async Task AddFriend_Handler(FriendsSearchResult searchResult)

@@ -34,6 +34,12 @@ namespace QuataNia.Views
             BarBackgroundColor = Color.FromHex("#313435");
             BarTextColor = Color.White;
             InitializeComponent();
+            // The community tab's back goes to the tab shown before it.
+            MessagingCenter.Subscribe<CommunityPageViewModel>(this, "GoToPreviousTab", sender =>
+            {
+                if (ViewModel?.TabViewModels.Contains(sender) == true && PreviousPage != null)
+                    GoBack();
+            });
         }
 
         ~AppTabbedPage()
@@ -83,6 +89,7 @@ namespace QuataNia.Views
             {
                 case "community":
                     CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Feed.FeedInteraction.FeedMenuButton);
+                    (CurrentPage.BindingContext as CommunityPageViewModel)?.CommunityPageSelected();
                     break;
                 case "office":
                     CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.MenuButton);

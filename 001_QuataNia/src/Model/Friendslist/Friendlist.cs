@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
 namespace QuataNia.Model.Friendslist
 {
     /// <summary>
@@ -5,5 +8,15 @@ namespace QuataNia.Model.Friendslist
     /// </summary>
     public class Friendlist
     {
+        [JsonProperty("friends")]
+        public List<FriendsSearchResult> Friends { get; set; } = new List<FriendsSearchResult>();
+
+        /// <summary>Requests other users sent to this one.</summary>
+        [JsonProperty("requests")]
+        public List<FriendsSearchResult> Requests { get; set; } = new List<FriendsSearchResult>();
+
+        /// <summary>Requests this user sent and nobody answered yet.</summary>
+        [JsonProperty("sent")]
+        public List<FriendsSearchResult> Sent { get; set; } = new List<FriendsSearchResult>();
     }
 }

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace QuataNia.Model.Privacy
 {
     /// <summary>
@@ -5,5 +7,14 @@ namespace QuataNia.Model.Privacy
     /// </summary>
     public class PrivacySettings
     {
+        public const string CommunityVisibility = "community_visibility";
+        public const string ShareResults = "share_results";
+        public const string Rankings = "rankings";
+
+        [JsonProperty("key")]
+        public string Key { get; set; }
+
+        [JsonProperty("value")]
+        public bool Value { get; set; }
     }
 }

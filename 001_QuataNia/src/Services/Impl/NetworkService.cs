@@ -163,7 +163,7 @@ namespace QuataNia.Services.Impl
         #region Community
 
         /// <summary>
-        /// Each item is a post or a reward, as its "type" says.
+        /// Each item is a post, a reward or a program day, as its "type" says.
         /// </summary>
         public async Task<List<IFeedItem>> GetCommunityFeed(int feedItemsCount, DateTime? afterDateUtc = null)
         {
@@ -173,7 +173,8 @@ namespace QuataNia.Services.Impl
 
             var items = await Call<List<JObject>>(HttpMethod.Get, url);
             return items?.Select(item => (IFeedItem)item.ToObject(
-                    (string)item["type"] == "reward" ? typeof(FeedReward) : typeof(FeedPost), JsonSerializer.Create(JsonSettings)))
+                    (string)item["type"] switch { "reward" => typeof(FeedReward), "program" => typeof(FeedProgram), _ => typeof(FeedPost) },
+                    JsonSerializer.Create(JsonSettings)))
                 .ToList();
         }
 

@@ -1,7 +1,9 @@
 using QuataNia.Controls;
 using QuataNia.Localization;
 using QuataNia.ViewModels;
+using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
+using FFImageLoading.Transformations;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -276,6 +278,143 @@ namespace QuataNia.Views.Friendslist
             rootGrid.Children.Add(ProgressBlock);
 
             Content = rootGrid;
+        }
+
+        /// <summary>
+        /// A row of the incoming requests (the row of FriendslistPage.xaml): who asks, with decline and accept.
+        /// </summary>
+        private object CreateInvitationCell()
+        {
+            var row = CreatePersonRow(out var details);
+            var question = new Label { TextColor = AccentColor, FontSize = 10d, LineBreakMode = LineBreakMode.NoWrap };
+            question.SetBinding(Label.TextProperty, new Binding("FirstAndLastName", stringFormat: Translate("FriendRequestLabel")));
+            details.Children.Add(question);
+
+            var buttons = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Margin = new Thickness(0d, 0d, 5d, 0d),
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.Fill,
+                Spacing = 0d
+            };
+            var decline = new SvgCachedImage { AutomationId = "DeclineRequest", HeightRequest = 25d, WidthRequest = 25d, Source = "reject_friendrequest.svg" };
+            var declineTap = new TapGestureRecognizer();
+            declineTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.DeclineRequestIn", source: InternalFriendslistPage));
+            declineTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
+            decline.GestureRecognizers.Add(declineTap);
+            buttons.Children.Add(decline);
+            var accept = new RoundedButton
+            {
+                HeightRequest = 25d,
+                Margin = new Thickness(10d, 0d, 0d, 0d),
+                Padding = new Thickness(10d, 0d, 10d, 0d),
+                Text = Translate("AcceptFriendButtonText"),
+                FontSize = 12d,
+                FontAttributes = FontAttributes.Bold,
+                BackgroundColor = AccentColor,
+                TextColor = Color.White,
+                HorizontalOptions = LayoutOptions.EndAndExpand,
+                VerticalOptions = LayoutOptions.Center
+            };
+            accept.SetBinding(Button.CommandProperty, new Binding("BindingContext.AcceptRequestIn", source: InternalFriendslistPage));
+            accept.SetBinding(Button.CommandParameterProperty, new Binding("."));
+            buttons.Children.Add(accept);
+            Grid.SetRow(buttons, 1);
+            Grid.SetColumn(buttons, 2);
+            row.Children.Add(buttons);
+            return new ViewCell { View = row };
+        }
+
+        /// <summary>
+        /// A row of the friends list (the row of FriendslistPage.2.xaml): a friend, or a dummy row that invites
+        /// to add one.
+        /// </summary>
+        private object CreateFriendCell()
+        {
+            var row = CreatePersonRow(out _);
+            var add = new RoundedButton
+            {
+                BackgroundColor = Color.Transparent,
+                BorderColor = Resource<Color>("PrimaryGrayColor"),
+                BorderWidth = 1d,
+                FontAttributes = FontAttributes.Bold,
+                FontSize = 12d,
+                HeightRequest = 25d,
+                HorizontalOptions = LayoutOptions.EndAndExpand,
+                Padding = new Thickness(10d, 0d, 10d, 0d),
+                Text = Translate("AddFriendButtonText"),
+                TextColor = AccentColor,
+                VerticalOptions = LayoutOptions.Center
+            };
+            add.SetBinding(Button.CommandProperty, new Binding("BindingContext.GoSearchCommand", source: InternalFriendslistPage));
+            var addColumn = new StackLayout { Margin = new Thickness(0d, 0d, 5d, 0d), VerticalOptions = LayoutOptions.Center, Children = { add } };
+            addColumn.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsDummy"));
+            var more = new StackLayout
+            {
+                Margin = new Thickness(0d, 0d, 5d, 0d),
+                VerticalOptions = LayoutOptions.Center,
+                Children = { new SvgCachedImage { HeightRequest = 18d, HorizontalOptions = LayoutOptions.End, Source = "three_dots.svg" } }
+            };
+            more.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsDummy", converter: Resource<IValueConverter>("NegateBooleanConverter")));
+            foreach (var column in new View[] { addColumn, more })
+            {
+                Grid.SetRow(column, 1);
+                Grid.SetColumn(column, 2);
+                row.Children.Add(column);
+            }
+            return new ViewCell { View = row };
+        }
+
+        /// <summary>
+        /// What both rows show of a person: a separator line, the picture or the initials, and the name,
+        /// whose column (details) the invitation row adds its question to.
+        /// </summary>
+        private static Grid CreatePersonRow(out StackLayout details)
+        {
+            var row = new Grid { VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand, RowSpacing = 0d };
+            row.ColumnDefinitions.Add(new ColumnDefinition { Width = 60d });
+            row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            row.RowDefinitions.Add(new RowDefinition { Height = 1d });
+            row.RowDefinitions.Add(new RowDefinition { Height = 65d });
+
+            var separator = new BoxView { HeightRequest = 1d, Color = Resource<Color>("PrimaryGrayColor") };
+            Grid.SetColumnSpan(separator, 3);
+            separator.SetBinding(VisualElement.IsVisibleProperty,
+                new Binding("IsNotShowSeparationLine", converter: Resource<IValueConverter>("NegateBooleanConverter")));
+            row.Children.Add(separator);
+
+            var picture = new CachedImage { HeightRequest = 50d, WidthRequest = 50d, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center };
+            picture.Transformations.Add(new CircleTransformation());
+            picture.SetBinding(CachedImage.SourceProperty, new Binding("ProfileImage"));
+            picture.SetBinding(VisualElement.IsVisibleProperty, new Binding("ProfileImage", converter: Resource<IValueConverter>("EmptyStringToBoolConverter")));
+            Grid.SetRow(picture, 1);
+            row.Children.Add(picture);
+
+            var initials = new CircleProfilePicture { HeightRequest = 50d };
+            initials.SetBinding(CircleProfilePicture.TextProperty, new Binding("NameInitials"));
+            var initialsColumn = new StackLayout { VerticalOptions = LayoutOptions.CenterAndExpand, Children = { initials } };
+            initialsColumn.SetBinding(VisualElement.IsVisibleProperty,
+                new Binding("ProfileImage", converter: Resource<IValueConverter>("EmptyStringToBoolReverseConverter")));
+            Grid.SetRow(initialsColumn, 1);
+            row.Children.Add(initialsColumn);
+
+            var name = new Label { FontSize = 14d, LineBreakMode = LineBreakMode.NoWrap };
+            name.SetBinding(Label.TextProperty, new Binding("FirstAndLastName"));
+            details = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalOptions = LayoutOptions.Start,
+                Margin = new Thickness(5d, 0d, 0d, 0d),
+                Spacing = 0d,
+                Children = { name }
+            };
+            Grid.SetRow(details, 1);
+            Grid.SetColumn(details, 1);
+            row.Children.Add(details);
+            return row;
         }
     }
 }
