@@ -3,14 +3,18 @@ using System.Linq;
 using System.Reactive.Subjects;
 using Acr.UserDialogs;
 using Autofac;
+using Plugin.Settings;
 using QuataNia.Bluetooth;
 using QuataNia.Bluetooth.Interfaces;
 using QuataNia.Common;
 using QuataNia.Common.Enums;
+using QuataNia.Enums;
 using QuataNia.Localization;
+using QuataNia.Resx;
 using QuataNia.Services.Impl;
 using QuataNia.Services.Interfaces;
 using QuataNia.ViewModels;
+using QuataNia.Views.Profile;
 using ReactiveUI;
 using ReactiveUI.XamForms;
 using Rg.Plugins.Popup.Contracts;
@@ -41,6 +45,7 @@ namespace QuataNia
             Splat.Locator.Current.GetService<IClipService>().Initialize();
 
             ShowFirstPage();
+            OfferUpdate();
         }
 
         /// <summary>
@@ -65,7 +70,34 @@ namespace QuataNia
                 param.CreateTabs(typeof(OfficeCoachCardsPageViewModel), typeof(ExerciseOverviewPageViewModel));
                 param.SelectTab(typeof(OfficeCoachCardsPageViewModel));
                 navigationService.Navigate<AppTabbedPageViewModel>(param, setAsRootViewModel: true);
+                RemindOfTutorials();
             }
+        }
+
+        /// <summary>
+        /// When the backend asks for a newer app than this one, the user is asked to go to the store,
+        /// where the app's page opens.
+        /// </summary>
+        private static async void OfferUpdate()
+        {
+            if (!await Splat.Locator.Current.GetService<IUserManagement>().NeedUpdate()
+                || !await Splat.Locator.Current.GetService<IUserDialogs>().ConfirmAsync(AppResources.ConfirmForwardToStore, null, AppResources.Yes, AppResources.No))
+                return;
+            Device.OpenUri(new Uri(Device.RuntimePlatform == Device.iOS ? Urls.AppleStoreUrl
+                : Urls.AndroidMarketPlaceUrl + Splat.Locator.Current.GetService<IApplicationInfo>().GetAppName()));
+        }
+
+        /// <summary>
+        /// A start on the tabs reminds of the tutorials (the guided tour) until the tour is completed,
+        /// unless the user asked not to be reminded again.
+        /// </summary>
+        private static async void RemindOfTutorials()
+        {
+            if (CrossSettings.Current.GetValueOrDefault(DataKey.DontShowTutorialReminderAgain, false))
+                return;
+            var tour = (await Splat.Locator.Current.GetService<INetworkService>().GetOnboardingCategory(OndoardingCategoryType.AppTour))?.FirstOrDefault();
+            if (tour != null && tour.Status != OnboardingStatus.Completed)
+                await Splat.Locator.Current.GetService<IPopUpNavigationService>().ShowPopUp(typeof(TutorialsReminderPopup));
         }
 
         public string UserLanguage =>

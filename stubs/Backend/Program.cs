@@ -155,6 +155,14 @@ namespace QuataNia.Backend
             });
 
             app.MapGet("/app", (HttpContext ctx) => Reply(ctx, store.Catalogue["app"]));
+            // For a try and for tests: the lowest app version accepted from now on, as --min-app-version sets it.
+            app.MapPost("/stand-in/app", async (HttpContext ctx) =>
+            {
+                var body = await Body(ctx);
+                lock (store)
+                    store.Catalogue["app"]["min_version"] = Text(body, "min_version");
+                return Reply(ctx, store.Catalogue["app"]);
+            });
             app.MapGet("/user/me", (HttpContext ctx) => Auth(ctx, store, null, a => Reply(ctx, store.Profile(a))));
             app.MapMethods("/user/me", new[] { "POST", "DELETE" }, async (HttpContext ctx) =>
             {

@@ -6,6 +6,8 @@ using Plugin.BLE.Simulation;
 using Plugin.Settings;
 using QuataNia.Bluetooth;
 using QuataNia.Common.Enums;
+using QuataNia.Enums;
+using QuataNia.Services.Interfaces;
 using QuataNia.ViewModels;
 using Sextant;
 using Splat;
@@ -79,6 +81,18 @@ namespace QuataNia.Tests
             Until(() => SimulatedBle.Clip.IsCalibrated);
             // The popup closes by itself; the coach then says calibration is done.
             Assert.Contains("simply wear the Clip tomorrow.\" #CoachMessage", phone.WaitFor("tabs: *office"));
+
+            // A daily-exercise push's button opens the upright challenge; without a clip it opens the clip settings.
+            var coach = Locator.Current.GetService<IInfrastructureMessageService>();
+            phone.OnUi(() => { coach.ForceMessageExpiration(); coach.SetBlePushMessage(coach.BuildBlePushMessage(BlePushType.DailyExercise, 0), 60); return true; });
+            phone.WaitFor("Open Trainer");
+            phone.Tap("CoachButton");
+            Assert.Contains("\"0:03\" #CountdownTimeValueLabel", phone.WaitFor("\"0:03\""));
+            phone.Back();
+            phone.Run("clip off");
+            phone.WaitFor("Please pair");
+            phone.Tap("CoachButton");
+            Assert.Contains("#ConnectClip", phone.WaitFor("(ClipSettingsPage)"));
         }
 
         [Fact]

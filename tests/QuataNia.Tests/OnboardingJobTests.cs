@@ -71,7 +71,11 @@ namespace QuataNia.Tests
             phone.Tap("ContinueWithoutClip");
             Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 20));
 
-            Assert.Contains("(AppTabbedPage)", TestApp.Start().WaitFor("(AppTabbedPage)", 20));
+            // The next start opens the tabs too, with the tutorials reminder on top: the tour is still to do.
+            phone = TestApp.Start();
+            Assert.Contains("Do not display this information again.", phone.WaitFor("Tutorials Reminder", 20));
+            phone.Tap("Later");
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
         }
 
         [Fact]

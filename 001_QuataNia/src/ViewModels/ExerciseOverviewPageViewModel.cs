@@ -23,7 +23,7 @@ namespace QuataNia.ViewModels
     {
         private const int SensorExerciseType = 0;
         private const int CompensatoryExerciseType = 1;
-        private const int UprightChallengeMinutes = 1;
+        internal const int UprightChallengeMinutes = 1;
         private static readonly TimeSpan SnackbarTime = TimeSpan.FromSeconds(3);
 
         /// <summary>

@@ -48,8 +48,8 @@ namespace QuataNia.ViewModels
             _pushNotificationsItem = Item("PushNotifications", "notifications.svg", null, TogglePushNotifications);
             ShowPushNotificationsState();
 
-            // Updates ([firmware]), Tutorials ([onboarding]) and Privacy ([community])
-            // get their action with their pages' view models.
+            // Updates ([firmware]) and Privacy ([community]) get their action with their pages' view models;
+            // Tutorials opens the guided tour, as the tutorials reminder does.
             MenuList = new List<ProfileMenuItem>
             {
                 Item("ProfileMenuItem", "profile.svg", AppResources.ProfilePageMenuItem, NavigateTo<UserProfilePageViewModel>),
@@ -57,7 +57,7 @@ namespace QuataNia.ViewModels
                 Item("ClipSettingsMenuItem", "clip.svg", AppResources.ClipSettingsTitle, NavigateTo<ClipSettingsPageViewModel>),
                 Item("UpdatesMenuItem", "updates.svg", AppResources.Updates, null),
                 Item("LEDLightsMenuItem", "led.svg", AppResources.LEDLightsTitle, NavigateTo<LEDLightsPageViewModel>),
-                Item("TutorialsMenuItem", "tutorials.svg", AppResources.Tutorials, null),
+                Item("TutorialsMenuItem", "tutorials.svg", AppResources.Tutorials, NavigateTo<KpiStartPageViewModel>),
                 Item("UserManualMenuItem", "manual.svg", AppResources.UserManualMenuItem, OpenUserManual),
                 Item("PrivacyMenuItem", "privacy.svg", AppResources.PrivacyPageBannerTitle, null),
                 _pushNotificationsItem,

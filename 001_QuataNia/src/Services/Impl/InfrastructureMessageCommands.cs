@@ -12,10 +12,10 @@ using Sextant;
 namespace QuataNia.Services.Impl
 {
     /// <summary>
-    /// The buttons of the coach messages. A message whose action has no command here gets no button. Opening the
-    /// clip connection (job 11) and the clip updates page (job 14) are left to their issues: they set
-    /// OpenConnectClipPopupCommand and GoToClipUpdatesPage. Each action ends with DoAction, which makes the message
-    /// service choose the message again.
+    /// The buttons of the coach messages. A message whose action has no command here gets no button. The clip
+    /// connection opens the clip settings, where the clip is paired, as the office tab's clip picture does; the clip
+    /// updates page (job 14) is left to its issue, which sets GoToClipUpdatesPage. Each action ends with DoAction,
+    /// which makes the message service choose the message again.
     /// </summary>
     public class InfrastructureMessageCommands : IInfrastructureMessageCommands
     {
@@ -33,6 +33,7 @@ namespace QuataNia.Services.Impl
             OpenCalibrationPopupCommand = ReactiveCommand.CreateFromTask(() =>
                 popUpNavigationService.ShowPopUp(typeof(CalibrationPopup), typeof(CalibrationPopupViewModel), null, ConnectionPopupCallback));
             OpenPageAction = OpenPage;
+            OpenConnectClipPopupCommand = OpenPageCommand(typeof(ClipSettingsPageViewModel));
         }
 
         public ReactiveCommand<Unit, Unit> OpenCalibrationPopupCommand { get; set; }
@@ -62,7 +63,7 @@ namespace QuataNia.Services.Impl
         {
             BlePushType.Battery => OpenCalibrationPopupCommand,
             BlePushType.Posture or BlePushType.Motion => OpenPageCommand(typeof(BiofeedbackDetailsViewModel)),
-            BlePushType.DailyExercise => OpenPageCommand(typeof(UprightChallengePageViewModel)),
+            BlePushType.DailyExercise => OpenPageCommand(typeof(UprightChallengePageViewModel), "challengeTime", ExerciseOverviewPageViewModel.UprightChallengeMinutes),
             _ => null,
         };
 
@@ -73,8 +74,14 @@ namespace QuataNia.Services.Impl
             _ => GetCommandByMessageType(message.Id),
         };
 
-        private ReactiveCommand<Unit, Unit> OpenPageCommand(Type viewModel) =>
-            ReactiveCommand.Create(() => OpenPageAction(viewModel, new NavigationParameters { { "MessageExpire", true } }, false));
+        private ReactiveCommand<Unit, Unit> OpenPageCommand(Type viewModel, string key = null, object value = null) =>
+            ReactiveCommand.Create(() =>
+            {
+                var parameters = new NavigationParameters { { "MessageExpire", true } };
+                if (key != null)
+                    parameters.Add(key, value);
+                OpenPageAction(viewModel, parameters, false);
+            });
 
         /// <summary>
         /// Navigate&lt;TViewModel&gt; for a view model type known only at run time.
