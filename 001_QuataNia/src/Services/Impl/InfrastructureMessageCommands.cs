@@ -12,10 +12,10 @@ using Sextant;
 namespace QuataNia.Services.Impl
 {
     /// <summary>
-    /// The buttons of the coach messages. A message whose action has no command here gets no button. Opening the
-    /// clip connection (job 11) and the clip updates page (job 14) are left to their issues: they set
-    /// OpenConnectClipPopupCommand and GoToClipUpdatesPage. Each action ends with DoAction, which makes the message
-    /// service choose the message again.
+    /// The buttons of the coach messages. A message whose action has no command here gets no button. The clip
+    /// connection opens the clip settings, where the clip is paired, as the office tab's clip picture does; a new clip
+    /// firmware opens the updates page. Each action ends with DoAction,
+    /// which makes the message service choose the message again.
     /// </summary>
     public class InfrastructureMessageCommands : IInfrastructureMessageCommands
     {
@@ -33,7 +33,8 @@ namespace QuataNia.Services.Impl
             OpenCalibrationPopupCommand = ReactiveCommand.CreateFromTask(() =>
                 popUpNavigationService.ShowPopUp(typeof(CalibrationPopup), typeof(CalibrationPopupViewModel), null, ConnectionPopupCallback));
             OpenPageAction = OpenPage;
-            GoToClipUpdatesPage = ReactiveCommand.Create(() => OpenPageAction(typeof(UpdatesPageViewModel), null, false));
+            OpenConnectClipPopupCommand = OpenPageCommand(typeof(ClipSettingsPageViewModel));
+            GoToClipUpdatesPage = OpenPageCommand(typeof(UpdatesPageViewModel));
         }
 
         public ReactiveCommand<Unit, Unit> OpenCalibrationPopupCommand { get; set; }
@@ -63,7 +64,7 @@ namespace QuataNia.Services.Impl
         {
             BlePushType.Battery => OpenCalibrationPopupCommand,
             BlePushType.Posture or BlePushType.Motion => OpenPageCommand(typeof(BiofeedbackDetailsViewModel)),
-            BlePushType.DailyExercise => OpenPageCommand(typeof(UprightChallengePageViewModel)),
+            BlePushType.DailyExercise => OpenPageCommand(typeof(UprightChallengePageViewModel), "challengeTime", ExerciseOverviewPageViewModel.UprightChallengeMinutes),
             _ => null,
         };
 
@@ -74,8 +75,14 @@ namespace QuataNia.Services.Impl
             _ => GetCommandByMessageType(message.Id),
         };
 
-        private ReactiveCommand<Unit, Unit> OpenPageCommand(Type viewModel) =>
-            ReactiveCommand.Create(() => OpenPageAction(viewModel, new NavigationParameters { { "MessageExpire", true } }, false));
+        private ReactiveCommand<Unit, Unit> OpenPageCommand(Type viewModel, string key = null, object value = null) =>
+            ReactiveCommand.Create(() =>
+            {
+                var parameters = new NavigationParameters { { "MessageExpire", true } };
+                if (key != null)
+                    parameters.Add(key, value);
+                OpenPageAction(viewModel, parameters, false);
+            });
 
         /// <summary>
         /// Navigate&lt;TViewModel&gt; for a view model type known only at run time.
