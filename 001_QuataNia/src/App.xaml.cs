@@ -93,6 +93,9 @@ namespace QuataNia
             builder.RegisterType<MediaFilesService>().As<IMediaFilesService>().SingleInstance();
             builder.RegisterType<InfrastructureMessageCommands>().As<IInfrastructureMessageCommands>().SingleInstance();
             builder.RegisterType<InfrastructureMessageService>().As<IInfrastructureMessageService>().SingleInstance();
+            builder.RegisterType<ProgramManager>().As<IProgramManager>().SingleInstance();
+            builder.RegisterType<CachedDataManager>().As<ICachedDataManager>().SingleInstance();
+            builder.RegisterType<BlePushService>().AsSelf().SingleInstance().AutoActivate();
 
             // Each page is the view of its view model (IViewFor<T>); view models are made anew for each page.
             var assembly = typeof(App).Assembly;

@@ -37,13 +37,16 @@ namespace Android.OS
         public IEnumerable<string> KeySet() => _strings.Keys;
     }
 
-    // Reads the disk that holds the path; the block size is the usual 4 KiB.
+    // Reads the disk that holds the path, or the free space the phone was told to have (FreeSpace: a full
+    // phone); the block size is the usual 4 KiB.
     public class StatFs : Java.Lang.Object
     {
         private const int Block = 4096;
         private readonly long _available;
 
-        public StatFs(string path) => _available = new DriveInfo(Path.GetFullPath(path)).AvailableFreeSpace;
+        public static long? FreeSpace { get; set; }
+
+        public StatFs(string path) => _available = FreeSpace ?? new DriveInfo(Path.GetFullPath(path)).AvailableFreeSpace;
 
         public long BlockSizeLong => Block;
         public long AvailableBlocksLong => _available / Block;

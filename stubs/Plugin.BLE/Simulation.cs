@@ -3,7 +3,7 @@
 // for the phone's console and the tests (bluetooth on/off, the clips).
 // Stand-in for the posture clip itself: a BLE device with one service and three characteristics (clip
 // commands, event log, firmware upload) that answers the command bytes the app writes and notifies posture,
-// counters, battery, settings, event-log records and upload acknowledgements. It speaks the protocol
+// counters, battery, settings, feedback pushes, event-log records and upload acknowledgements. It speaks the protocol
 // written down in 001_QuataNia/src/Services/Impl/ClipService.cs. Its posture, battery and presence are set
 // by the phone's console and the tests, which can also read what it received.
 using System;
@@ -211,6 +211,8 @@ namespace Plugin.BLE.Simulation
         // Tilt (sideways x, forwards y, degrees) the sensor measures for each posture.
         private static readonly (sbyte X, sbyte Y)[] Tilt = { (0, 0), (0, -20), (-30, 0), (30, 0), (0, 45), (0, -40) };
 
+        private const int LowBattery = 20;
+
         private readonly object gate = new object();
         private readonly List<ClipWrite> received = new List<ClipWrite>();
         private readonly List<(ushort Id, uint Time, ushort Value)> log = new List<(ushort, uint, ushort)>();
@@ -280,6 +282,8 @@ namespace Plugin.BLE.Simulation
                 {
                     if (posture == value) return;
                     posture = value;
+                    // Posture feedback: the clip vibrates when the wearer leans back, and pushes it (08 01).
+                    if (BiofeedbackMode == 1 && value == ClipPosture.Leanback) clip.Notify(0x08, 0x01, 0x00, 0x01);
                     Movements++;
                     if (value == ClipPosture.Upright) UprightCount++;
                     if (value == ClipPosture.Leanback) LeanbackCount++;
@@ -293,8 +297,11 @@ namespace Plugin.BLE.Simulation
             get => battery;
             set
             {
+                var wasLow = battery < LowBattery;
                 battery = Math.Clamp(value, 0, 100);
                 clip.Notify(0x06, (byte)battery);
+                // Falling below the low mark, the clip pushes a battery warning (08 00) with the percentage.
+                if (!wasLow && battery < LowBattery) clip.Notify(0x08, 0x00, 0x00, (byte)battery);
             }
         }
 

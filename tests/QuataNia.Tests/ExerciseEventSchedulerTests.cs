@@ -25,5 +25,28 @@ namespace QuataNia.Tests
             Assert.Equal(2, data.GetInstance().All<ExerciseScheduler>().Single().SchedulerEvents.Count);
             data.DropDatabase();
         }
+
+        [Fact]
+        public void TheTimerWaitsTheWholeHoursAndMinutesToTheNextWindow()
+        {
+            // A window an hour and five minutes from now; late in the evening it would fall on the next day.
+            var start = DateTime.Now.TimeOfDay.Add(TimeSpan.FromMinutes(65));
+            if (start.TotalHours >= 23.5)
+                return;
+            var data = new TempStore();
+            var scheduler = new ExerciseEventScheduler(data);
+            var stored = data.GetInstance().All<ExerciseScheduler>().Single();
+            data.GetInstance().Write(() =>
+            {
+                stored.SchedulerEvents.Clear();
+                stored.SchedulerEvents.Add(new SchedulerEvent { TimeToStart = start.Ticks, TimeToEnd = start.Add(TimeSpan.FromMinutes(30)).Ticks });
+            });
+
+            scheduler.ScheduleNextEvent();
+            var expected = DateTime.Today.AddHours(start.Hours).AddMinutes(start.Minutes);
+            Assert.InRange(scheduler.NextEventAt.Value, expected.AddSeconds(-2), expected.AddSeconds(2));
+            scheduler.StopScheduler();
+            data.DropDatabase();
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace QuataNia.Tests
             return phone;
         }
 
-        private static void Until(Func<bool> condition)
+        internal static void Until(Func<bool> condition)
         {
             for (var waited = 0; !condition(); waited += 50)
             {

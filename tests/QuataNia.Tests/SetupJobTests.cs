@@ -119,7 +119,7 @@ namespace QuataNia.Tests
             return user;
         }
 
-        private static Phone.Phone LogIn(string user)
+        internal static Phone.Phone LogIn(string user)
         {
             new UserSecurityStore().DeleteAccountData();
             var phone = TestApp.Start();

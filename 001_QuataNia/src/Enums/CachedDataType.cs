@@ -5,5 +5,7 @@ namespace QuataNia.Enums
     /// </summary>
     public enum CachedDataType
     {
+        Devices,
+        Exercises
     }
 }

@@ -13,6 +13,8 @@ namespace QuataNia.ViewModels
     /// </summary>
     public class AppTabbedPageViewModel : BaseTabbedPageViewModel
     {
+        private bool _isStartAppDataChecked;
+
         public BaseViewModel SelectedTab { get; private set; }
 
         public override IObservable<Unit> WhenNavigatingTo(INavigationParameters parameters)
@@ -26,8 +28,16 @@ namespace QuataNia.ViewModels
             return ForEachTab(tab => tab.WhenNavigatingTo(parameters)).Concat(base.WhenNavigatingTo(parameters));
         }
 
-        public override IObservable<Unit> WhenNavigatedTo(INavigationParameters parameters) =>
-            ForEachTab(tab => tab.WhenNavigatedTo(parameters)).Concat(base.WhenNavigatedTo(parameters));
+        /// <summary>
+        /// The first arrival of a start also checks the start-up content (missing or outdated: the download popup).
+        /// </summary>
+        public override IObservable<Unit> WhenNavigatedTo(INavigationParameters parameters)
+        {
+            if (!_isStartAppDataChecked)
+                DownloadStartAppDataIfNeed().SubscribeSafe();
+            _isStartAppDataChecked = true;
+            return ForEachTab(tab => tab.WhenNavigatedTo(parameters)).Concat(base.WhenNavigatedTo(parameters));
+        }
 
         public override IObservable<Unit> WhenNavigatedFrom(INavigationParameters parameters)
         {

@@ -1,16 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.Reactive;
 using System.Reactive.Concurrency;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
+using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using Acr.UserDialogs;
 using QuataNia.Controls;
+using QuataNia.Enums;
 using QuataNia.Services.Interfaces;
+using QuataNia.Views._Common;
 using Plugin.Connectivity.Abstractions;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using ReactiveUI.Validation.Abstractions;
 using ReactiveUI.Validation.Contexts;
+using Rg.Plugins.Popup.Services;
 using Sextant;
 using Splat;
 
@@ -77,6 +83,32 @@ namespace QuataNia.ViewModels
             // Sets IsOffline from the current connection type right away, so the banner is correct
             // before the first change event arrives.
             CheckConnection();
+        }
+
+        /// <summary>
+        /// The start-up content: when it is missing (first start) or the backend has newer content of a kind than the
+        /// last download, the download popup for the kinds concerned, once the popups open now (a busy overlay) have
+        /// closed. Gives whether the content is here when it closes (true when nothing was needed, and offline).
+        /// </summary>
+        protected IObservable<bool> DownloadStartAppDataIfNeed()
+        {
+            if (!ConnectionMonitor.Connectivity.IsConnected)
+                return Observable.Return(true);
+            var cachedDataManager = Locator.Current.GetService<ICachedDataManager>();
+            var all = new Dictionary<CachedDataType, bool> { { CachedDataType.Devices, true }, { CachedDataType.Exercises, true } };
+            return Observable.FromAsync(() => cachedDataManager.IsNeedToDownload() ? Task.FromResult(all) : cachedDataManager.IsSomeCachedDataNeedUpdate())
+                .SelectMany(required => !required.ContainsValue(true) ? Observable.Return(true)
+                    : Observable.Interval(TimeSpan.FromMilliseconds(200), RxApp.MainThreadScheduler)
+                        .FirstAsync(_ => PopupNavigation.Instance.PopupStack.Count == 0)
+                        .SelectMany(_ => Observable.Create<bool>(observer =>
+                        {
+                            var popup = new DownloadUserDataPopup(cachedDataManager, Locator.Current.GetService<IProgramManager>(),
+                                Locator.Current.GetService<IDeviceManager>(), ConnectionMonitor.Connectivity,
+                                required.GetValueOrDefault(CachedDataType.Exercises), required.GetValueOrDefault(CachedDataType.Devices));
+                            popup.DownloadProcessCompleted = succeeded => { observer.OnNext(succeeded); observer.OnCompleted(); };
+                            PopupNavigation.Instance.PushAsync(popup);
+                            return Disposable.Empty;
+                        })));
         }
 
         ~BaseViewModel()

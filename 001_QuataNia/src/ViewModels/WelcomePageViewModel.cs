@@ -1,4 +1,5 @@
 using System.Reactive;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
@@ -20,8 +21,12 @@ namespace QuataNia.ViewModels
             ContinueCommand = ReactiveCommand.CreateFromTask(Handle_ContinueCommand);
         }
 
+        /// <summary>
+        /// As the page says: the content the app needs is downloaded first (when missing or outdated).
+        /// </summary>
         private async Task Handle_ContinueCommand()
         {
+            await DownloadStartAppDataIfNeed();
             await NavigationService.Navigate<OnboardingOverviewPageViewModel>();
         }
     }

@@ -43,6 +43,8 @@ namespace QuataNia.Services.Impl
     ///   05 MM mm pp               firmware version MM.mm.pp
     ///   06 bb                     battery, percent
     ///   07 mm tttt                biofeedback mode, upright time in minutes
+    ///   08 tt vvvv                feedback push of kind tt (BlePushType: 00 battery low, 01 posture, 02 motion, 04-07 a
+    ///                             daily goal reached) with a value (battery percent, ...); see BlePushService
     ///   0A 01                     calibrated
     ///
     /// Event-log characteristic: write 50 01 00 to read the log, 50 02 00 to erase it. The clip notifies one

@@ -22,6 +22,11 @@ namespace QuataNia.Services.Impl
         /// True whenever a timer is pending, whether it waits for a window to start or to end.
         /// </summary>
         public bool IsSchedulerInProgress => _timer != null;
+
+        /// <summary>
+        /// When the pending timer fires (local time); null while none is pending.
+        /// </summary>
+        internal DateTime? NextEventAt { get; private set; }
         
         public Subject<EventType> ExerciseStatusChanged { get; set; }
         public ExerciseEventScheduler(IDataService dataService)
@@ -65,9 +70,7 @@ namespace QuataNia.Services.Impl
                 if (now < startTime)
                 {
                     var startDelay = startTime - now;
-                    // Hours go through FromMinutes, so a 2 h 15 min wait becomes 17 minutes and
-                    // the timer fires early.
-                    var startDelayTimeSpan = TimeSpan.FromMinutes(startDelay.Hours);
+                    var startDelayTimeSpan = TimeSpan.FromHours(startDelay.Hours);
                     startDelayTimeSpan = startDelayTimeSpan.Add(TimeSpan.FromMinutes(startDelay.Minutes));
                     var delay = startDelayTimeSpan.Add(TimeSpan.FromSeconds(startDelay.Seconds));
 
@@ -81,7 +84,7 @@ namespace QuataNia.Services.Impl
                 {
                     var endDelay = endTime - now;
 
-                    var endDelayTimeSpan = TimeSpan.FromMinutes(endDelay.Hours);
+                    var endDelayTimeSpan = TimeSpan.FromHours(endDelay.Hours);
                     endDelayTimeSpan = endDelayTimeSpan.Add(TimeSpan.FromMinutes(endDelay.Minutes));
                     var delay = endDelayTimeSpan.Add(TimeSpan.FromSeconds(endDelay.Seconds));
 
@@ -116,6 +119,7 @@ namespace QuataNia.Services.Impl
         {
             if (_timer == null)
             {
+                NextEventAt = DateTime.Now + delay;
                 // The timer is stopped in its own callback, so it fires once even though it
                 // repeats.
                 _timer = new RepeatableTimer(delay, delay,
@@ -144,6 +148,7 @@ namespace QuataNia.Services.Impl
         {
             _timer?.StopTimer();
             _timer = null;
+            NextEventAt = null;
         }
 
         private void SetEndTimestamp()

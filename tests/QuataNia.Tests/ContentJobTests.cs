@@ -1,0 +1,112 @@
+using System;
+using System.Linq;
+using Android.OS;
+using Plugin.BLE.Simulation;
+using Plugin.Settings;
+using QuataNia.Bluetooth;
+using QuataNia.Common.Enums;
+using QuataNia.Model;
+using QuataNia.Services.Impl;
+using QuataNia.Services.Interfaces;
+using Splat;
+using Xunit;
+
+namespace QuataNia.Tests
+{
+    /// <summary>
+    /// Jobs 10, 24, 25 and 35 through the phone: the start-up content download, the daily exercise reminder and the
+    /// clip's feedback pushes.
+    /// </summary>
+    [Collection("Phone")]
+    public class ContentJobTests
+    {
+        internal static void SetContentCached(bool cached)
+        {
+            foreach (var key in new[] { DataKey.IsStartAppDataCached, DataKey.IsDevicesDataCached, DataKey.IsDataCached })
+                CrossSettings.Current.AddOrUpdateValue(key, cached);
+            CrossSettings.Current.AddOrUpdateValue(DataKey.DataCachedTimeStamp, cached ? DateTimeOffset.UtcNow.ToString("o") : string.Empty);
+        }
+
+        private static Phone.Phone LogIn(bool contentCached)
+        {
+            SetContentCached(contentCached);
+            var user = $"content{Guid.NewGuid():N}@example.org";
+            TestApp.CreateAccount(user, "secret1", onboarded: true);
+            return SetupJobTests.LogIn(user);
+        }
+
+        [Fact]
+        public void OnFirstStartThePopupTellsTheSizeAndDownloadsTheDevicesAndMedia_WithTooLittleSpaceItSaysSo()
+        {
+            StatFs.FreeSpace = 100;
+            var screen = LogIn(contentCached: false).WaitFor("#DownloadSize", 20);
+            Assert.Matches("label \"Download size \\d+(\\.\\d)? K?B\" #DownloadSize", screen);
+            Assert.Contains("For this download, we need space.", screen);
+
+            StatFs.FreeSpace = null;
+            var phone = TestApp.Start();
+            screen = phone.WaitFor("#DownloadSize", 20);
+            Assert.DoesNotContain("we need space", screen);
+            phone.Tap("DownloadButton");
+            phone.WaitFor("Continue", 20);
+            var slides = phone.OnUi(() => Locator.Current.GetService<IDeviceManager>().GetAllSlides());
+            Assert.Contains("Wear the clip", slides.Select(s => s.Title));
+            var files = Locator.Current.GetService<IFileService>();
+            Assert.All(slides, slide => Assert.True(files.FileExist(slide.PortraitVideoLink) && files.FileExist(slide.Thumbnail)));
+
+            phone.Tap("Continue");
+            Assert.Contains("tabs: *office", phone.WaitFor("tabs: *office"));
+            phone = TestApp.Start();
+            phone.WaitFor("tabs: *office");
+            phone.Settle(1000);
+            Assert.DoesNotContain("#DownloadSize", phone.Show());
+        }
+
+        [Fact]
+        public void InsideAnExerciseWindowTheReminderReachesTheCoachCardAndANotification()
+        {
+            var phone = LogIn(contentCached: true);
+            phone.WaitFor("tabs: *office", 20);
+            // Today's window opens at the start of this minute.
+            phone.OnUi(() =>
+            {
+                var realm = Locator.Current.GetService<IDataService>().GetInstance();
+                var window = realm.All<ExerciseScheduler>().Single().SchedulerEvents.First();
+                var start = DateTime.Now.TimeOfDay;
+                realm.Write(() => (window.TimeToStart, window.TimeToEnd) = (start.Ticks, start.Add(TimeSpan.FromMinutes(30)).Ticks));
+                return true;
+            });
+
+            phone = TestApp.Start();
+            Assert.Contains("Motivates you to practise your daily goal.", phone.WaitFor("Motivates you to practise", 20));
+            Assert.Contains("notification \"Coach\": Feedback regarding daily goals.", phone.Notifications());
+        }
+
+        [Fact]
+        public void APosturePushFromTheClipPostsANotificationOnlyWhilePushNotificationsAreOn()
+        {
+            SimulatedBle.Reset();
+            var phone = LogIn(contentCached: true);
+            phone.WaitFor("#SetupWheelButton", 20);
+            Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).GetAwaiter().GetResult());
+            phone.Toggle("BiofeedbackSwitch");
+            OfficeTabTests.Until(() => SimulatedBle.Clip.BiofeedbackMode == 1);
+            phone.Tap("SetupWheelButton");
+            phone.WaitFor("(ProfilePage)");
+            phone.Tap("PushNotifications");
+            phone.Back();
+
+            phone.Run("clip posture leanback");
+            phone.WaitFor("Correction in the sitting posture required!");
+            Assert.DoesNotContain("Feedback for your health.", phone.Notifications());
+
+            phone.Tap("SetupWheelButton");
+            phone.WaitFor("(ProfilePage)");
+            phone.Tap("PushNotifications");
+            phone.Back();
+            phone.Run("clip posture upright");
+            phone.Run("clip posture leanback");
+            OfficeTabTests.Until(() => phone.Notifications().Contains("notification \"Coach\": Feedback for your health."));
+        }
+    }
+}
