@@ -96,6 +96,9 @@ namespace QuataNia
             if (CrossSettings.Current.GetValueOrDefault(DataKey.DontShowTutorialReminderAgain, false))
                 return;
             var tour = (await Splat.Locator.Current.GetService<INetworkService>().GetOnboardingCategory(OndoardingCategoryType.AppTour))?.FirstOrDefault();
+            // After the content download popup, should the start show one (one popup at a time).
+            while (PopupNavigation.Instance.PopupStack.Count > 0)
+                await System.Threading.Tasks.Task.Delay(200);
             if (tour != null && tour.Status != OnboardingStatus.Completed)
                 await Splat.Locator.Current.GetService<IPopUpNavigationService>().ShowPopUp(typeof(TutorialsReminderPopup));
         }
@@ -126,6 +129,9 @@ namespace QuataNia
             builder.RegisterType<InfrastructureMessageCommands>().As<IInfrastructureMessageCommands>().SingleInstance();
             builder.RegisterType<InfrastructureMessageService>().As<IInfrastructureMessageService>().SingleInstance();
             builder.RegisterType<Services.FirmwareUpdater>().As<IFirmwareUpdater>().SingleInstance();
+            builder.RegisterType<ProgramManager>().As<IProgramManager>().SingleInstance();
+            builder.RegisterType<CachedDataManager>().As<ICachedDataManager>().SingleInstance();
+            builder.RegisterType<BlePushService>().AsSelf().SingleInstance().AutoActivate();
 
             // Each page is the view of its view model (IViewFor<T>); view models are made anew for each page.
             var assembly = typeof(App).Assembly;
