@@ -49,7 +49,7 @@ namespace QuataNia.Tests
             var progress = new ConcurrentQueue<int>();
             phone.OnUi(() => Locator.Current.GetService<IFirmwareUpdater>()).WhenUploadProgressChanged.Subscribe(progress.Enqueue);
             phone.Tap("InfoPopupButton");
-            phone.WaitFor("FirmwareUpdateSuccessPopup", 30);
+            Assert.Contains("Upload complete!", phone.WaitFor("FirmwareUpdateSuccessPopup", 30));
             Assert.Equal("01.17.00", SimulatedBle.Clip.FirmwareVersion);
             Assert.Equal(1 + 4096 / 16, SimulatedBle.Clip.Received.Count(w => w.Characteristic == "oad"));
             Assert.True(progress.Count > 50 && progress.Last() == 100);
