@@ -38,6 +38,7 @@ namespace QuataNia
 
             RegisterTypes(builder);
             builder.Build().UseAutofacDependencyResolver();
+            Splat.Locator.Current.GetService<IBackgroundService>().Initialize();
             Splat.Locator.Current.GetService<IClipService>().Initialize();
 
             ShowFirstPage();
@@ -93,6 +94,7 @@ namespace QuataNia
             builder.RegisterType<MediaFilesService>().As<IMediaFilesService>().SingleInstance();
             builder.RegisterType<InfrastructureMessageCommands>().As<IInfrastructureMessageCommands>().SingleInstance();
             builder.RegisterType<InfrastructureMessageService>().As<IInfrastructureMessageService>().SingleInstance();
+            builder.RegisterType<BackgroundService>().As<IBackgroundService>().SingleInstance();
 
             // Each page is the view of its view model (IViewFor<T>); view models are made anew for each page.
             var assembly = typeof(App).Assembly;

@@ -49,7 +49,7 @@ namespace Plugin.BLE.Simulation
 
         /// <summary>
         /// The phone console's commands: "bt on|off", "clip on|off", "clip posture upright|leanback|left|right|forward|
-        /// backward", "clip battery N", "clip steps N", "clip" (state). Returns what to print, or null for another command.
+        /// backward", "clip battery N", "clip steps N", "clip wear N" (minutes worn, logged every ten), "clip" (state). Returns what to print, or null for another command.
         /// </summary>
         public static string Execute(string line)
         {
@@ -71,6 +71,9 @@ namespace Plugin.BLE.Simulation
                     break;
                 case ["clip", "steps", var n] when int.TryParse(n, out var steps):
                     clip.Walk(steps);
+                    break;
+                case ["clip", "wear", var n] when int.TryParse(n, out var minutes):
+                    clip.Wear(minutes);
                     break;
                 case ["clip"]:
                     break;
@@ -225,7 +228,7 @@ namespace Plugin.BLE.Simulation
         private byte exercise;
         private int exerciseSecondsLeft, exerciseSecondsInPosition;
         private int ticks, uprightSeconds, leanbackSeconds, summaryMovements, summarySteps;
-        private int oadExpected, oadBlocks;
+        private int oadExpected, oadBlocks, logRead;
         private string oadVersion;
 
         internal SimulatedClip(string name)
@@ -309,14 +312,32 @@ namespace Plugin.BLE.Simulation
         }
 
         /// <summary>Stores the ten-minute summary records (as the clip does every ten minutes worn).</summary>
-        public void RecordTenMinutes()
+        public void RecordTenMinutes() => RecordTenMinutes(DateTime.UtcNow);
+
+        /// <summary>
+        /// Worn for the given minutes in the present posture, as if they had passed from `from` (default: that long
+        /// before now): each full ten minutes ends with the summary records, stamped at its end.
+        /// </summary>
+        public void Wear(int minutes, DateTime? from = null)
+        {
+            var start = from ?? DateTime.UtcNow.AddMinutes(-minutes);
+            lock (gate)
+                for (var minute = 1; minute <= minutes; minute++)
+                {
+                    if (posture == ClipPosture.Upright) uprightSeconds += 60;
+                    if (posture == ClipPosture.Leanback) leanbackSeconds += 60;
+                    if (minute % 10 == 0) RecordTenMinutes(start.AddMinutes(minute));
+                }
+        }
+
+        private void RecordTenMinutes(DateTime at)
         {
             lock (gate)
             {
-                AddLog(3010, Movements - summaryMovements);
-                AddLog(3011, leanbackSeconds);
-                AddLog(3012, uprightSeconds);
-                AddLog(3013, Steps - summarySteps);
+                AddLog(3010, Movements - summaryMovements, at);
+                AddLog(3011, leanbackSeconds, at);
+                AddLog(3012, uprightSeconds, at);
+                AddLog(3013, Steps - summarySteps, at);
                 uprightSeconds = leanbackSeconds = 0;
                 (summaryMovements, summarySteps) = (Movements, Steps);
             }
@@ -363,6 +384,7 @@ namespace Plugin.BLE.Simulation
                 FirmwareVersion = "01.16.12";
                 received.Clear();
                 log.Clear();
+                logRead = 0;
                 uprightSeconds = leanbackSeconds = ticks = 0;
                 oadVersion = null;
             }
@@ -433,8 +455,8 @@ namespace Plugin.BLE.Simulation
             exercise = 0;
         }
 
-        private void AddLog(ushort id, int value) =>
-            log.Add((id, (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), (ushort)Math.Min(value, ushort.MaxValue)));
+        private void AddLog(ushort id, int value, DateTime? at = null) =>
+            log.Add((id, (uint)new DateTimeOffset(at ?? DateTime.UtcNow).ToUnixTimeSeconds(), (ushort)Math.Min(value, ushort.MaxValue)));
 
         private static byte[] Be(int value) => new[] { (byte)(value >> 8), (byte)value };
 
@@ -521,13 +543,16 @@ namespace Plugin.BLE.Simulation
         {
             if ((c[0], c[1]) == (0x50, 0x01))
             {
+                logRead = log.Count;
                 foreach (var (id, time, value) in log)
                     eventLog.Notify(Be(id).Concat(new[] { (byte)(time >> 24), (byte)(time >> 16), (byte)(time >> 8), (byte)time }).Concat(Be(value)).ToArray());
                 eventLog.Notify(0xFF, 0xFF);
             }
             else if ((c[0], c[1]) == (0x50, 0x02))
             {
-                log.Clear();
+                // Only what was read: records logged since stay for the next read.
+                log.RemoveRange(0, Math.Min(logRead, log.Count));
+                logRead = 0;
             }
         }
 

@@ -89,15 +89,6 @@ namespace QuataNia.Tests
             return TestApp.Start();
         }
 
-        private static Phone.Phone LogIn(Phone.Phone phone, string user, string password)
-        {
-            phone.WaitFor("#Login");
-            phone.Tap("Login");
-            phone.WaitFor("#Username");
-            phone.Type("Username", user);
-            phone.Type("Password", password);
-            phone.Tap("Login");
-            return phone;
-        }
+        private static Phone.Phone LogIn(Phone.Phone phone, string user, string password) => TestApp.LogIn(phone, user, password);
     }
 }

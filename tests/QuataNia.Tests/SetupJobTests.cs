@@ -119,19 +119,7 @@ namespace QuataNia.Tests
             return user;
         }
 
-        private static Phone.Phone LogIn(string user)
-        {
-            new UserSecurityStore().DeleteAccountData();
-            var phone = TestApp.Start();
-            phone.Net(true);
-            phone.WaitFor("#Login");
-            phone.Tap("Login");
-            phone.WaitFor("#Username");
-            phone.Type("Username", user);
-            phone.Type("Password", Password);
-            phone.Tap("Login");
-            return phone;
-        }
+        private static Phone.Phone LogIn(string user) => TestApp.LogIn(user, Password);
 
         /// <summary>The gear in the office tab's header opens the Setup hub.</summary>
         private static Phone.Phone OpenSetup(Phone.Phone phone)
@@ -148,11 +136,7 @@ namespace QuataNia.Tests
         /// <summary>The account's profile as the backend holds it.</summary>
         private static JsonObject Profile(string user)
         {
-            using var http = new HttpClient();
-            var login = $"{{\"username\":\"{user}\",\"password\":\"{Password}\"}}";
-            var answer = http.PostAsync(TestApp.BackendUrl + "wp-json/jwt-auth/v1/token", new StringContent(login, Encoding.UTF8, "application/json"))
-                .GetAwaiter().GetResult().Content.ReadAsStringAsync().GetAwaiter().GetResult();
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)JsonNode.Parse(answer)["token"]);
+            using var http = TestApp.Authorised(user, Password);
             return JsonNode.Parse(http.GetStringAsync(TestApp.BackendUrl + "user/me").GetAwaiter().GetResult()).AsObject();
         }
 

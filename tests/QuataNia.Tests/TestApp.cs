@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using QuataNia.Backend;
 using Xunit;
@@ -33,6 +35,38 @@ namespace QuataNia.Tests
         }
 
         public static Phone.Phone Start() => Phone.Phone.Start();
+
+        /// <summary>The phone started logged out, and the account logged in through the login page.</summary>
+        public static Phone.Phone LogIn(string user, string password)
+        {
+            new QuataNia.Services.Impl.UserSecurityStore().DeleteAccountData();
+            var phone = Start();
+            phone.Net(true);
+            return LogIn(phone, user, password);
+        }
+
+        /// <summary>The account logged in through the login page, from the start screen.</summary>
+        public static Phone.Phone LogIn(Phone.Phone phone, string user, string password)
+        {
+            phone.WaitFor("#Login");
+            phone.Tap("Login");
+            phone.WaitFor("#Username");
+            phone.Type("Username", user);
+            phone.Type("Password", password);
+            phone.Tap("Login");
+            return phone;
+        }
+
+        /// <summary>A client of the backend, authorised as the account.</summary>
+        public static HttpClient Authorised(string user, string password)
+        {
+            var http = new HttpClient();
+            var login = $"{{\"username\":\"{user}\",\"password\":\"{password}\"}}";
+            var answer = http.PostAsync(BackendUrl + "wp-json/jwt-auth/v1/token", new StringContent(login, Encoding.UTF8, "application/json"))
+                .GetAwaiter().GetResult().Content.ReadAsStringAsync().GetAwaiter().GetResult();
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)JsonNode.Parse(answer)["token"]);
+            return http;
+        }
 
         /// <summary>An account on the backend, made the way a try makes one.</summary>
         public static void CreateAccount(string user, string password, bool onboarded = false)

@@ -5,5 +5,9 @@ namespace QuataNia.Enums
     /// </summary>
     public enum BleLogsReadingStatus
     {
+        Started,
+        Finished,
+        /// <summary>No clip connected, or the clip did not end its log in time.</summary>
+        Failed,
     }
 }

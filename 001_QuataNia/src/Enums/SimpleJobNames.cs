@@ -5,5 +5,7 @@ namespace QuataNia.Enums
     /// </summary>
     public enum SimpleJobNames
     {
+        /// <summary>Reads the clip's event log, keeps its entries and uploads them.</summary>
+        SyncStatistic,
     }
 }

@@ -52,6 +52,7 @@ namespace QuataNia.ViewModels
             BiofeedbackDetailsCommand = NavigateCommand<BiofeedbackDetailsViewModel>();
             GoToPostureDetailsCommand = UprightPeriodsDetailsCommand = LeanbacksDetailsCommand = NavigateCommand<UprightPhasesDetailsViewModel>();
             GoToMovementsDetailsCommand = NavigateCommand<NorbetiaDetailsViewModel>();
+            StatisticsCommand = NavigateCommand<OfficeFitnessDetailsViewModel>();
             GoToSettingsPage = ReactiveCommand.CreateFromObservable(() =>
             {
                 CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Office.OfficeInteraction.GearWheel);
@@ -113,6 +114,8 @@ namespace QuataNia.ViewModels
         public ReactiveCommand<Unit, Unit> UprightPeriodsDetailsCommand { get; }
 
         public ReactiveCommand<Unit, Unit> LeanbacksDetailsCommand { get; }
+
+        public ReactiveCommand<Unit, Unit> StatisticsCommand { get; }
 
         public ReactiveCommand<Unit, Unit> GoToSettingsPage { get; }
 

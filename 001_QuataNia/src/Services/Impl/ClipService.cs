@@ -45,7 +45,7 @@ namespace QuataNia.Services.Impl
     ///   07 mm tttt                biofeedback mode, upright time in minutes
     ///   0A 01                     calibrated
     ///
-    /// Event-log characteristic: write 50 01 00 to read the log, 50 02 00 to erase it. The clip notifies one
+    /// Event-log characteristic: write 50 01 00 to read the log, 50 02 00 to erase what was read. The clip notifies one
     /// record per notification, iiii tttttttt vvvv (a StatisticIdsEnum id, Unix time, value), then FF FF:
     /// every ten minutes worn 3010-3013 (movements, leanback and upright seconds, steps), after each exercise
     /// 4000-4003 (seconds held in the exercise's posture).

@@ -20,6 +20,7 @@ using QuataNia.Model.ClipOnboarding;
 using QuataNia.Model.Community;
 using QuataNia.Model.Friendslist;
 using QuataNia.Model.Privacy;
+using QuataNia.Services.Impl.Statistic;
 using QuataNia.Services.Interfaces;
 using Realms;
 
@@ -48,9 +49,11 @@ namespace QuataNia.Services.Impl
         private readonly IUserSecurityStore _userSecurityStore;
         private readonly IFileService _fileService;
         private readonly ILogger _logger;
+        private readonly IDataService _dataService;
 
-        public NetworkService(IUserSecurityStore userSecurityStore, IFileService fileService, ILogger logger)
+        public NetworkService(IUserSecurityStore userSecurityStore, IFileService fileService, ILogger logger, IDataService dataService = null)
         {
+            _dataService = dataService;
             _userSecurityStore = userSecurityStore;
             _fileService = fileService;
             _logger = logger;
@@ -234,11 +237,20 @@ namespace QuataNia.Services.Impl
         }
 
         /// <summary>
-        /// The clip's event log is read and kept by the event-log sync (job 20), which has not
-        /// been written: there is nothing yet to post to Urls.SendEvent.
+        /// Posts the kept event-log entries the backend does not have yet (BackgroundService keeps them) to
+        /// Urls.SendEvent and marks them sent; true when none is left to send.
         /// </summary>
-        public Task<bool> SendBleEventLog() =>
-            throw new NotSupportedException("The clip's event log comes with the event-log sync.");
+        public async Task<bool> SendBleEventLog()
+        {
+            var realm = _dataService?.GetInstance();
+            var pending = realm?.All<StatisticItemTenMinuteRawEntry>().Where(e => !e.IsSent).ToList();
+            if (pending == null || pending.Count == 0)
+                return pending != null;
+            if (await Send(HttpMethod.Post, Urls.SendEvent, Json(pending)) == null)
+                return false;
+            realm.Write(() => pending.ForEach(e => e.IsSent = true));
+            return true;
+        }
 
         public Task<string> GetEventLogs(DateTime dateTime, int daysToRequest) =>
             Call<string>(HttpMethod.Get, string.Format(Urls.GetEventLogs, dateTime.ToString("yyyy-MM-dd"), daysToRequest));

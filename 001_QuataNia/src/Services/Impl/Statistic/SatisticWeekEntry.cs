@@ -3,7 +3,8 @@ using System;
 namespace QuataNia.Services.Impl.Statistic
 {
     /// <summary>
-    /// Summary of one week's statistics. ClipWearingTimeInDays is NaN when nothing was worn.
+    /// Summary of one week's statistics (StatisticCalculator.Week): ClipWearingTimeInDays is the number of days
+    /// worn, ClipWearingTime their average wearing time.
     /// </summary>
     public class SatisticWeekEntry
     {

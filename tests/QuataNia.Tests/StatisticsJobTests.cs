@@ -1,0 +1,99 @@
+using System;
+using System.Text.Json.Nodes;
+using Plugin.BLE.Simulation;
+using Plugin.Settings;
+using QuataNia.Bluetooth;
+using QuataNia.Common.Enums;
+using QuataNia.Services.Interfaces;
+using Splat;
+using Xunit;
+
+namespace QuataNia.Tests
+{
+    /// <summary>
+    /// Jobs 19 and 20 through the phone: the clip's event log synced into the office fitness statistics, uploaded
+    /// and restored.
+    /// </summary>
+    [Collection("Phone")]
+    public class StatisticsJobTests
+    {
+        private const string Password = "secret1";
+
+        [Fact]
+        public void AMorningOnTheClipShowsAsTheDaysStatistics_DaysAndWeekSwitch_TheInfoPopupOnlyOnce()
+        {
+            var (phone, _) = LoggedInWithClip(firstOpening: true);
+            // Thirty minutes upright from 8:00, then twenty leaning back: five ten-minute records.
+            SimulatedBle.Clip.Wear(30, DateTime.Today.AddHours(8));
+            SimulatedBle.Clip.Posture = ClipPosture.Leanback;
+            SimulatedBle.Clip.Wear(20, DateTime.Today.AddHours(8.5));
+
+            phone.Tap("Statistics");
+            Assert.Contains("Statistics shows the CLIP usage time.", phone.WaitFor("#InfoPopupButton"));
+            phone.Tap("InfoPopupButton");
+            var screen = phone.WaitFor("label \"00:50\" #WearingTimeDaily", 20);
+            Assert.Contains("label \"60%\" #OverallAverageOfficeFitnessDaily", screen);
+            Assert.Contains("label \"100%\" #HighestOfficeFitnessDaily", screen);
+            Assert.Contains("label \"at 08:10\" #HighestOfficeFitnessTimeDaily", screen);
+
+            phone.Tap("PreviousStatistic");
+            screen = phone.WaitFor("label \"00:00\" #WearingTimeDaily");
+            Assert.Contains($"label \"{DateTime.Today.AddDays(-1):dd.MM.yyyy}\" #CurrentDayTitle", screen);
+            phone.Tap("NextStatistic");
+            phone.WaitFor("label \"00:50\" #WearingTimeDaily");
+
+            phone.Tap("WeekMode");
+            screen = phone.WaitFor("#WearingTimeWeekly");
+            Assert.Contains("label \"00:50\" #WearingTimeWeekly", screen);
+            Assert.Contains("label \"1 / 7\" #WearingDaysOfWeek", screen);
+            Assert.DoesNotContain("#WearingTimeDaily", screen);
+
+            phone.Back();
+            phone.WaitFor("tabs: *office");
+            phone.Tap("Statistics");
+            Assert.DoesNotContain("#InfoPopupButton", phone.WaitFor("#WearingTimeDaily"));
+        }
+
+        [Fact]
+        public void SyncedEntriesReachTheBackendAndAFreshInstallRestoresThem()
+        {
+            var (phone, user) = LoggedInWithClip(firstOpening: false);
+            SimulatedBle.Clip.Wear(20, DateTime.Today.AddHours(9));
+            phone.Tap("Statistics");
+            phone.WaitFor("label \"00:20\" #WearingTimeDaily", 20);
+            // Two ten-minute summaries of four records each.
+            Assert.Equal(8, Stored(user).Count);
+
+            // A fresh install: an empty store, logged out (the clip's log was erased once read).
+            phone.OnUi(() => { Locator.Current.GetService<IDataService>().DropUserCache(); return true; });
+            phone = LogIn(user);
+            phone.WaitFor("tabs: *office", 20);
+            phone.Tap("Statistics");
+            Assert.Contains("label \"100%\" #OverallAverageOfficeFitnessDaily", phone.WaitFor("label \"00:20\" #WearingTimeDaily", 20));
+        }
+
+        private static (Phone.Phone, string) LoggedInWithClip(bool firstOpening)
+        {
+            SimulatedBle.Reset();
+            CrossSettings.Current.AddOrUpdateValue(DataKey.IsStatisticsOpenedFirstTime, firstOpening);
+            var user = $"stats{Guid.NewGuid():N}@example.org";
+            TestApp.CreateAccount(user, Password, onboarded: true);
+            var phone = LogIn(user);
+            phone.WaitFor("tabs: *office", 20);
+            // The phone's earlier user logged out, which drops the user's tables.
+            phone.OnUi(() => { Locator.Current.GetService<IDataService>().DropUserCache(); return true; });
+            Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).GetAwaiter().GetResult());
+            return (phone, user);
+        }
+
+        private static Phone.Phone LogIn(string user) => TestApp.LogIn(user, Password);
+
+        /// <summary>The account's statistics of the last week as the backend holds them.</summary>
+        private static JsonArray Stored(string user)
+        {
+            using var http = TestApp.Authorised(user, Password);
+            var url = $"{TestApp.BackendUrl}statistic/GetDataForLastWeek/{DateTime.Today:yyyy-MM-dd}/7";
+            return JsonNode.Parse(http.GetStringAsync(url).GetAwaiter().GetResult()).AsArray();
+        }
+    }
+}
