@@ -42,6 +42,7 @@ namespace QuataNia
 
             RegisterTypes(builder);
             builder.Build().UseAutofacDependencyResolver();
+            Splat.Locator.Current.GetService<IBackgroundService>().Initialize();
             Splat.Locator.Current.GetService<IClipService>().Initialize();
 
             ShowFirstPage();
@@ -132,6 +133,7 @@ namespace QuataNia
             builder.RegisterType<ProgramManager>().As<IProgramManager>().SingleInstance();
             builder.RegisterType<CachedDataManager>().As<ICachedDataManager>().SingleInstance();
             builder.RegisterType<BlePushService>().AsSelf().SingleInstance().AutoActivate();
+            builder.RegisterType<BackgroundService>().As<IBackgroundService>().SingleInstance();
 
             // Each page is the view of its view model (IViewFor<T>); view models are made anew for each page.
             var assembly = typeof(App).Assembly;
