@@ -7,6 +7,7 @@ using QuataNia.Services.Interfaces;
 using Rg.Plugins.Popup.Services;
 using Splat;
 using Xunit;
+using static QuataNia.Tests.TestApp;
 
 namespace QuataNia.Tests
 {
@@ -34,11 +35,6 @@ namespace QuataNia.Tests
             return phone;
         }
 
-        private static void Until(Func<bool> condition, int seconds = 5)
-        {
-            for (var until = DateTime.UtcNow.AddSeconds(seconds); !condition(); Thread.Sleep(50))
-                Assert.True(DateTime.UtcNow < until, "timed out");
-        }
 
         private static bool ClipGot(string hex, int since = 0) => SimulatedBle.Clip.Received.Skip(since).Any(w => w.Hex == hex);
 

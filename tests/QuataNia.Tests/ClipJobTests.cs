@@ -13,6 +13,7 @@ using QuataNia.Services.Interfaces;
 using Rg.Plugins.Popup.Services;
 using Splat;
 using Xunit;
+using static QuataNia.Tests.TestApp;
 
 namespace QuataNia.Tests
 {
@@ -70,14 +71,6 @@ namespace QuataNia.Tests
             return Http.Send(request).Content.ReadFromJsonAsync<JsonElement>().Result;
         }
 
-        private static void Until(Func<bool> condition)
-        {
-            for (var waited = 0; !condition(); waited += 50)
-            {
-                Assert.True(waited < 5000, "timed out");
-                Thread.Sleep(50);
-            }
-        }
 
         [Fact]
         public void PairingRegistersTheClipUnlessItIsAnotherAccountsAndNeedsBluetooth()

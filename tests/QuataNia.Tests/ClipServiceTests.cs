@@ -8,6 +8,7 @@ using QuataNia.Enums;
 using QuataNia.Model;
 using QuataNia.Services.Impl;
 using Xunit;
+using static QuataNia.Tests.TestApp;
 
 namespace QuataNia.Tests
 {
@@ -17,14 +18,6 @@ namespace QuataNia.Tests
     [Collection("Clip")]
     public class ClipServiceTests
     {
-        private static void Until(Func<bool> condition)
-        {
-            for (var waited = 0; !condition(); waited += 20)
-            {
-                Assert.True(waited < 5000, "timed out");
-                Thread.Sleep(20);
-            }
-        }
 
         [Fact]
         public async Task ClipNotificationsBecomeCardValuesAndSettings()

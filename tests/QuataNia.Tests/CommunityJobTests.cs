@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading;
 using Xunit;
+using static QuataNia.Tests.TestApp;
 
 namespace QuataNia.Tests
 {
@@ -119,14 +120,6 @@ namespace QuataNia.Tests
                 request.Content = new StringContent(json, Encoding.UTF8, "application/json");
             var reply = http.Send(request);
             return JsonNode.Parse(reply.EnsureSuccessStatusCode().Content.ReadAsStringAsync().GetAwaiter().GetResult());
-        }
-
-        private static void Until(Func<bool> stored)
-        {
-            var until = DateTime.UtcNow.AddSeconds(10);
-            while (!stored() && DateTime.UtcNow < until)
-                Thread.Sleep(200);
-            Assert.True(stored());
         }
     }
 }

@@ -90,7 +90,7 @@ namespace QuataNia.Tests
             phone.WaitFor("#SetupWheelButton", 20);
             Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).GetAwaiter().GetResult());
             phone.Toggle("BiofeedbackSwitch");
-            OfficeTabTests.Until(() => SimulatedBle.Clip.BiofeedbackMode == 1);
+            TestApp.Until(() => SimulatedBle.Clip.BiofeedbackMode == 1);
             phone.Tap("SetupWheelButton");
             phone.WaitFor("(ProfilePage)");
             phone.Tap("PushNotifications");
@@ -106,7 +106,7 @@ namespace QuataNia.Tests
             phone.Back();
             phone.Run("clip posture upright");
             phone.Run("clip posture leanback");
-            OfficeTabTests.Until(() => phone.Notifications().Contains("notification \"Coach\": Feedback for your health."));
+            TestApp.Until(() => phone.Notifications().Contains("notification \"Coach\": Feedback for your health."));
         }
     }
 }

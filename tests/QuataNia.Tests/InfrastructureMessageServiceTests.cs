@@ -8,20 +8,13 @@ using QuataNia.Common.Enums;
 using QuataNia.Enums;
 using QuataNia.Services.Impl;
 using Xunit;
+using static QuataNia.Tests.TestApp;
 
 namespace QuataNia.Tests
 {
     [Collection("Clip")]
     public class InfrastructureMessageServiceTests
     {
-        private static void Until(Func<bool> condition)
-        {
-            for (var waited = 0; !condition(); waited += 20)
-            {
-                Assert.True(waited < 5000, "timed out");
-                Thread.Sleep(20);
-            }
-        }
 
         [Fact]
         public async Task TheMessageFollowsTheClipsStateAndASetMessageWinsUntilItEnds()

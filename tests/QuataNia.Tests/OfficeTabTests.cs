@@ -12,6 +12,7 @@ using QuataNia.ViewModels;
 using Sextant;
 using Splat;
 using Xunit;
+using static QuataNia.Tests.TestApp;
 
 namespace QuataNia.Tests
 {
@@ -42,14 +43,6 @@ namespace QuataNia.Tests
             return phone;
         }
 
-        internal static void Until(Func<bool> condition)
-        {
-            for (var waited = 0; !condition(); waited += 50)
-            {
-                Assert.True(waited < 10000, "timed out");
-                Thread.Sleep(50);
-            }
-        }
 
         [Fact]
         public void TheOfficeTabShowsTheClipsCountsAsTheyChange()

@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Threading;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using QuataNia.Backend;
@@ -35,6 +36,13 @@ namespace QuataNia.Tests
         }
 
         public static Phone.Phone Start() => Phone.Phone.Start();
+
+        /// <summary>Waits until the condition holds; fails the test after the given seconds.</summary>
+        public static void Until(Func<bool> condition, int seconds = 10)
+        {
+            for (var until = DateTime.UtcNow.AddSeconds(seconds); !condition(); Thread.Sleep(50))
+                Assert.True(DateTime.UtcNow < until, "timed out");
+        }
 
         /// <summary>The phone started logged out, and the account logged in through the login page.</summary>
         public static Phone.Phone LogIn(string user, string password)
