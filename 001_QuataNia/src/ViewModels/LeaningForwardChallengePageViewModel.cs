@@ -1,375 +1,41 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reactive;
-using System.Reactive.Linq;
-using System.Reactive.Subjects;
-using System.Threading.Tasks;
-using QuataNia.Bluetooth;
-using QuataNia.Common;
 using QuataNia.Common.Enums;
-using QuataNia.Enums.Cards;
-using QuataNia.Extensions;
 using QuataNia.Model;
 using QuataNia.Resx;
-using QuataNia.Services.Impl.Firebase;
 using QuataNia.Services.Interfaces;
-using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
-using Sextant;
-using Xamarin.Forms;
 
 namespace QuataNia.ViewModels
 {
     /// <summary>
-    /// Guided forward bend, on the model of StretchingChallengePageViewModel: a 5 second calibration countdown,
-    /// then 30 seconds of the clip's forward-bend position.
+    /// Guided forward bend, run as StretchingChallengePageViewModel runs the lateral stretch: a 5 second calibration
+    /// countdown, then 30 seconds of the clip's forward-bend position.
     /// </summary>
-    public class LeaningForwardChallengePageViewModel : BaseViewModel
+    public class LeaningForwardChallengePageViewModel : StretchingChallengePageViewModel
     {
         private readonly IClipService _clipService;
-        private readonly IDataService _dataService;
-        private readonly IInfrastructureMessageService _infrastructureMessageService;
-
-        private IWindowService WindowService => DependencyService.Get<IWindowService>();
-
-        private IAppState _appState;
-
-        private RepeatableTimer countdownTimer;
-
-        private const string ModelName = "leaningForwardChallenge";
-
-        private RepeatableTimer keepNotificaitonsEnabledTimer;
-
-        private const string ResetNotificationTimerCommand = "100C01";
-
-        [Reactive]
-        public CountdownMode CurrentCountdownMode { get; set; }
-
-        [Reactive]
-        public TimeSpan CountdownTime { get; set; }
-
-        [Reactive]
-        public bool IsCountdownActive { get; set; }
-
-        [Reactive]
-        public CommonChallengeMode CurrentLeaningForwardChallengeMode { get; set; }
-
-        [Reactive]
-        public ReactiveCommand<object, Unit> LeaningForwardChallengeCommand { get; set; }
-
-        [Reactive]
-        public ReactiveCommand<Unit, Unit> CancelChallengeCommand { get; set; }
-
-        [Reactive]
-        public bool IsLeaningForwardChallengeStarted { get; set; }
-
-        [Reactive]
-        public bool IsLeaningForwardChallengeCalibrated { get; set; }
-
-        /// <summary>
-        /// This value is computed on every read and raises no change notification of its own.
-        /// </summary>
-        public bool IsLeaningForwardChallengeActive => !IsLeaningForwardChallengeDisabledManually && IsClipConnected;
-
-        [Reactive]
-        public bool IsLeaningForwardChallengeDisabledManually { get; set; }
-
-        [Reactive]
-        public bool IsClipConnected { get; set; }
-
-        [Reactive]
-        public OfficeCoachCard Model { get; set; }
-
-        [Reactive]
-        public ExerciseListItem ExerciseModel { get; set; }
-
-        [Reactive]
-        public ReactiveCommand<Unit, Unit> SetFavoriteCommand { get; set; }
-
-        [Reactive]
-        public string NavBarTitle { get; set; }
-
-        [Reactive]
-        public float NavBarCountdownProgress { get; set; }
-
-        [Reactive]
-        public List<ChallengeHint> HintsList { get; set; }
 
         public LeaningForwardChallengePageViewModel(
             IClipService clipService,
             IDataService dataService,
             IInfrastructureMessageService infrastructureMessageService)
+            : base(clipService, dataService, infrastructureMessageService)
         {
             _clipService = clipService;
-            _dataService = dataService;
-            _infrastructureMessageService = infrastructureMessageService;
-
-            // The running Application must implement IAppState, otherwise this cast throws.
-            _appState = (IAppState)Xamarin.Forms.Application.Current;
-
-            LeaningForwardChallengeCommand = ReactiveCommand.Create<object>(OnLeaningForwardChallengeCommand);
-            CancelChallengeCommand = ReactiveCommand.Create(StopLeaningForwardChallenge);
-
-            // A disconnect stops the challenge and navigates back.
-            _clipService.ClipConnectionStatusChanged
-                        .Subscribe(OnClipConnectionStatusChanged);
-
-            // Only the Sleep state is acted on, in OnAppStateChanged.
-            _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
-
-            NavBarTitle = AppResources.СountdownCalibrationСardTitle;
-            CountdownTime = TimeSpan.FromSeconds(5);
-            CurrentCountdownMode = CountdownMode.Calibration;
-            Model = _dataService
-                .GetInstance()
-                .All<OfficeCoachCard>()
-                .FirstOrDefault(x => x.CardName == ModelName);
-
-            HintsList = new List<ChallengeHint>();
-            HintsList.Add(new ChallengeHint() { Number = "1", Text = AppResources.LeaningForwardChallengeHint1 });
-            HintsList.Add(new ChallengeHint() { Number = "2", Text = AppResources.LeaningForwardChallengeHint2 });
-
-            ExerciseModel = _dataService.GetInstance().Find<ExerciseListItem>(ModelName);
-
-            SetFavoriteCommand = ReactiveCommand.Create(SetFavorite);
-        }
-
-        private void SetFavorite()
-        {
-            // The Realm-managed object can only be changed inside a write transaction. Each call
-            // flips the flag, so two calls restore the original value.
-            ExerciseModel.Realm.Write(() =>
+            HintsList = new List<ChallengeHint>
             {
-                ExerciseModel.IsFavorite = !ExerciseModel.IsFavorite;
-            });
-        }
-
-        private void InitLeaningForwardChallenge()
-        {
-            IsLeaningForwardChallengeStarted = true;
-            IsCountdownActive = true;
-            CurrentCountdownMode = CountdownMode.Calibration;
-            NavBarTitle = AppResources.СountdownCalibrationСardTitle;
-            CountdownTime = TimeSpan.FromSeconds(5);
-            
-            StartCountdownTimer(TimeSpan.FromSeconds(1));
-        }
-
-        private void OnLeaningForwardChallengeCommand(object commandType)
-        {
-            // The argument must be a ChallengeCommandType. Any other object throws on the cast,
-            // and values with no case here are ignored.
-            switch ((ChallengeCommandType)commandType)
-            {
-                case ChallengeCommandType.finished:
-                    OnLeaningForwardChallengeCompleted();
-                    break;
-                case ChallengeCommandType.cancelled:
-                    StopLeaningForwardChallenge();
-                    break;
-                case ChallengeCommandType.start:
-                    // The mode is switched to ActiveChallenge before InitLeaningForwardChallenge
-                    // resets the calibration state and starts the countdown.
-                    CurrentLeaningForwardChallengeMode = CommonChallengeMode.ActiveChallenge;
-                    IsLeaningForwardChallengeCalibrated = false;
-                    InitLeaningForwardChallenge();
-                    _clipService.IsChallengeInProgress = true;
-                    break;
-            }
-        }
-
-        /// <summary>
-        /// The challenge stays marked as started here. FinishLeaningForwardChallenge clears that
-        /// and navigates back.
-        /// </summary>
-        private void OnLeaningForwardChallengeCompleted()
-        {
-            CurrentLeaningForwardChallengeMode = CommonChallengeMode.FinishResult;
-            IsLeaningForwardChallengeCalibrated = false;
-            IsCountdownActive = false;
-            _clipService.UnsubscribeForwardbendPosition();
-        }
-
-        /// <summary>
-        /// This is reached from the cancel command, a clip disconnect and app sleep. Every path
-        /// leaves the page through GoBack.
-        /// </summary>
-        private void StopLeaningForwardChallenge()
-        {
-            _clipService.UnsubscribeForwardbendPosition();
-            IsLeaningForwardChallengeStarted = false;
-            IsCountdownActive = false;
-            IsLeaningForwardChallengeCalibrated = false;
-            _clipService.IsChallengeInProgress = false;
-            CurrentCountdownMode = CountdownMode.Inactive;
-            DisposeCountdownTimer();
-            DisposeTimer(ref keepNotificaitonsEnabledTimer);
-            NavigationService.GoBack(null, true).Subscribe();
-        }
-
-        /// <summary>
-        /// This sends the success analytics event and then tears down like
-        /// StopLeaningForwardChallenge. It does not unsubscribe the forward-bend position itself;
-        /// OnLeaningForwardChallengeCompleted does that.
-        /// </summary>
-        public void FinishLeaningForwardChallenge()
-        {
-            var dict = new Dictionary<string, string>
-            {
-                { AnalyticsEventId.Environment.NorbeTiaParam, AnalyticsEventId.Exercise.SensorExcerciseParam.Forwardbend },
+                new ChallengeHint() { Number = "1", Text = AppResources.LeaningForwardChallengeHint1 },
+                new ChallengeHint() { Number = "2", Text = AppResources.LeaningForwardChallengeHint2 },
             };
-            CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Exercise.SensorExerciseSuccessful, dict);
-            IsLeaningForwardChallengeStarted = false;
-            IsLeaningForwardChallengeCalibrated = false;
-            _clipService.IsChallengeInProgress = false;
-            CurrentCountdownMode = CountdownMode.Inactive;
-            DisposeCountdownTimer();
-            DisposeTimer(ref keepNotificaitonsEnabledTimer);
-            NavigationService.GoBack(null, true).Subscribe();
         }
 
-        private void StartCountdownTimer(TimeSpan startDelay)
-        {
-            // Only one countdown timer exists at a time. A second start while one is running does
-            // nothing, and it keeps ticking with its current state.
-            if (countdownTimer == null)
-            {
-                countdownTimer = new RepeatableTimer(TimeSpan.FromSeconds(1), startDelay, () =>
-                {
-                    // The tick reads CountdownTime once, so both checks see the same value.
-                    // Starting from 5 seconds, the ticks show 4, 3, 2, 1 and 0. The next tick sees
-                    // 0 and finishes, so the calibration phase ends about six ticks after the
-                    // start delay.
-                    var countdownTime = CountdownTime;
-                    if ((int)countdownTime.TotalSeconds == 0)
-                    {
-                        // Disposing the timer before СountdownFinished makes sure the async
-                        // handler runs only once for a countdown that reaches zero.
-                        DisposeCountdownTimer();
-                        СountdownFinished();
-                    }
+        protected override string ModelName => "leaningForwardChallenge";
 
-                    if (countdownTime.TotalSeconds > 0)
-                    {
-                        CountdownTime = countdownTime.Subtract(TimeSpan.FromSeconds(1));
-                    }
-                });
-            }
-        }
+        protected override string ExerciseTitle => AppResources.StretchingLowerBack;
 
-        private void DisposeCountdownTimer()
-        {
-            countdownTimer?.StopTimer();
-            countdownTimer = null;
-        }
+        protected override string AnalyticsExerciseParam => AnalyticsEventId.Exercise.SensorExcerciseParam.Forwardbend;
 
-        private async void СountdownFinished()
-        {
-            switch (CurrentCountdownMode)
-            {
-                case CountdownMode.Calibration:
-                    _clipService?.CalibrateClip();
-                    
-                    // The state changes below happen only after this 500 ms wait. Until then the
-                    // page keeps its calibration state.
-                    await Task.Delay(500);
-                    CurrentCountdownMode = CountdownMode.Inactive;
-                    CurrentLeaningForwardChallengeMode = CommonChallengeMode.Calibrated;
-                    IsLeaningForwardChallengeCalibrated = true;
-                    IsCountdownActive = false;
-                    NavBarTitle = AppResources.StretchingLowerBack;
-                    // The 30 second display time matches the 30 passed to
-                    // SubscribeForwardbendPosition below. Change both together.
-                    CountdownTime = TimeSpan.FromSeconds(30);
-                    _clipService?.SubscribeForwardbendPosition(30);
-                    break;
-            }
-        }
+        protected override void SubscribePosition(int seconds) => _clipService?.SubscribeForwardbendPosition(seconds);
 
-        private void OnClipConnectionStatusChanged(bool isConnected)
-        {
-            IsClipConnected = isConnected;
-
-            if (!isConnected)
-                StopLeaningForwardChallenge();
-        }
-
-        private void OnAppStateChanged(AppState state)
-        {
-            if (state == AppState.Sleep)
-                StopLeaningForwardChallenge();
-        }
-
-        public override IObservable<Unit> WhenNavigatedTo(INavigationParameters parameters)
-        {
-            if (parameters != null)
-            {
-                // With a MessageExpire parameter, the current message is expired and the message
-                // with id 0 is pushed to the coach message stream before the challenge starts.
-                if (parameters.ContainsKey("MessageExpire"))
-                {
-                    _infrastructureMessageService.ForceMessageExpiration();
-                    _clipService.CoachMessageChanged.OnNext(_infrastructureMessageService.GetCurrentMessageById(0));
-                }
-            }
-            WindowService?.KeepScreenOn(true);
-            // Navigating to the page starts the challenge straight away with the calibration
-            // countdown.
-            LeaningForwardChallengeCommand
-                .Execute(ChallengeCommandType.start)
-                .Subscribe();
-            RequestCardsNotifyTimer();
-            return base.WhenNavigatedTo(parameters);
-        }
-
-        public override IObservable<Unit> WhenNavigatedFrom(INavigationParameters parameters)
-        {
-            // Leaving the page stops the notification keep-alive writes and releases the screen,
-            // but the countdown timer is disposed only on stop or finish.
-            _clipService.IsChallengeInProgress = false;
-            WindowService?.KeepScreenOn(false);
-            DisposeTimer(ref keepNotificaitonsEnabledTimer);
-            return base.WhenNavigatedFrom(parameters);
-        }
-
-        private void RequestCardsNotifyTimer()
-        {
-            if (keepNotificaitonsEnabledTimer == null)
-            {
-                // The first write happens with no start delay, and then one happens every four
-                // minutes while the page is active. The null check keeps it to a single timer.
-                keepNotificaitonsEnabledTimer = new RepeatableTimer(TimeSpan.FromMinutes(4), TimeSpan.FromSeconds(0), () =>
-                {
-                    ResetClipNotifications();
-                });
-            }
-        }
-
-        public void ResetClipNotifications()
-        {
-            try
-            {
-                // The command string is converted to bytes and written to the clip characteristic.
-                // If there is no characteristic, nothing is written.
-                BluetoothConnector.Instance.ClipCharacteristic?.Write(ResetNotificationTimerCommand.FromHexString(), null);
-            }
-            catch (Exception e)
-            {
-                // Failures are only logged and never rethrown, so a failed write does not stop the
-                // repeating timer.
-                CrossFirebaseCrashlytics.Current.LogException(e);
-            }
-        }
-
-        /// <summary>
-        /// The timer is passed by ref so that the caller's field itself is set to null, which lets
-        /// RequestCardsNotifyTimer create a new one later.
-        /// </summary>
-        private void DisposeTimer(ref RepeatableTimer timer)
-        {
-            timer?.StopTimer();
-            timer = null;
-        }
+        protected override void UnsubscribePosition() => _clipService.UnsubscribeForwardbendPosition();
     }
 }

@@ -33,7 +33,7 @@ namespace QuataNia.ViewModels
 
         private RepeatableTimer countdownTimer;
 
-        private const string ModelName = "backMobilisationChallenge";
+        protected virtual string ModelName => "backMobilisationChallenge";
 
         private RepeatableTimer keepNotificaitonsEnabledTimer;
 
@@ -134,6 +134,18 @@ namespace QuataNia.ViewModels
             SetFavoriteCommand = ReactiveCommand.Create(SetFavorite);
         }
 
+        /// <summary>
+        /// The exercise's title once calibrated, its analytics name and the clip position it follows: a lateral
+        /// stretch here; the forward bend (LeaningForwardChallengePageViewModel) runs the same way.
+        /// </summary>
+        protected virtual string ExerciseTitle => AppResources.LateralStretching;
+
+        protected virtual string AnalyticsExerciseParam => AnalyticsEventId.Exercise.SensorExcerciseParam.LeftRightStretch;
+
+        protected virtual void SubscribePosition(int seconds) => _clipService?.SubscribeSidestretchPosition(seconds);
+
+        protected virtual void UnsubscribePosition() => _clipService.UnsubscribeSidestretchPosition();
+
         private void SetFavorite()
         {
             // The Realm-managed object can only be changed inside a write transaction. Each call
@@ -188,7 +200,7 @@ namespace QuataNia.ViewModels
             CurrentBackMobilisationChallengeMode = BackMobilisationChallengeMode.FinishResult;
             IsBackMobilisationChallengeCalibrated = false;
             IsCountdownActive = false;
-            _clipService.UnsubscribeSidestretchPosition();
+            UnsubscribePosition();
         }
 
         /// <summary>
@@ -197,7 +209,7 @@ namespace QuataNia.ViewModels
         /// </summary>
         private void StopBackMobilisationChallenge()
         {
-            _clipService.UnsubscribeSidestretchPosition();
+            UnsubscribePosition();
             IsBackMobilisationChallengeStarted = false;
             IsCountdownActive = false;
             IsBackMobilisationChallengeCalibrated = false;
@@ -217,7 +229,7 @@ namespace QuataNia.ViewModels
         {
             var dict = new Dictionary<string, string>
             {
-                { AnalyticsEventId.Environment.NorbeTiaParam, AnalyticsEventId.Exercise.SensorExcerciseParam.LeftRightStretch },
+                { AnalyticsEventId.Environment.NorbeTiaParam, AnalyticsExerciseParam },
             };
             CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Exercise.SensorExerciseSuccessful, dict);
             IsBackMobilisationChallengeStarted = false;
@@ -279,11 +291,11 @@ namespace QuataNia.ViewModels
                     CoachBackMobilisationMode = BackMobilisationCoachMode.StretchRight;
                     IsBackMobilisationChallengeCalibrated = true;
                     IsCountdownActive = false;
-                    NavBarTitle = AppResources.LateralStretching;
+                    NavBarTitle = ExerciseTitle;
                     // The 30 second display time matches the 30 passed to
-                    // SubscribeSidestretchPosition below. Change both together.
+                    // SubscribePosition below. Change both together.
                     CountdownTime = TimeSpan.FromSeconds(30);
-                    _clipService?.SubscribeSidestretchPosition(30);
+                    SubscribePosition(30);
                     break;
             }
         }

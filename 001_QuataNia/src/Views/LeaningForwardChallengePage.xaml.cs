@@ -24,10 +24,10 @@ namespace QuataNia.Views
                 ExerciseFollower.BendTilt, AppResources.BackMobilisationLeanForwardFinishText,
                 new ExerciseTarget(AppResources.BackMobilisationLeanForward, "movements_dark.svg", card => card.UprightChallengePositionY > 0, RightFinishedIcon, RightNotFinishedIcon));
             this.WhenActivated(disposables => follower.Follow(
-                    this.WhenAnyValue(x => x.ViewModel.IsLeaningForwardChallengeCalibrated), () => ViewModel.Model,
+                    this.WhenAnyValue(x => x.ViewModel.IsBackMobilisationChallengeCalibrated), () => ViewModel.Model,
                     () => ViewModel.CountdownTime, (left, share) => (ViewModel.CountdownTime, ViewModel.NavBarCountdownProgress) = (left, share),
-                    () => ViewModel.LeaningForwardChallengeCommand.Execute(ChallengeCommandType.finished).Subscribe(),
-                    () => ViewModel.FinishLeaningForwardChallenge())
+                    () => ViewModel.BackMobilisationChallengeCommand.Execute(ChallengeCommandType.finished).Subscribe(),
+                    () => ViewModel.FinishBackMobilisationChallenge())
                 .DisposeWith(disposables));
         }
 
