@@ -48,8 +48,8 @@ namespace QuataNia.Bluetooth
             _adapter = _bluetooth.Adapter;
             _bluetooth.StateChanged += OnBluetoothStateChanged;
             _adapter.DeviceDiscovered += OnDeviceDiscovered;
-            _adapter.DeviceConnectionLost += (s, e) => OnDeviceGone(e.Device, true, e.ErrorMessage);
-            _adapter.DeviceDisconnected += (s, e) => OnDeviceGone(e.Device, false, null);
+            _adapter.DeviceConnectionLost += (s, e) => OnDeviceGone(e.Device, true);
+            _adapter.DeviceDisconnected += (s, e) => OnDeviceGone(e.Device, false);
         }
 
         public bool IsDeviceConnected => _device?.State == DeviceState.Connected && ClipCharacteristic != null;
@@ -57,8 +57,6 @@ namespace QuataNia.Bluetooth
         public bool IsBluetoothOn => _bluetooth.IsOn;
 
         public string ConnectedDeviceId => IsDeviceConnected ? _device.Id.ToString() : null;
-
-        public string ConnectedDeviceName => IsDeviceConnected ? _device.Name : null;
 
         public ClipCharacteristic ClipCharacteristic { get; private set; }
 
@@ -102,13 +100,13 @@ namespace QuataNia.Bluetooth
                     return false;
                 _keepLastDevice = true;
                 CrossSettings.Current.AddOrUpdateValue(PreferencesKeys.LastBleDevice, deviceId);
-                _connectedStatusChanged.OnNext(new ConnectDeviceStatusArgs { DeviceId = deviceId, DeviceName = device.Name, IsConnected = true });
+                _connectedStatusChanged.OnNext(new ConnectDeviceStatusArgs { IsConnected = true });
                 return true;
             }
             catch (Exception ex)
             {
                 CrossFirebaseCrashlytics.Current.LogException(ex);
-                _connectedStatusChanged.OnNext(new ConnectDeviceStatusArgs { DeviceId = deviceId, IsConnected = false, Error = ex.Message });
+                _connectedStatusChanged.OnNext(new ConnectDeviceStatusArgs { IsConnected = false });
                 return false;
             }
         }
@@ -161,23 +159,20 @@ namespace QuataNia.Bluetooth
         {
             var id = e.Device.Id.ToString();
             _locatedDevices[id] = e.Device;
-            _deviceLocated.OnNext(new DeviceScanArgs { DeviceId = id, DeviceName = e.Device.Name, Rssi = e.Device.Rssi });
+            _deviceLocated.OnNext(new DeviceScanArgs { DeviceId = id });
 
             if (_isSearchingLastDevice && id == CrossSettings.Current.GetValueOrDefault(PreferencesKeys.LastBleDevice, string.Empty))
                 Task.Run(() => ConnectToDevice(id));
         }
 
-        private void OnDeviceGone(IDevice device, bool isLost, string error)
+        private void OnDeviceGone(IDevice device, bool isLost)
         {
             if (device != _device)
                 return;
 
             _device = null;
             ClipCharacteristic = ClipEventLogCharacteristic = ClipOADCharacteristic = null;
-            _connectedStatusChanged.OnNext(new ConnectDeviceStatusArgs
-            {
-                DeviceId = device.Id.ToString(), DeviceName = device.Name, IsConnected = false, IsLost = isLost, Error = error
-            });
+            _connectedStatusChanged.OnNext(new ConnectDeviceStatusArgs { IsConnected = false });
 
             if (isLost && _keepLastDevice)
                 SearchLastDevice();

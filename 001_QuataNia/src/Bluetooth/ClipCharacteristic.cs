@@ -23,7 +23,7 @@ namespace QuataNia.Bluetooth
             _characteristic = characteristic;
             WhenDataReceived = Observable
                 .FromEventPattern<CharacteristicUpdatedEventArgs>(h => characteristic.ValueUpdated += h, h => characteristic.ValueUpdated -= h)
-                .Select(e => new RecievedDataArgs(characteristic.Id, e.EventArgs.Characteristic.Value));
+                .Select(e => new RecievedDataArgs(e.EventArgs.Characteristic.Value));
         }
 
         public Guid Id => _characteristic.Id;

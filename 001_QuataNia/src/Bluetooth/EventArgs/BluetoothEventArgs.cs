@@ -1,5 +1,3 @@
-using System;
-
 namespace QuataNia.Bluetooth.EventArgs
 {
     /// <summary>
@@ -13,19 +11,11 @@ namespace QuataNia.Bluetooth.EventArgs
     }
 
     /// <summary>
-    /// The clip connected or disconnected; IsLost is true when the link broke without the app asking.
+    /// The clip connected or disconnected.
     /// </summary>
     public class ConnectDeviceStatusArgs : System.EventArgs
     {
-        public string DeviceId { get; set; }
-
-        public string DeviceName { get; set; }
-
         public bool IsConnected { get; set; }
-
-        public bool IsLost { get; set; }
-
-        public string Error { get; set; }
     }
 
     /// <summary>
@@ -42,24 +32,17 @@ namespace QuataNia.Bluetooth.EventArgs
     public class DeviceScanArgs : System.EventArgs
     {
         public string DeviceId { get; set; }
-
-        public string DeviceName { get; set; }
-
-        public int Rssi { get; set; }
     }
 
     /// <summary>
-    /// One notification from a clip characteristic (Source names which one).
+    /// One notification from a clip characteristic.
     /// </summary>
     public class RecievedDataArgs : System.EventArgs
     {
-        public RecievedDataArgs(Guid source, byte[] data)
+        public RecievedDataArgs(byte[] data)
         {
-            Source = source;
             Data = data;
         }
-
-        public Guid Source { get; }
 
         public byte[] Data { get; }
     }

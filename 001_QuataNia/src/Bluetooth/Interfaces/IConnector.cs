@@ -14,11 +14,9 @@ namespace QuataNia.Bluetooth.Interfaces
         bool IsBluetoothOn { get; }
 
         /// <summary>
-        /// Id and name of the connected clip, null when none is.
+        /// Id of the connected clip, null when none is.
         /// </summary>
         string ConnectedDeviceId { get; }
-
-        string ConnectedDeviceName { get; }
 
         ClipCharacteristic ClipCharacteristic { get; }
 
