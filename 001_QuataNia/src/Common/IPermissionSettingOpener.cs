@@ -5,6 +5,5 @@ namespace QuataNia.Common
     /// </summary>
     public interface IPermissionSettingOpener
     {
-        void OpenPermissionSettings();
     }
 }

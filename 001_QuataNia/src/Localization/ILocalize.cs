@@ -7,15 +7,6 @@ namespace QuataNia.Localization
     /// </summary>
     public interface ILocalize
     {
-        void SetLocale(CultureInfo ci);
-
         CultureInfo GetCurrentCultureInfo();
-
-        CultureInfo GetDefaultCultureInfo();
-
-        /// <summary>
-        /// Two-letter code of a language the app supports.
-        /// </summary>
-        string GetLanguageCode();
     }
 }
