@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using QuataNia.Enums;
@@ -17,8 +16,5 @@ namespace QuataNia.Model.ClipOnboarding
         [JsonProperty(PropertyName = "status")]
         [JsonConverter(typeof(StringEnumConverter))]
         public OnboardingStatus Status { get; set; }
-
-        [JsonProperty(PropertyName = "details")]
-        public List<CategoryDetails> Details { get; set; }
     }
 }

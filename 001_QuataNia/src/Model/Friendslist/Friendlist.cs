@@ -14,9 +14,5 @@ namespace QuataNia.Model.Friendslist
         /// <summary>Requests other users sent to this one.</summary>
         [JsonProperty("requests")]
         public List<FriendsSearchResult> Requests { get; set; } = new List<FriendsSearchResult>();
-
-        /// <summary>Requests this user sent and nobody answered yet.</summary>
-        [JsonProperty("sent")]
-        public List<FriendsSearchResult> Sent { get; set; } = new List<FriendsSearchResult>();
     }
 }
