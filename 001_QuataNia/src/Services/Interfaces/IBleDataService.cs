@@ -1,5 +1,4 @@
 using QuataNia.Model;
-using Realms;
 using System;
 using System.Threading.Tasks;
 
