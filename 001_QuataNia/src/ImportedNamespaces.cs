@@ -32,7 +32,6 @@ namespace QuataNia.Services.Http { }
 namespace QuataNia.Services.Impl.Api { }
 namespace QuataNia.Services.Impl.Extensions { }
 namespace QuataNia.Services.Impl.PushNotification { }
-namespace QuataNia.Services.Impl.Statistic.BL { }
 namespace QuataNia.Services.Impl.Statistic.BL.Serializer { }
 namespace QuataNia.Services.Impl.Statistic.Serializer { }
 namespace QuataNia.Services.Interactions { }
