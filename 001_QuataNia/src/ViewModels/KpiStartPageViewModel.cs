@@ -83,7 +83,7 @@ namespace QuataNia.ViewModels
                     typeof(MockedOfficeCoachCardsPageViewModel),
                     typeof(ExerciseOverviewPageViewModel));
 
-                param.SelectTab(typeof(MockedOfficeCoachCardsPageViewModel));
+                param.SelectTab(typeof(MockedProfilePageViewModel));
 
                 param.Add(DataKey.ClickableTab, "office");
                 param.Add(DataKey.ClipOnboardingCategory, "connect_clip");
