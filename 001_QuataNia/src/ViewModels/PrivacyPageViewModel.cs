@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reactive;
 using System.Reactive.Linq;
-using System.Threading.Tasks;
 using QuataNia.Model.Privacy;
 using QuataNia.Services.Interfaces;
 using ReactiveUI;

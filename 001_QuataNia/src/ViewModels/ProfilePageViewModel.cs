@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reactive;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Plugin.Settings;
@@ -9,7 +8,6 @@ using QuataNia.Model;
 using QuataNia.Resx;
 using QuataNia.Services.Impl.Firebase;
 using QuataNia.Services.Interfaces;
-using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Sextant;
 using Xamarin.Forms;
