@@ -103,7 +103,7 @@ namespace QuataNia.ViewModels._Common
 
             var steps = new List<Func<Task<bool>>>();
             if (IsDeviceDataRequired)
-                steps.Add(DownloadDevices);
+                steps.Add(_deviceManager.DownloadAllDevices);
             if (IsProgramDataRequired)
                 steps.Add(_programManager.DownloadAllExercises);
             var ok = true;
@@ -133,8 +133,6 @@ namespace QuataNia.ViewModels._Common
             ConfirmButtonText = ok ? AppResources.Continue : AppResources.TryAgain;
             (IsButtonVisible, IsCancelLabelVisible) = (true, !ok);
         }
-
-        private Task<bool> DownloadDevices() => _deviceManager.DownloadAllDevices();
 
         private IEnumerable<Func<Task<bool>>> SlideMediaSteps() =>
             _deviceManager.GetAllSlides().SelectMany(slide => new Func<Task<bool>>[]
