@@ -68,13 +68,8 @@ namespace QuataNia.ViewModels
             CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Settings.OverallSettingsPage);
         }
 
-        private static ProfileMenuItem Item(string id, string icon, string name, Func<Task> onClicked)
-        {
-            var item = new ProfileMenuItem { ID = id, Icon = icon, Name = name };
-            if (onClicked != null)
-                item.OnClicked = onClicked;
-            return item;
-        }
+        private static ProfileMenuItem Item(string id, string icon, string name, Func<Task> onClicked) =>
+            new ProfileMenuItem { ID = id, Icon = icon, Name = name, OnClicked = onClicked };
 
         private async Task NavigateTo<TViewModel>() where TViewModel : class => await NavigationService.Navigate<TViewModel>();
 
