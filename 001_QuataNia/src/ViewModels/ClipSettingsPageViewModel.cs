@@ -113,7 +113,7 @@ namespace QuataNia.ViewModels
         public override IObservable<Unit> WhenNavigatedTo(INavigationParameters parameters)
         {
             CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Settings.ClipSettings.SettingsPage);
-            _isFirstConnectClip = parameters != null && parameters.ContainsKey(DataKey.IsFirstConnectClip) && parameters[DataKey.IsFirstConnectClip] is true;
+            _isFirstConnectClip = parameters[DataKey.IsFirstConnectClip] is true;
             if (_connector.IsDeviceConnected)
             {
                 _clipService.RequestFirmwareVersion();
