@@ -24,8 +24,7 @@ namespace QuataNia.ViewModels
                 foreach (var tab in tabs)
                     TabViewModels.Add((BaseViewModel)Locator.Current.GetService(tab));
             // The community tab comes with the tabs the app names.
-            if (TabViewModels.Any() && !TabViewModels.OfType<CommunityPageViewModel>().Any())
-                TabViewModels.Add(Locator.Current.GetService<CommunityPageViewModel>());
+            TabViewModels.Add(Locator.Current.GetService<CommunityPageViewModel>());
             var selected = parameters?[NavigationParametersExtensions.SelectedTabKey] as Type;
             SelectedTab = TabViewModels.FirstOrDefault(tab => tab.GetType() == selected) ?? TabViewModels.FirstOrDefault();
             return ForEachTab(tab => tab.WhenNavigatingTo(parameters)).Concat(base.WhenNavigatingTo(parameters));
