@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reactive;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Plugin.Settings;
@@ -9,7 +8,6 @@ using QuataNia.Model;
 using QuataNia.Resx;
 using QuataNia.Services.Impl.Firebase;
 using QuataNia.Services.Interfaces;
-using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Sextant;
 using Xamarin.Forms;
@@ -70,13 +68,8 @@ namespace QuataNia.ViewModels
             CrossFirebaseAnalytics.Current.SendEvent(AnalyticsEventId.Settings.OverallSettingsPage);
         }
 
-        private static ProfileMenuItem Item(string id, string icon, string name, Func<Task> onClicked)
-        {
-            var item = new ProfileMenuItem { ID = id, Icon = icon, Name = name };
-            if (onClicked != null)
-                item.OnClicked = onClicked;
-            return item;
-        }
+        private static ProfileMenuItem Item(string id, string icon, string name, Func<Task> onClicked) =>
+            new ProfileMenuItem { ID = id, Icon = icon, Name = name, OnClicked = onClicked };
 
         private async Task NavigateTo<TViewModel>() where TViewModel : class => await NavigationService.Navigate<TViewModel>();
 
