@@ -5,8 +5,8 @@ using Xamarin.Forms;
 namespace QuataNia.Controls
 {
     /// <summary>
-    /// A stack of one view per item of ItemsSource, made from ItemTemplate (a view or a view
-    /// cell, whose view is taken) with the item as its binding context. Rebuilt when ItemsSource,
+    /// A stack of one view per item of ItemsSource, made from ItemTemplate (a view cell, whose
+    /// view is taken) with the item as its binding context. Rebuilt when ItemsSource,
     /// ItemTemplate or the collection (if it notifies) changes.
     /// </summary>
     public class Repeater : StackLayout
@@ -50,9 +50,7 @@ namespace QuataNia.Controls
 
             foreach (var item in ItemsSource)
             {
-                var template = ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, this) : ItemTemplate;
-                var content = template.CreateContent();
-                var view = content is ViewCell cell ? cell.View : (View)content;
+                var view = ((ViewCell)ItemTemplate.CreateContent()).View;
                 view.BindingContext = item;
                 Children.Add(view);
             }
