@@ -1,5 +1,3 @@
-using Xamarin.Forms.Xaml;
-
 namespace QuataNia.Controls
 {
     /// <summary>

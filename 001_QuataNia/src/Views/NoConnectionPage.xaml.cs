@@ -1,7 +1,6 @@
 using System;
 using QuataNia.Resx;
 using QuataNia.Services.Interfaces;
-using Xamarin.Forms.Xaml;
 
 namespace QuataNia.Views
 {

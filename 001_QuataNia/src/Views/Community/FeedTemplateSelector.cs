@@ -1,4 +1,3 @@
-using QuataNia.Model;
 using QuataNia.Model.Community;
 using Xamarin.Forms;
 

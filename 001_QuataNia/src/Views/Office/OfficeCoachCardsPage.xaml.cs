@@ -1,6 +1,5 @@
 using QuataNia.ViewModels;
 using System;
-using ReactiveUI;
 using Xamarin.Forms.Xaml;
 
 namespace QuataNia.Views
