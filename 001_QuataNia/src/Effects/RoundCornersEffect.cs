@@ -30,23 +30,13 @@ namespace QuataNia.Effects
 
         public static int GetCornerRadius(BindableObject view) => (int)view.GetValue(CornerRadiusProperty);
 
-        public static void SetCornerRadius(BindableObject view, int value) => view.SetValue(CornerRadiusProperty, value);
-
         public static double GetShadowRadius(BindableObject view) => (double)view.GetValue(ShadowRadiusProperty);
-
-        public static void SetShadowRadius(BindableObject view, double value) => view.SetValue(ShadowRadiusProperty, value);
 
         public static float GetShadowOpacity(BindableObject view) => (float)view.GetValue(ShadowOpacityProperty);
 
-        public static void SetShadowOpacity(BindableObject view, float value) => view.SetValue(ShadowOpacityProperty, value);
-
         public static double GetShadowOffsetX(BindableObject view) => (double)view.GetValue(ShadowOffsetXProperty);
 
-        public static void SetShadowOffsetX(BindableObject view, double value) => view.SetValue(ShadowOffsetXProperty, value);
-
         public static double GetShadowOffsetY(BindableObject view) => (double)view.GetValue(ShadowOffsetYProperty);
-
-        public static void SetShadowOffsetY(BindableObject view, double value) => view.SetValue(ShadowOffsetYProperty, value);
 
         private static void OnChanged(BindableObject bindable, object oldValue, object newValue)
         {
