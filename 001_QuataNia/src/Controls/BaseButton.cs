@@ -24,8 +24,7 @@ namespace QuataNia.Controls
             BindableProperty.Create(nameof(RippleEffectColor), typeof(Color), typeof(BaseButton), Color.FromHex("#40FFFFFF"), BindingMode.OneWay);
 
         public static readonly BindableProperty TextPaddingProperty =
-            BindableProperty.Create(nameof(TextPadding), typeof(Thickness), typeof(BaseButton), default(Thickness), BindingMode.OneWay,
-                propertyChanged: (b, o, n) => ((Button)b).Padding = (Thickness)n);
+            BindableProperty.Create(nameof(TextPadding), typeof(Thickness), typeof(BaseButton), default(Thickness), BindingMode.OneWay);
 
         public Color EnabledBackgroundColor
         {
