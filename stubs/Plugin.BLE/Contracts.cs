@@ -1,35 +1,21 @@
 // Stand-in for the Plugin.BLE package: the contracts of the Bluetooth LE stack (adapter, device, service,
 // characteristic) and its event args, in the package's namespaces. The phone's stack is SimulatedBle.
 using System;
-using System.Collections.Generic;
-using System.Threading;
 using System.Threading.Tasks;
 using Plugin.BLE.Abstractions.EventArgs;
 
 namespace Plugin.BLE.Abstractions
 {
-    public enum BluetoothState { Unknown, Unavailable, Unauthorized, TurningOn, On, TurningOff, Off }
+    public enum BluetoothState { On, Off }
 
-    public enum DeviceState { Disconnected, Connecting, Connected, Limited }
+    public enum DeviceState { Disconnected, Connected }
 }
 
 namespace Plugin.BLE.Abstractions.Exceptions
 {
     public class DeviceConnectionException : Exception
     {
-        public DeviceConnectionException(Guid deviceId, string deviceName, string message) : base(message)
-        {
-            DeviceId = deviceId;
-            DeviceName = deviceName;
-        }
-
-        public Guid DeviceId { get; }
-        public string DeviceName { get; }
-    }
-
-    public class CharacteristicReadException : Exception
-    {
-        public CharacteristicReadException(string message) : base(message) { }
+        public DeviceConnectionException(string message) : base(message) { }
     }
 }
 
@@ -39,13 +25,8 @@ namespace Plugin.BLE.Abstractions.EventArgs
 
     public class BluetoothStateChangedArgs : System.EventArgs
     {
-        public BluetoothStateChangedArgs(BluetoothState oldState, BluetoothState newState)
-        {
-            OldState = oldState;
-            NewState = newState;
-        }
+        public BluetoothStateChangedArgs(BluetoothState newState) => NewState = newState;
 
-        public BluetoothState OldState { get; }
         public BluetoothState NewState { get; }
     }
 
@@ -71,7 +52,6 @@ namespace Plugin.BLE.Abstractions.Contracts
 {
     public interface IBluetoothLE
     {
-        BluetoothState State { get; }
         bool IsOn { get; }
         IAdapter Adapter { get; }
         event EventHandler<BluetoothStateChangedArgs> StateChanged;
@@ -79,17 +59,14 @@ namespace Plugin.BLE.Abstractions.Contracts
 
     public interface IAdapter
     {
-        int ScanTimeout { get; set; }
         bool IsScanning { get; }
-        IReadOnlyList<IDevice> ConnectedDevices { get; }
         event EventHandler<DeviceEventArgs> DeviceDiscovered;
-        event EventHandler<DeviceEventArgs> DeviceConnected;
         event EventHandler<DeviceEventArgs> DeviceDisconnected;
         event EventHandler<DeviceErrorEventArgs> DeviceConnectionLost;
-        Task StartScanningForDevicesAsync(Guid[] serviceUuids = null, CancellationToken cancellationToken = default);
+        Task StartScanningForDevicesAsync(Guid[] serviceUuids);
         Task StopScanningForDevicesAsync();
-        Task ConnectToDeviceAsync(IDevice device, CancellationToken cancellationToken = default);
-        Task<IDevice> ConnectToKnownDeviceAsync(Guid deviceGuid, CancellationToken cancellationToken = default);
+        Task ConnectToDeviceAsync(IDevice device);
+        Task<IDevice> ConnectToKnownDeviceAsync(Guid deviceGuid);
         Task DisconnectDeviceAsync(IDevice device);
     }
 
@@ -99,29 +76,21 @@ namespace Plugin.BLE.Abstractions.Contracts
         string Name { get; }
         int Rssi { get; }
         DeviceState State { get; }
-        Task<IReadOnlyList<IService>> GetServicesAsync(CancellationToken cancellationToken = default);
-        Task<IService> GetServiceAsync(Guid id, CancellationToken cancellationToken = default);
+        Task<IService> GetServiceAsync(Guid id);
     }
 
     public interface IService
     {
-        Guid Id { get; }
-        IDevice Device { get; }
-        Task<IReadOnlyList<ICharacteristic>> GetCharacteristicsAsync();
         Task<ICharacteristic> GetCharacteristicAsync(Guid id);
     }
 
     public interface ICharacteristic
     {
         Guid Id { get; }
-        IService Service { get; }
         byte[] Value { get; }
-        bool CanWrite { get; }
-        bool CanUpdate { get; }
         event EventHandler<CharacteristicUpdatedEventArgs> ValueUpdated;
-        Task<bool> WriteAsync(byte[] data, CancellationToken cancellationToken = default);
-        Task StartUpdatesAsync(CancellationToken cancellationToken = default);
-        Task StopUpdatesAsync(CancellationToken cancellationToken = default);
+        Task<bool> WriteAsync(byte[] data);
+        Task StartUpdatesAsync();
     }
 }
 

@@ -26,7 +26,7 @@ namespace Plugin.BLE.Simulation
 
         static SimulatedBle() => AddClip("QuataNia Clip");
 
-        public static IReadOnlyList<SimulatedClip> Clips
+        internal static IReadOnlyList<SimulatedClip> Clips
         {
             get { lock (clips) return clips.ToArray(); }
         }
@@ -100,19 +100,17 @@ namespace Plugin.BLE.Simulation
 
     internal sealed class BleStack : IBluetoothLE
     {
-        public BluetoothState State { get; private set; } = BluetoothState.On;
-        public bool IsOn => State == BluetoothState.On;
+        public bool IsOn { get; private set; } = true;
         public IAdapter Adapter => BleAdapter;
         internal readonly SimAdapter BleAdapter = new SimAdapter();
         public event EventHandler<BluetoothStateChangedArgs> StateChanged;
 
         internal void SetOn(bool on)
         {
-            var old = State;
-            if (old == (on ? BluetoothState.On : BluetoothState.Off)) return;
-            State = on ? BluetoothState.On : BluetoothState.Off;
+            if (IsOn == on) return;
+            IsOn = on;
             if (!on) BleAdapter.DropAll("Bluetooth is off");
-            StateChanged?.Invoke(this, new BluetoothStateChangedArgs(old, State));
+            StateChanged?.Invoke(this, new BluetoothStateChangedArgs(on ? BluetoothState.On : BluetoothState.Off));
         }
     }
 
@@ -120,19 +118,18 @@ namespace Plugin.BLE.Simulation
     {
         private CancellationTokenSource scan;
 
-        public int ScanTimeout { get; set; } = 10000;
+        private const int ScanTimeout = 10000;
+
         public bool IsScanning => scan != null;
-        public IReadOnlyList<IDevice> ConnectedDevices => SimulatedBle.Clips.Where(c => c.State == DeviceState.Connected).ToArray();
         public event EventHandler<DeviceEventArgs> DeviceDiscovered;
-        public event EventHandler<DeviceEventArgs> DeviceConnected;
         public event EventHandler<DeviceEventArgs> DeviceDisconnected;
         public event EventHandler<DeviceErrorEventArgs> DeviceConnectionLost;
 
         /// <summary>Reports every clip in range at once and those switched on later, until the timeout.</summary>
-        public async Task StartScanningForDevicesAsync(Guid[] serviceUuids = null, CancellationToken cancellationToken = default)
+        public async Task StartScanningForDevicesAsync(Guid[] serviceUuids)
         {
             if (!SimulatedBle.Stack.IsOn) return;
-            var mine = scan = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+            var mine = scan = new CancellationTokenSource();
             var seen = new HashSet<Guid>();
             try
             {
@@ -156,24 +153,20 @@ namespace Plugin.BLE.Simulation
             return Task.CompletedTask;
         }
 
-        public Task ConnectToDeviceAsync(IDevice device, CancellationToken cancellationToken = default)
+        public Task ConnectToDeviceAsync(IDevice device)
         {
             var clip = (SimulatedClip)device;
             if (!SimulatedBle.Stack.IsOn || !clip.IsOn)
-                throw new DeviceConnectionException(clip.Id, clip.Name, SimulatedBle.Stack.IsOn ? "Device is not in range" : "Bluetooth is off");
-            if (clip.State != DeviceState.Connected)
-            {
-                clip.Connect();
-                DeviceConnected?.Invoke(this, new DeviceEventArgs { Device = clip });
-            }
+                throw new DeviceConnectionException(SimulatedBle.Stack.IsOn ? "Device is not in range" : "Bluetooth is off");
+            if (clip.State != DeviceState.Connected) clip.Connect();
             return Task.CompletedTask;
         }
 
-        public async Task<IDevice> ConnectToKnownDeviceAsync(Guid deviceGuid, CancellationToken cancellationToken = default)
+        public async Task<IDevice> ConnectToKnownDeviceAsync(Guid deviceGuid)
         {
             var clip = SimulatedBle.Clips.FirstOrDefault(c => c.Id == deviceGuid)
-                ?? throw new DeviceConnectionException(deviceGuid, null, "Unknown device");
-            await ConnectToDeviceAsync(clip, cancellationToken).ConfigureAwait(false);
+                ?? throw new DeviceConnectionException("Unknown device");
+            await ConnectToDeviceAsync(clip).ConfigureAwait(false);
             return clip;
         }
 
@@ -210,10 +203,10 @@ namespace Plugin.BLE.Simulation
 
     public sealed class SimulatedClip : IDevice, IService
     {
-        public static readonly Guid ServiceId = Guid.Parse("5175a7a0-c11b-4f00-8000-00805f9b34a0");
-        public static readonly Guid ClipCharacteristicId = Guid.Parse("5175a7a1-c11b-4f00-8000-00805f9b34a0");
-        public static readonly Guid EventLogCharacteristicId = Guid.Parse("5175a7a2-c11b-4f00-8000-00805f9b34a0");
-        public static readonly Guid OadCharacteristicId = Guid.Parse("5175a7a3-c11b-4f00-8000-00805f9b34a0");
+        private static readonly Guid ServiceId = Guid.Parse("5175a7a0-c11b-4f00-8000-00805f9b34a0");
+        private static readonly Guid ClipCharacteristicId = Guid.Parse("5175a7a1-c11b-4f00-8000-00805f9b34a0");
+        private static readonly Guid EventLogCharacteristicId = Guid.Parse("5175a7a2-c11b-4f00-8000-00805f9b34a0");
+        private static readonly Guid OadCharacteristicId = Guid.Parse("5175a7a3-c11b-4f00-8000-00805f9b34a0");
 
         // Tilt (sideways x, forwards y, degrees) the sensor measures for each posture.
         private static readonly (sbyte X, sbyte Y)[] Tilt = { (0, 0), (0, -20), (-30, 0), (30, 0), (0, 45), (0, -40) };
@@ -252,18 +245,17 @@ namespace Plugin.BLE.Simulation
         public string Name { get; }
         public int Rssi => -50;
         public DeviceState State { get; private set; }
-        IDevice IService.Device => this;
 
         public string FirmwareVersion { get; set; }
         public byte VibrationIntensity { get; private set; }
         public byte ActivationPattern { get; private set; }
         public byte BiofeedbackMode { get; private set; }
-        public int UprightMinutes { get; private set; }
+        private int UprightMinutes { get; set; }
         public bool IsCalibrated { get; private set; }
-        public int UprightCount { get; private set; }
-        public int LeanbackCount { get; private set; }
-        public int Steps { get; private set; }
-        public int Movements { get; private set; }
+        private int UprightCount { get; set; }
+        private int LeanbackCount { get; set; }
+        private int Steps { get; set; }
+        private int Movements { get; set; }
 
         public IReadOnlyList<ClipWrite> Received
         {
@@ -323,9 +315,6 @@ namespace Plugin.BLE.Simulation
             }
         }
 
-        /// <summary>Stores the ten-minute summary records (as the clip does every ten minutes worn).</summary>
-        public void RecordTenMinutes() => RecordTenMinutes(DateTime.UtcNow);
-
         /// <summary>
         /// Worn for the given minutes in the present posture, as if they had passed from `from` (default: that long
         /// before now): each full ten minutes ends with the summary records, stamped at its end.
@@ -342,6 +331,7 @@ namespace Plugin.BLE.Simulation
                 }
         }
 
+        /// <summary>Stores the ten-minute summary records (as the clip does every ten minutes worn).</summary>
         private void RecordTenMinutes(DateTime at)
         {
             lock (gate)
@@ -355,14 +345,8 @@ namespace Plugin.BLE.Simulation
             }
         }
 
-        public Task<IReadOnlyList<IService>> GetServicesAsync(CancellationToken cancellationToken = default) =>
-            Task.FromResult<IReadOnlyList<IService>>(new IService[] { this });
-
-        public Task<IService> GetServiceAsync(Guid id, CancellationToken cancellationToken = default) =>
+        public Task<IService> GetServiceAsync(Guid id) =>
             Task.FromResult<IService>(id == ServiceId ? this : null);
-
-        public Task<IReadOnlyList<ICharacteristic>> GetCharacteristicsAsync() =>
-            Task.FromResult<IReadOnlyList<ICharacteristic>>(new ICharacteristic[] { clip, eventLog, oad });
 
         public Task<ICharacteristic> GetCharacteristicAsync(Guid id) =>
             Task.FromResult<ICharacteristic>(new[] { clip, eventLog, oad }.FirstOrDefault(c => c.Id == id));
@@ -420,7 +404,7 @@ namespace Plugin.BLE.Simulation
             {
                 if (posture == ClipPosture.Upright) uprightSeconds++;
                 if (posture == ClipPosture.Leanback) leanbackSeconds++;
-                if (++ticks % 600 == 0) RecordTenMinutes();
+                if (++ticks % 600 == 0) RecordTenMinutes(DateTime.UtcNow);
                 if (exercise == 0) return;
                 var now = Classify();
                 // The side stretch counts either side.
@@ -620,28 +604,19 @@ namespace Plugin.BLE.Simulation
         internal string Name { get; }
         internal bool Notifying { get; set; }
         public Guid Id { get; }
-        public IService Service => owner;
         public byte[] Value { get; private set; } = Array.Empty<byte>();
-        public bool CanWrite => true;
-        public bool CanUpdate => true;
         public event EventHandler<CharacteristicUpdatedEventArgs> ValueUpdated;
 
-        public Task<bool> WriteAsync(byte[] data, CancellationToken cancellationToken = default)
+        public Task<bool> WriteAsync(byte[] data)
         {
             if (owner.State != DeviceState.Connected) throw new InvalidOperationException("Device is not connected");
             owner.Receive(this, data);
             return Task.FromResult(true);
         }
 
-        public Task StartUpdatesAsync(CancellationToken cancellationToken = default)
+        public Task StartUpdatesAsync()
         {
             Notifying = true;
-            return Task.CompletedTask;
-        }
-
-        public Task StopUpdatesAsync(CancellationToken cancellationToken = default)
-        {
-            Notifying = false;
             return Task.CompletedTask;
         }
 
