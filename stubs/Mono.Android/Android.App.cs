@@ -16,7 +16,6 @@ namespace Android.App
         public Intent Intent { get; set; } = new Intent();
         public ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
         public Window Window { get; } = new Window();
-        public bool IsFinishing { get; private set; }
 
         // What the system calls to create the activity.
         public void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
@@ -40,7 +39,9 @@ namespace Android.App
 
         public virtual void OnBackPressed() => Finish();
 
-        public void Finish() => IsFinishing = true;
+        public void Finish()
+        {
+        }
     }
 
     public class Application : Context
@@ -67,9 +68,10 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class IntentFilterAttribute : Attribute
     {
-        public IntentFilterAttribute(string[] actions) => Actions = actions;
+        public IntentFilterAttribute(string[] actions)
+        {
+        }
 
-        public string[] Actions { get; }
         public string[] Categories { get; set; }
         public string DataScheme { get; set; }
         public string DataHost { get; set; }

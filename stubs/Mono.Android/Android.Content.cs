@@ -29,9 +29,6 @@ namespace Android.Content
             [TelephonyService] = new Android.Telephony.TelephonyManager(),
         };
 
-        // Every activity started, in order, for the phone to act on.
-        public static List<Intent> StartedActivities { get; } = new List<Intent>();
-
         protected Context()
         {
             if (this is Activity)
@@ -50,7 +47,6 @@ namespace Android.Content
         public Resources Resources => _resources ??= new Resources(AppAssembly);
 
         public Java.IO.File FilesDir => Folder("files");
-        public Java.IO.File CacheDir => Folder("cache");
         public Java.IO.File ExternalCacheDir => Folder(Path.Combine("external", "cache"));
 
         private Java.IO.File Folder(string name)
@@ -66,8 +62,6 @@ namespace Android.Content
 
         public void StartActivity(Intent intent)
         {
-            lock (StartedActivities)
-                StartedActivities.Add(intent);
         }
 
         public void StartActivity(Type type) => StartActivity(new Intent(this, type));
@@ -197,11 +191,7 @@ namespace Android.Content.Res
 
     public class ColorStateList : Java.Lang.Object
     {
-        private ColorStateList(int color) => DefaultColor = color;
-
-        public int DefaultColor { get; }
-
-        public static ColorStateList ValueOf(int color) => new ColorStateList(color);
+        public static ColorStateList ValueOf(int color) => new ColorStateList();
     }
 
     public class Configuration : Java.Lang.Object

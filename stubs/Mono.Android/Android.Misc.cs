@@ -78,7 +78,6 @@ namespace Android.Media
 
         public string Source { get; private set; }
         public bool IsPrepared { get; private set; }
-        public ISurfaceHolder Display { get; private set; }
 
         public bool IsPlaying => Check(_playing);
 
@@ -121,7 +120,7 @@ namespace Android.Media
             Source = null;
         }
 
-        public void SetDisplay(ISurfaceHolder holder) => Display = Check(holder);
+        public void SetDisplay(ISurfaceHolder holder) => Check(holder);
 
         public void SetOnInfoListener(IOnInfoListener listener) => Check(listener);
 
@@ -279,7 +278,7 @@ namespace Android.Webkit
         }
     }
 
-    // Keeps the address it is told to load; the page itself is the screen's part.
+    // The page itself is the screen's part.
     public class WebView : ViewGroup
     {
         public WebView(Context context) : base(context)
@@ -287,11 +286,13 @@ namespace Android.Webkit
         }
 
         public WebSettings Settings { get; } = new WebSettings();
-        public WebViewClient WebViewClient { get; private set; }
-        public string Url { get; private set; }
 
-        public void LoadUrl(string url) => Url = url;
+        public void LoadUrl(string url)
+        {
+        }
 
-        public void SetWebViewClient(WebViewClient client) => WebViewClient = client;
+        public void SetWebViewClient(WebViewClient client)
+        {
+        }
     }
 }

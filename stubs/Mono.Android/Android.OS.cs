@@ -70,8 +70,6 @@ namespace Android.OS
 
         public static Looper MyLooper() => Main.IsValueCreated && Thread.CurrentThread == Main.Value._thread ? Main.Value : null;
 
-        public Thread Thread => _thread;
-
         internal void Enqueue(Action action) => _queue.Add(action);
 
         private void Loop()

@@ -1,5 +1,5 @@
-// Stand-in for Android.Views of Mono.Android: views and view groups that hold their state (children, padding,
-// visibility, layout parameters), and a window that keeps its flags, bar colours and soft-input mode. Nothing is
+// Stand-in for Android.Views of Mono.Android: views and view groups that hold the state the app reads back
+// (children, size, side padding, visibility, layout parameters), and a window that keeps its flags. Nothing is
 // drawn: the phone's screen shows the Forms pages.
 using System;
 using System.Collections.Generic;
@@ -120,10 +120,7 @@ namespace Android.Views
         public int Width { get; private set; }
         public int Height { get; private set; }
         public int PaddingLeft { get; private set; }
-        public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
-        public int PaddingBottom { get; private set; }
-        public Drawable Background { get; private set; }
         public ColorStateList BackgroundTintList { get; set; }
         public StateListAnimator StateListAnimator { get; set; }
         public StatusBarVisibility SystemUiVisibility { get; set; }
@@ -132,7 +129,6 @@ namespace Android.Views
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public IViewParent Parent { get; internal set; }
         public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
-        public int[] DrawableState { get; private set; } = new int[0];
 
         public View RootView => Parent is View parent ? parent.RootView : this;
 
@@ -165,14 +161,16 @@ namespace Android.Views
         public void SetPadding(int left, int top, int right, int bottom)
         {
             PaddingLeft = left;
-            PaddingTop = top;
             PaddingRight = right;
-            PaddingBottom = bottom;
         }
 
-        public void SetBackground(Drawable background) => Background = background;
+        public void SetBackground(Drawable background)
+        {
+        }
 
-        public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
+        public void SetBackgroundColor(Color color)
+        {
+        }
 
         public void SetWillNotDraw(bool willNotDraw)
         {
@@ -188,7 +186,7 @@ namespace Android.Views
 
         public virtual int[] OnCreateDrawableState(int extraSpace) => new int[extraSpace];
 
-        public void RefreshDrawableState() => DrawableState = OnCreateDrawableState(0);
+        public void RefreshDrawableState() => OnCreateDrawableState(0);
 
         // Copies the extra states into the free (zero) slots at the end of the base states.
         public static int[] MergeDrawableStates(int[] baseState, int[] additionalState)
@@ -254,17 +252,8 @@ namespace Android.Views
             {
             }
 
-            public int LeftMargin { get; private set; }
-            public int TopMargin { get; private set; }
-            public int RightMargin { get; private set; }
-            public int BottomMargin { get; private set; }
-
             public void SetMargins(int left, int top, int right, int bottom)
             {
-                LeftMargin = left;
-                TopMargin = top;
-                RightMargin = right;
-                BottomMargin = bottom;
             }
         }
     }
@@ -276,17 +265,21 @@ namespace Android.Views
         }
 
         public ISurfaceHolder Holder { get; } = new SurfaceHolder();
-        public bool ZOrderMediaOverlay { get; private set; }
 
-        public void SetZOrderMediaOverlay(bool isMediaOverlay) => ZOrderMediaOverlay = isMediaOverlay;
+        public void SetZOrderMediaOverlay(bool isMediaOverlay)
+        {
+        }
 
+        // This machine has no surface to create, so no callback is ever called.
         private sealed class SurfaceHolder : ISurfaceHolder
         {
-            private readonly List<ISurfaceHolderCallback> _callbacks = new List<ISurfaceHolderCallback>();
+            public void AddCallback(ISurfaceHolderCallback callback)
+            {
+            }
 
-            public void AddCallback(ISurfaceHolderCallback callback) => _callbacks.Add(callback);
-
-            public void RemoveCallback(ISurfaceHolderCallback callback) => _callbacks.Remove(callback);
+            public void RemoveCallback(ISurfaceHolderCallback callback)
+            {
+            }
         }
     }
 
@@ -300,9 +293,6 @@ namespace Android.Views
     {
         public View DecorView { get; } = new Android.Widget.FrameLayout(null);
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
-        public SoftInput SoftInputMode { get; private set; }
-        public Color StatusBarColor { get; private set; }
-        public Color NavigationBarColor { get; private set; }
 
         public void AddFlags(WindowManagerFlags flags) => Attributes.Flags |= flags;
 
@@ -310,10 +300,16 @@ namespace Android.Views
 
         public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Attributes.Flags = (Attributes.Flags & ~mask) | (flags & mask);
 
-        public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
+        public void SetSoftInputMode(SoftInput mode)
+        {
+        }
 
-        public void SetStatusBarColor(Color color) => StatusBarColor = color;
+        public void SetStatusBarColor(Color color)
+        {
+        }
 
-        public void SetNavigationBarColor(Color color) => NavigationBarColor = color;
+        public void SetNavigationBarColor(Color color)
+        {
+        }
     }
 }

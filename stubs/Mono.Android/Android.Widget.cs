@@ -1,4 +1,4 @@
-// Stand-in for Android.Widget of Mono.Android: widgets that hold their state; nothing is drawn.
+// Stand-in for Android.Widget of Mono.Android: the widgets the app uses; nothing is drawn.
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
@@ -36,9 +36,9 @@ namespace Android.Widget
         {
         }
 
-        public Color ColorFilter { get; private set; }
-
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = color;
+        public void SetColorFilter(Color color, PorterDuff.Mode mode)
+        {
+        }
     }
 
     public class ImageButton : ImageView
@@ -60,12 +60,14 @@ namespace Android.Widget
 
         public GravityFlags Gravity { get; set; }
         public PaintFlags PaintFlags { get; set; }
-        public int MaxLines { get; private set; } = int.MaxValue;
-        public Color TextColor { get; private set; }
 
-        public void SetMaxLines(int maxLines) => MaxLines = maxLines;
+        public void SetMaxLines(int maxLines)
+        {
+        }
 
-        public void SetTextColor(Color color) => TextColor = color;
+        public void SetTextColor(Color color)
+        {
+        }
     }
 
     public class Button : TextView
@@ -104,19 +106,20 @@ namespace Android.Widget
         }
     }
 
-    // Keeps what it is told to play; playback is the device's part.
+    // Playback is the device's part.
     public class VideoView : SurfaceView
     {
         public VideoView(Context context) : base(context)
         {
         }
 
-        public string VideoPath { get; private set; }
-        public bool IsPlaying { get; private set; }
+        public void SetVideoPath(string path)
+        {
+        }
 
-        public void SetVideoPath(string path) => VideoPath = path;
-
-        public void SetVideoURI(Android.Net.Uri uri) => VideoPath = uri?.ToString();
+        public void SetVideoURI(Android.Net.Uri uri)
+        {
+        }
 
         public void SetMediaController(MediaController controller)
         {
@@ -130,6 +133,8 @@ namespace Android.Widget
         {
         }
 
-        public void Start() => IsPlaying = VideoPath != null;
+        public void Start()
+        {
+        }
     }
 }

@@ -76,8 +76,8 @@ namespace Java.Interop
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class ExportAttribute : Attribute
     {
-        public ExportAttribute(string name) => Name = name;
-
-        public string Name { get; }
+        public ExportAttribute(string name)
+        {
+        }
     }
 }
