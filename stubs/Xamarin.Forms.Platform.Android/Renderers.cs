@@ -201,16 +201,6 @@ namespace Xamarin.Forms.Platform.Android
     }
 }
 
-namespace Xamarin.Forms.Platform.Android.FastRenderers
-{
-    public class FrameRenderer : VisualElementRenderer<Frame>
-    {
-        public FrameRenderer(Context context) : base(context)
-        {
-        }
-    }
-}
-
 namespace Xamarin.Forms.Platform.Android.AppCompat
 {
     public class ButtonRenderer : ViewRenderer<Button, AndroidX.AppCompat.Widget.AppCompatButton>
@@ -222,7 +212,7 @@ namespace Xamarin.Forms.Platform.Android.AppCompat
         protected override AndroidX.AppCompat.Widget.AppCompatButton CreateNativeControl() => new AndroidX.AppCompat.Widget.AppCompatButton(Context);
     }
 
-    public class FrameRenderer : FastRenderers.FrameRenderer
+    public class FrameRenderer : VisualElementRenderer<Frame>
     {
         public FrameRenderer(Context context) : base(context)
         {
