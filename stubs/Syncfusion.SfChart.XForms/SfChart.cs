@@ -32,18 +32,10 @@ namespace Syncfusion.SfChart.XForms
 
         public event EventHandler<ChartAxisLabelEventArgs> LabelCreated;
 
-        // The texts the axis shows, after the LabelCreated handlers.
-        internal List<string> Labels { get; } = new List<string>();
-
         internal void CreateLabels()
         {
-            Labels.Clear();
             foreach (var text in LabelTexts())
-            {
-                var args = new ChartAxisLabelEventArgs { LabelContent = text, LabelStyle = LabelStyle };
-                LabelCreated?.Invoke(this, args);
-                Labels.Add(args.LabelContent);
-            }
+                LabelCreated?.Invoke(this, new ChartAxisLabelEventArgs { LabelContent = text, LabelStyle = LabelStyle });
         }
 
         internal virtual IEnumerable<string> LabelTexts() => new string[0];
@@ -90,9 +82,9 @@ namespace Syncfusion.SfChart.XForms
 
     public class ChartCornerRadius
     {
-        public ChartCornerRadius(double radius) => Radius = radius;
-
-        public double Radius { get; }
+        public ChartCornerRadius(double radius)
+        {
+        }
     }
 
     public class ChartLabelStyle

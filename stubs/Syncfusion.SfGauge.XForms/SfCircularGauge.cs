@@ -2,7 +2,6 @@
 // view with its scales and pointers. When scales are set, each scale creates its labels and raises
 // LabelCreated for each, so handlers can change the text shown.
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Xamarin.Forms;
@@ -46,20 +45,12 @@ namespace Syncfusion.SfGauge.XForms
 
         public event EventHandler<LabelCreatedEventArgs> LabelCreated;
 
-        // The texts the scale shows, after the LabelCreated handlers.
-        internal List<string> Labels { get; } = new List<string>();
-
         internal void CreateLabels()
         {
-            Labels.Clear();
             if (!ShowLabels || CustomLabels == null)
                 return;
             foreach (var value in CustomLabels)
-            {
-                var args = new LabelCreatedEventArgs { LabelContent = value + LabelPostfix };
-                LabelCreated?.Invoke(this, args);
-                Labels.Add(args.LabelContent);
-            }
+                LabelCreated?.Invoke(this, new LabelCreatedEventArgs { LabelContent = value + LabelPostfix });
         }
     }
 
