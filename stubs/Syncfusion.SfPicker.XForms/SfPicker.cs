@@ -4,7 +4,6 @@
 // SelectionChanged; OK and Cancel raise their events and close the dialog.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
@@ -53,18 +52,12 @@ namespace Syncfusion.SfPicker.XForms
         public event EventHandler<ColumnLoadedEventArgs> OnColumnLoaded;
 
         object selectionWhenOpened;
-        bool multiColumn;
         Grid shownColumns;
 
-        // A source of lists has one column per list; any other source is a single column.
-        (IList[] columns, bool multi) Columns()
-        {
-            var items = (ItemsSource as IEnumerable)?.Cast<object>().ToList() ?? new List<object>();
-            return items.Count > 0 && items.All(i => i is IList) ? (items.Cast<IList>().ToArray(), true) : (new IList[] { items }, false);
-        }
+        // One column per list of the source.
+        IList[] Columns() => (ItemsSource as IEnumerable)?.Cast<IList>().ToArray() ?? new IList[0];
 
-        object SelectedIn(int column) =>
-            multiColumn ? (SelectedItem as IList)?.Cast<object>().ElementAtOrDefault(column) : SelectedItem;
+        object SelectedIn(int column) => (SelectedItem as IList)?.Cast<object>().ElementAtOrDefault(column);
 
         void Show()
         {
@@ -76,8 +69,7 @@ namespace Syncfusion.SfPicker.XForms
             }
             if (Content == null)
                 selectionWhenOpened = SelectedItem;
-            IList[] columns;
-            (columns, multiColumn) = Columns();
+            var columns = Columns();
             var headers = (ColumnHeaderText as IEnumerable)?.Cast<object>().ToList();
             var grid = shownColumns = new Grid();
             for (int i = 0; i < columns.Length; i++)
@@ -110,7 +102,7 @@ namespace Syncfusion.SfPicker.XForms
             if (grid != shownColumns)
                 return;
             var picked = grid.Children.OfType<Picker>().Select(p => p.SelectedItem).ToList();
-            SelectedItem = multiColumn ? new ObservableCollection<object>(picked) : picked.FirstOrDefault();
+            SelectedItem = new ObservableCollection<object>(picked);
         }
 
         void Close(EventHandler<SelectionChangedEventArgs> clicked)
