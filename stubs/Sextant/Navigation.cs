@@ -3,7 +3,6 @@
 // and the INavigable hooks run on the view models arriving and leaving.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reactive;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
@@ -39,7 +38,7 @@ namespace Sextant
 
     public interface IViewStackService
     {
-        // Leaves the page on top: the top modal page if one is open, else `steps` pages (default 1) of the stack.
+        // Leaves the page on top: `steps` pages (default 1) of the stack.
         IObservable<Unit> GoBack(int? steps = null, bool animate = true);
     }
 
@@ -62,10 +61,11 @@ namespace Sextant
     }
 
     // The navigation stack is View (the app's MainPage); setting a root view model makes a new NavigationPage.
-    // Work is done on the main thread; the returned observable is hot and yields one Unit when it is done.
+    // Every page is pushed on it (no call asks for a modal one). Work is done on the main thread; the returned
+    // observable is hot and yields one Unit when it is done.
     public class NavigationService : INavigationService
     {
-        public NavigationPage View { get; private set; }
+        private NavigationPage View { get; set; }
 
         public IObservable<Unit> Navigate<TViewModel>(INavigationParameters parameters = null, string contract = null,
             bool setAsRootViewModel = false, bool modal = false, bool clearNavigation = false) where TViewModel : class
@@ -88,7 +88,6 @@ namespace Sextant
                     View.Popped += (s, e) => Arrive(e.Page, new NavigationParameters());
                     Application.Current.MainPage = View;
                 }
-                else if (modal) await View.Navigation.PushModalAsync(page);
                 else await View.PushAsync(page);
                 await Arrive(leftPage, parameters);
             });
@@ -96,19 +95,10 @@ namespace Sextant
 
         public IObservable<Unit> GoBack(int? steps = null, bool animate = true) => OnMainThread(async () =>
         {
-            var leftPage = TopPage() ?? throw new InvalidOperationException("There is no page to go back from");
-            var navigation = View.Navigation;
-            if (navigation.ModalStack.Count > 0)
-            {
-                await navigation.PopModalAsync(animate);
-                await Arrive(leftPage, new NavigationParameters());
-            }
-            else
-            {
-                var count = Math.Min(steps ?? 1, navigation.NavigationStack.Count - 1);
-                for (var i = 1; i < count; i++) navigation.RemovePage(navigation.NavigationStack[navigation.NavigationStack.Count - 2]);
-                if (count > 0) await navigation.PopAsync(animate);
-            }
+            var navigation = (View ?? throw new InvalidOperationException("There is no page to go back from")).Navigation;
+            var count = Math.Min(steps ?? 1, navigation.NavigationStack.Count - 1);
+            for (var i = 1; i < count; i++) navigation.RemovePage(navigation.NavigationStack[navigation.NavigationStack.Count - 2]);
+            if (count > 0) await navigation.PopAsync(animate);
         });
 
         // The page left disappears and the page now on top appears (what the platform does; a second call is a no-op),
@@ -123,7 +113,7 @@ namespace Sextant
             if (top?.BindingContext is INavigable arrived) await arrived.WhenNavigatedTo(parameters).ToTask();
         }
 
-        private Page TopPage() => View == null ? null : View.Navigation.ModalStack.LastOrDefault() ?? View.CurrentPage;
+        private Page TopPage() => View?.CurrentPage;
 
         private static IObservable<Unit> OnMainThread(Func<Task> work)
         {
