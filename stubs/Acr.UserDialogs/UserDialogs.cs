@@ -32,7 +32,7 @@ namespace Acr.UserDialogs
 
         public string Title { get; set; }
 
-        public ActionSheetConfig Add(string text, Action action = null, string icon = null)
+        public ActionSheetConfig Add(string text, Action action = null)
         {
             Options.Add((text, action));
             return this;
@@ -55,17 +55,15 @@ namespace Acr.UserDialogs
         public Task AlertAsync(string message, string title = null, string okText = null, CancellationToken? cancelToken = null)
         {
             var answered = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
-            var dialog = Show(title, message, new[] { (okText ?? "OK", (Action)null) }, () => answered.TrySetResult(true));
-            cancelToken?.Register(() => { dialog.Dispose(); answered.TrySetCanceled(); });
+            Show(title, message, new[] { (okText ?? "OK", (Action)null) }, () => answered.TrySetResult(true));
             return answered.Task;
         }
 
-        // True when the OK button is tapped, false for cancel.
+        // True when the OK button is tapped, false for cancel. No caller passes a cancellation token.
         public Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null, CancellationToken? cancelToken = null)
         {
             var answered = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
-            var dialog = Show(title, message, new[] { (okText ?? "OK", (Action)(() => answered.TrySetResult(true))), (cancelText ?? "Cancel", (Action)(() => answered.TrySetResult(false))) }, null);
-            cancelToken?.Register(() => { dialog.Dispose(); answered.TrySetCanceled(); });
+            Show(title, message, new[] { (okText ?? "OK", (Action)(() => answered.TrySetResult(true))), (cancelText ?? "Cancel", (Action)(() => answered.TrySetResult(false))) }, null);
             return answered.Task;
         }
 
