@@ -19,8 +19,8 @@ namespace Rg.Plugins.Popup.Contracts
     public interface IPopupNavigation
     {
         IReadOnlyList<PopupPage> PopupStack { get; }
-        Task PushAsync(PopupPage page, bool animate = true);
-        Task PopAsync(bool animate = true);
+        Task PushAsync(PopupPage page);
+        Task PopAsync();
         Task PopAllAsync(bool animate = true);
     }
 }
@@ -40,7 +40,7 @@ namespace Rg.Plugins.Popup.Services
 
         public IReadOnlyList<PopupPage> PopupStack => pages.ToArray();
 
-        public Task PushAsync(PopupPage page, bool animate = true)
+        public Task PushAsync(PopupPage page)
         {
             if (pages.Contains(page)) throw new InvalidOperationException("The popup is already shown");
             pages.Add(page);
@@ -49,7 +49,7 @@ namespace Rg.Plugins.Popup.Services
             return Task.CompletedTask;
         }
 
-        public Task PopAsync(bool animate = true)
+        public Task PopAsync()
         {
             if (pages.Count == 0) throw new InvalidOperationException("No popup to pop");
             Remove(pages[pages.Count - 1]);
