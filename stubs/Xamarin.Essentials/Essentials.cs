@@ -10,7 +10,6 @@ namespace Xamarin.Essentials
 {
     public enum ConnectionProfile
     {
-        Unknown,
         Cellular,
         WiFi,
     }
