@@ -3,7 +3,6 @@
 // for the phone's screen to show.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
@@ -94,71 +93,46 @@ namespace Android.App
         UpdateCurrent = 134217728,
     }
 
+    // What the phone's screen shows of a notification: its title and text.
     public class Notification : Java.Lang.Object
     {
         public int Id { get; internal set; }
         public string ChannelId { get; set; }
         public string Title { get; set; }
         public string Text { get; set; }
-        public string BigText { get; set; }
-        public int SmallIcon { get; set; }
-        public int Color { get; set; }
-        public int Priority { get; set; }
-        public int Visibility { get; set; }
-        public int Defaults { get; set; }
-        public bool AutoCancel { get; set; }
-        public PendingIntent ContentIntent { get; set; }
 
-        public override string ToString() => $"[{ChannelId}] {Title}: {BigText ?? Text}";
+        public override string ToString() => $"[{ChannelId}] {Title}: {Text}";
     }
 
     public class NotificationChannel : Java.Lang.Object
     {
-        public NotificationChannel(string id, string name, NotificationImportance importance)
-        {
-            Id = id;
-            Name = name;
-            Importance = importance;
-        }
+        public NotificationChannel(string id, string name, NotificationImportance importance) => Id = id;
 
         public string Id { get; }
-        public string Name { get; internal set; }
-        public NotificationImportance Importance { get; }
         public string Description { get; set; }
     }
 
     public class NotificationManager : Java.Lang.Object
     {
-        private readonly List<NotificationChannel> _channels = new List<NotificationChannel>();
+        private readonly HashSet<string> _channels = new HashSet<string>();
         private readonly List<Notification> _posted = new List<Notification>();
-
-        public IReadOnlyList<NotificationChannel> Channels { get { lock (_channels) return _channels.ToArray(); } }
 
         // The notifications on screen, oldest first.
         public IReadOnlyList<Notification> Posted { get { lock (_posted) return _posted.ToArray(); } }
 
-        // Creating a channel again with the same id only updates its name and description.
         public void CreateNotificationChannel(NotificationChannel channel)
         {
             lock (_channels)
-            {
-                var existing = _channels.Find(c => c.Id == channel.Id);
-                if (existing == null)
-                {
-                    _channels.Add(channel);
-                    return;
-                }
-                existing.Name = channel.Name;
-                existing.Description = channel.Description;
-            }
+                _channels.Add(channel.Id);
         }
 
         // Posting with the id of a notification already on screen replaces it; one for a channel never created is not shown.
         public void Notify(int id, Notification notification)
         {
             notification.Id = id;
-            if (Build.VERSION.SdkInt >= BuildVersionCodes.O && Channels.All(c => c.Id != notification.ChannelId))
-                return;
+            lock (_channels)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O && !_channels.Contains(notification.ChannelId))
+                    return;
             lock (_posted)
             {
                 _posted.RemoveAll(n => n.Id == id);
@@ -169,10 +143,6 @@ namespace Android.App
 
     public class PendingIntent : Java.Lang.Object
     {
-        private PendingIntent(Intent intent) => Intent = intent;
-
-        public Intent Intent { get; }
-
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
     }
 }

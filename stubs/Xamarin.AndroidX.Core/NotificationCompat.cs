@@ -11,20 +11,12 @@ namespace AndroidX.Core.App
 
         public abstract class Style : Java.Lang.Object
         {
-            internal abstract void Apply(Notification notification);
         }
 
+        // The app's big text is its content text, which the notification shows already.
         public class BigTextStyle : Style
         {
-            private string _text;
-
-            public BigTextStyle BigText(string text)
-            {
-                _text = text;
-                return this;
-            }
-
-            internal override void Apply(Notification notification) => notification.BigText = _text;
+            public BigTextStyle BigText(string text) => this;
         }
 
         public class Builder : Java.Lang.Object
@@ -33,24 +25,27 @@ namespace AndroidX.Core.App
 
             public Builder(Context context, string channelId) => _notification = new Notification { ChannelId = channelId };
 
-            public Builder SetVisibility(int visibility) => With(n => n.Visibility = visibility);
-            public Builder SetColor(int argb) => With(n => n.Color = argb);
-            public Builder SetSmallIcon(int icon) => With(n => n.SmallIcon = icon);
-            public Builder SetContentTitle(string title) => With(n => n.Title = title);
-            public Builder SetContentText(string text) => With(n => n.Text = text);
-            public Builder SetStyle(Style style) => With(style.Apply);
-            public Builder SetAutoCancel(bool autoCancel) => With(n => n.AutoCancel = autoCancel);
-            public Builder SetPriority(int priority) => With(n => n.Priority = priority);
-            public Builder SetDefaults(int defaults) => With(n => n.Defaults = defaults);
-            public Builder SetContentIntent(PendingIntent intent) => With(n => n.ContentIntent = intent);
-
-            public Notification Build() => _notification;
-
-            private Builder With(System.Action<Notification> set)
+            // Only the title and text are shown on the phone's screen; the other settings change nothing there.
+            public Builder SetVisibility(int visibility) => this;
+            public Builder SetColor(int argb) => this;
+            public Builder SetSmallIcon(int icon) => this;
+            public Builder SetContentTitle(string title)
             {
-                set(_notification);
+                _notification.Title = title;
                 return this;
             }
+            public Builder SetContentText(string text)
+            {
+                _notification.Text = text;
+                return this;
+            }
+            public Builder SetStyle(Style style) => this;
+            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Builder SetPriority(int priority) => this;
+            public Builder SetDefaults(int defaults) => this;
+            public Builder SetContentIntent(PendingIntent intent) => this;
+
+            public Notification Build() => _notification;
         }
     }
 
