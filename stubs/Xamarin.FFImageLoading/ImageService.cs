@@ -24,8 +24,9 @@ namespace FFImageLoading
     {
         public static IImageService Instance { get; } = new ImageService();
 
-        Configuration configuration = new Configuration();
-
-        public void Initialize(Configuration configuration) => this.configuration = configuration;
+        // No image is loaded through the service here, so its configuration changes nothing.
+        public void Initialize(Configuration configuration)
+        {
+        }
     }
 }
