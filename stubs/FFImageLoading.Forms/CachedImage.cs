@@ -1,5 +1,5 @@
 // Stand-in for the Xamarin.FFImageLoading.Forms package (FFImageLoading.Forms): the image view
-// with its bindable properties, and the string-to-ImageSource converter. No image is decoded.
+// with its bindable Source and its settings, and the string-to-ImageSource converter. No image is decoded.
 using System.Collections.Generic;
 using FFImageLoading.Work;
 using Xamarin.Forms;
@@ -8,14 +8,8 @@ namespace FFImageLoading.Forms
 {
     public class CachedImage : View
     {
-        public static readonly BindableProperty SourceProperty = Create<ImageSource>(nameof(Source));
-        public static readonly BindableProperty AspectProperty = Create(nameof(Aspect), Aspect.AspectFit);
-        public static readonly BindableProperty DownsampleToViewSizeProperty = Create<bool>(nameof(DownsampleToViewSize));
-        public static readonly BindableProperty LoadingPlaceholderProperty = Create<ImageSource>(nameof(LoadingPlaceholder));
-        public static readonly BindableProperty ErrorPlaceholderProperty = Create<ImageSource>(nameof(ErrorPlaceholder));
-
-        static BindableProperty Create<T>(string name, T defaultValue = default) =>
-            BindableProperty.Create(name, typeof(T), typeof(CachedImage), defaultValue);
+        // Source is bound in the XAML; the other settings are only ever written there as plain values.
+        public static readonly BindableProperty SourceProperty = BindableProperty.Create(nameof(Source), typeof(ImageSource), typeof(CachedImage));
 
         public ImageSource Source
         {
@@ -23,29 +17,10 @@ namespace FFImageLoading.Forms
             set => SetValue(SourceProperty, value);
         }
 
-        public Aspect Aspect
-        {
-            get => (Aspect)GetValue(AspectProperty);
-            set => SetValue(AspectProperty, value);
-        }
-
-        public bool DownsampleToViewSize
-        {
-            get => (bool)GetValue(DownsampleToViewSizeProperty);
-            set => SetValue(DownsampleToViewSizeProperty, value);
-        }
-
-        public ImageSource LoadingPlaceholder
-        {
-            get => (ImageSource)GetValue(LoadingPlaceholderProperty);
-            set => SetValue(LoadingPlaceholderProperty, value);
-        }
-
-        public ImageSource ErrorPlaceholder
-        {
-            get => (ImageSource)GetValue(ErrorPlaceholderProperty);
-            set => SetValue(ErrorPlaceholderProperty, value);
-        }
+        public Aspect Aspect { get; set; } = Aspect.AspectFit;
+        public bool DownsampleToViewSize { get; set; }
+        public ImageSource LoadingPlaceholder { get; set; }
+        public ImageSource ErrorPlaceholder { get; set; }
 
         public List<ITransformation> Transformations { get; } = new List<ITransformation>();
     }
