@@ -132,14 +132,11 @@ namespace Android.Content.PM
 
     public enum LaunchMode
     {
-        Multiple = 0,
         SingleTask = 2,
     }
 
     public enum Permission
     {
-        Denied = -1,
-        Granted = 0,
     }
 
     [Flags]

@@ -252,7 +252,6 @@ namespace Android.Webkit
         public enum PluginState
         {
             On = 0,
-            Off = 2,
         }
     }
 

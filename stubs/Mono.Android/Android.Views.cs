@@ -52,7 +52,6 @@ namespace Android.Views
 
     public enum TextAlignment
     {
-        Inherit = 0,
         TextStart = 2,
         TextEnd = 3,
         Center = 4,
@@ -61,7 +60,6 @@ namespace Android.Views
     public enum ViewStates
     {
         Visible = 0,
-        Invisible = 4,
         Gone = 8,
     }
 
