@@ -7,7 +7,7 @@ namespace Plugin.CurrentActivity
 {
     public interface ICurrentActivity
     {
-        Activity Activity { get; set; }
+        Activity Activity { get; }
         Context AppContext { get; }
         void Init(Activity activity, Bundle bundle);
     }
@@ -18,7 +18,7 @@ namespace Plugin.CurrentActivity
 
         private sealed class CurrentActivityImplementation : ICurrentActivity
         {
-            public Activity Activity { get; set; }
+            public Activity Activity { get; private set; }
 
             public Context AppContext => Activity?.ApplicationContext ?? Application.Context;
 
