@@ -80,9 +80,8 @@ namespace QuataNia.Backend
             app.MapGet("/{lang:alpha:length(2)}/register/done", () =>
                 Html("Welcome", "<p>Your account is ready. Go back to the app to continue.</p>"));
 
-            app.MapGet("/{lang:alpha:length(2)}/login", (string action) => action == "lostpassword"
-                ? LostPasswordForm()
-                : Html("Log in", $"<p>Log in from the app.</p><p><a href=\"{AppLogin}\" id=\"login\">Open the app's login</a></p>"));
+            // The app opens it as the lost-password page (?action=lostpassword).
+            app.MapGet("/{lang:alpha:length(2)}/login", () => LostPasswordForm());
             app.MapPost("/{lang:alpha:length(2)}/login", async (HttpContext ctx) =>
             {
                 var login = (await ctx.Request.ReadFormAsync())["user_login"].ToString().Trim();

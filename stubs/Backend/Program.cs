@@ -39,7 +39,7 @@ namespace QuataNia.Backend
 
         /// <summary>
         /// Options: --urls / ASPNETCORE_URLS, or --port / QUATANIA_BACKEND_PORT (default 5080; 0 picks a free port);
-        /// --seed user:password[,user2:password2]; --token-minutes N; --min-app-version X.Y.Z; QUATANIA_BACKEND_SECRET.
+        /// --seed user:password[,user2:password2]; --min-app-version X.Y.Z.
         /// </summary>
         public static WebApplication Create(string[] args)
         {
@@ -134,7 +134,7 @@ namespace QuataNia.Backend
                     });
                 }
             });
-            app.MapMethods("/wp-json/jwt-auth/v1/token/validate", new[] { "GET", "POST" }, (HttpContext ctx) =>
+            app.MapPost("/wp-json/jwt-auth/v1/token/validate", (HttpContext ctx) =>
                 Auth(ctx, store, null, a => Reply(ctx, new { Code = "jwt_auth_valid_token", Data = new { Status = 200 } })));
 
             // For a try and for tests: make an account without the web page.
@@ -164,9 +164,9 @@ namespace QuataNia.Backend
                 return Reply(ctx, store.Catalogue["app"]);
             });
             app.MapGet("/user/me", (HttpContext ctx) => Auth(ctx, store, null, a => Reply(ctx, store.Profile(a))));
-            app.MapMethods("/user/me", new[] { "POST", "DELETE" }, async (HttpContext ctx) =>
+            app.MapPost("/user/me", async (HttpContext ctx) =>
             {
-                var deletePicture = ctx.Request.Query["action"] == "delete_profile_picture" || ctx.Request.Method == "DELETE";
+                var deletePicture = ctx.Request.Query["action"] == "delete_profile_picture";
                 var form = ctx.Request.HasFormContentType ? await ctx.Request.ReadFormAsync() : null;
                 var body = form == null && !deletePicture ? await Body(ctx) : null;
                 var memory = new MemoryStream();
@@ -268,7 +268,7 @@ namespace QuataNia.Backend
                 JsonNode body;
                 try { body = await JsonNode.ParseAsync(ctx.Request.Body); }
                 catch (JsonException) { body = null; }
-                var entries = (body as JsonArray ?? body?["entries"] as JsonArray)?.OfType<JsonObject>().ToList();
+                var entries = (body as JsonArray)?.OfType<JsonObject>().ToList();
                 return Auth(ctx, store, null, a =>
                 {
                     if (entries == null || entries.Any(e => !DateTimeOffset.TryParse(Text(e, "date"), out _)))
@@ -341,13 +341,13 @@ namespace QuataNia.Backend
                 return Reply(ctx, found.Take(20).Select(o => store.Person(o, a)));
             }));
             app.MapGet("/user/{id}/friends", (HttpContext ctx, string id) => Auth(ctx, store, id, a => Reply(ctx, store.Friendlist(a))));
-            // One call requests or accepts; with ?action=delete (or DELETE) it deletes a friend or declines/withdraws a request.
-            app.MapMethods("/user/{id}/friends/{friendId:int}", new[] { "POST", "DELETE" }, (HttpContext ctx, string id, int friendId) => Auth(ctx, store, id, a =>
+            // One call requests or accepts; with ?action=delete it deletes a friend or declines/withdraws a request.
+            app.MapPost("/user/{id}/friends/{friendId:int}", (HttpContext ctx, string id, int friendId) => Auth(ctx, store, id, a =>
             {
                 var other = store.Find(friendId);
                 if (other == null || other == a)
                     return Error(ctx, 404, "unknown_user", "There is no such user.");
-                if (ctx.Request.Query["action"] == "delete" || ctx.Request.Method == "DELETE")
+                if (ctx.Request.Query["action"] == "delete")
                 {
                     a.Friends.Remove(other.Id); other.Friends.Remove(a.Id);
                     a.Requested.Remove(other.Id); other.Requested.Remove(a.Id);

@@ -50,7 +50,7 @@ namespace QuataNia.Backend
         public readonly string MediaFolder = Path.Combine(AppContext.BaseDirectory, "media");
         public readonly byte[] FirmwareImage;
         readonly byte[] _secret;
-        readonly TimeSpan _tokenLifetime;
+        static readonly TimeSpan TokenLifetime = TimeSpan.FromDays(7);
 
         public Store(IConfiguration config)
         {
@@ -62,8 +62,7 @@ namespace QuataNia.Backend
                 AddFeedId(Feed[i], i + 1);
             var firmware = Catalogue["firmware"];
             FirmwareImage = BuildFirmware((string)firmware["version"], (int)firmware["size"]);
-            _secret = config["QUATANIA_BACKEND_SECRET"] is string s ? Encoding.UTF8.GetBytes(s) : RandomNumberGenerator.GetBytes(32);
-            _tokenLifetime = TimeSpan.FromMinutes(double.TryParse(config["token-minutes"], out var m) ? m : 7 * 24 * 60);
+            _secret = RandomNumberGenerator.GetBytes(32);
             foreach (var seed in (config["seed"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
             {
                 var parts = seed.Split(':', 2);
@@ -137,7 +136,7 @@ namespace QuataNia.Backend
         {
             var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             var head = B64(Encoding.UTF8.GetBytes("{\"alg\":\"HS256\",\"typ\":\"JWT\"}"));
-            var body = B64(JsonSerializer.SerializeToUtf8Bytes(new { iss = "quatania-backend", sub = account.Id, iat = now, exp = now + (long)_tokenLifetime.TotalSeconds }));
+            var body = B64(JsonSerializer.SerializeToUtf8Bytes(new { iss = "quatania-backend", sub = account.Id, iat = now, exp = now + (long)TokenLifetime.TotalSeconds }));
             return head + "." + body + "." + B64(HMACSHA256.HashData(_secret, Encoding.ASCII.GetBytes(head + "." + body)));
         }
 
