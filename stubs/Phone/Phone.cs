@@ -114,7 +114,6 @@ namespace Phone
             switch (element)
             {
                 case Entry entry: entry.Text = text; entry.SendCompleted(); break;
-                case Editor editor: editor.Text = text; break;
                 case SearchBar search: search.Text = text; search.OnSearchButtonPressed(); break;
                 default: throw new InvalidOperationException($"no entry: {target}");
             }

@@ -29,11 +29,6 @@ namespace Phone
                     case NavigationPage navigation when navigation.CurrentPage != null:
                         page = navigation.CurrentPage;
                         break;
-                    case TabbedPage tabs when tabs.CurrentPage != null:
-                        return tabs;
-                    case FlyoutPage flyout when flyout.Detail != null:
-                        page = flyout.Detail;
-                        break;
                     default:
                         return page;
                 }
@@ -64,7 +59,7 @@ namespace Phone
                 case ItemsView items:
                     return FromTemplate(items.ItemsSource, items.ItemTemplate, items);
                 case Layout layout when BindableLayout.GetItemsSource(layout) != null:
-                    return FromTemplate(BindableLayout.GetItemsSource(layout), BindableLayout.GetItemTemplate(layout) ?? BindableLayout.GetItemTemplateSelector(layout), layout);
+                    return FromTemplate(BindableLayout.GetItemsSource(layout), BindableLayout.GetItemTemplate(layout), layout);
                 case ViewCell cell:
                     return new Element[] { cell.View };
             }
@@ -118,8 +113,6 @@ namespace Phone
                     return string.IsNullOrEmpty(text) && id == "" && tappable == "" ? null : $"label \"{text}\"{id}{tappable}{off}";
                 case Entry entry:
                     return $"entry{id} placeholder=\"{entry.Placeholder}\" text=\"{(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}\"{off}";
-                case Editor editor:
-                    return $"editor{id} text=\"{editor.Text}\"{off}";
                 case Switch toggle:
                     return $"switch{id} {(toggle.IsToggled ? "on" : "off")}{off}";
                 case CheckBox check:
@@ -130,12 +123,8 @@ namespace Phone
                     return $"date{id} {date.Date:yyyy-MM-dd}{off}";
                 case WebView web:
                     return $"web{id} {(web.Source as UrlWebViewSource)?.Url}";
-                case TextCell cell:
-                    return $"item \"{cell.Text}\" {cell.Detail}{id}";
                 case ProgressBar bar:
                     return $"progress{id} {bar.Progress:P0}";
-                case Slider slider:
-                    return $"slider{id} {slider.Value}";
                 case ActivityIndicator busy:
                     return busy.IsRunning ? $"busy{id}" : null;
             }
@@ -154,8 +143,6 @@ namespace Phone
                 if (line != null)
                     text.Append(' ', depth).AppendLine(line);
             }
-            foreach (var item in page.ToolbarItems)
-                text.AppendLine($"menu \"{item.Text}\"");
             return text.ToString();
         }
 
@@ -168,7 +155,6 @@ namespace Phone
             {
                 case Button button: return button.Text;
                 case Label label: return label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
-                case TextCell cell: return cell.Text;
                 case Entry entry: return entry.Placeholder;
                 case Page page: return page.Title;
             }
@@ -194,12 +180,6 @@ namespace Phone
                     tabs.CurrentPage = tab;
                     return true;
                 }
-            }
-            var menu = page.ToolbarItems.FirstOrDefault(t => t.Text == target || t.AutomationId == target);
-            if (menu != null)
-            {
-                ((IMenuItemController)menu).Activate();
-                return true;
             }
             var element = Find(page, target);
             for (var e = element; e != null; e = e.Parent)
