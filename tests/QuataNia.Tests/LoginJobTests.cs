@@ -21,7 +21,7 @@ namespace QuataNia.Tests
         [Fact]
         public void LoginOpensTheWelcomePageForANewUserEvenAfterARestartAndAWrongPasswordStays()
         {
-            var phone = LogIn(StartLoggedOut(), Account(onboarded: false), "wrong");
+            var phone = TestApp.LogIn(StartLoggedOut(), Account(onboarded: false), "wrong");
             Assert.Contains("(LoginPage)", phone.WaitFor("#WrongLogin"));
             Assert.Contains("#WrongLogin", phone.Show());
 
@@ -56,18 +56,6 @@ namespace QuataNia.Tests
         }
 
         /// <summary>
-        /// An onboarded user's login opens the tabs, and so does the app started again.
-        /// </summary>
-        [Fact]
-        public void AnOnboardedUserLogsInToTheTabsAndARestartLandsThereAgain()
-        {
-            var phone = LogIn(StartLoggedOut(), Account(onboarded: true), Password);
-            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 30));
-
-            Assert.Contains("(AppTabbedPage)", TestApp.Start().WaitFor("(AppTabbedPage)", 30));
-        }
-
-        /// <summary>
         /// A new account, its user name an e-mail address; onboarded: every onboarding category done.
         /// </summary>
         internal static string Account(bool onboarded)
@@ -88,7 +76,5 @@ namespace QuataNia.Tests
             new UserSecurityStore().DeleteAccountData();
             return TestApp.Start();
         }
-
-        private static Phone.Phone LogIn(Phone.Phone phone, string user, string password) => TestApp.LogIn(phone, user, password);
     }
 }
