@@ -16,7 +16,6 @@ namespace QuataNia.Tests
     /// onboarded account with the clip connected, each calibrates the clip, follows the posture the console
     /// gives the clip and ends with its result.
     /// </summary>
-    [Collection("Phone")]
     public class ChallengeJobTests
     {
         private static Phone.Phone ExercisesTab(string user)

@@ -21,7 +21,6 @@ namespace QuataNia.Tests
     /// The clip jobs through the phone (pair, clip settings, calibrate, reconnect), with the backend in-process
     /// and the simulated clip.
     /// </summary>
-    [Collection("Phone")]
     public class ClipJobTests
     {
         private const string Password = "secret1";

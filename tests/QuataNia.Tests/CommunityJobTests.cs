@@ -13,7 +13,6 @@ namespace QuataNia.Tests
     /// <summary>
     /// Jobs 26-28 through the phone: the community feed, friends, privacy.
     /// </summary>
-    [Collection("Phone")]
     public class CommunityJobTests
     {
         private const string Password = "secret1";

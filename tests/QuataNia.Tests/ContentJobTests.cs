@@ -17,7 +17,6 @@ namespace QuataNia.Tests
     /// Jobs 10, 24, 25 and 35 through the phone: the start-up content download, the daily exercise reminder and the
     /// clip's feedback pushes.
     /// </summary>
-    [Collection("Phone")]
     public class ContentJobTests
     {
         internal static void SetContentCached(bool cached)

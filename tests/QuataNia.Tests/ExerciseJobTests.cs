@@ -10,7 +10,6 @@ namespace QuataNia.Tests
     /// <summary>
     /// Jobs 21-22 through the phone: the exercises tab and a compensatory exercise.
     /// </summary>
-    [Collection("Phone")]
     public class ExerciseJobTests
     {
         /// <summary>A new onboarded account, logged in; the app started again opens on the tabs, then the exercises tab.</summary>

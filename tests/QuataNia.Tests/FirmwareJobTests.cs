@@ -17,7 +17,6 @@ namespace QuataNia.Tests
     /// Job 14 through the phone: the clip's firmware update over the air (Setup, Updates), with the backend
     /// in-process and the simulated clip.
     /// </summary>
-    [Collection("Phone")]
     public class FirmwareJobTests
     {
         [Fact]

@@ -12,7 +12,6 @@ using static QuataNia.Tests.TestApp;
 
 namespace QuataNia.Tests
 {
-    [Collection("Clip")]
     public class InfrastructureMessageServiceTests
     {
 

@@ -13,7 +13,6 @@ namespace QuataNia.Tests
     /// Jobs 2 and 3 through the phone, with the backend stand-in in this process: log in, register
     /// in the web view, and stay logged in over a restart.
     /// </summary>
-    [Collection("Phone")]
     public class LoginJobTests
     {
         private const string Password = "secret1";

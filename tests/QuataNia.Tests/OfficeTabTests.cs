@@ -19,7 +19,6 @@ namespace QuataNia.Tests
     /// <summary>
     /// The office tab through the phone, with the simulated clip connected.
     /// </summary>
-    [Collection("Phone")]
     public class OfficeTabTests
     {
         /// <summary>

@@ -19,7 +19,6 @@ namespace QuataNia.Tests
     /// The onboarding jobs through the phone, with the backend in-process: a new account logs in
     /// and the app, started again, walks the onboarding.
     /// </summary>
-    [Collection("Phone")]
     public class OnboardingJobTests
     {
         private static readonly HttpClient Http = new HttpClient();

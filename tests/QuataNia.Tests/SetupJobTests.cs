@@ -16,7 +16,6 @@ namespace QuataNia.Tests
     /// <summary>
     /// Jobs 15 and 29-32 through the phone: the Setup hub behind the office tab's gear and its pages.
     /// </summary>
-    [Collection("Phone")]
     public class SetupJobTests
     {
         private const string Password = "secret1";

@@ -4,7 +4,6 @@ using Xunit;
 namespace QuataNia.Tests
 {
     /// <summary>The app starts from MainActivity on the stand-in phone; a logged-out user sees the start screen.</summary>
-    [Collection("Phone")]
     public class StartTests
     {
         private static Phone.Phone StartLoggedOut()

@@ -13,7 +13,6 @@ namespace QuataNia.Tests
     /// What the app does when it starts, through the phone: job 4 (an app older than the backend accepts offers
     /// the store) and job 9 (Setup's Tutorials entry).
     /// </summary>
-    [Collection("Phone")]
     public class StartupGapsJobTests
     {
         private static void MinAppVersion(string version)

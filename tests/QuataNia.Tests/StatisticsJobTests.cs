@@ -14,7 +14,6 @@ namespace QuataNia.Tests
     /// Jobs 19 and 20 through the phone: the clip's event log synced into the office fitness statistics, uploaded
     /// and restored.
     /// </summary>
-    [Collection("Phone")]
     public class StatisticsJobTests
     {
         private const string Password = "secret1";
