@@ -1,7 +1,6 @@
 // Stand-in for the app's backend server: the REST routes of Common/Enums/Urls.cs as a minimal API on 127.0.0.1,
 // holding its data in memory (see Store.cs; the website pages are in Pages.cs, the shared content in catalogue.json).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -11,7 +10,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
-using Microsoft.Extensions.Configuration;
 
 namespace QuataNia.Backend
 {
