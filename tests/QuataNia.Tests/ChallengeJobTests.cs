@@ -1,11 +1,7 @@
-using System;
 using System.Linq;
-using System.Threading;
 using Plugin.BLE.Simulation;
 using QuataNia.Bluetooth;
-using QuataNia.Services.Interfaces;
 using Rg.Plugins.Popup.Services;
-using Splat;
 using Xunit;
 using static QuataNia.Tests.TestApp;
 
@@ -23,10 +19,7 @@ namespace QuataNia.Tests
             BluetoothConnector.Instance.Disconnect().Wait();
             SimulatedBle.Reset();
             PopupNavigation.Instance.PopAllAsync().Wait();
-            TestApp.CreateAccount(user, "secret1", onboarded: true);
-            var phone = TestApp.Start();
-            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
-            phone = TestApp.Start();
+            var phone = TestApp.StartLoggedIn(user, onboarded: true);
             phone.WaitFor("(AppTabbedPage)");
             Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).Result);
             phone.Tap("exercises");

@@ -1,17 +1,13 @@
 using System;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
-using System.Threading;
 using Plugin.BLE.Abstractions;
 using Plugin.BLE.Simulation;
 using Plugin.Settings;
 using QuataNia.Bluetooth;
 using QuataNia.Common.Enums;
-using QuataNia.Services.Interfaces;
 using Rg.Plugins.Popup.Services;
-using Splat;
 using Xunit;
 using static QuataNia.Tests.TestApp;
 
@@ -24,7 +20,6 @@ namespace QuataNia.Tests
     public class ClipJobTests
     {
         private const string Password = "secret1";
-        private static readonly HttpClient Http = new HttpClient();
         private static string clipOwner;
 
         /// <summary>
@@ -40,10 +35,7 @@ namespace QuataNia.Tests
             SimulatedBle.Reset();
             CrossSettings.Current.AddOrUpdateValue(PreferencesKeys.LastBleDevice, string.Empty);
             PopupNavigation.Instance.PopAllAsync().Wait();
-            TestApp.CreateAccount(user, Password, true);
-            var phone = TestApp.Start();
-            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, Password)).GetAwaiter().GetResult();
-            phone = TestApp.Start();
+            var phone = TestApp.StartLoggedIn(user, onboarded: true);
             phone.WaitFor("tabs: *office");
             return phone;
         }
@@ -63,11 +55,9 @@ namespace QuataNia.Tests
 
         private static JsonElement Backend(string user, HttpMethod method, string path, object body = null)
         {
-            var token = Http.PostAsJsonAsync(TestApp.BackendUrl + "wp-json/jwt-auth/v1/token", new { username = user, password = Password })
-                .Result.Content.ReadFromJsonAsync<JsonElement>().Result.GetProperty("token").GetString();
+            using var http = TestApp.Authorised(user, Password);
             var request = new HttpRequestMessage(method, TestApp.BackendUrl + path) { Content = body == null ? null : JsonContent.Create(body) };
-            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
-            return Http.Send(request).Content.ReadFromJsonAsync<JsonElement>().Result;
+            return http.Send(request).Content.ReadFromJsonAsync<JsonElement>().Result;
         }
 
 

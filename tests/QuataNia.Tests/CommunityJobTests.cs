@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text;
 using System.Text.Json.Nodes;
-using System.Threading;
 using Xunit;
 using static QuataNia.Tests.TestApp;
 
@@ -109,12 +107,8 @@ namespace QuataNia.Tests
         /// <summary>A call to the backend as the user.</summary>
         private static JsonNode Send(string user, HttpMethod method, string path, string json = null)
         {
-            using var http = new HttpClient();
-            var login = $"{{\"username\":\"{user}\",\"password\":\"{Password}\"}}";
-            var answer = http.PostAsync(TestApp.BackendUrl + "wp-json/jwt-auth/v1/token", new StringContent(login, Encoding.UTF8, "application/json"))
-                .GetAwaiter().GetResult().Content.ReadAsStringAsync().GetAwaiter().GetResult();
+            using var http = TestApp.Authorised(user, Password);
             var request = new HttpRequestMessage(method, TestApp.BackendUrl + path);
-            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", (string)JsonNode.Parse(answer)["token"]);
             if (json != null)
                 request.Content = new StringContent(json, Encoding.UTF8, "application/json");
             var reply = http.Send(request);

@@ -6,7 +6,6 @@ using Plugin.Settings;
 using QuataNia.Bluetooth;
 using QuataNia.Common.Enums;
 using QuataNia.Model;
-using QuataNia.Services.Impl;
 using QuataNia.Services.Interfaces;
 using Splat;
 using Xunit;

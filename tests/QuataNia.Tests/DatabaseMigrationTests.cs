@@ -1,4 +1,3 @@
-using System;
 using QuataNia.Model;
 using QuataNia.Services.Impl;
 using QuataNia.Services.Impl.Statistic;

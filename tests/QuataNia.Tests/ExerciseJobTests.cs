@@ -1,9 +1,5 @@
-using System.Threading;
-using QuataNia.Services.Interfaces;
 using Rg.Plugins.Popup.Services;
-using Splat;
 using Xunit;
-using Application = Xamarin.Forms.Application;
 
 namespace QuataNia.Tests
 {
@@ -16,14 +12,9 @@ namespace QuataNia.Tests
         private static Phone.Phone OpenExercisesTab(string user)
         {
             PopupNavigation.Instance.PopAllAsync().Wait();
-            TestApp.CreateAccount(user, "secret1", onboarded: true);
-            var phone = TestApp.Start();
-            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
-            phone = TestApp.Start();
-            // The first page is set on the UI thread after the start; the screen is read once it stands.
-            for (var waited = 0; phone.OnUi(() => Application.Current.MainPage == null) && waited < 10000; waited += 50)
-                Thread.Sleep(50);
-            phone.WaitFor("tabs:");
+            var phone = TestApp.StartLoggedIn(user, onboarded: true);
+            // The first page is set on the UI thread after the start; until then the screen shows no app.
+            phone.WaitFor("tabs:", 20);
             phone.Tap("exercises");
             return phone;
         }

@@ -27,10 +27,7 @@ namespace QuataNia.Tests
             SimulatedBle.Clip.FirmwareVersion = "01.15.00";
             CrossSettings.Current.AddOrUpdateValue(PreferencesKeys.LastBleDevice, string.Empty);
             var user = $"firmware{Guid.NewGuid():N}";
-            TestApp.CreateAccount(user, "secret1", onboarded: true);
-            var phone = TestApp.Start();
-            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
-            phone = TestApp.Start();
+            var phone = TestApp.StartLoggedIn(user, onboarded: true);
             phone.WaitFor("#SetupWheelButton", 20);
             phone.Tap("SetupWheelButton");
             phone.Tap("UpdatesMenuItem");

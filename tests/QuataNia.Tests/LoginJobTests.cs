@@ -20,7 +20,10 @@ namespace QuataNia.Tests
         [Fact]
         public void LoginOpensTheWelcomePageForANewUserEvenAfterARestartAndAWrongPasswordStays()
         {
-            var phone = TestApp.LogIn(StartLoggedOut(), Account(onboarded: false), "wrong");
+            // A new account, its user name an e-mail address.
+            var user = $"user{Guid.NewGuid():N}@example.org";
+            TestApp.CreateAccount(user, Password);
+            var phone = TestApp.LogIn(StartLoggedOut(), user, "wrong");
             Assert.Contains("(LoginPage)", phone.WaitFor("#WrongLogin"));
             Assert.Contains("#WrongLogin", phone.Show());
 
@@ -52,16 +55,6 @@ namespace QuataNia.Tests
                 phone.Open(answer.Headers.Location.ToString());
             }
             Assert.Contains("(WelcomePage)", phone.WaitFor("(WelcomePage)", 30));
-        }
-
-        /// <summary>
-        /// A new account, its user name an e-mail address; onboarded: every onboarding category done.
-        /// </summary>
-        internal static string Account(bool onboarded)
-        {
-            var user = $"user{Guid.NewGuid():N}@example.org";
-            TestApp.CreateAccount(user, Password, onboarded);
-            return user;
         }
 
         /// <summary>

@@ -1,7 +1,4 @@
-using System;
-using System.Linq;
 using System.Reactive.Threading.Tasks;
-using System.Threading;
 using Plugin.BLE.Simulation;
 using Plugin.Settings;
 using QuataNia.Bluetooth;

@@ -1,9 +1,6 @@
-using System;
 using System.Linq;
-using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
-using System.Threading;
 using Plugin.BLE.Simulation;
 using QuataNia.Bluetooth;
 using QuataNia.Services.Interfaces;
@@ -21,8 +18,6 @@ namespace QuataNia.Tests
     /// </summary>
     public class OnboardingJobTests
     {
-        private static readonly HttpClient Http = new HttpClient();
-
         /// <summary>
         /// A new account (onboarded or not), logged in; the app started again opens on its first page.
         /// The clip is off (the app would reconnect the last one) and no popup is left open by an earlier test.
@@ -33,10 +28,7 @@ namespace QuataNia.Tests
             SimulatedBle.Reset();
             SimulatedBle.Execute("clip off");
             PopupNavigation.Instance.PopAllAsync().Wait();
-            TestApp.CreateAccount(user, "secret1", onboarded);
-            var phone = TestApp.Start();
-            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
-            return TestApp.Start();
+            return TestApp.StartLoggedIn(user, onboarded);
         }
 
         private static void ThroughBasics(Phone.Phone phone)
@@ -51,11 +43,8 @@ namespace QuataNia.Tests
 
         private static JsonElement OnboardingOnServer(string user)
         {
-            var token = Http.PostAsJsonAsync(TestApp.BackendUrl + "wp-json/jwt-auth/v1/token", new { username = user, password = "secret1" })
-                .Result.Content.ReadFromJsonAsync<JsonElement>().Result.GetProperty("token").GetString();
-            var request = new HttpRequestMessage(HttpMethod.Get, TestApp.BackendUrl + "user/me/onboarding");
-            request.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
-            return Http.Send(request).Content.ReadFromJsonAsync<JsonElement>().Result;
+            using var http = TestApp.Authorised(user, "secret1");
+            return http.GetFromJsonAsync<JsonElement>(TestApp.BackendUrl + "user/me/onboarding").Result;
         }
 
         private static string StatusOf(JsonElement onboarding, string category) =>

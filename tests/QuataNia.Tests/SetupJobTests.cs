@@ -1,12 +1,6 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
 using System.Text.Json.Nodes;
-using System.Threading;
-using QuataNia.Services.Impl;
 using QuataNia.Services.Interfaces;
 using Splat;
 using Xunit;
@@ -141,14 +135,8 @@ namespace QuataNia.Tests
 
         private static JsonObject Until(string user, Func<JsonObject, bool> stored)
         {
-            var until = DateTime.UtcNow.AddSeconds(10);
-            var profile = Profile(user);
-            while (!stored(profile) && DateTime.UtcNow < until)
-            {
-                Thread.Sleep(200);
-                profile = Profile(user);
-            }
-            Assert.True(stored(profile), profile.ToJsonString());
+            JsonObject profile = null;
+            TestApp.Until(() => stored(profile = Profile(user)));
             return profile;
         }
     }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using QuataNia.Services.Impl;
-using QuataNia.Services.Interfaces;
-using Splat;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 
@@ -47,10 +45,7 @@ namespace QuataNia.Tests
         [Fact]
         public void SetupTutorialsOpensTheGuidedTour()
         {
-            var user = LoginJobTests.Account(onboarded: true);
-            var phone = TestApp.Start();
-            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
-            phone = TestApp.Start();
+            var phone = TestApp.StartLoggedIn($"tutorials{Guid.NewGuid():N}@example.org", onboarded: true);
             phone.WaitFor("#SetupWheelButton", 20);
             phone.Tap("SetupWheelButton");
             phone.WaitFor("(ProfilePage)");

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -9,6 +8,8 @@ using System.Threading;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using QuataNia.Backend;
+using QuataNia.Services.Interfaces;
+using Splat;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -63,6 +64,18 @@ namespace QuataNia.Tests
             phone.Type("Password", password);
             phone.Tap("Login");
             return phone;
+        }
+
+        /// <summary>
+        /// A new account (onboarded or not) logged in by the app's user management, and the app started again, as it
+        /// starts for a logged-in user.
+        /// </summary>
+        public static Phone.Phone StartLoggedIn(string user, bool onboarded)
+        {
+            CreateAccount(user, "secret1", onboarded);
+            var phone = Start();
+            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
+            return Start();
         }
 
         /// <summary>A client of the backend, authorised as the account.</summary>
