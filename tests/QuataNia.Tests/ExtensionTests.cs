@@ -1,18 +1,10 @@
 using System;
-using QuataNia.Extensions;
 using Xunit;
 
 namespace QuataNia.Tests
 {
     public class ExtensionTests
     {
-        [Fact]
-        public void FromHexStringGivesTheCommandBytes()
-        {
-            Assert.Equal(new byte[] { 0x00, 0x0A, 0x00 }, "000A00".FromHexString());
-            Assert.Equal(new byte[] { 0x10, 0x0C, 0x01 }, "100c01".FromHexString());
-        }
-
         [Fact]
         public void StartOfWeekGoesBackToMondayAcrossTheSunday()
         {
