@@ -63,12 +63,7 @@ namespace Phone
                 case ViewCell cell:
                     return new Element[] { cell.View };
             }
-            var logical = ((IElementController)element).LogicalChildren.ToList();
-            var named = element.GetType().GetProperty("ItemTemplate");
-            var source = element.GetType().GetProperty("ItemsSource");
-            if (!logical.Any() && named != null && source != null)
-                return FromTemplate(source.GetValue(element) as IEnumerable, named.GetValue(element) as DataTemplate, element);
-            return logical;
+            return ((IElementController)element).LogicalChildren.ToList();
         }
 
         private static IEnumerable<Element> ListCells(ListView list)
