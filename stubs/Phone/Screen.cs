@@ -16,23 +16,10 @@ namespace Phone
             var popup = popups?.LastOrDefault();
             if (popup != null)
                 return popup;
-            var modal = app.MainPage?.Navigation.ModalStack.LastOrDefault();
-            return Current(modal ?? app.MainPage);
-        }
-
-        public static Page Current(Page page)
-        {
-            while (true)
-            {
-                switch (page)
-                {
-                    case NavigationPage navigation when navigation.CurrentPage != null:
-                        page = navigation.CurrentPage;
-                        break;
-                    default:
-                        return page;
-                }
-            }
+            var page = app.MainPage?.Navigation.ModalStack.LastOrDefault() ?? app.MainPage;
+            while (page is NavigationPage navigation && navigation.CurrentPage != null)
+                page = navigation.CurrentPage;
+            return page;
         }
 
         /// <summary>Visible elements in drawing order, with their depth; item templates are expanded.</summary>
