@@ -19,9 +19,6 @@ namespace QuataNia.Tests
             return phone;
         }
 
-        private static string Favourites(string screen) =>
-            screen.Substring(screen.IndexOf("#FavoritesCollectionView"), screen.IndexOf("#SensorExercisesArea") - screen.IndexOf("#FavoritesCollectionView"));
-
         [Fact]
         public void ExercisesTabListsTheSensorExercisesAndCategoriesOfTheCatalogue()
         {
@@ -53,7 +50,10 @@ namespace QuataNia.Tests
             Assert.Contains("#NavBarTitleLabel", phone.WaitFor("#NavBarTitleLabel"));
 
             phone.Tap("NavBarCloseIcon");
-            Assert.Contains("Neck rotation", Favourites(phone.WaitFor("#FavoritesCollectionView")));
+            // Among the favourites, which stand before the sensor exercises.
+            screen = phone.WaitFor("#FavoritesCollectionView");
+            Assert.Contains("Neck rotation", screen.Substring(screen.IndexOf("#FavoritesCollectionView"),
+                screen.IndexOf("#SensorExercisesArea") - screen.IndexOf("#FavoritesCollectionView")));
         }
     }
 }

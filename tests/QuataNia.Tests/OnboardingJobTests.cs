@@ -41,12 +41,6 @@ namespace QuataNia.Tests
             phone.Tap("ConnectClipStep");
         }
 
-        private static JsonElement OnboardingOnServer(string user)
-        {
-            using var http = TestApp.Authorised(user, "secret1");
-            return http.GetFromJsonAsync<JsonElement>(TestApp.BackendUrl + "user/me/onboarding").Result;
-        }
-
         private static string StatusOf(JsonElement onboarding, string category) =>
             onboarding.EnumerateArray().Single(c => c.GetProperty("category").GetString() == category).GetProperty("status").GetString();
 
@@ -76,7 +70,8 @@ namespace QuataNia.Tests
             Assert.Contains("Skip Setup?", phone.Show());
             phone.Tap("ConfirmationYes");
             Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 20));
-            var onboarding = OnboardingOnServer("onboarding-skip");
+            using var http = TestApp.Authorised("onboarding-skip", "secret1");
+            var onboarding = http.GetFromJsonAsync<JsonElement>(TestApp.BackendUrl + "user/me/onboarding").Result;
             Assert.Equal("skipped", StatusOf(onboarding, "connect_clip"));
             Assert.Equal("skipped", StatusOf(onboarding, "calibrate"));
         }

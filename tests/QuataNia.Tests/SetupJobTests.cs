@@ -76,7 +76,8 @@ namespace QuataNia.Tests
             phone.Back();
             phone.Tap("UserManualMenuItem");
             phone.WaitFor("(UserManualWebViewPage)");
-            var manual = phone.OnUi(() => ((ViewModels.UserManualWebViewPageViewModel)TopPage().BindingContext).Url);
+            var manual = phone.OnUi(() => ((ViewModels.UserManualWebViewPageViewModel)global::Phone.Screen.TopPage(
+                Xamarin.Forms.Application.Current, Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack).BindingContext).Url);
             Assert.StartsWith("%PDF", File.ReadAllText(manual));
         }
 
@@ -122,9 +123,6 @@ namespace QuataNia.Tests
             phone.WaitFor("(ProfilePage)");
             return phone;
         }
-
-        private static Xamarin.Forms.Page TopPage() =>
-            global::Phone.Screen.TopPage(Xamarin.Forms.Application.Current, Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack);
 
         /// <summary>The account's profile as the backend holds it.</summary>
         private static JsonObject Profile(string user)

@@ -60,8 +60,10 @@ namespace QuataNia.Tests
             SimulatedBle.Clip.Wear(20, DateTime.Today.AddHours(9));
             phone.Tap("Statistics");
             phone.WaitFor("label \"00:20\" #WearingTimeDaily", 20);
-            // Two ten-minute summaries of four records each.
-            Assert.Equal(8, Stored(user).Count);
+            // Two ten-minute summaries of four records each, in the account's statistics of the last week on the backend.
+            using (var http = TestApp.Authorised(user, Password))
+                Assert.Equal(8, JsonNode.Parse(http.GetStringAsync($"{TestApp.BackendUrl}statistic/GetDataForLastWeek/{DateTime.Today:yyyy-MM-dd}/7")
+                    .GetAwaiter().GetResult()).AsArray().Count);
 
             // A fresh install: an empty store, logged out (the clip's log was erased once read).
             phone.OnUi(() => { Locator.Current.GetService<IDataService>().DropUserCache(); return true; });
@@ -86,13 +88,5 @@ namespace QuataNia.Tests
         }
 
         private static Phone.Phone LogIn(string user) => TestApp.LogIn(user, Password);
-
-        /// <summary>The account's statistics of the last week as the backend holds them.</summary>
-        private static JsonArray Stored(string user)
-        {
-            using var http = TestApp.Authorised(user, Password);
-            var url = $"{TestApp.BackendUrl}statistic/GetDataForLastWeek/{DateTime.Today:yyyy-MM-dd}/7";
-            return JsonNode.Parse(http.GetStringAsync(url).GetAwaiter().GetResult()).AsArray();
-        }
     }
 }
