@@ -190,8 +190,6 @@ namespace Phone
         public string Run(string line)
         {
             var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0)
-                return "";
             var rest = line.Trim().Substring(words[0].Length).Trim();
             switch (words[0])
             {

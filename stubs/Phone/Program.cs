@@ -18,7 +18,7 @@ namespace Phone
             {
                 if (line.Trim() == "quit")
                     break;
-                if (string.IsNullOrWhiteSpace(line) || line.TrimStart().StartsWith("#"))
+                if (string.IsNullOrWhiteSpace(line))
                     continue;
                 Console.WriteLine("> " + line);
                 try
