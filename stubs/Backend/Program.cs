@@ -100,8 +100,8 @@ namespace QuataNia.Backend
 
         static string Text(JsonObject body, string key) => body[key] is JsonValue v ? v.ToString() : null;
 
-        /// <summary>Runs f for the token's account; 401 without a valid token, 403 when {id} is another user's.</summary>
-        static IResult Auth(HttpContext ctx, Store store, string id, Func<Account, IResult> f)
+        /// <summary>Runs f for the token's account; 401 without a valid token.</summary>
+        static IResult Auth(HttpContext ctx, Store store, Func<Account, IResult> f)
         {
             var header = ctx.Request.Headers.Authorization.ToString();
             lock (store)
@@ -109,8 +109,6 @@ namespace QuataNia.Backend
                 var account = store.Validate(header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? header.Substring(7).Trim() : null);
                 if (account == null)
                     return Error(ctx, 401, "jwt_auth_invalid_token", "The token is missing, invalid or expired.");
-                if (id != null && id != "me" && id != account.Id.ToString())
-                    return Error(ctx, 403, "forbidden", "This is another user's data.");
                 return f(account);
             }
         }
@@ -133,7 +131,7 @@ namespace QuataNia.Backend
                 }
             });
             app.MapPost("/wp-json/jwt-auth/v1/token/validate", (HttpContext ctx) =>
-                Auth(ctx, store, null, a => Reply(ctx, new { Code = "jwt_auth_valid_token", Data = new { Status = 200 } })));
+                Auth(ctx, store, a => Reply(ctx, new { Code = "jwt_auth_valid_token", Data = new { Status = 200 } })));
 
             // For a try and for tests: make an account without the web page.
             app.MapPost("/stand-in/accounts", async (HttpContext ctx) =>
@@ -161,7 +159,7 @@ namespace QuataNia.Backend
                     store.Catalogue["app"]["min_version"] = Text(body, "min_version");
                 return Reply(ctx, store.Catalogue["app"]);
             });
-            app.MapGet("/user/me", (HttpContext ctx) => Auth(ctx, store, null, a => Reply(ctx, store.Profile(a))));
+            app.MapGet("/user/me", (HttpContext ctx) => Auth(ctx, store, a => Reply(ctx, store.Profile(a))));
             app.MapPost("/user/me", async (HttpContext ctx) =>
             {
                 var deletePicture = ctx.Request.Query["action"] == "delete_profile_picture";
@@ -170,7 +168,7 @@ namespace QuataNia.Backend
                 var memory = new MemoryStream();
                 if (form?.Files.FirstOrDefault() is IFormFile file)
                     await file.CopyToAsync(memory);
-                return Auth(ctx, store, null, a =>
+                return Auth(ctx, store, a =>
                 {
                     if (deletePicture)
                         (a.Picture, a.PictureType) = (null, null);
@@ -183,7 +181,7 @@ namespace QuataNia.Backend
                     return Reply(ctx, store.Profile(a));
                 });
             });
-            app.MapGet("/user/{id:int}/picture", (HttpContext ctx, int id) =>
+            app.MapGet("/user/{id:int}/picture", (int id) =>
             {
                 lock (store)
                     return store.Find(id)?.Picture is byte[] picture
@@ -191,12 +189,12 @@ namespace QuataNia.Backend
                         : Results.NotFound();
             });
 
-            app.MapGet("/user/{id}/onboarding", (HttpContext ctx, string id, string category) =>
-                Auth(ctx, store, id, a => Reply(ctx, store.Onboarding(a, category))));
-            app.MapPost("/user/{id}/onboarding", async (HttpContext ctx, string id) =>
+            app.MapGet("/user/me/onboarding", (HttpContext ctx, string category) =>
+                Auth(ctx, store, a => Reply(ctx, store.Onboarding(a, category))));
+            app.MapPost("/user/me/onboarding", async (HttpContext ctx) =>
             {
                 var body = await Body(ctx);
-                return Auth(ctx, store, id, a =>
+                return Auth(ctx, store, a =>
                 {
                     var category = Text(body, "category");
                     var status = Text(body, "status");
@@ -209,11 +207,11 @@ namespace QuataNia.Backend
                 });
             });
 
-            app.MapGet("/user/{id}/privacy", (HttpContext ctx, string id) => Auth(ctx, store, id, a => Reply(ctx, store.Privacy(a))));
-            app.MapPost("/user/{id}/privacy", async (HttpContext ctx, string id) =>
+            app.MapGet("/user/me/privacy", (HttpContext ctx) => Auth(ctx, store, a => Reply(ctx, store.Privacy(a))));
+            app.MapPost("/user/me/privacy", async (HttpContext ctx) =>
             {
                 var body = await Body(ctx);
-                return Auth(ctx, store, id, a =>
+                return Auth(ctx, store, a =>
                 {
                     var key = Text(body, "key");
                     if (!Store.PrivacyKeys.Contains(key) || !bool.TryParse(Text(body, "value"), out var value))
@@ -237,10 +235,10 @@ namespace QuataNia.Backend
 
         static void MapContent(WebApplication app, Store store)
         {
-            app.MapGet("/exercise", (HttpContext ctx) => Auth(ctx, store, null, a => Reply(ctx, store.Catalogue["exercises"])));
-            app.MapGet("/exercise/size", (HttpContext ctx) => Auth(ctx, store, null, a => Results.Text(store.MediaSize("exercises").ToString())));
-            app.MapGet("/device/size", (HttpContext ctx) => Auth(ctx, store, null, a => Results.Text(store.MediaSize("devices").ToString())));
-            app.MapGet("/device", (HttpContext ctx, string name, string type) => Auth(ctx, store, null, a =>
+            app.MapGet("/exercise", (HttpContext ctx) => Auth(ctx, store, a => Reply(ctx, store.Catalogue["exercises"])));
+            app.MapGet("/exercise/size", (HttpContext ctx) => Auth(ctx, store, a => Results.Text(store.MediaSize("exercises").ToString())));
+            app.MapGet("/device/size", (HttpContext ctx) => Auth(ctx, store, a => Results.Text(store.MediaSize("devices").ToString())));
+            app.MapGet("/device", (HttpContext ctx, string name, string type) => Auth(ctx, store, a =>
             {
                 var devices = store.Catalogue["devices"].AsArray();
                 if (name == null && type == null)
@@ -248,7 +246,7 @@ namespace QuataNia.Backend
                 var found = devices.FirstOrDefault(d => (name == null || (string)d["name"] == name) && (type == null || (string)d["type"] == type));
                 return found == null ? Error(ctx, 404, "unknown_device", $"There is no device '{name}'.") : Reply(ctx, found);
             }));
-            app.MapGet("/is_cached_data_update_required", (HttpContext ctx, string timestamp) => Auth(ctx, store, null, a =>
+            app.MapGet("/is_cached_data_update_required", (HttpContext ctx, string timestamp) => Auth(ctx, store, a =>
             {
                 var since = DateTimeOffset.TryParse(timestamp, out var t) ? t : DateTimeOffset.MinValue;
                 return Reply(ctx, store.Catalogue["updated"].AsObject().ToDictionary(p => p.Key, p => DateTimeOffset.Parse((string)p.Value) > since));
@@ -267,7 +265,7 @@ namespace QuataNia.Backend
                 try { body = await JsonNode.ParseAsync(ctx.Request.Body); }
                 catch (JsonException) { body = null; }
                 var entries = (body as JsonArray)?.OfType<JsonObject>().ToList();
-                return Auth(ctx, store, null, a =>
+                return Auth(ctx, store, a =>
                 {
                     if (entries == null || entries.Any(e => !DateTimeOffset.TryParse(Text(e, "date"), out _)))
                         return Error(ctx, 400, "bad_entries", "Send an array of entries, each with a date.");
@@ -276,7 +274,7 @@ namespace QuataNia.Backend
                     return Reply(ctx, new { Stored = entries.Count, Total = a.Events.Count });
                 });
             });
-            app.MapGet("/statistic/GetDataForLastWeek/{date}/{days:int}", (HttpContext ctx, string date, int days) => Auth(ctx, store, null, a =>
+            app.MapGet("/statistic/GetDataForLastWeek/{date}/{days:int}", (HttpContext ctx, string date, int days) => Auth(ctx, store, a =>
             {
                 if (!DateTimeOffset.TryParse(Uri.UnescapeDataString(date), out var end))
                     return Error(ctx, 400, "bad_date", "The date is not readable.");
@@ -288,7 +286,7 @@ namespace QuataNia.Backend
             app.MapGet("/firmware", (HttpContext ctx) => Reply(ctx, Firmware(store)));
             app.MapGet("/firmware/{id:int}/file", (int id) =>
                 id == (int)store.Catalogue["firmware"]["id"] ? Results.Bytes(store.FirmwareImage, "application/octet-stream", "firmware.bin") : Results.NotFound());
-            app.MapGet("/is_update_required/{serial}", (HttpContext ctx, string serial, string firmware_version) => Auth(ctx, store, null, a =>
+            app.MapGet("/is_update_required/{serial}", (HttpContext ctx, string serial, string firmware_version) => Auth(ctx, store, a =>
             {
                 store.Devices.TryGetValue(serial, out var device);
                 var current = firmware_version ?? (device?.Owner == a.Id ? device.FirmwareVersion : null);
@@ -312,14 +310,14 @@ namespace QuataNia.Backend
         static void MapCommunity(WebApplication app, Store store)
         {
             // Newest first; afterDateUtc pages back to the items older than it.
-            app.MapGet("/feed", (HttpContext ctx, int? count, DateTimeOffset? afterDateUtc) => Auth(ctx, store, null, a =>
+            app.MapGet("/feed", (HttpContext ctx, int? count, DateTimeOffset? afterDateUtc) => Auth(ctx, store, a =>
                 Reply(ctx, store.Feed.OrderByDescending(f => DateTimeOffset.Parse((string)f["date"]))
                     .Where(f => afterDateUtc == null || DateTimeOffset.Parse((string)f["date"]) < afterDateUtc)
                     .Take(count ?? 20))));
             app.MapPost("/feed", async (HttpContext ctx) =>
             {
                 var body = await Body(ctx);
-                return Auth(ctx, store, null, a =>
+                return Auth(ctx, store, a =>
                 {
                     if (string.IsNullOrWhiteSpace(Text(body, "title")))
                         return Error(ctx, 400, "no_title", "A post needs a title.");
@@ -330,7 +328,7 @@ namespace QuataNia.Backend
                 });
             });
 
-            app.MapGet("/user", (HttpContext ctx, string name) => Auth(ctx, store, null, a =>
+            app.MapGet("/user", (HttpContext ctx, string name) => Auth(ctx, store, a =>
             {
                 if (string.IsNullOrWhiteSpace(name))
                     return Reply(ctx, Array.Empty<object>());
@@ -338,9 +336,9 @@ namespace QuataNia.Backend
                     new[] { o.UserName, o.FullName, o.Email }.Any(s => s?.Contains(name.Trim(), StringComparison.OrdinalIgnoreCase) == true));
                 return Reply(ctx, found.Take(20).Select(o => store.Person(o, a)));
             }));
-            app.MapGet("/user/{id}/friends", (HttpContext ctx, string id) => Auth(ctx, store, id, a => Reply(ctx, store.Friendlist(a))));
+            app.MapGet("/user/me/friends", (HttpContext ctx) => Auth(ctx, store, a => Reply(ctx, store.Friendlist(a))));
             // One call requests or accepts; with ?action=delete it deletes a friend or declines/withdraws a request.
-            app.MapPost("/user/{id}/friends/{friendId:int}", (HttpContext ctx, string id, int friendId) => Auth(ctx, store, id, a =>
+            app.MapPost("/user/me/friends/{friendId:int}", (HttpContext ctx, int friendId) => Auth(ctx, store, a =>
             {
                 var other = store.Find(friendId);
                 if (other == null || other == a)
@@ -363,12 +361,12 @@ namespace QuataNia.Backend
         static void MapDevices(WebApplication app, Store store)
         {
             // Status answers: registered, already_registered (own clip), registered_to_other_user (409), unregistered, not_found (404).
-            app.MapGet("/user/{id}/device", (HttpContext ctx, string id) =>
-                Auth(ctx, store, id, a => Reply(ctx, store.Devices.Values.Where(d => d.Owner == a.Id).Select(store.UserDevice))));
-            app.MapPost("/user/{id}/device", async (HttpContext ctx, string id) =>
+            app.MapGet("/user/me/device", (HttpContext ctx) =>
+                Auth(ctx, store, a => Reply(ctx, store.Devices.Values.Where(d => d.Owner == a.Id).Select(store.UserDevice))));
+            app.MapPost("/user/me/device", async (HttpContext ctx) =>
             {
                 var body = await Body(ctx);
-                return Auth(ctx, store, id, a =>
+                return Auth(ctx, store, a =>
                 {
                     var serial = Text(body, "device_id");
                     if (string.IsNullOrWhiteSpace(serial))
@@ -381,7 +379,7 @@ namespace QuataNia.Backend
                     return Reply(ctx, new { Status = status, Device = store.UserDevice(device) });
                 });
             });
-            app.MapPost("/user/{id}/device/{serial}/unregister", (HttpContext ctx, string id, string serial) => Auth(ctx, store, id, a =>
+            app.MapPost("/user/me/device/{serial}/unregister", (HttpContext ctx, string serial) => Auth(ctx, store, a =>
             {
                 if (!store.Devices.TryGetValue(serial, out var device))
                     return Reply(ctx, new { Status = "not_found" }, 404);
