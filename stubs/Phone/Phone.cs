@@ -5,7 +5,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
@@ -114,7 +113,6 @@ namespace Phone
             switch (element)
             {
                 case Entry entry: entry.Text = text; entry.SendCompleted(); break;
-                case Editor editor: editor.Text = text; break;
                 case SearchBar search: search.Text = text; search.OnSearchButtonPressed(); break;
                 default: throw new InvalidOperationException($"no entry: {target}");
             }
@@ -192,8 +190,6 @@ namespace Phone
         public string Run(string line)
         {
             var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0)
-                return "";
             var rest = line.Trim().Substring(words[0].Length).Trim();
             switch (words[0])
             {

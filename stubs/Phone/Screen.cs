@@ -16,28 +16,10 @@ namespace Phone
             var popup = popups?.LastOrDefault();
             if (popup != null)
                 return popup;
-            var modal = app.MainPage?.Navigation.ModalStack.LastOrDefault();
-            return Current(modal ?? app.MainPage);
-        }
-
-        public static Page Current(Page page)
-        {
-            while (true)
-            {
-                switch (page)
-                {
-                    case NavigationPage navigation when navigation.CurrentPage != null:
-                        page = navigation.CurrentPage;
-                        break;
-                    case TabbedPage tabs when tabs.CurrentPage != null:
-                        return tabs;
-                    case FlyoutPage flyout when flyout.Detail != null:
-                        page = flyout.Detail;
-                        break;
-                    default:
-                        return page;
-                }
-            }
+            var page = app.MainPage?.Navigation.ModalStack.LastOrDefault() ?? app.MainPage;
+            while (page is NavigationPage navigation && navigation.CurrentPage != null)
+                page = navigation.CurrentPage;
+            return page;
         }
 
         /// <summary>Visible elements in drawing order, with their depth; item templates are expanded.</summary>
@@ -64,16 +46,11 @@ namespace Phone
                 case ItemsView items:
                     return FromTemplate(items.ItemsSource, items.ItemTemplate, items);
                 case Layout layout when BindableLayout.GetItemsSource(layout) != null:
-                    return FromTemplate(BindableLayout.GetItemsSource(layout), BindableLayout.GetItemTemplate(layout) ?? BindableLayout.GetItemTemplateSelector(layout), layout);
+                    return FromTemplate(BindableLayout.GetItemsSource(layout), BindableLayout.GetItemTemplate(layout), layout);
                 case ViewCell cell:
                     return new Element[] { cell.View };
             }
-            var logical = ((IElementController)element).LogicalChildren.ToList();
-            var named = element.GetType().GetProperty("ItemTemplate");
-            var source = element.GetType().GetProperty("ItemsSource");
-            if (!logical.Any() && named != null && source != null)
-                return FromTemplate(source.GetValue(element) as IEnumerable, named.GetValue(element) as DataTemplate, element);
-            return logical;
+            return ((IElementController)element).LogicalChildren.ToList();
         }
 
         private static IEnumerable<Element> ListCells(ListView list)
@@ -118,8 +95,6 @@ namespace Phone
                     return string.IsNullOrEmpty(text) && id == "" && tappable == "" ? null : $"label \"{text}\"{id}{tappable}{off}";
                 case Entry entry:
                     return $"entry{id} placeholder=\"{entry.Placeholder}\" text=\"{(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}\"{off}";
-                case Editor editor:
-                    return $"editor{id} text=\"{editor.Text}\"{off}";
                 case Switch toggle:
                     return $"switch{id} {(toggle.IsToggled ? "on" : "off")}{off}";
                 case CheckBox check:
@@ -130,12 +105,8 @@ namespace Phone
                     return $"date{id} {date.Date:yyyy-MM-dd}{off}";
                 case WebView web:
                     return $"web{id} {(web.Source as UrlWebViewSource)?.Url}";
-                case TextCell cell:
-                    return $"item \"{cell.Text}\" {cell.Detail}{id}";
                 case ProgressBar bar:
                     return $"progress{id} {bar.Progress:P0}";
-                case Slider slider:
-                    return $"slider{id} {slider.Value}";
                 case ActivityIndicator busy:
                     return busy.IsRunning ? $"busy{id}" : null;
             }
@@ -154,8 +125,6 @@ namespace Phone
                 if (line != null)
                     text.Append(' ', depth).AppendLine(line);
             }
-            foreach (var item in page.ToolbarItems)
-                text.AppendLine($"menu \"{item.Text}\"");
             return text.ToString();
         }
 
@@ -168,7 +137,6 @@ namespace Phone
             {
                 case Button button: return button.Text;
                 case Label label: return label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
-                case TextCell cell: return cell.Text;
                 case Entry entry: return entry.Placeholder;
                 case Page page: return page.Title;
             }
@@ -194,12 +162,6 @@ namespace Phone
                     tabs.CurrentPage = tab;
                     return true;
                 }
-            }
-            var menu = page.ToolbarItems.FirstOrDefault(t => t.Text == target || t.AutomationId == target);
-            if (menu != null)
-            {
-                ((IMenuItemController)menu).Activate();
-                return true;
             }
             var element = Find(page, target);
             for (var e = element; e != null; e = e.Parent)

@@ -6,7 +6,6 @@ using Plugin.Settings;
 using QuataNia.Bluetooth;
 using QuataNia.Common.Enums;
 using QuataNia.Model;
-using QuataNia.Services.Impl;
 using QuataNia.Services.Interfaces;
 using Splat;
 using Xunit;
@@ -17,7 +16,6 @@ namespace QuataNia.Tests
     /// Jobs 10, 24, 25 and 35 through the phone: the start-up content download, the daily exercise reminder and the
     /// clip's feedback pushes.
     /// </summary>
-    [Collection("Phone")]
     public class ContentJobTests
     {
         internal static void SetContentCached(bool cached)

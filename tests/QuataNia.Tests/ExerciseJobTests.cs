@@ -1,36 +1,23 @@
-using System.Threading;
-using QuataNia.Services.Interfaces;
 using Rg.Plugins.Popup.Services;
-using Splat;
 using Xunit;
-using Application = Xamarin.Forms.Application;
 
 namespace QuataNia.Tests
 {
     /// <summary>
     /// Jobs 21-22 through the phone: the exercises tab and a compensatory exercise.
     /// </summary>
-    [Collection("Phone")]
     public class ExerciseJobTests
     {
         /// <summary>A new onboarded account, logged in; the app started again opens on the tabs, then the exercises tab.</summary>
         private static Phone.Phone OpenExercisesTab(string user)
         {
             PopupNavigation.Instance.PopAllAsync().Wait();
-            TestApp.CreateAccount(user, "secret1", onboarded: true);
-            var phone = TestApp.Start();
-            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
-            phone = TestApp.Start();
-            // The first page is set on the UI thread after the start; the screen is read once it stands.
-            for (var waited = 0; phone.OnUi(() => Application.Current.MainPage == null) && waited < 10000; waited += 50)
-                Thread.Sleep(50);
-            phone.WaitFor("tabs:");
+            var phone = TestApp.StartLoggedIn(user, onboarded: true);
+            // The first page is set on the UI thread after the start; until then the screen shows no app.
+            phone.WaitFor("tabs:", 20);
             phone.Tap("exercises");
             return phone;
         }
-
-        private static string Favourites(string screen) =>
-            screen.Substring(screen.IndexOf("#FavoritesCollectionView"), screen.IndexOf("#SensorExercisesArea") - screen.IndexOf("#FavoritesCollectionView"));
 
         [Fact]
         public void ExercisesTabListsTheSensorExercisesAndCategoriesOfTheCatalogue()
@@ -63,7 +50,10 @@ namespace QuataNia.Tests
             Assert.Contains("#NavBarTitleLabel", phone.WaitFor("#NavBarTitleLabel"));
 
             phone.Tap("NavBarCloseIcon");
-            Assert.Contains("Neck rotation", Favourites(phone.WaitFor("#FavoritesCollectionView")));
+            // Among the favourites, which stand before the sensor exercises.
+            screen = phone.WaitFor("#FavoritesCollectionView");
+            Assert.Contains("Neck rotation", screen.Substring(screen.IndexOf("#FavoritesCollectionView"),
+                screen.IndexOf("#SensorExercisesArea") - screen.IndexOf("#FavoritesCollectionView")));
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Threading;
 using System.Threading.Tasks;
 using Plugin.BLE.Simulation;
 using Plugin.Settings;
@@ -12,7 +10,6 @@ using static QuataNia.Tests.TestApp;
 
 namespace QuataNia.Tests
 {
-    [Collection("Clip")]
     public class InfrastructureMessageServiceTests
     {
 

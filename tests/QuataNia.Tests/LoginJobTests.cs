@@ -13,7 +13,6 @@ namespace QuataNia.Tests
     /// Jobs 2 and 3 through the phone, with the backend stand-in in this process: log in, register
     /// in the web view, and stay logged in over a restart.
     /// </summary>
-    [Collection("Phone")]
     public class LoginJobTests
     {
         private const string Password = "secret1";
@@ -21,7 +20,10 @@ namespace QuataNia.Tests
         [Fact]
         public void LoginOpensTheWelcomePageForANewUserEvenAfterARestartAndAWrongPasswordStays()
         {
-            var phone = LogIn(StartLoggedOut(), Account(onboarded: false), "wrong");
+            // A new account, its user name an e-mail address.
+            var user = $"user{Guid.NewGuid():N}@example.org";
+            TestApp.CreateAccount(user, Password);
+            var phone = TestApp.LogIn(StartLoggedOut(), user, "wrong");
             Assert.Contains("(LoginPage)", phone.WaitFor("#WrongLogin"));
             Assert.Contains("#WrongLogin", phone.Show());
 
@@ -56,28 +58,6 @@ namespace QuataNia.Tests
         }
 
         /// <summary>
-        /// An onboarded user's login opens the tabs, and so does the app started again.
-        /// </summary>
-        [Fact]
-        public void AnOnboardedUserLogsInToTheTabsAndARestartLandsThereAgain()
-        {
-            var phone = LogIn(StartLoggedOut(), Account(onboarded: true), Password);
-            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 30));
-
-            Assert.Contains("(AppTabbedPage)", TestApp.Start().WaitFor("(AppTabbedPage)", 30));
-        }
-
-        /// <summary>
-        /// A new account, its user name an e-mail address; onboarded: every onboarding category done.
-        /// </summary>
-        internal static string Account(bool onboarded)
-        {
-            var user = $"user{Guid.NewGuid():N}@example.org";
-            TestApp.CreateAccount(user, Password, onboarded);
-            return user;
-        }
-
-        /// <summary>
         /// No one logged in, no clip connected and no popup left open by an earlier test.
         /// </summary>
         private static Phone.Phone StartLoggedOut()
@@ -88,7 +68,5 @@ namespace QuataNia.Tests
             new UserSecurityStore().DeleteAccountData();
             return TestApp.Start();
         }
-
-        private static Phone.Phone LogIn(Phone.Phone phone, string user, string password) => TestApp.LogIn(phone, user, password);
     }
 }

@@ -1,7 +1,4 @@
-using System;
-using System.Linq;
 using System.Reactive.Threading.Tasks;
-using System.Threading;
 using Plugin.BLE.Simulation;
 using Plugin.Settings;
 using QuataNia.Bluetooth;
@@ -19,7 +16,6 @@ namespace QuataNia.Tests
     /// <summary>
     /// The office tab through the phone, with the simulated clip connected.
     /// </summary>
-    [Collection("Phone")]
     public class OfficeTabTests
     {
         /// <summary>

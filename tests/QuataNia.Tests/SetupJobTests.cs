@@ -1,12 +1,6 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
 using System.Text.Json.Nodes;
-using System.Threading;
-using QuataNia.Services.Impl;
 using QuataNia.Services.Interfaces;
 using Splat;
 using Xunit;
@@ -16,7 +10,6 @@ namespace QuataNia.Tests
     /// <summary>
     /// Jobs 15 and 29-32 through the phone: the Setup hub behind the office tab's gear and its pages.
     /// </summary>
-    [Collection("Phone")]
     public class SetupJobTests
     {
         private const string Password = "secret1";
@@ -83,7 +76,8 @@ namespace QuataNia.Tests
             phone.Back();
             phone.Tap("UserManualMenuItem");
             phone.WaitFor("(UserManualWebViewPage)");
-            var manual = phone.OnUi(() => ((ViewModels.UserManualWebViewPageViewModel)TopPage().BindingContext).Url);
+            var manual = phone.OnUi(() => ((ViewModels.UserManualWebViewPageViewModel)global::Phone.Screen.TopPage(
+                Xamarin.Forms.Application.Current, Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack).BindingContext).Url);
             Assert.StartsWith("%PDF", File.ReadAllText(manual));
         }
 
@@ -130,9 +124,6 @@ namespace QuataNia.Tests
             return phone;
         }
 
-        private static Xamarin.Forms.Page TopPage() =>
-            global::Phone.Screen.TopPage(Xamarin.Forms.Application.Current, Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack);
-
         /// <summary>The account's profile as the backend holds it.</summary>
         private static JsonObject Profile(string user)
         {
@@ -142,14 +133,8 @@ namespace QuataNia.Tests
 
         private static JsonObject Until(string user, Func<JsonObject, bool> stored)
         {
-            var until = DateTime.UtcNow.AddSeconds(10);
-            var profile = Profile(user);
-            while (!stored(profile) && DateTime.UtcNow < until)
-            {
-                Thread.Sleep(200);
-                profile = Profile(user);
-            }
-            Assert.True(stored(profile), profile.ToJsonString());
+            JsonObject profile = null;
+            TestApp.Until(() => stored(profile = Profile(user)));
             return profile;
         }
     }
