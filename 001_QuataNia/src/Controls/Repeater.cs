@@ -1,19 +1,18 @@
 using System.Collections;
-using System.Collections.Specialized;
 using Xamarin.Forms;
 
 namespace QuataNia.Controls
 {
     /// <summary>
     /// A stack of one view per item of ItemsSource, made from ItemTemplate (a view cell, whose
-    /// view is taken) with the item as its binding context. Rebuilt when ItemsSource,
-    /// ItemTemplate or the collection (if it notifies) changes.
+    /// view is taken) with the item as its binding context. Rebuilt when ItemsSource or
+    /// ItemTemplate changes.
     /// </summary>
     public class Repeater : StackLayout
     {
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(Repeater), null, BindingMode.OneWay,
-                propertyChanged: (b, o, n) => ((Repeater)b).OnItemsSourceChanged((IEnumerable)o, (IEnumerable)n));
+                propertyChanged: (b, o, n) => ((Repeater)b).Populate());
 
         public static readonly BindableProperty ItemTemplateProperty =
             BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(Repeater), null, BindingMode.OneWay,
@@ -30,17 +29,6 @@ namespace QuataNia.Controls
             get => (DataTemplate)GetValue(ItemTemplateProperty);
             set => SetValue(ItemTemplateProperty, value);
         }
-
-        private void OnItemsSourceChanged(IEnumerable oldItems, IEnumerable newItems)
-        {
-            if (oldItems is INotifyCollectionChanged oldCollection)
-                oldCollection.CollectionChanged -= OnCollectionChanged;
-            if (newItems is INotifyCollectionChanged newCollection)
-                newCollection.CollectionChanged += OnCollectionChanged;
-            Populate();
-        }
-
-        private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => Populate();
 
         private void Populate()
         {
