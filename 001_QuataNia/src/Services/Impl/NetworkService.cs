@@ -51,7 +51,7 @@ namespace QuataNia.Services.Impl
         private readonly ILogger _logger;
         private readonly IDataService _dataService;
 
-        public NetworkService(IUserSecurityStore userSecurityStore, IFileService fileService, ILogger logger, IDataService dataService = null)
+        public NetworkService(IUserSecurityStore userSecurityStore, IFileService fileService, ILogger logger, IDataService dataService)
         {
             _dataService = dataService;
             _userSecurityStore = userSecurityStore;
@@ -301,14 +301,14 @@ namespace QuataNia.Services.Impl
                     {
                         var text = await response.Content.ReadAsStringAsync();
                         if (!response.IsSuccessStatusCode)
-                            _logger?.Warn("{0} {1}: {2}", method, url, (int)response.StatusCode);
+                            _logger.Warn("{0} {1}: {2}", method, url, (int)response.StatusCode);
                         return (response.StatusCode, text);
                     }
                 }
             }
             catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException || ex is UriFormatException)
             {
-                _logger?.Error("{0} {1}: {2}", method, url, ex.Message);
+                _logger.Error("{0} {1}: {2}", method, url, ex.Message);
                 return (null, null);
             }
         }
@@ -351,7 +351,7 @@ namespace QuataNia.Services.Impl
             }
             catch (JsonException ex)
             {
-                _logger?.Error("{0}: {1}", url, ex.Message);
+                _logger.Error("{0}: {1}", url, ex.Message);
                 return null;
             }
         }
@@ -365,7 +365,7 @@ namespace QuataNia.Services.Impl
             }
             catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException || ex is UriFormatException)
             {
-                _logger?.Error("GET {0}: {1}", url, ex.Message);
+                _logger.Error("GET {0}: {1}", url, ex.Message);
                 return null;
             }
         }
