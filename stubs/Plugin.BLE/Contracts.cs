@@ -37,7 +37,6 @@ namespace Plugin.BLE.Abstractions.EventArgs
 
     public class DeviceErrorEventArgs : DeviceEventArgs
     {
-        public string ErrorMessage { get; set; }
     }
 
     public class CharacteristicUpdatedEventArgs : System.EventArgs
@@ -74,7 +73,6 @@ namespace Plugin.BLE.Abstractions.Contracts
     {
         Guid Id { get; }
         string Name { get; }
-        int Rssi { get; }
         DeviceState State { get; }
         Task<IService> GetServiceAsync(Guid id);
     }

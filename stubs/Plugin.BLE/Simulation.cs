@@ -109,7 +109,7 @@ namespace Plugin.BLE.Simulation
         {
             if (IsOn == on) return;
             IsOn = on;
-            if (!on) BleAdapter.DropAll("Bluetooth is off");
+            if (!on) BleAdapter.DropAll();
             StateChanged?.Invoke(this, new BluetoothStateChangedArgs(on ? BluetoothState.On : BluetoothState.Off));
         }
     }
@@ -182,17 +182,17 @@ namespace Plugin.BLE.Simulation
         }
 
         /// <summary>The link broke without the app asking (clip off or restarting, Bluetooth off).</summary>
-        internal void Lost(SimulatedClip clip, string reason)
+        internal void Lost(SimulatedClip clip)
         {
             if (clip.State != DeviceState.Connected) return;
             clip.Disconnect();
-            DeviceConnectionLost?.Invoke(this, new DeviceErrorEventArgs { Device = clip, ErrorMessage = reason });
+            DeviceConnectionLost?.Invoke(this, new DeviceErrorEventArgs { Device = clip });
         }
 
-        internal void DropAll(string reason)
+        internal void DropAll()
         {
             StopScanningForDevicesAsync();
-            foreach (var clip in SimulatedBle.Clips) Lost(clip, reason);
+            foreach (var clip in SimulatedBle.Clips) Lost(clip);
         }
     }
 
@@ -243,7 +243,6 @@ namespace Plugin.BLE.Simulation
 
         public Guid Id { get; }
         public string Name { get; }
-        public int Rssi => -50;
         public DeviceState State { get; private set; }
 
         public string FirmwareVersion { get; set; }
@@ -269,7 +268,7 @@ namespace Plugin.BLE.Simulation
             set
             {
                 isOn = value;
-                if (!value) SimulatedBle.Stack.BleAdapter.Lost(this, "Device is not in range");
+                if (!value) SimulatedBle.Stack.BleAdapter.Lost(this);
             }
         }
 
@@ -585,7 +584,7 @@ namespace Plugin.BLE.Simulation
             oad.Notify(0xFF, 0xFF);
             FirmwareVersion = version;
             // The clip restarts with the new image: the link drops, the clip stays on.
-            Task.Delay(200).ContinueWith(_ => SimulatedBle.Stack.BleAdapter.Lost(this, "Device restarted"));
+            Task.Delay(200).ContinueWith(_ => SimulatedBle.Stack.BleAdapter.Lost(this));
         }
     }
 
