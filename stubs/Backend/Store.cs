@@ -181,8 +181,7 @@ namespace QuataNia.Backend
         public object Friendlist(Account a) => new
         {
             Friends = a.Friends.Select(id => Person(Find(id), a)),
-            Requests = Accounts.Where(o => o.Requested.Contains(a.Id)).Select(o => Person(o, a)),
-            Sent = a.Requested.Select(id => Person(Find(id), a))
+            Requests = Accounts.Where(o => o.Requested.Contains(a.Id)).Select(o => Person(o, a))
         };
 
         public object Privacy(Account a) => PrivacyKeys.Select(k => new { Key = k, Value = a.Privacy[k] });
@@ -192,8 +191,7 @@ namespace QuataNia.Backend
             .Select(c => new
             {
                 Category = (string)c["category"],
-                Status = a.Onboarding.GetValueOrDefault((string)c["category"], "not_started"),
-                Details = c["details"]
+                Status = a.Onboarding.GetValueOrDefault((string)c["category"], "not_started")
             });
 
         public object UserDevice(Device d) => new { d.Id, Name = d.Serial, Type = "clip", d.FirmwareVersion, d.RegisteredAt };
