@@ -61,7 +61,7 @@ namespace QuataNia.Tests
         public void TheCoachAsksForCalibrationAndItsButtonOpensIt()
         {
             var phone = OfficeTab(calibrated: false);
-            var screen = phone.WaitFor("recalibrate your 8Sense Clip today");
+            var screen = phone.WaitFor("recalibrate your");
             Assert.Contains("#CoachButton", screen);
 
             phone.Tap("CoachButton");

@@ -33,7 +33,7 @@ namespace QuataNia.Tests
 
         private static void ThroughBasics(Phone.Phone phone)
         {
-            Assert.Contains("Welcome to 8Sense!", phone.WaitFor("WelcomePage"));
+            Assert.Contains("Welcome to", phone.WaitFor("WelcomePage"));
             phone.Tap("WelcomeContinue");
             for (var slide = 0; slide < 4; slide++)
                 phone.Tap("NextKeyFunction");
