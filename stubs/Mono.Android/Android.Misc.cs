@@ -258,6 +258,10 @@ namespace Android.Webkit
     public class WebViewClient : Java.Lang.Object
     {
         public virtual bool ShouldOverrideUrlLoading(WebView view, IWebResourceRequest request) => false;
+
+        public virtual void OnPageFinished(WebView view, string url)
+        {
+        }
     }
 
     // The page asks for full screen (a video) with OnShowCustomView and leaves it with OnHideCustomView.
@@ -277,7 +281,8 @@ namespace Android.Webkit
         }
     }
 
-    // The page itself is the screen's part.
+    // The page itself is not drawn: the web view keeps the address it loaded, and its client hears of each load
+    // (OnPageFinished, on the UI thread after the call) and of each link the page follows.
     public class WebView : ViewGroup
     {
         public WebView(Context context) : base(context)
@@ -285,13 +290,33 @@ namespace Android.Webkit
         }
 
         public WebSettings Settings { get; } = new WebSettings();
+        public string Url { get; private set; }
+        public WebViewClient WebViewClient { get; private set; } = new WebViewClient();
+        public WebChromeClient WebChromeClient { get; private set; }
 
         public void LoadUrl(string url)
         {
+            Url = url;
+            new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() => WebViewClient.OnPageFinished(this, url));
         }
 
-        public void SetWebViewClient(WebViewClient client)
+        public void SetWebViewClient(WebViewClient client) => WebViewClient = client;
+
+        public void SetWebChromeClient(WebChromeClient client) => WebChromeClient = client;
+
+        // Not Android's API: the page follows a link (a tap, a form's redirect). As Android does, the client may
+        // take the address (ShouldOverrideUrlLoading); otherwise the web view loads it.
+        public void FollowLink(string url)
         {
+            if (!WebViewClient.ShouldOverrideUrlLoading(this, new Request(Android.Net.Uri.Parse(url))))
+                LoadUrl(url);
+        }
+
+        private sealed class Request : IWebResourceRequest
+        {
+            public Request(Android.Net.Uri url) => Url = url;
+
+            public Android.Net.Uri Url { get; }
         }
     }
 }

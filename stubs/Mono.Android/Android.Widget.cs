@@ -65,9 +65,9 @@ namespace Android.Widget
         {
         }
 
-        public void SetTextColor(Color color)
-        {
-        }
+        public int CurrentTextColor { get; private set; }
+
+        public void SetTextColor(Color color) => CurrentTextColor = color;
     }
 
     public class Button : TextView

@@ -23,6 +23,7 @@ namespace AndroidX.AppCompat.View.Menu
 {
     public class MenuItemImpl : Java.Lang.Object, IMenuItem
     {
+        public int ItemId { get; set; }
         public string Title { get; set; }
 
         public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(Title);
