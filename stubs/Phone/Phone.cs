@@ -15,6 +15,7 @@ using Plugin.BLE.Simulation;
 using Plugin.Connectivity;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Application = Xamarin.Forms.Application;
 
 namespace Phone
@@ -145,17 +146,12 @@ namespace Phone
             picker.SelectedIndex = picker.Items.IndexOf(item);
         });
 
-        /// <summary>The web view on top goes to the address, telling the app as the Android web client does.</summary>
+        /// <summary>The web view on top follows a link to the address: its Android web view asks its client, then loads it.</summary>
         public void Open(string url) => OnTop(null, _ =>
         {
             var web = Screen.Walk(Top).Select(w => w.Element).OfType<WebView>().FirstOrDefault()
                 ?? throw new InvalidOperationException("no web view");
-            var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url);
-            web.SendNavigating(navigating);
-            if (navigating.Cancel)
-                return;
-            web.Source = url;
-            web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url, WebNavigationResult.Success));
+            ((WebViewRenderer)Platform.GetRenderer(web)).Control.FollowLink(url);
         });
 
         public void Back()

@@ -1,11 +1,17 @@
 // Stand-in for the phone's screen and finger: walks the Xamarin.Forms page on top (dialogs and popups
-// first), prints its visible elements, and finds an element by its text or AutomationId for a tap.
+// first), prints its visible elements, and finds an element by its text or AutomationId for a tap. Where a
+// renderer stands between the user and the element, the screen shows and the finger uses its Android views:
+// the address a web view loaded, the tab bar (absent where the renderer hid it).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Android.Views;
+using Google.Android.Material.BottomNavigation;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using View = Xamarin.Forms.View;
 
 namespace Phone
 {
@@ -104,7 +110,7 @@ namespace Phone
                 case DatePicker date:
                     return $"date{id} {date.Date:yyyy-MM-dd}{off}";
                 case WebView web:
-                    return $"web{id} {(web.Source as UrlWebViewSource)?.Url}";
+                    return $"web{id} {(Platform.GetRenderer(web) as WebViewRenderer)?.Control.Url}";
                 case ProgressBar bar:
                     return $"progress{id} {bar.Progress:P0}";
                 case ActivityIndicator busy:
@@ -116,7 +122,7 @@ namespace Phone
         public static string Print(Page page)
         {
             var text = new StringBuilder();
-            if (page is TabbedPage tabs)
+            if (page is TabbedPage tabs && TabBar(tabs) != null)
                 text.AppendLine("tabs: " + string.Join(" | ", tabs.Children.Select(c => (c == tabs.CurrentPage ? "*" : "") + (string.IsNullOrEmpty(c.AutomationId) ? c.Title : c.AutomationId)
                     + (Plugin.Badge.Abstractions.TabBadge.GetBadgeText(c) is string badge ? $" (badge {badge})" : ""))));
             foreach (var (element, depth) in Walk(page))
@@ -157,9 +163,10 @@ namespace Phone
             if (page is TabbedPage tabs)
             {
                 var tab = tabs.Children.FirstOrDefault(c => c.AutomationId == target || c.Title == target);
-                if (tab != null)
+                var bar = TabBar(tabs);
+                if (tab != null && bar != null)
                 {
-                    tabs.CurrentPage = tab;
+                    ((BottomNavigationView)bar.Parent).SelectedItemId = tabs.Children.IndexOf(tab);
                     return true;
                 }
             }
@@ -191,6 +198,21 @@ namespace Phone
                 }
             }
             return false;
+        }
+
+        /// <summary>The tabbed page's bar of tabs, as its renderer shows it; null where the renderer hid it.</summary>
+        private static BottomNavigationMenuView TabBar(TabbedPage tabs)
+        {
+            var views = new Stack<Android.Views.View>(new[] { Platform.GetRenderer(tabs)?.View });
+            while (views.Count > 0)
+            {
+                var view = views.Pop();
+                if (view is BottomNavigationMenuView bar)
+                    return bar.Visibility == ViewStates.Visible ? bar : null;
+                for (var i = 0; view is ViewGroup group && i < group.ChildCount; i++)
+                    views.Push(group.GetChildAt(i));
+            }
+            return null;
         }
 
         private static Element FindOwner(Page page, Element content) =>

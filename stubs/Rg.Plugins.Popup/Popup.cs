@@ -1,5 +1,6 @@
 // Stand-in for the Rg.Plugins.Popup package: PopupPage, the popup stack above the app's pages
-// (PopupNavigation.Instance) and the Android-side Popup.Init / Popup.SendBackPressed.
+// (PopupNavigation.Instance) and the Android-side Popup.Init / Popup.SendBackPressed. A popup is shown through
+// the platform: its renderer is made with the context Init was given, and let go of when the popup closes.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -45,6 +46,7 @@ namespace Rg.Plugins.Popup.Services
             if (pages.Contains(page)) throw new InvalidOperationException("The popup is already shown");
             pages.Add(page);
             page.Parent = Application.Current;
+            Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(page, Popup.Context);
             page.SendAppearing();
             return Task.CompletedTask;
         }
@@ -66,6 +68,7 @@ namespace Rg.Plugins.Popup.Services
         {
             pages.Remove(page);
             page.SendDisappearing();
+            Xamarin.Forms.Platform.Android.Platform.GetRenderer(page)?.Dispose();
             page.Parent = null;
         }
     }
@@ -75,10 +78,9 @@ namespace Rg.Plugins.Popup
 {
     public static class Popup
     {
-        // Android wires the popup renderer to the activity here; the stand-in host shows popups itself.
-        public static void Init(object context, object bundle)
-        {
-        }
+        internal static Android.Content.Context Context { get; private set; }
+
+        public static void Init(Android.Content.Context context, Android.OS.Bundle bundle) => Context = context;
 
         // True while a popup is open (the caller then pops it); otherwise the normal back action runs.
         public static bool SendBackPressed(Action backPressedHandler = null)

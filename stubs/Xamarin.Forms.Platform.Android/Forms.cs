@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.Forms.Platform.Android (Forms, ExportRendererAttribute, FormsAppCompatActivity):
 // Forms.Init installs this machine's platform (AndroidPlatformServices, the device info, the system resources)
-// and registers every exported renderer, effect and dependency; LoadApplication makes the app the current one.
+// and registers every exported renderer, effect and dependency; LoadApplication makes the app the current one
+// and shows its main page: the page's renderer is made with the activity as context, anew for each main page.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +9,8 @@ using Android.OS;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
 using AContext = Android.Content.Context;
+
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.WebView), typeof(Xamarin.Forms.Platform.Android.WebViewRenderer))]
 
 namespace Xamarin.Forms
 {
@@ -68,6 +71,7 @@ namespace Xamarin.Forms.Platform.Android
     public class FormsAppCompatActivity : AndroidX.AppCompat.App.AppCompatActivity
     {
         private Application _application;
+        private IVisualElementRenderer _page;
         private bool _started;
 
         public static int TabLayoutResource { get; set; }
@@ -77,6 +81,18 @@ namespace Xamarin.Forms.Platform.Android
         {
             _application = application ?? throw new ArgumentNullException(nameof(application));
             Application.Current = application;
+            application.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                    ShowMainPage();
+            };
+            ShowMainPage();
+        }
+
+        private void ShowMainPage()
+        {
+            _page?.Dispose();
+            _page = _application.MainPage == null ? null : Platform.CreateRendererWithContext(_application.MainPage, this);
         }
 
         protected override void OnStart()

@@ -1,9 +1,13 @@
 // Stand-in for the renderer side of Xamarin.Forms.Platform.Android: the renderer base classes and the members
-// renderers override. SetElement runs the pipeline a renderer expects (OnElementChanged, then
-// OnElementPropertyChanged for each change of its element); each renderer creates its native control.
+// renderers override, and Platform, which makes an element's renderer. SetElement runs the pipeline a renderer
+// expects (OnElementChanged, then OnElementPropertyChanged for each change of its element); each renderer creates
+// its native control, makes the renderers of its element's children (and of children added later, letting go of
+// those removed) and attaches the element's effects. Dispose lets go of the renderer and its children's.
 using System;
 using System.ComponentModel;
 using Android.Content;
+using Android.Webkit;
+using Xamarin.Forms.Internals;
 using AView = Android.Views.View;
 using AViewGroup = Android.Views.ViewGroup;
 using AButton = Android.Widget.Button;
@@ -27,10 +31,49 @@ namespace Xamarin.Forms.Platform.Android
         public TElement NewElement { get; }
     }
 
-    public abstract class VisualElementRenderer<TElement> : AViewGroup where TElement : VisualElement
+    public interface IVisualElementRenderer : IDisposable
+    {
+        VisualElement Element { get; }
+        AView View { get; }
+        void SetElement(VisualElement element);
+    }
+
+    public static class Platform
+    {
+        public static readonly BindableProperty RendererProperty =
+            BindableProperty.CreateAttached("Renderer", typeof(IVisualElementRenderer), typeof(Platform), null);
+
+        public static IVisualElementRenderer GetRenderer(VisualElement bindable) => (IVisualElementRenderer)bindable.GetValue(RendererProperty);
+
+        public static void SetRenderer(VisualElement bindable, IVisualElementRenderer value) => bindable.SetValue(RendererProperty, value);
+
+        // The renderer registered for the element's type or its nearest base type, made with the context where it
+        // takes one; an element with none gets a plain renderer that holds its children's.
+        public static IVisualElementRenderer CreateRendererWithContext(VisualElement element, Context context)
+        {
+            var type = Registrar.Registered.GetHandlerTypeForObject(element) ?? typeof(DefaultRenderer);
+            var renderer = (IVisualElementRenderer)(type.GetConstructor(new[] { typeof(Context) }) is { } withContext
+                ? withContext.Invoke(new object[] { context })
+                : Activator.CreateInstance(type));
+            renderer.SetElement(element);
+            SetRenderer(element, renderer);
+            return renderer;
+        }
+    }
+
+    internal class DefaultRenderer : VisualElementRenderer<VisualElement>
+    {
+        public DefaultRenderer(Context context) : base(context)
+        {
+        }
+    }
+
+    public abstract class VisualElementRenderer<TElement> : AViewGroup, IVisualElementRenderer, IEffectControlProvider where TElement : VisualElement
     {
         [Obsolete("This constructor is obsolete as of version 2.5. Please use VisualElementRenderer(Context) instead.")]
-        protected VisualElementRenderer()
+#pragma warning disable CS0618 // as on Android, the renderer made without a context takes the activity's
+        protected VisualElementRenderer() : base(Forms.Context)
+#pragma warning restore CS0618
         {
         }
 
@@ -40,7 +83,13 @@ namespace Xamarin.Forms.Platform.Android
 
         public TElement Element { get; private set; }
 
+        VisualElement IVisualElementRenderer.Element => Element;
+
+        public AView View => this;
+
         public AViewGroup ViewGroup => this;
+
+        void IVisualElementRenderer.SetElement(VisualElement element) => SetElement((TElement)element);
 
         public void SetElement(TElement element)
         {
@@ -49,8 +98,57 @@ namespace Xamarin.Forms.Platform.Android
                 old.PropertyChanged -= OnElementPropertyChanged;
             Element = element;
             OnElementChanged(new ElementChangedEventArgs<TElement>(old, element));
+            if (element == null)
+                return;
+            element.PropertyChanged += OnElementPropertyChanged;
+            if (old != null)
+                return;
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                OnChildAdded(element, new ElementEventArgs(child));
+            element.ChildAdded += OnChildAdded;
+            element.ChildRemoved += OnChildRemoved;
+            element.EffectControlProvider = this;
+        }
+
+        private void OnChildAdded(object sender, ElementEventArgs e)
+        {
+            if (e.Element is VisualElement child)
+                AddView(Platform.CreateRendererWithContext(child, Context).View);
+        }
+
+        private void OnChildRemoved(object sender, ElementEventArgs e)
+        {
+            if (e.Element is VisualElement child && Platform.GetRenderer(child) is IVisualElementRenderer renderer)
+            {
+                RemoveView(renderer.View);
+                renderer.Dispose();
+            }
+        }
+
+        void IEffectControlProvider.RegisterEffect(Effect effect)
+        {
+            if (effect is PlatformEffect platformEffect)
+                OnRegisterEffect(platformEffect);
+        }
+
+        protected virtual void OnRegisterEffect(PlatformEffect effect) => effect.SetContainer(this);
+
+        protected override void Dispose(bool disposing)
+        {
+            var element = Element;
             if (element != null)
-                element.PropertyChanged += OnElementPropertyChanged;
+            {
+                element.ChildAdded -= OnChildAdded;
+                element.ChildRemoved -= OnChildRemoved;
+                foreach (var child in ((IElementController)element).LogicalChildren)
+                    OnChildRemoved(element, new ElementEventArgs(child));
+                element.EffectControlProvider = null;
+                element.PropertyChanged -= OnElementPropertyChanged;
+                if (Platform.GetRenderer(element) == this)
+                    Platform.SetRenderer(element, null);
+                Element = null;
+            }
+            base.Dispose(disposing);
         }
 
         protected virtual void OnElementChanged(ElementChangedEventArgs<TElement> e)
@@ -88,6 +186,12 @@ namespace Xamarin.Forms.Platform.Android
         {
             Control = control;
             AddView(control);
+        }
+
+        protected override void OnRegisterEffect(PlatformEffect effect)
+        {
+            base.OnRegisterEffect(effect);
+            effect.SetControl(Control);
         }
     }
 
@@ -154,6 +258,7 @@ namespace Xamarin.Forms.Platform.Android
     {
     }
 
+    // The web view gets the platform's clients and loads the element's address, again whenever it changes.
     public class WebViewRenderer : ViewRenderer<WebView, AWebView>
     {
         [Obsolete("This constructor is obsolete as of version 2.5. Please use WebViewRenderer(Context) instead.")]
@@ -168,6 +273,48 @@ namespace Xamarin.Forms.Platform.Android
         protected override AWebView CreateNativeControl() => new AWebView(Context);
 
         protected virtual FormsWebChromeClient GetFormsWebChromeClient() => new FormsWebChromeClient();
+
+        protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
+        {
+            base.OnElementChanged(e);
+            if (e.OldElement != null || e.NewElement == null)
+                return;
+            Control.SetWebViewClient(new FormsWebViewClient(this));
+            Control.SetWebChromeClient(GetFormsWebChromeClient());
+            Load();
+        }
+
+        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+            if (e.PropertyName == WebView.SourceProperty.PropertyName)
+                Load();
+        }
+
+        private void Load()
+        {
+            if (Element.Source is UrlWebViewSource source)
+                Control.LoadUrl(source.Url);
+        }
+
+        // A link the page follows goes to the element first (Navigating, which may cancel it); each finished load is
+        // told to it (Navigated).
+        private sealed class FormsWebViewClient : WebViewClient
+        {
+            private readonly WebViewRenderer _renderer;
+
+            public FormsWebViewClient(WebViewRenderer renderer) => _renderer = renderer;
+
+            public override bool ShouldOverrideUrlLoading(AWebView view, IWebResourceRequest request)
+            {
+                var args = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, _renderer.Element?.Source, request.Url.ToString());
+                _renderer.Element?.SendNavigating(args);
+                return args.Cancel;
+            }
+
+            public override void OnPageFinished(AWebView view, string url) =>
+                _renderer.Element?.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, _renderer.Element.Source, url, WebNavigationResult.Success));
+        }
     }
 
     public class PageRenderer : VisualElementRenderer<Page>
@@ -203,6 +350,10 @@ namespace Xamarin.Forms.Platform.Android
 
 namespace Xamarin.Forms.Platform.Android.AppCompat
 {
+    using AndroidX.AppCompat.View.Menu;
+    using Google.Android.Material.BottomNavigation;
+    using IMenuItem = global::Android.Views.IMenuItem;
+
     public class ButtonRenderer : ViewRenderer<Button, AndroidX.AppCompat.Widget.AppCompatButton>
     {
         public ButtonRenderer(Context context) : base(context)
@@ -219,10 +370,43 @@ namespace Xamarin.Forms.Platform.Android.AppCompat
         }
     }
 
-    public class TabbedPageRenderer : VisualElementRenderer<TabbedPage>
+    // The tabs at the bottom: a layout holding the pages' pager and the bar, whose menu has an item per page (the
+    // page's title); the renderer listens to the bar, and a tap on an item makes its page the current one.
+    public class TabbedPageRenderer : VisualElementRenderer<TabbedPage>, BottomNavigationView.IOnNavigationItemSelectedListener
     {
+        private BottomNavigationView _bar;
+
         public TabbedPageRenderer(Context context) : base(context)
         {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<TabbedPage> e)
+        {
+            base.OnElementChanged(e);
+            if (e.OldElement != null || e.NewElement == null)
+                return;
+            var layout = new global::Android.Widget.FrameLayout(Context);
+            layout.AddView(new global::Android.Widget.FrameLayout(Context));
+            layout.AddView(_bar = new BottomNavigationView(Context));
+            AddView(layout);
+            _bar.SetOnNavigationItemSelectedListener(this);
+            e.NewElement.PagesChanged += (sender, args) => UpdateItems();
+            UpdateItems();
+        }
+
+        private void UpdateItems()
+        {
+            var menu = (AViewGroup)_bar.GetChildAt(0);
+            while (menu.ChildCount > 0)
+                menu.RemoveView(menu.GetChildAt(0));
+            for (var i = 0; i < Element.Children.Count; i++)
+                menu.AddView(new BottomNavigationItemView(Context) { ItemData = new MenuItemImpl { ItemId = i, Title = Element.Children[i].Title } });
+        }
+
+        public bool OnNavigationItemSelected(IMenuItem item)
+        {
+            Element.CurrentPage = Element.Children[item.ItemId];
+            return true;
         }
     }
 }

@@ -37,13 +37,13 @@ namespace QuataNia.Tests
         public void OnFirstStartThePopupTellsTheSizeAndDownloadsTheDevicesAndMedia_WithTooLittleSpaceItSaysSo()
         {
             StatFs.FreeSpace = 100;
-            var screen = LogIn(contentCached: false).WaitFor("#DownloadSize", 20);
+            var screen = LogIn(contentCached: false).WaitFor("Download size", 20);
             Assert.Matches("label \"Download size \\d+(\\.\\d)? K?B\" #DownloadSize", screen);
             Assert.Contains("For this download, we need space.", screen);
 
             StatFs.FreeSpace = null;
             var phone = TestApp.Start();
-            screen = phone.WaitFor("#DownloadSize", 20);
+            screen = phone.WaitFor("Download size", 20);
             Assert.DoesNotContain("we need space", screen);
             phone.Tap("DownloadButton");
             phone.WaitFor("Continue", 20);

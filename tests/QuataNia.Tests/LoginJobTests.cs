@@ -43,6 +43,16 @@ namespace QuataNia.Tests
             phone.Tap("Register");
             Assert.Contains("/register?opened_from_app", phone.WaitFor("(WebViewPage)"));
 
+            // The page's links: the terms open in a page of their own, the login link leaves for the login page.
+            phone.Open(TestApp.BackendUrl + "agb");
+            Assert.Contains("/agb", phone.WaitFor("(SimpleWebViewPage)"));
+            phone.Back();
+            phone.WaitFor("(WebViewPage)");
+            phone.Open("norbetia://app.company.example/login");
+            phone.WaitFor("(LoginPage)");
+            phone.Tap("Register");
+            phone.WaitFor("(WebViewPage)");
+
             // What the web view sends when the form is filled in; its redirect carries the token.
             var email = $"rosa{Guid.NewGuid():N}@example.org";
             using (var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))

@@ -98,13 +98,7 @@ namespace QuataNia.Tests
         [Fact]
         public void GuidedTourRunsFromKpiStartToKpiFinish()
         {
-            var phone = StartLoggedIn("onboarding-tour", onboarded: true);
-            phone.WaitFor("(AppTabbedPage)", 20);
-            phone.OnUi(() => Locator.Current.GetService<IPopUpNavigationService>()
-                .ShowPopUp(typeof(TutorialsReminderPopup), typeof(TutorialsReminderPopupViewModel)));
-            phone.Settle();
-            phone.Tap("Start");
-            phone.WaitFor("KpiStartPage");
+            var phone = StartTour("onboarding-tour");
             phone.Tap("Continue");
             Assert.Contains("Ooops!", phone.WaitFor("OADClipNotConnectedPopup"));
             phone.Tap("InfoPopupCancel");
@@ -121,6 +115,33 @@ namespace QuataNia.Tests
             Assert.Contains("There you have it", phone.WaitFor("KpiFinishPage"));
             phone.Tap("CONTINUE");
             Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 20));
+        }
+
+        [Fact]
+        public void OnlyTheTourTabItPointsAtAnswersATap()
+        {
+            var phone = StartTour("onboarding-tour-tabs");
+            phone.Run("clip on");
+            Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).Result);
+            phone.Tap("Continue");
+            phone.WaitFor("OpenSetupOverlayPopup");
+            phone.OnUi(() => PopupNavigation.Instance.PopAsync()); // as a tap beside the overlay closes it
+            phone.Settle();
+            phone.Tap("exercises");
+            Assert.Contains("tabs: *office | exercises", phone.Show());
+        }
+
+        /// <summary>The tour opened from the tutorials reminder on the tabs, at its first page.</summary>
+        private static Phone.Phone StartTour(string user)
+        {
+            var phone = StartLoggedIn(user, onboarded: true);
+            phone.WaitFor("(AppTabbedPage)", 20);
+            phone.OnUi(() => Locator.Current.GetService<IPopUpNavigationService>()
+                .ShowPopUp(typeof(TutorialsReminderPopup), typeof(TutorialsReminderPopupViewModel)));
+            phone.Settle();
+            phone.Tap("Start");
+            phone.WaitFor("KpiStartPage");
+            return phone;
         }
     }
 }

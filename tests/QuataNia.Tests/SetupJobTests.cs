@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using QuataNia.Services.Interfaces;
 using Splat;
 using Xunit;
@@ -75,10 +76,8 @@ namespace QuataNia.Tests
             Assert.Contains("#ImprintText", phone.WaitFor("(ImprintPage)"));
             phone.Back();
             phone.Tap("UserManualMenuItem");
-            phone.WaitFor("(UserManualWebViewPage)");
-            var manual = phone.OnUi(() => ((ViewModels.UserManualWebViewPageViewModel)global::Phone.Screen.TopPage(
-                Xamarin.Forms.Application.Current, Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack).BindingContext).Url);
-            Assert.StartsWith("%PDF", File.ReadAllText(manual));
+            var viewer = Regex.Match(phone.WaitFor("(UserManualWebViewPage)"), @"web file:///android_asset/pdfjs/web/viewer\.html\?file=file:///(\S+)");
+            Assert.StartsWith("%PDF", File.ReadAllText(viewer.Groups[1].Value));
         }
 
         [Fact]

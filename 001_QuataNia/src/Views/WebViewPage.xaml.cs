@@ -14,9 +14,6 @@ namespace QuataNia.Views
         public WebViewPage()
         {
             InitializeComponent();
-            // Where the platform raises Navigating, each link goes to OnSuccessCommand as the Android
-            // renderer's web client sends it; true means the app took it and the view stays.
-            webView.Navigating += (sender, e) => e.Cancel = webView.OnSuccessCommand?.Invoke(e.Url) == true;
         }
 
         void BackButtonTap(object sender, System.EventArgs e)
