@@ -11,6 +11,7 @@ using Xamarin.Forms.Platform.Android;
 using AContext = Android.Content.Context;
 
 [assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.WebView), typeof(Xamarin.Forms.Platform.Android.WebViewRenderer))]
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.ListView), typeof(Xamarin.Forms.Platform.Android.ListViewRenderer))]
 
 namespace Xamarin.Forms
 {

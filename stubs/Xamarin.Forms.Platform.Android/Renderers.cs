@@ -4,7 +4,9 @@
 // its native control, makes the renderers of its element's children (and of children added later, letting go of
 // those removed) and attaches the element's effects. Dispose lets go of the renderer and its children's.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using Android.Content;
 using Android.Webkit;
 using Xamarin.Forms.Internals;
@@ -314,6 +316,51 @@ namespace Xamarin.Forms.Platform.Android
 
             public override void OnPageFinished(AWebView view, string url) =>
                 _renderer.Element?.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, _renderer.Element.Source, url, WebNavigationResult.Success));
+        }
+    }
+
+    // The list's rows are not its children: the list's renderer makes the renderer of each row's view, and follows
+    // the rows as the list's items change.
+    public class ListViewRenderer : VisualElementRenderer<ListView>
+    {
+        private List<View> _rows = new List<View>();
+
+        public ListViewRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<ListView> e)
+        {
+            base.OnElementChanged(e);
+            if (e.OldElement != null || e.NewElement == null)
+                return;
+            var cells = ((ITemplatedItemsView<Cell>)e.NewElement).TemplatedItems;
+            cells.CollectionChanged += (sender, args) => ShowRows(cells);
+            ShowRows(cells);
+        }
+
+        private void ShowRows(IEnumerable<Cell> cells)
+        {
+            var rows = cells.OfType<ViewCell>().Select(cell => cell.View).Where(view => view != null).ToList();
+            foreach (var row in _rows.Except(rows))
+                LetGo(row);
+            foreach (var row in rows.Except(_rows))
+                AddView(Platform.CreateRendererWithContext(row, Context).View);
+            _rows = rows;
+        }
+
+        private void LetGo(View row)
+        {
+            var renderer = Platform.GetRenderer(row);
+            RemoveView(renderer.View);
+            renderer.Dispose();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            _rows.ForEach(LetGo);
+            _rows.Clear();
+            base.Dispose(disposing);
         }
     }
 
