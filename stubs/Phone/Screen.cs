@@ -147,6 +147,7 @@ namespace Phone
         {
             var all = Walk(page).Select(e => e.Element).ToList();
             return all.FirstOrDefault(e => e.AutomationId == target)
+                ?? all.FirstOrDefault(e => e.FindByName<Element>(target) == e)
                 ?? all.FirstOrDefault(e => string.Equals(TextOf(e)?.Trim(), target, StringComparison.OrdinalIgnoreCase))
                 ?? all.FirstOrDefault(e => TextOf(e)?.IndexOf(target, StringComparison.OrdinalIgnoreCase) >= 0);
         }
