@@ -64,6 +64,22 @@ namespace QuataNia.Tests
         }
 
         [Fact]
+        public void MembershipKeepsTheStatusWhenLeftUntouched_TheSwitchCancelsIt()
+        {
+            var user = Account();
+            var phone = OpenSetup(LogIn(user));
+            phone.Tap("MembershipMenuItem");
+            phone.WaitFor((string)Profile(user)["package"]);
+            phone.Back();
+            phone.Tap("MembershipMenuItem");
+            phone.WaitFor("switch on");
+            Assert.Equal("signed up", (string)Profile(user)["sub_status"]);
+            phone.Toggle("SubscriptionSwitch");
+            phone.Back();
+            Until(user, p => (string)p["sub_status"] == "canceled");
+        }
+
+        [Fact]
         public void AboutShowsTheVersion_ImprintAndUserManualOpen()
         {
             var phone = OpenSetup(LogIn(Account()));

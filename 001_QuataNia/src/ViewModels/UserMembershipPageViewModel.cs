@@ -91,6 +91,7 @@ namespace QuataNia.ViewModels
                     UserProfile.PeriodStart = userProfile.Item2?.PeriodStart;
                     UserProfile.PeriodEnd = userProfile.Item2?.PeriodEnd;
                     UserProfile.SubStatus = userProfile.Item2?.SubStatus;
+                    IsSubscriptionActive = ConvertSubStatusToToggle(UserProfile.SubStatus);
                 }
                 catch (Exception e)
                 {
