@@ -64,6 +64,21 @@ namespace QuataNia.Tests
         }
 
         [Fact]
+        public void ProfileEditedAfterARestartReachesTheBackendAndShowsAgain()
+        {
+            var user = Account();
+            LogIn(user).WaitFor("#SetupWheelButton", 20);
+            var phone = OpenSetup(TestApp.Start());
+            phone.Tap("ProfileMenuItem");
+            phone.WaitFor("(UserProfilePage)");
+            phone.Pick("WeightPicker", "64");
+            phone.Back();
+            Until(user, p => (int?)p["weight"] == 64);
+            phone.Tap("ProfileMenuItem");
+            Assert.Contains("#WeightPicker \"64\"", phone.WaitFor("(UserProfilePage)"));
+        }
+
+        [Fact]
         public void MembershipKeepsTheStatusWhenLeftUntouched_TheSwitchCancelsIt()
         {
             var user = Account();

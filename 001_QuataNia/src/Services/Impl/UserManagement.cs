@@ -34,6 +34,8 @@ namespace QuataNia.Services.Impl
             _dataService = dataService;
             _applicationInfo = applicationInfo;
             _fileService = fileService;
+            // After a restart the profile is the one stored.
+            UserProfile = dataService.GetInstance().All<UserProfile>().FirstOrDefault();
         }
 
         public UserProfile UserProfile { get; set; }
