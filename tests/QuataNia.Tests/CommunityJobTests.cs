@@ -66,6 +66,20 @@ namespace QuataNia.Tests
         }
 
         [Fact]
+        public void AFriendFoundBySearchCannotBeAddedAgain()
+        {
+            var anna = Account("anna");
+            var ben = Account("ben");
+            Send(anna, HttpMethod.Post, $"user/me/friends/{Send(ben, HttpMethod.Get, "user/me")["id"]}");
+            Send(ben, HttpMethod.Post, $"user/me/friends/{Send(anna, HttpMethod.Get, "user/me")["id"]}");
+            var phone = OpenFriends(LogIn(anna));
+            phone.Tap("TopHeaderWithBarImageBarCommand");
+            phone.WaitFor("(SearchPage)");
+            phone.Type("SearchBar", ben);
+            Assert.Contains("button \"Add\" (disabled)", phone.WaitFor(ben));
+        }
+
+        [Fact]
         public void APrivacySwitchIsStoredOnTheBackendAndShowsAgainAfterARestart()
         {
             var user = Account("privacy");

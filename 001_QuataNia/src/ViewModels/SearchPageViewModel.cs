@@ -53,7 +53,7 @@ namespace QuataNia.ViewModels
 	{
 		[Reactive] public ReactiveCommand<Unit, Unit> GoBackCommand { get; set; }
 
-		[Reactive] public ReactiveCommand<FriendsSearchResult, Unit> AddFriend { get; set; }
+		[Reactive] public Command<FriendsSearchResult> AddFriend { get; set; }
 
 		[Reactive] public List<FriendsSearchResult> FriendsSearchResult { get; set; }
 		[Reactive] public Friendlist FriendlistResult { get; set; }
@@ -76,7 +76,9 @@ namespace QuataNia.ViewModels
 				await NavigationService.GoBack();
 			});
 
-			AddFriend = ReactiveCommand.CreateFromTask<FriendsSearchResult>(AddFriend_Handler);
+			// A friend can't be added again: with a command bound, its CanExecute decides whether the row's Add button is enabled.
+			AddFriend = new Command<FriendsSearchResult>(async searchResult => await AddFriend_Handler(searchResult),
+				searchResult => searchResult?.IsFriend == false);
 			SearchCommand = ReactiveCommand.CreateFromTask<string>(Search_Handler);
 		}
 
