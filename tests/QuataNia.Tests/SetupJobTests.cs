@@ -65,6 +65,37 @@ namespace QuataNia.Tests
         }
 
         [Fact]
+        public void ProfileEditedAfterARestartReachesTheBackendAndShowsAgain()
+        {
+            var user = Account();
+            LogIn(user).WaitFor("#SetupWheelButton", 20);
+            var phone = OpenSetup(TestApp.Start());
+            phone.Tap("ProfileMenuItem");
+            phone.WaitFor("(UserProfilePage)");
+            phone.Pick("WeightPicker", "64");
+            phone.Back();
+            Until(user, p => (int?)p["weight"] == 64);
+            phone.Tap("ProfileMenuItem");
+            Assert.Contains("#WeightPicker \"64\"", phone.WaitFor("(UserProfilePage)"));
+        }
+
+        [Fact]
+        public void MembershipKeepsTheStatusWhenLeftUntouched_TheSwitchCancelsIt()
+        {
+            var user = Account();
+            var phone = OpenSetup(LogIn(user));
+            phone.Tap("MembershipMenuItem");
+            phone.WaitFor((string)Profile(user)["package"]);
+            phone.Back();
+            phone.Tap("MembershipMenuItem");
+            phone.WaitFor("switch on");
+            Assert.Equal("signed up", (string)Profile(user)["sub_status"]);
+            phone.Toggle("SubscriptionSwitch");
+            phone.Back();
+            Until(user, p => (string)p["sub_status"] == "canceled");
+        }
+
+        [Fact]
         public void AboutShowsTheVersion_ImprintAndUserManualOpen()
         {
             var phone = OpenSetup(LogIn(Account()));
