@@ -34,16 +34,17 @@ namespace QuataNia.Tests
         }
 
         [Fact]
-        public void OnFirstStartThePopupTellsTheSizeAndDownloadsTheDevicesAndMedia_WithTooLittleSpaceItSaysSo()
+        public void OnFirstStartThePopupTellsTheSizeAndDownloadsTheDevicesAndMedia_WithTooLittleSpaceItSaysSoAndCannot()
         {
             StatFs.FreeSpace = 100;
-            var screen = LogIn(contentCached: false).WaitFor("#DownloadSize", 20);
+            var screen = LogIn(contentCached: false).WaitFor("we need space", 20);
             Assert.Matches("label \"Download size \\d+(\\.\\d)? K?B\" #DownloadSize", screen);
             Assert.Contains("For this download, we need space.", screen);
+            Assert.Contains("button \"Download now\" #DownloadButton (disabled)", screen);
 
             StatFs.FreeSpace = null;
             var phone = TestApp.Start();
-            screen = phone.WaitFor("#DownloadSize", 20);
+            screen = phone.WaitFor("\"Download size ", 20);
             Assert.DoesNotContain("we need space", screen);
             phone.Tap("DownloadButton");
             phone.WaitFor("Continue", 20);

@@ -45,7 +45,9 @@ namespace QuataNia.ViewModels._Common
             DownloadSizeText = AppResources.DownloadDataCalculatingLabel;
             (IsDownloadSizeTextVisible, IsCancelLabelVisible) = (true, true);
             SetButtonEnabled(false);
-            ButtonCommand = ReactiveCommand.CreateFromTask(() => IsDownloadSucceed ? NavigateBack() : Download());
+            // With a command bound, the button's CanExecute decides whether it is enabled.
+            ButtonCommand = ReactiveCommand.CreateFromTask(() => IsDownloadSucceed ? NavigateBack() : Download(),
+                this.WhenAnyValue(x => x.IsButtonEnabled));
             CancelDownloadCommant = ReactiveCommand.CreateFromTask(() =>
             {
                 _isCancelled = true;
