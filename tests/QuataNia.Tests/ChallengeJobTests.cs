@@ -1,6 +1,8 @@
 using System.Linq;
 using Plugin.BLE.Simulation;
+using Plugin.Settings;
 using QuataNia.Bluetooth;
+using QuataNia.Common.Enums;
 using Rg.Plugins.Popup.Services;
 using Xunit;
 using static QuataNia.Tests.TestApp;
@@ -19,6 +21,8 @@ namespace QuataNia.Tests
             BluetoothConnector.Instance.Disconnect().Wait();
             SimulatedBle.Reset();
             PopupNavigation.Instance.PopAllAsync().Wait();
+            // The stand-up popup before the backward stretching is a test of its own.
+            CrossSettings.Current.AddOrUpdateValue(DataKey.DontShowStandUpPopupAgain, true);
             var phone = TestApp.StartLoggedIn(user, onboarded: true);
             phone.WaitFor("(AppTabbedPage)");
             Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).Result);
@@ -88,6 +92,22 @@ namespace QuataNia.Tests
             Assert.Contains("Challenge complete!", screen);
             Assert.Contains("Done: 3 * 2", screen);
             LeaveFromResult(phone);
+        }
+
+        [Fact]
+        public void BackwardStretchingAsksToStandUpFirstUntilToldNotTo()
+        {
+            var phone = ExercisesTab("challenge-standup");
+            CrossSettings.Current.AddOrUpdateValue(DataKey.DontShowStandUpPopupAgain, false);
+            phone.Tap("Backward stretching");
+            Assert.Contains("(ChallengeStandUpPopup)", phone.WaitFor("checkbox #DontShowAgainCheckBox off"));
+            phone.Toggle("DontShowAgainCheckBox");
+            phone.Tap("OK");
+            Assert.DoesNotContain("(ChallengeStandUpPopup)", phone.WaitFor("(BackwardStretchingChallengePage)"));
+            phone.Back();
+            phone.WaitFor("(AppTabbedPage)");
+            phone.Tap("Backward stretching");
+            Assert.DoesNotContain("(ChallengeStandUpPopup)", phone.WaitFor("(BackwardStretchingChallengePage)"));
         }
 
         [Theory]

@@ -4,11 +4,13 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using Plugin.Settings;
 using QuataNia.Common.Enums;
 using QuataNia.Model;
 using QuataNia.Resx;
 using QuataNia.Services.Impl.Firebase;
 using QuataNia.Services.Interfaces;
+using QuataNia.Views;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Sextant;
@@ -50,6 +52,11 @@ namespace QuataNia.ViewModels
 
         [Reactive] public ReactiveCommand<HabitVM, Unit> NavigateToCategoryCommand { get; set; }
 
+        /// <summary>
+        /// The answer of the stand-up popup's button: it closes the popup and opens the backward stretching.
+        /// </summary>
+        public ReactiveCommand<object, Unit> StandUpPopupCallback { get; }
+
         public ExerciseOverviewPageViewModel(IDataService dataService, INetworkService networkService,
             IClipService clipService, IBleDataService bleDataService)
         {
@@ -60,6 +67,11 @@ namespace QuataNia.ViewModels
             clipService.ClipConnectionStatusChanged.Subscribe(isConnected => _isClipConnected = isConnected);
 
             NavigateToCategoryCommand = ReactiveCommand.CreateFromTask<HabitVM>(NavigateToCategory);
+            StandUpPopupCallback = ReactiveCommand.CreateFromTask<object>(async _ =>
+            {
+                await PopUpNavigationService.ClosePopUp();
+                await NavigationService.Navigate<BackwardStretchingChallengePageViewModel>();
+            });
 
             // The stored catalogue shows at once and again when the downloaded one has replaced it.
             ShowExercises();
@@ -162,7 +174,11 @@ namespace QuataNia.ViewModels
                     await NavigationService.Navigate<LeaningForwardChallengePageViewModel>();
                     break;
                 case "backwardStretchingChallengeCard":
-                    await NavigationService.Navigate<BackwardStretchingChallengePageViewModel>();
+                    // First the popup asking to stand up, unless the user ticked not to see it again.
+                    if (CrossSettings.Current.GetValueOrDefault(DataKey.DontShowStandUpPopupAgain, false))
+                        await NavigationService.Navigate<BackwardStretchingChallengePageViewModel>();
+                    else
+                        await PopUpNavigationService.ShowPopUp(typeof(ChallengeStandUpPopup), typeof(ChallengeStandUpPopupViewModel), null, StandUpPopupCallback);
                     break;
             }
         }
