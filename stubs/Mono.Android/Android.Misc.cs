@@ -1,6 +1,7 @@
 // Stand-in for the smaller parts of Mono.Android: Manifest, Android.Resource, Android.Runtime, Android.Media
-// (a MediaPlayer that keeps its state, without sound), Android.Net.Uri, Android.Telephony (this machine has no
-// SIM), Android.Util (Log writes to the console; one display of density 1), Android.Webkit, Android.Provider.
+// (a MediaPlayer that keeps its state, without sound), Android.Net.Uri, Android.Telephony (a SIM with its data
+// connected only while the phone is on mobile data), Android.Util (Log writes to the console; one display of
+// density 1), Android.Webkit, Android.Provider.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -187,8 +188,11 @@ namespace Android.Telephony
 
     public class TelephonyManager : Java.Lang.Object
     {
-        public SimState SimState => SimState.Absent;
-        public DataConnectionStatus DataState => DataConnectionStatus.Disconnected;
+        // The phone on mobile data (its console's net cellular).
+        public static bool MobileData { get; set; }
+
+        public SimState SimState => MobileData ? SimState.Ready : SimState.Absent;
+        public DataConnectionStatus DataState => MobileData ? DataConnectionStatus.Connected : DataConnectionStatus.Disconnected;
     }
 }
 

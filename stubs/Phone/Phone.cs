@@ -164,9 +164,10 @@ namespace Phone
             Settle();
         }
 
-        public void Net(bool on)
+        /// <summary>The network on, on mobile data rather than WiFi (cellular), or off.</summary>
+        public void Net(bool on, bool cellular = false)
         {
-            OnUi(() => { CrossConnectivity.SetConnected(on); return true; });
+            OnUi(() => { Android.Telephony.TelephonyManager.MobileData = on && cellular; CrossConnectivity.SetConnected(on, cellular); return true; });
             Settle();
         }
 
@@ -202,7 +203,7 @@ namespace Phone
                 case "open": Open(rest); return "";
                 case "back": Back(); return "";
                 case "wait": Settle((int)(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) * 1000)); return "";
-                case "net": Net(rest == "on"); return "";
+                case "net": Net(rest == "on" || rest == "cellular", rest == "cellular"); return "";
                 case "notifications": return Notifications();
                 case "picture": Plugin.Media.CrossMedia.NextPicture = rest; return "";
             }

@@ -12,7 +12,7 @@ namespace Phone
         public static int Main(string[] args)
         {
             var phone = Phone.Start();
-            Console.WriteLine("phone ready: show, tap <text|id>, type <id|placeholder> <text>, toggle <id>, scroll <list id>, pick <id> <item>, open <url>, back, wait <s>, net off|on, clip ..., bt off|on, notifications, picture <path> (what camera and gallery hand over), quit");
+            Console.WriteLine("phone ready: show, tap <text|id>, type <id|placeholder> <text>, toggle <id>, scroll <list id>, pick <id> <item>, open <url>, back, wait <s>, net off|on|cellular, clip ..., bt off|on, notifications, picture <path> (what camera and gallery hand over), quit");
             var lines = args.Length > 0 ? args.SelectMany(File.ReadLines) : ReadInput();
             foreach (var line in lines)
             {

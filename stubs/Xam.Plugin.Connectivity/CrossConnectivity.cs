@@ -1,5 +1,5 @@
 // Stand-in for the Xam.Plugin.Connectivity package: this machine's network state, which the phone's console can
-// switch off and on (SetConnected) to run the app offline.
+// switch off and on (SetConnected) to run the app offline, or on mobile data rather than WiFi.
 using System;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -29,11 +29,15 @@ namespace Plugin.Connectivity
 
         public static IConnectivity Current => Connectivity;
 
+        // Connected by mobile data rather than WiFi (the phone's net cellular).
+        public static bool Cellular { get; private set; }
+
         // The phone's network switch; ConnectivityChanged is raised on the caller's thread when the state changes.
-        public static void SetConnected(bool on)
+        public static void SetConnected(bool on, bool cellular = false)
         {
             var was = Connectivity.IsConnected;
             Connectivity.SwitchedOn = on;
+            Cellular = on && cellular;
             if (was != Connectivity.IsConnected)
                 Connectivity.Raise();
         }

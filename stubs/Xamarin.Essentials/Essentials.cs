@@ -16,9 +16,9 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        // The phone is on WiFi whenever the network is on (see CrossConnectivity.SetConnected).
-        public static IEnumerable<ConnectionProfile> ConnectionProfiles =>
-            CrossConnectivity.Current.IsConnected ? new[] { ConnectionProfile.WiFi } : Array.Empty<ConnectionProfile>();
+        // The phone is on WiFi, or on mobile data, whenever the network is on (see CrossConnectivity.SetConnected).
+        public static IEnumerable<ConnectionProfile> ConnectionProfiles => !CrossConnectivity.Current.IsConnected
+            ? Array.Empty<ConnectionProfile>() : new[] { CrossConnectivity.Cellular ? ConnectionProfile.Cellular : ConnectionProfile.WiFi };
     }
 
     public readonly struct DisplayInfo

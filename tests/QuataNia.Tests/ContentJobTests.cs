@@ -62,6 +62,27 @@ namespace QuataNia.Tests
         }
 
         [Fact]
+        public void OnMobileDataThePopupAdvisesWiFi()
+        {
+            SetContentCached(false);
+            var user = $"content{Guid.NewGuid():N}@example.org";
+            TestApp.CreateAccount(user, "secret1", onboarded: true);
+            new QuataNia.Services.Impl.UserSecurityStore().DeleteAccountData();
+            var phone = TestApp.Start();
+            phone.Run("net cellular");
+            try
+            {
+                var screen = TestApp.LogIn(phone, user, "secret1").WaitFor("\"Download size ", 20);
+                Assert.Contains("label \"Wi-fi inactive\" #DownloadTitle", screen);
+                Assert.DoesNotContain("(disabled)", screen);
+            }
+            finally
+            {
+                phone.Net(true);
+            }
+        }
+
+        [Fact]
         public void InsideAnExerciseWindowTheReminderReachesTheCoachCardAndANotification()
         {
             var phone = LogIn(contentCached: true);

@@ -9,6 +9,7 @@ using QuataNia.Resx;
 using QuataNia.Services.Interfaces;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace QuataNia.ViewModels._Common
@@ -81,15 +82,13 @@ namespace QuataNia.ViewModels._Common
         [Reactive] public ReactiveCommand<Unit, Unit> CancelDownloadCommant { get; set; }
 
         /// <summary>
-        /// The size of the data asked for, and whether it fits on the phone. Offline the no-Wi-Fi advice shows instead.
+        /// The size of the data asked for, and whether it fits on the phone. On mobile data rather than Wi-Fi the no-Wi-Fi
+        /// advice shows too.
         /// </summary>
         public async Task SetDownloadSizeText()
         {
-            if (!_connectivity.IsConnected)
-            {
+            if (_connectivity.IsConnected && !Connectivity.ConnectionProfiles.Contains(ConnectionProfile.WiFi))
                 (TitlePopup, DescriptionPopup) = (AppResources.DownloadDataNoWifiTitle, AppResources.DownloadDataNoWifiDescription);
-                return;
-            }
             var size = await _cachedDataManager.GetAdditionalContentSize(IsProgramDataRequired, IsDeviceDataRequired);
             DownloadSizeText = AppResources.DownloadDataSizeLabel + FormatSize(size);
             IsInsufficientStorageSpaceVisible = !_cachedDataManager.IsDeviceSpaceEnough(size);
