@@ -34,16 +34,17 @@ namespace QuataNia.Tests
         }
 
         [Fact]
-        public void OnFirstStartThePopupTellsTheSizeAndDownloadsTheDevicesAndMedia_WithTooLittleSpaceItSaysSo()
+        public void OnFirstStartThePopupTellsTheSizeAndDownloadsTheDevicesAndMedia_WithTooLittleSpaceItSaysSoAndCannot()
         {
             StatFs.FreeSpace = 100;
-            var screen = LogIn(contentCached: false).WaitFor("Download size", 20);
+            var screen = LogIn(contentCached: false).WaitFor("we need space", 20);
             Assert.Matches("label \"Download size \\d+(\\.\\d)? K?B\" #DownloadSize", screen);
             Assert.Contains("For this download, we need space.", screen);
+            Assert.Contains("button \"Download now\" #DownloadButton (disabled)", screen);
 
             StatFs.FreeSpace = null;
             var phone = TestApp.Start();
-            screen = phone.WaitFor("Download size", 20);
+            screen = phone.WaitFor("\"Download size ", 20);
             Assert.DoesNotContain("we need space", screen);
             phone.Tap("DownloadButton");
             phone.WaitFor("Continue", 20);
@@ -58,6 +59,27 @@ namespace QuataNia.Tests
             phone.WaitFor("tabs: *office");
             phone.Settle(1000);
             Assert.DoesNotContain("#DownloadSize", phone.Show());
+        }
+
+        [Fact]
+        public void OnMobileDataThePopupAdvisesWiFi()
+        {
+            SetContentCached(false);
+            var user = $"content{Guid.NewGuid():N}@example.org";
+            TestApp.CreateAccount(user, "secret1", onboarded: true);
+            new QuataNia.Services.Impl.UserSecurityStore().DeleteAccountData();
+            var phone = TestApp.Start();
+            phone.Run("net cellular");
+            try
+            {
+                var screen = TestApp.LogIn(phone, user, "secret1").WaitFor("\"Download size ", 20);
+                Assert.Contains("label \"Wi-fi inactive\" #DownloadTitle", screen);
+                Assert.DoesNotContain("(disabled)", screen);
+            }
+            finally
+            {
+                phone.Net(true);
+            }
         }
 
         [Fact]
