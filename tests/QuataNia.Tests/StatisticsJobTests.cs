@@ -73,6 +73,24 @@ namespace QuataNia.Tests
             Assert.Contains("label \"100%\" #OverallAverageOfficeFitnessDaily", phone.WaitFor("label \"00:20\" #WearingTimeDaily", 20));
         }
 
+        [Fact]
+        public void ALongLogIsReadWholeAtEverySync()
+        {
+            var (phone, user) = LoggedInWithClip(firstOpening: false);
+            using var http = TestApp.Authorised(user, Password);
+            int Stored() => JsonNode.Parse(http.GetStringAsync($"{TestApp.BackendUrl}statistic/GetDataForLastWeek/{DateTime.Today:yyyy-MM-dd}/7")
+                .GetAwaiter().GetResult()).AsArray().Count;
+            for (var sync = 1; sync <= 3; sync++)
+            {
+                // 1500 minutes worn: 150 ten-minute summaries of four records each, on days of their own.
+                SimulatedBle.Clip.Wear(1500, DateTime.Today.AddDays(-2 * sync));
+                phone.Tap("Statistics");
+                TestApp.Until(() => Stored() == 600 * sync, 30);
+                phone.Back();
+                phone.WaitFor("tabs: *office");
+            }
+        }
+
         private static (Phone.Phone, string) LoggedInWithClip(bool firstOpening)
         {
             SimulatedBle.Reset();
@@ -83,7 +101,8 @@ namespace QuataNia.Tests
             phone.WaitFor("tabs: *office", 20);
             // The phone's earlier user logged out, which drops the user's tables.
             phone.OnUi(() => { Locator.Current.GetService<IDataService>().DropUserCache(); return true; });
-            Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).GetAwaiter().GetResult());
+            // On the UI thread, as the clip settings connect it.
+            Assert.True(phone.OnUi(() => BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString())).GetAwaiter().GetResult());
             return (phone, user);
         }
 

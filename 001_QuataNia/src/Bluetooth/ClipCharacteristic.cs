@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Plugin.BLE.Abstractions.Contracts;
@@ -22,14 +23,15 @@ namespace QuataNia.Bluetooth
         {
             _characteristic = characteristic;
             WhenDataReceived = Observable
-                .FromEventPattern<CharacteristicUpdatedEventArgs>(h => characteristic.ValueUpdated += h, h => characteristic.ValueUpdated -= h)
+                .FromEventPattern<CharacteristicUpdatedEventArgs>(h => characteristic.ValueUpdated += h, h => characteristic.ValueUpdated -= h, Scheduler.Immediate)
                 .Select(e => new RecievedDataArgs(e.EventArgs.Characteristic.Value));
         }
 
         public Guid Id => _characteristic.Id;
 
         /// <summary>
-        /// The clip's notifications on this characteristic, while a subscription lives.
+        /// The clip's notifications on this characteristic, while a subscription lives. A subscription listens at once
+        /// (not when the UI thread that made this gets to it): no answer to a command written after it is lost.
         /// </summary>
         public IObservable<RecievedDataArgs> WhenDataReceived { get; }
 

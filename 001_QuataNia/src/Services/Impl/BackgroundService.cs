@@ -85,7 +85,7 @@ namespace QuataNia.Services.Impl
             {
                 if (!_dataService.GetInstance().All<StatisticItemTenMinuteRawEntry>().Any())
                     Keep(await Restore(), sent: true);
-                Keep(await ReadClipLog(), sent: false);
+                await ReadClipLog();
                 await _networkService.SendBleEventLog();
             }
             catch (Exception ex)
@@ -109,38 +109,38 @@ namespace QuataNia.Services.Impl
         }
 
         /// <summary>
-        /// The clip's records, erased on the clip once read; null without a clip or when its log does not end in time.
+        /// Keeps the clip's records and then erases them on the clip; nothing without a clip or when the next record or
+        /// the log's end does not come in time.
         /// </summary>
-        private async Task<List<StatisticItemTenMinuteRawEntry>> ReadClipLog()
+        private async Task ReadClipLog()
         {
             var characteristic = _connector.ClipEventLogCharacteristic;
             if (characteristic == null || !_connector.IsDeviceConnected)
             {
                 ReadingBleLogsStatusChanging?.Invoke(BleLogsReadingStatus.Failed);
-                return null;
+                return;
             }
 
             ReadingBleLogsStatusChanging?.Invoke(BleLogsReadingStatus.Started);
+            // The limit is the wait for each record: a long log takes as long as it takes.
             var records = characteristic.WhenDataReceived
                 .Select(args => args.Data)
+                .Timeout(LogTimeout)
                 .TakeWhile(data => !(data.Length >= 2 && data[0] == 0xFF && data[1] == 0xFF))
                 .Where(data => data.Length >= 8)
                 .Select(Record)
                 .ToList()
-                .Timeout(LogTimeout)
                 .ToTask();
             characteristic.Write(ReadLogCommand);
             try
             {
-                var read = await records;
+                Keep((await records).ToList(), sent: false);
                 characteristic.Write(EraseLogCommand);
                 ReadingBleLogsStatusChanging?.Invoke(BleLogsReadingStatus.Finished);
-                return read.ToList();
             }
             catch (TimeoutException)
             {
                 ReadingBleLogsStatusChanging?.Invoke(BleLogsReadingStatus.Failed);
-                return null;
             }
         }
 
