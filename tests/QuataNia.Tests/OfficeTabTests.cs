@@ -58,6 +58,14 @@ namespace QuataNia.Tests
         }
 
         [Fact]
+        public void TheCoachSpeaksOfTheClipsLastUpdate()
+        {
+            var phone = OfficeTab();
+            phone.Run("clip steps 1900");
+            Assert.Contains("you moved 1900 steps", phone.WaitFor("you moved 1900 steps"));
+        }
+
+        [Fact]
         public void TheCoachAsksForCalibrationAndItsButtonOpensIt()
         {
             var phone = OfficeTab(calibrated: false);

@@ -301,12 +301,17 @@ namespace QuataNia.Services.Impl
         }
 
         /// <summary>
-        /// Turns one notification of the clip into the values the view models observe (see the table above).
+        /// Turns one notification of the clip into the values the view models observe (see the table above), then
+        /// passes it on: who follows WhenClipDataReceived finds the values it brought stored.
         /// </summary>
         private void OnClipDataReceived(RecievedDataArgs args)
         {
+            Store(args.Data);
             WhenClipDataReceived.OnNext(args);
-            var data = args.Data;
+        }
+
+        private void Store(byte[] data)
+        {
             if (data == null || data.Length < 2)
                 return;
             if (data[0] != 0x01)
