@@ -49,7 +49,7 @@ namespace Plugin.BLE.Simulation
 
         /// <summary>
         /// The phone console's commands: "bt on|off", "clip on|off", "clip posture upright|leanback|left|right|forward|
-        /// backward", "clip battery N", "clip steps N", "clip firmware NN.NN.NN", "clip wear N" (minutes worn, logged every ten), "clip" (state). Returns what to print, or
+        /// backward", "clip battery N", "clip steps N", "clip firmware NN.NN.NN", "clip wear N" (minutes worn in the posture: counted, logged every ten), "clip" (state). Returns what to print, or
         /// null for another command.
         /// </summary>
         public static string Execute(string line)
@@ -226,7 +226,7 @@ namespace Plugin.BLE.Simulation
         private DateTime cardsUntil;
         private byte exercise;
         private int exerciseSecondsLeft, exerciseSecondsInPosition;
-        private int ticks, uprightSeconds, leanbackSeconds, summaryMovements, summarySteps;
+        private int ticks, summaryUpright, summaryLeanback, summaryMovements, summarySteps;
         private int oadExpected, oadBlocks, logRead;
         private string oadVersion;
         private readonly List<byte> oadImage = new List<byte>();
@@ -251,8 +251,9 @@ namespace Plugin.BLE.Simulation
         public byte BiofeedbackMode { get; private set; }
         private int UprightMinutes { get; set; }
         public bool IsCalibrated { get; private set; }
-        private int UprightCount { get; set; }
-        private int LeanbackCount { get; set; }
+        // Seconds worn upright and leaning back; the counters (02) carry the whole minutes.
+        private int UprightSeconds { get; set; }
+        private int LeanbackSeconds { get; set; }
         private int Steps { get; set; }
         private int Movements { get; set; }
 
@@ -284,8 +285,6 @@ namespace Plugin.BLE.Simulation
                     // Posture feedback: the clip vibrates when the wearer leans back, and pushes it (08 01).
                     if (BiofeedbackMode == 1 && value == ClipPosture.Leanback) clip.Notify(0x08, 0x01, 0x00, 0x01);
                     Movements++;
-                    if (value == ClipPosture.Upright) UprightCount++;
-                    if (value == ClipPosture.Leanback) LeanbackCount++;
                     NotifyCounters();
                 }
             }
@@ -316,18 +315,21 @@ namespace Plugin.BLE.Simulation
 
         /// <summary>
         /// Worn for the given minutes in the present posture, as if they had passed from `from` (default: that long
-        /// before now): each full ten minutes ends with the summary records, stamped at its end.
+        /// before now): the counters count them, and each full ten minutes ends with the summary records, stamped at its end.
         /// </summary>
         public void Wear(int minutes, DateTime? from = null)
         {
             var start = from ?? DateTime.UtcNow.AddMinutes(-minutes);
             lock (gate)
+            {
                 for (var minute = 1; minute <= minutes; minute++)
                 {
-                    if (posture == ClipPosture.Upright) uprightSeconds += 60;
-                    if (posture == ClipPosture.Leanback) leanbackSeconds += 60;
+                    if (posture == ClipPosture.Upright) UprightSeconds += 60;
+                    if (posture == ClipPosture.Leanback) LeanbackSeconds += 60;
                     if (minute % 10 == 0) RecordTenMinutes(start.AddMinutes(minute));
                 }
+                NotifyCounters();
+            }
         }
 
         /// <summary>Stores the ten-minute summary records (as the clip does every ten minutes worn).</summary>
@@ -336,11 +338,10 @@ namespace Plugin.BLE.Simulation
             lock (gate)
             {
                 AddLog(3010, Movements - summaryMovements, at);
-                AddLog(3011, leanbackSeconds, at);
-                AddLog(3012, uprightSeconds, at);
+                AddLog(3011, LeanbackSeconds - summaryLeanback, at);
+                AddLog(3012, UprightSeconds - summaryUpright, at);
                 AddLog(3013, Steps - summarySteps, at);
-                uprightSeconds = leanbackSeconds = 0;
-                (summaryMovements, summarySteps) = (Movements, Steps);
+                (summaryMovements, summarySteps, summaryUpright, summaryLeanback) = (Movements, Steps, UprightSeconds, LeanbackSeconds);
             }
         }
 
@@ -380,7 +381,7 @@ namespace Plugin.BLE.Simulation
                 received.Clear();
                 log.Clear();
                 logRead = 0;
-                uprightSeconds = leanbackSeconds = ticks = 0;
+                ticks = 0;
                 oadVersion = null;
             }
             isOn = true;
@@ -394,15 +395,17 @@ namespace Plugin.BLE.Simulation
             UprightMinutes = 60;
             IsCalibrated = false;
             reference = (0, 0);
-            UprightCount = LeanbackCount = Steps = Movements = summaryMovements = summarySteps = 0;
+            UprightSeconds = LeanbackSeconds = Steps = Movements = summaryUpright = summaryLeanback = summaryMovements = summarySteps = 0;
         }
 
         private void Tick()
         {
             lock (gate)
             {
-                if (posture == ClipPosture.Upright) uprightSeconds++;
-                if (posture == ClipPosture.Leanback) leanbackSeconds++;
+                var minutes = (UprightSeconds / 60, LeanbackSeconds / 60);
+                if (posture == ClipPosture.Upright) UprightSeconds++;
+                if (posture == ClipPosture.Leanback) LeanbackSeconds++;
+                if (minutes != (UprightSeconds / 60, LeanbackSeconds / 60)) NotifyCounters();
                 if (++ticks % 600 == 0) RecordTenMinutes(DateTime.UtcNow);
                 if (exercise == 0) return;
                 var now = Classify();
@@ -440,7 +443,7 @@ namespace Plugin.BLE.Simulation
         private void NotifyCounters()
         {
             if (!cardsSubscribed || DateTime.UtcNow > cardsUntil) return;
-            clip.Notify(new byte[] { 0x02, (byte)Classify() }.Concat(Be(UprightCount)).Concat(Be(LeanbackCount))
+            clip.Notify(new byte[] { 0x02, (byte)Classify() }.Concat(Be(UprightSeconds / 60)).Concat(Be(LeanbackSeconds / 60))
                 .Concat(Be(Steps)).Concat(Be(Movements)).ToArray());
         }
 
@@ -487,7 +490,7 @@ namespace Plugin.BLE.Simulation
                     cardsUntil = c[2] == 1 ? DateTime.UtcNow.AddMinutes(5) : DateTime.MinValue;
                     break;
                 case (0x10, 0x0D):
-                    UprightCount = LeanbackCount = Steps = Movements = summaryMovements = summarySteps = 0;
+                    UprightSeconds = LeanbackSeconds = Steps = Movements = summaryUpright = summaryLeanback = summaryMovements = summarySteps = 0;
                     NotifyCounters();
                     break;
                 case (0x10, 0x0E):

@@ -48,13 +48,17 @@ namespace QuataNia.Tests
             phone.Run("clip posture upright");
             phone.Run("clip steps 1234");
             var screen = phone.WaitFor("label \"1234\"");
-            Assert.Contains("label \"1 min\"", screen);
+            // Upright and lean-back are minutes worn so, not changes into the posture.
+            Assert.DoesNotContain("label \"1 min\"", screen);
             Assert.Contains("80%", screen);
 
+            phone.Run("clip wear 60");
+            phone.WaitFor("label \"60 min\"");
+            Assert.Contains("you sat through 100 percent of your workday upright", phone.WaitFor("100 percent of your workday"));
             phone.Run("clip steps 100");
             phone.Run("clip posture leanback");
             screen = phone.WaitFor("label \"1334\"");
-            Assert.Contains("label \"1 min\"", screen);
+            Assert.Contains("label \"60 min\"", screen);
         }
 
         [Fact]

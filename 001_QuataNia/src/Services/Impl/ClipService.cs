@@ -38,7 +38,7 @@ namespace QuataNia.Services.Impl
     /// Notifications of the clip characteristic (first byte: kind):
     ///   01 pp xx yy               position: posture pp (00 upright, 01 leanback, 02 left, 03 right, 04 forward,
     ///                             05 backward), signed tilt sideways xx and forwards yy in degrees
-    ///   02 pp uuuu llll ssss mmmm counters: posture, upright phases, leanbacks, steps, movements
+    ///   02 pp uuuu llll ssss mmmm counters: posture, minutes worn upright, minutes leaning back, steps, movements
     ///   03 ii | 04 pp             vibration intensity | activation pattern
     ///   05 MM mm pp               firmware version MM.mm.pp
     ///   06 bb                     battery, percent
