@@ -122,6 +122,7 @@ namespace Phone
         {
             switch (element)
             {
+                case VisualElement { IsEnabled: false }: throw new InvalidOperationException($"disabled: {target}");
                 case Switch toggle: toggle.IsToggled = !toggle.IsToggled; break;
                 case CheckBox check: check.IsChecked = !check.IsChecked; break;
                 default: throw new InvalidOperationException($"no switch: {target}");
