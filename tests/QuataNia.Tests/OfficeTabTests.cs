@@ -97,7 +97,7 @@ namespace QuataNia.Tests
         }
 
         [Fact]
-        public void TheBiofeedbackChoiceReachesTheClip()
+        public void TheBiofeedbackChoiceReachesTheClipAndWaitsForIt()
         {
             var phone = OfficeTab();
             phone.Toggle("BiofeedbackSwitch");
@@ -109,6 +109,10 @@ namespace QuataNia.Tests
 
             phone.Toggle("BiofeedbackSwitch");
             Until(() => SimulatedBle.Clip.BiofeedbackMode == 0);
+
+            // Without the clip the switch is disabled, as the calibration button is.
+            phone.Run("clip off");
+            Assert.Contains("switch #BiofeedbackSwitch off (disabled)", phone.WaitFor("#BiofeedbackSwitch off (disabled)"));
         }
 
         [Fact]
