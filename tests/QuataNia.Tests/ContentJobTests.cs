@@ -75,7 +75,10 @@ namespace QuataNia.Tests
                 return true;
             });
 
+            CrossSettings.Current.AddOrUpdateValue(DataKey.IsClipCalibrationFirstTime, false);
             phone = TestApp.Start();
+            // The reminder comes after the pairing message: the clip is connected.
+            Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).GetAwaiter().GetResult());
             Assert.Contains("Motivates you to practise your daily goal.", phone.WaitFor("Motivates you to practise", 20));
             Assert.Contains("notification \"Coach\": Feedback regarding daily goals.", phone.Notifications());
         }

@@ -92,6 +92,10 @@ namespace QuataNia.Tests
             phone.Back();
             phone.Run("clip off");
             phone.WaitFor("Please pair");
+            // A push comes after the pairing message (CoachMessagesType's order).
+            phone.OnUi(() => { coach.SetBlePushMessage(coach.BuildBlePushMessage(BlePushType.DailyExercise, 0), 60); return true; });
+            phone.Settle();
+            Assert.DoesNotContain("Open Trainer", phone.Show());
             phone.Tap("CoachButton");
             Assert.Contains("#ConnectClip", phone.WaitFor("(ClipSettingsPage)"));
         }

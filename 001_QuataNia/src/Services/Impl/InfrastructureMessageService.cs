@@ -13,10 +13,11 @@ using QuataNia.Services.Interfaces;
 namespace QuataNia.Services.Impl
 {
     /// <summary>
-    /// Chooses the coach message: a message set for a time (SetMessage, a BLE push) until it expires, else the first
-    /// that the state calls for: no clip connected, newer firmware than the clip's, calibration missing, then the
-    /// day's KPIs from the clip's counters card against the goals of the KPI rings (upright 60, lean-back 30,
-    /// steps 1800, movements 1500). The chosen message and its button go out through IClipService.
+    /// Chooses the coach message, in the order of CoachMessagesType: an infrastructure message set for a time
+    /// (calibration done), else the first that the state calls for: no clip connected, newer firmware than the clip's,
+    /// calibration missing; then a message set for a time (SetMessage, a BLE push) until it expires; else the day's KPIs
+    /// from the clip's counters card against the goals of the KPI rings (upright 60, lean-back 30, steps 1800,
+    /// movements 1500). The chosen message and its button go out through IClipService.
     /// </summary>
     public class InfrastructureMessageService : IInfrastructureMessageService
     {
@@ -63,7 +64,7 @@ namespace QuataNia.Services.Impl
 
         public CoachMessage GetCurrentCoachMessage()
         {
-            if (IsShowing(_setMessage))
+            if (IsShowing(_setMessage) && _setMessage.Type == CoachMessagesType.Infrastructure)
                 return _setMessage;
             if (!_connector.IsDeviceConnected)
                 return Build(CoachMessagesId.NoClipPaired);
@@ -73,6 +74,8 @@ namespace QuataNia.Services.Impl
                 return Build(CoachMessagesId.NewClipFirmware);
             if (CrossSettings.Current.GetValueOrDefault(DataKey.IsClipCalibrationFirstTime, true))
                 return Build(CoachMessagesId.CalibrationRequired);
+            if (IsShowing(_setMessage))
+                return _setMessage;
             return Build(ByKpis(_clipService.GetActiveCards().FirstOrDefault(c => c.CardType == "kpi")));
         }
 
