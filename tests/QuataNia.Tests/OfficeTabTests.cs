@@ -48,13 +48,25 @@ namespace QuataNia.Tests
             phone.Run("clip posture upright");
             phone.Run("clip steps 1234");
             var screen = phone.WaitFor("label \"1234\"");
-            Assert.Contains("label \"1 min\"", screen);
+            // Upright and lean-back are minutes worn so, not changes into the posture.
+            Assert.DoesNotContain("label \"1 min\"", screen);
             Assert.Contains("80%", screen);
 
+            phone.Run("clip wear 60");
+            phone.WaitFor("label \"60 min\"");
+            Assert.Contains("you sat through 100 percent of your workday upright", phone.WaitFor("100 percent of your workday"));
             phone.Run("clip steps 100");
             phone.Run("clip posture leanback");
             screen = phone.WaitFor("label \"1334\"");
-            Assert.Contains("label \"1 min\"", screen);
+            Assert.Contains("label \"60 min\"", screen);
+        }
+
+        [Fact]
+        public void TheCoachSpeaksOfTheClipsLastUpdate()
+        {
+            var phone = OfficeTab();
+            phone.Run("clip steps 1900");
+            Assert.Contains("you moved 1900 steps", phone.WaitFor("you moved 1900 steps"));
         }
 
         [Fact]
@@ -80,12 +92,16 @@ namespace QuataNia.Tests
             phone.Back();
             phone.Run("clip off");
             phone.WaitFor("Please pair");
+            // A push comes after the pairing message (CoachMessagesType's order).
+            phone.OnUi(() => { coach.SetBlePushMessage(coach.BuildBlePushMessage(BlePushType.DailyExercise, 0), 60); return true; });
+            phone.Settle();
+            Assert.DoesNotContain("Open Trainer", phone.Show());
             phone.Tap("CoachButton");
             Assert.Contains("#ConnectClip", phone.WaitFor("(ClipSettingsPage)"));
         }
 
         [Fact]
-        public void TheBiofeedbackChoiceReachesTheClip()
+        public void TheBiofeedbackChoiceReachesTheClipAndWaitsForIt()
         {
             var phone = OfficeTab();
             phone.Toggle("BiofeedbackSwitch");
@@ -97,6 +113,10 @@ namespace QuataNia.Tests
 
             phone.Toggle("BiofeedbackSwitch");
             Until(() => SimulatedBle.Clip.BiofeedbackMode == 0);
+
+            // Without the clip the switch is disabled, as the calibration button is.
+            phone.Run("clip off");
+            Assert.Contains("switch #BiofeedbackSwitch off (disabled)", phone.WaitFor("#BiofeedbackSwitch off (disabled)"));
         }
 
         [Fact]
