@@ -2,6 +2,7 @@ using System;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
+using Plugin.BLE;
 using Plugin.BLE.Abstractions;
 using Plugin.BLE.Simulation;
 using Plugin.Settings;
@@ -41,15 +42,25 @@ namespace QuataNia.Tests
         }
 
         /// <summary>
-        /// Clip settings from the office header's clip picture, then Connect (granting Bluetooth when asked).
+        /// Clip settings from the office header's clip picture, then Connect (granting Bluetooth when asked): the
+        /// pairing popup shows while the app searches.
         /// </summary>
-        private static string Connect(Phone.Phone phone)
+        private static string StartPairing(Phone.Phone phone)
         {
             phone.Tap("ClipPicture");
             phone.WaitFor("#ConnectClip");
             phone.Tap("ConnectClip");
             if (phone.Show().Contains("BlePermissionsPopup"))
                 phone.Tap("InfoPopupButton");
+            return phone.WaitFor("(ClipSettingsPopup)");
+        }
+
+        /// <summary>
+        /// The pairing through, until the popup has closed on the connected clip's settings.
+        /// </summary>
+        private static string Connect(Phone.Phone phone)
+        {
+            StartPairing(phone);
             return phone.WaitFor("#ClipBattery", 20);
         }
 
@@ -95,6 +106,17 @@ namespace QuataNia.Tests
             phone.WaitFor("DeviceAlreadyRegisteredPopup", 20);
             Until(() => theirs.State == DeviceState.Disconnected);
             Assert.Single(Backend(user, HttpMethod.Get, "user/me/device").EnumerateArray());
+        }
+
+        [Fact]
+        public void ThePairingPopupShowsWhileSearchingAndAbortStopsTheSearch()
+        {
+            var phone = OfficeTab($"abort{Guid.NewGuid():N}");
+            phone.Run("clip off");
+            Assert.Contains("label \"Abort\"", StartPairing(phone));
+            phone.Tap("Abort");
+            Assert.Contains("label \"Disconnected\" #ClipStatus", phone.WaitFor("(ClipSettingsPage)"));
+            Assert.False(CrossBluetoothLE.Current.Adapter.IsScanning);
         }
 
         [Fact]
