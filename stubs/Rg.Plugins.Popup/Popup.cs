@@ -80,10 +80,16 @@ namespace Rg.Plugins.Popup
         {
         }
 
-        // True while a popup is open (the caller then pops it); otherwise the normal back action runs.
+        // While a popup is open, the one on top gets the back press (its OnBackButtonPressed) and the answer is true (the
+        // caller then pops what is still open); otherwise the normal back action runs.
         public static bool SendBackPressed(Action backPressedHandler = null)
         {
-            if (Services.PopupNavigation.Instance.PopupStack.Count > 0) return true;
+            var popups = Services.PopupNavigation.Instance.PopupStack;
+            if (popups.Count > 0)
+            {
+                popups[popups.Count - 1].SendBackButtonPressed();
+                return true;
+            }
             backPressedHandler?.Invoke();
             return false;
         }

@@ -95,10 +95,13 @@ namespace QuataNia.Tests
             Assert.True(clip.IsCalibrated);
         }
 
-        [Fact]
-        public void GuidedTourRunsFromKpiStartToKpiFinish()
+        /// <summary>
+        /// The guided tour of an onboarded account, from the tutorials reminder through KpiStart (which asks for the
+        /// clip until it is connected) to the overlay over the mocked office tab.
+        /// </summary>
+        private static Phone.Phone TourOverlay(string user)
         {
-            var phone = StartLoggedIn("onboarding-tour", onboarded: true);
+            var phone = StartLoggedIn(user, onboarded: true);
             phone.WaitFor("(AppTabbedPage)", 20);
             phone.OnUi(() => Locator.Current.GetService<IPopUpNavigationService>()
                 .ShowPopUp(typeof(TutorialsReminderPopup), typeof(TutorialsReminderPopupViewModel)));
@@ -113,6 +116,13 @@ namespace QuataNia.Tests
             Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).Result);
             phone.Tap("Continue");
             Assert.Contains("link to calibrate and sync", phone.WaitFor("OpenSetupOverlayPopup"));
+            return phone;
+        }
+
+        [Fact]
+        public void GuidedTourRunsFromKpiStartToKpiFinish()
+        {
+            var phone = TourOverlay("onboarding-tour");
             phone.Tap("OpenSetup");
             Assert.Contains("firmware updates", phone.WaitFor("MockedProfilePage"));
             phone.Tap("SetupOverlayNext");
@@ -121,6 +131,14 @@ namespace QuataNia.Tests
             Assert.Contains("There you have it", phone.WaitFor("KpiFinishPage"));
             phone.Tap("CONTINUE");
             Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 20));
+        }
+
+        [Fact]
+        public void BackOnTheTourOverlayLeavesTheTour()
+        {
+            var phone = TourOverlay("onboarding-tour-back");
+            phone.Back();
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
         }
     }
 }
