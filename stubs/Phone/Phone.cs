@@ -31,6 +31,8 @@ namespace Phone
             var app = Assembly.Load("QuataNia.Droid");
             var launcher = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             var phone = new Phone();
+            // On Android the app's Personal folder is there before it starts.
+            Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
             phone.OnUi(() =>
             {
                 // A new start is a new process: what was on the screen before is gone.
