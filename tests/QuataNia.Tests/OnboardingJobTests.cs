@@ -95,10 +95,19 @@ namespace QuataNia.Tests
             Assert.True(clip.IsCalibrated);
         }
 
-        [Fact]
-        public void GuidedTourRunsFromKpiStartToKpiFinish()
+        /// <summary>
+        /// The guided tour of an onboarded account, from the tutorials reminder through KpiStart (which asks for the
+        /// clip until it is connected) to the overlay over the mocked office tab.
+        /// </summary>
+        private static Phone.Phone TourOverlay(string user)
         {
-            var phone = StartTour("onboarding-tour");
+            var phone = StartLoggedIn(user, onboarded: true);
+            phone.WaitFor("(AppTabbedPage)", 20);
+            phone.OnUi(() => Locator.Current.GetService<IPopUpNavigationService>()
+                .ShowPopUp(typeof(TutorialsReminderPopup), typeof(TutorialsReminderPopupViewModel)));
+            phone.Settle();
+            phone.Tap("Start");
+            phone.WaitFor("KpiStartPage");
             phone.Tap("Continue");
             Assert.Contains("Ooops!", phone.WaitFor("OADClipNotConnectedPopup"));
             phone.Tap("InfoPopupCancel");
@@ -107,6 +116,13 @@ namespace QuataNia.Tests
             Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).Result);
             phone.Tap("Continue");
             Assert.Contains("link to calibrate and sync", phone.WaitFor("OpenSetupOverlayPopup"));
+            return phone;
+        }
+
+        [Fact]
+        public void GuidedTourRunsFromKpiStartToKpiFinish()
+        {
+            var phone = TourOverlay("onboarding-tour");
             phone.Tap("OpenSetup");
             Assert.Contains("firmware updates", phone.WaitFor("MockedProfilePage"));
             phone.Tap("SetupOverlayNext");
@@ -118,30 +134,21 @@ namespace QuataNia.Tests
         }
 
         [Fact]
+        public void BackOnTheTourOverlayLeavesTheTour()
+        {
+            var phone = TourOverlay("onboarding-tour-back");
+            phone.Back();
+            Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
+        }
+
+        [Fact]
         public void OnlyTheTourTabItPointsAtAnswersATap()
         {
-            var phone = StartTour("onboarding-tour-tabs");
-            phone.Run("clip on");
-            Assert.True(BluetoothConnector.Instance.ConnectToDevice(SimulatedBle.Clip.Id.ToString()).Result);
-            phone.Tap("Continue");
-            phone.WaitFor("OpenSetupOverlayPopup");
+            var phone = TourOverlay("onboarding-tour-tabs");
             phone.OnUi(() => PopupNavigation.Instance.PopAsync()); // as a tap beside the overlay closes it
             phone.Settle();
             phone.Tap("exercises");
             Assert.Contains("tabs: *office | exercises", phone.Show());
-        }
-
-        /// <summary>The tour opened from the tutorials reminder on the tabs, at its first page.</summary>
-        private static Phone.Phone StartTour(string user)
-        {
-            var phone = StartLoggedIn(user, onboarded: true);
-            phone.WaitFor("(AppTabbedPage)", 20);
-            phone.OnUi(() => Locator.Current.GetService<IPopUpNavigationService>()
-                .ShowPopUp(typeof(TutorialsReminderPopup), typeof(TutorialsReminderPopupViewModel)));
-            phone.Settle();
-            phone.Tap("Start");
-            phone.WaitFor("KpiStartPage");
-            return phone;
         }
     }
 }
