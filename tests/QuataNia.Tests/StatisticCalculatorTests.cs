@@ -36,7 +36,8 @@ namespace QuataNia.Tests
             Assert.Equal(TimeSpan.FromMinutes(15), week.ClipWearingTime);
             Assert.Equal((75f, new DateTime(2026, 12, 7)), (week.HighestAverageOfficeFitness, week.HighestAverageOfficeFitnessTime));
             Assert.Equal((25f, new DateTime(2026, 12, 9)), (week.LowestAverageOfficeFitness, week.LowestAverageOfficeFitnessTime));
-            Assert.Null(StatisticCalculator.Week(entries, new DateTime(2026, 12, 6)));
+            var unworn = StatisticCalculator.Week(entries, new DateTime(2026, 12, 6));
+            Assert.Equal((0f, new DateTime(2026, 12, 6)), (unworn.ClipWearingTimeInDays, unworn.HighestAverageOfficeFitnessTime));
         }
     }
 }

@@ -54,6 +54,25 @@ namespace QuataNia.Tests
         }
 
         [Fact]
+        public void AnUnwornWeekShowsNoDaysWornAndNoDayOfAnotherWeek()
+        {
+            var (phone, _) = LoggedInWithClip(firstOpening: false);
+            // Worn only a week ago: the week before last is unworn.
+            SimulatedBle.Clip.Wear(30, DateTime.Today.AddDays(-7).AddHours(8));
+
+            phone.Tap("Statistics");
+            phone.WaitFor("#WearingTimeDaily");
+            phone.Tap("WeekMode");
+            phone.Tap("PreviousStatistic");
+            var worn = DateTime.Today.AddDays(-7).ToString("dd.MM.yyyy");
+            Assert.Contains($"{worn}\" #HighestOfficeFitnessDateWeekly", phone.WaitFor("label \"1 / 7\" #WearingDaysOfWeek", 20));
+            phone.Tap("PreviousStatistic");
+            var screen = phone.WaitFor($"label \"{DateTime.Today.AddDays(-14).StartOfWeek(DayOfWeek.Monday):dd.MM.yyyy}");
+            Assert.Contains("label \"0 / 7\" #WearingDaysOfWeek", screen);
+            Assert.DoesNotContain(worn, screen);
+        }
+
+        [Fact]
         public void SyncedEntriesReachTheBackendAndAFreshInstallRestoresThem()
         {
             var (phone, user) = LoggedInWithClip(firstOpening: false);

@@ -35,7 +35,7 @@ namespace QuataNia.Services.Impl.Statistic.BL
 
         /// <summary>
         /// Over the days worn: their number, their average wearing time, and the days of the highest and the lowest
-        /// average office fitness. Null for a week without wearing.
+        /// average office fitness. A week without wearing has no day worn, no wearing time and both days on its last day.
         /// </summary>
         public static SatisticWeekEntry Week(IEnumerable<StatisticItemTenMinuteRawEntry> entries, DateTime lastDay)
         {
@@ -44,7 +44,7 @@ namespace QuataNia.Services.Impl.Statistic.BL
                 .Select(date => (Date: date, Entry: Day(list, date)))
                 .Where(d => d.Entry.WearingTime > TimeSpan.Zero).ToList();
             if (worn.Count == 0)
-                return null;
+                return new SatisticWeekEntry { HighestAverageOfficeFitnessTime = lastDay.Date, LowestAverageOfficeFitnessTime = lastDay.Date };
             var highest = worn.OrderByDescending(d => d.Entry.OverallAverageOfficeFitness).First();
             var lowest = worn.OrderBy(d => d.Entry.OverallAverageOfficeFitness).First();
             return new SatisticWeekEntry
