@@ -54,20 +54,21 @@ namespace QuataNia.Tests
         }
 
         [Fact]
-        public void AnUnwornWeekShowsNoDaysWornAndNoDayOfAnotherWeek()
+        public void AnEmptyDayShowsTheLowestBandWhileConnected_AnUnwornWeekShowsNoDaysWorn()
         {
             var (phone, _) = LoggedInWithClip(firstOpening: false);
-            // Worn only a week ago: the week before last is unworn.
+            // Worn only a week ago: today is empty, the week before last unworn.
             SimulatedBle.Clip.Wear(30, DateTime.Today.AddDays(-7).AddHours(8));
 
             phone.Tap("Statistics");
-            phone.WaitFor("#WearingTimeDaily");
+            var screen = phone.WaitFor("label \"Points range from 0 to 240\" #OfficeFitnessSlide1NotConnectedTitle");
+            Assert.DoesNotContain("Clip is not connected!", screen);
             phone.Tap("WeekMode");
             phone.Tap("PreviousStatistic");
             var worn = DateTime.Today.AddDays(-7).ToString("dd.MM.yyyy");
             Assert.Contains($"{worn}\" #HighestOfficeFitnessDateWeekly", phone.WaitFor("label \"1 / 7\" #WearingDaysOfWeek", 20));
             phone.Tap("PreviousStatistic");
-            var screen = phone.WaitFor($"label \"{DateTime.Today.AddDays(-14).StartOfWeek(DayOfWeek.Monday):dd.MM.yyyy}");
+            screen = phone.WaitFor($"label \"{DateTime.Today.AddDays(-14).StartOfWeek(DayOfWeek.Monday):dd.MM.yyyy}");
             Assert.Contains("label \"0 / 7\" #WearingDaysOfWeek", screen);
             Assert.DoesNotContain(worn, screen);
         }

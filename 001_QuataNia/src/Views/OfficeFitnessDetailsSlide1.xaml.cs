@@ -29,7 +29,7 @@ namespace QuataNia.Views
         }
 
         public static readonly BindableProperty IsClipConnectedProperty =
-            BindableProperty.Create("IsClipConnected", typeof(bool), typeof(OfficeFitnessDetailsSlide1), false, BindingMode.OneWay);
+            BindableProperty.Create("IsClipConnected", typeof(bool), typeof(OfficeFitnessDetailsSlide1), false, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) => ((OfficeFitnessDetailsSlide1)bindable).InitData());
 
         public bool IsClipConnected
         {
