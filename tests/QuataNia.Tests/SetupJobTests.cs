@@ -28,15 +28,9 @@ namespace QuataNia.Tests
             var profile = Until(user, p => (int?)p["weight"] == 82);
             Assert.Equal("at", (string)profile["country"]);
 
-            var picture = Path.Combine(Path.GetTempPath(), $"face{Guid.NewGuid():N}.png");
-            File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
-            phone.Run("picture " + picture);
             phone.Tap("ProfileMenuItem");
             phone.WaitFor("(UserProfilePage)");
-            phone.Tap("ProfilePicture");
-            phone.WaitFor("Take photo");
-            phone.Tap("Take photo");
-            Until(user, p => !string.IsNullOrEmpty((string)p["profile_picture"]));
+            TakePhoto(phone, user);
             phone.Back();
             phone.Tap("ProfileMenuItem");
             phone.WaitFor("(UserProfilePage)");
@@ -77,6 +71,29 @@ namespace QuataNia.Tests
             Until(user, p => (int?)p["weight"] == 64);
             phone.Tap("ProfileMenuItem");
             Assert.Contains("#WeightPicker \"64\"", phone.WaitFor("(UserProfilePage)"));
+        }
+
+        [Fact]
+        public void ProfileEditedAroundAPictureReachesTheBackend_BothShowAfterARestart()
+        {
+            var user = Account();
+            var phone = OpenSetup(LogIn(user));
+            phone.Tap("ProfileMenuItem");
+            phone.WaitFor("(UserProfilePage)");
+            phone.Pick("WeightPicker", "66");
+            TakePhoto(phone, user);
+            phone.Pick("CountryPicker", "Sweden");
+            phone.Type("PhoneEntry", "+46701234567");
+            phone.Back();
+            var profile = Until(user, p => (string)p["country"] == "se");
+            Assert.Equal(66, (int)profile["weight"]);
+            Assert.Equal("+46701234567", (string)profile["mobile_phone"]);
+
+            phone = OpenSetup(TestApp.Start());
+            phone.Tap("ProfileMenuItem");
+            Assert.Contains("#WeightPicker \"66\"", phone.WaitFor("(UserProfilePage)"));
+            phone.Tap("ProfilePicture");
+            Assert.Contains("Delete profile picture", phone.WaitFor("Delete profile picture"));
         }
 
         [Fact]
@@ -152,6 +169,18 @@ namespace QuataNia.Tests
             phone.Tap("SetupWheelButton");
             phone.WaitFor("(ProfilePage)");
             return phone;
+        }
+
+        /// <summary>On the profile page: the camera hands over a new picture, and the backend has it.</summary>
+        private static void TakePhoto(Phone.Phone phone, string user)
+        {
+            var picture = Path.Combine(Path.GetTempPath(), $"face{Guid.NewGuid():N}.png");
+            File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
+            phone.Run("picture " + picture);
+            phone.Tap("ProfilePicture");
+            phone.WaitFor("Take photo");
+            phone.Tap("Take photo");
+            Until(user, p => !string.IsNullOrEmpty((string)p["profile_picture"]));
         }
 
         /// <summary>The account's profile as the backend holds it.</summary>

@@ -104,7 +104,11 @@ namespace QuataNia.Services.Impl
         public async Task UploadProfilePicture(byte[] imageArray)
         {
             var form = new MultipartFormDataContent { { new ByteArrayContent(imageArray), "file", "profile_picture.jpg" } };
-            Keep(await _networkService.UploadUserProfilePicture(form));
+            var profile = await _networkService.UploadUserProfilePicture(form);
+            // Only the picture is taken from the answer: the stored profile is the one the profile page edits,
+            // and its edits are sent when the page is left.
+            if (profile != null)
+                _dataService.GetInstance().Write(() => UserProfile.ProfilePicture = profile.ProfilePicture);
             // The new picture is kept locally too, so the profile shows it (and offers to delete it).
             await GetProfilePicture();
         }
@@ -160,13 +164,15 @@ namespace QuataNia.Services.Impl
         }
 
         /// <summary>
-        /// The profile the server answered becomes the one stored; no answer keeps the old one.
+        /// The profile the server answered becomes the one stored; no answer keeps the old one. The local
+        /// picture file stays the profile's while the server names the same picture.
         /// </summary>
         private void Keep(UserProfile profile)
         {
             if (profile == null)
                 return;
 
+            profile.ProfileImagePath = profile.ProfilePicture == UserProfile?.ProfilePicture ? UserProfile?.ProfileImagePath : null;
             var realm = _dataService.GetInstance();
             realm.Write(() =>
             {
