@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reactive;
 using System.Reactive.Subjects;
 using Acr.UserDialogs;
 using Autofac;
@@ -70,8 +71,7 @@ namespace QuataNia
                 var param = new NavigationParameters();
                 param.CreateTabs(typeof(OfficeCoachCardsPageViewModel), typeof(ExerciseOverviewPageViewModel));
                 param.SelectTab(typeof(OfficeCoachCardsPageViewModel));
-                navigationService.Navigate<AppTabbedPageViewModel>(param, setAsRootViewModel: true);
-                RemindOfTutorials();
+                RemindOfTutorials(navigationService.Navigate<AppTabbedPageViewModel>(param, setAsRootViewModel: true));
             }
         }
 
@@ -92,12 +92,15 @@ namespace QuataNia
         /// A start on the tabs reminds of the tutorials (the guided tour) until the tour is completed,
         /// unless the user asked not to be reminded again.
         /// </summary>
-        private static async void RemindOfTutorials()
+        private static async void RemindOfTutorials(IObservable<Unit> tabsShown)
         {
             if (CrossSettings.Current.GetValueOrDefault(DataKey.DontShowTutorialReminderAgain, false))
                 return;
             var tour = (await Splat.Locator.Current.GetService<INetworkService>().GetOnboardingCategory(OndoardingCategoryType.AppTour))?.FirstOrDefault();
-            // After the content download popup, should the start show one (one popup at a time).
+            // Once the tabs are shown and the popups of their start have opened (the busy overlay, which would close the
+            // reminder) and closed, and after the content download popup, should the start show one (one popup at a time).
+            await tabsShown;
+            await System.Threading.Tasks.Task.Yield();
             while (PopupNavigation.Instance.PopupStack.Count > 0)
                 await System.Threading.Tasks.Task.Delay(200);
             if (tour != null && tour.Status != OnboardingStatus.Completed)

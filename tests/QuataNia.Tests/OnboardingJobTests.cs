@@ -141,6 +141,21 @@ namespace QuataNia.Tests
             Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)"));
         }
 
+        /// <summary>
+        /// The connection lost in the tour: the tabs under it open the no-connection popup; once it closes (the connection
+        /// back), the tour is left.
+        /// </summary>
+        [Fact]
+        public void LosingTheConnectionInTheTourLeavesItOnceThePopupCloses()
+        {
+            var phone = TourOverlay("onboarding-tour-offline");
+            phone.Net(false);
+            var screen = phone.WaitFor("NoConnectionPage");
+            phone.Net(true);
+            Assert.Contains("No Internet Connection!", screen);
+            Assert.Contains("tabs: *office | exercises | community", phone.WaitFor("(AppTabbedPage)"));
+        }
+
         [Fact]
         public void OnlyTheTourTabItPointsAtAnswersATap()
         {

@@ -2,8 +2,10 @@ using System;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
+using ReactiveUI;
 using Sextant;
 using Splat;
+using Xamarin.Forms;
 
 namespace QuataNia.ViewModels
 {
@@ -16,6 +18,16 @@ namespace QuataNia.ViewModels
         private bool _isStartAppDataChecked;
 
         public BaseViewModel SelectedTab { get; private set; }
+
+        /// <summary>
+        /// While the tabs are up, a lost connection opens the no-connection popup; its closing is told to the tour's tabs.
+        /// </summary>
+        public AppTabbedPageViewModel()
+        {
+            NeedToShowPopup = true;
+            ConnectionMonitor.WhenAnyValue(x => x.IsConnectivityDialogShown).Skip(1).Where(shown => !shown)
+                .Subscribe(_ => MessagingCenter.Send(this, "NoConnectionPopupClosed"));
+        }
 
         public override IObservable<Unit> WhenNavigatingTo(INavigationParameters parameters)
         {

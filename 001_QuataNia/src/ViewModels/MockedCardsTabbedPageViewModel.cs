@@ -94,6 +94,8 @@ namespace QuataNia.ViewModels
 
         private async void Handle_NoConnectionPopupClosed(object sender)
         {
+            // The setup overlay goes with the tour, as on Android back.
+            await _popupNavigation.PopAllAsync();
             await GoBackTwoSteps();
         }
 

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using QuataNia.Services.Impl;
+using QuataNia.Services.Interfaces;
+using Splat;
+using Xunit;
+
+namespace QuataNia.Tests
+{
+    /// <summary>
+    /// Job 9, the tutorials reminder at a start, through the phone. A class of its own: a process shows the busy overlay
+    /// of the tabs' start once (a phone's start is a new process), and here no other test has opened the tabs before.
+    /// A new user's next start: OnboardingJobTests.
+    /// </summary>
+    public class TutorialsReminderJobTests
+    {
+        /// <summary>
+        /// The start of an onboarded user, still logged in, whose tour is still to do: the reminder comes after the busy
+        /// overlay and stays until it is answered.
+        /// </summary>
+        [Fact]
+        public void TheTutorialsReminderAtAStartStaysUntilItIsAnswered()
+        {
+            var user = $"reminder{Guid.NewGuid():N}@example.org";
+            TestApp.CreateAccount(user, "secret1", onboarded: true);
+            using (var http = TestApp.Authorised(user, "secret1"))
+                http.PostAsync(TestApp.BackendUrl + "user/me/onboarding", new FormUrlEncodedContent(new Dictionary<string, string>
+                    { { "category", "app_tour" }, { "status", "not_started" } })).Result.EnsureSuccessStatusCode();
+            new UserSecurityStore().DeleteAccountData();
+            var phone = TestApp.Start();
+            phone.OnUi(() => Locator.Current.GetService<IUserManagement>().Login(user, "secret1")).GetAwaiter().GetResult();
+
+            phone = TestApp.Start();
+            Assert.Contains("Tutorials Reminder", phone.WaitFor("Tutorials Reminder", 20));
+            phone.Settle(1000);
+            Assert.Contains("Tutorials Reminder", phone.Show());
+            phone.Tap("Later");
+            Assert.Contains("(AppTabbedPage)", phone.Show());
+        }
+    }
+}
