@@ -74,7 +74,7 @@ namespace QuataNia.Tests
         }
 
         [Fact]
-        public void ProfileEditedAroundAPictureReachesTheBackend_BothShowAfterARestart()
+        public void ProfileEditedAroundAPictureReachesTheBackend_BothShowAfterARestart_AsAfterADelete()
         {
             var user = Account();
             var phone = OpenSetup(LogIn(user));
@@ -93,7 +93,12 @@ namespace QuataNia.Tests
             phone.Tap("ProfileMenuItem");
             Assert.Contains("#WeightPicker \"66\"", phone.WaitFor("(UserProfilePage)"));
             phone.Tap("ProfilePicture");
-            Assert.Contains("Delete profile picture", phone.WaitFor("Delete profile picture"));
+            phone.WaitFor("Delete profile picture");
+            phone.Tap("Delete profile picture");
+            Until(user, p => string.IsNullOrEmpty((string)p["profile_picture"]));
+            phone.Pick("WeightPicker", "70");
+            phone.Back();
+            Until(user, p => (int)p["weight"] == 70 && string.IsNullOrEmpty((string)p["profile_picture"]));
         }
 
         [Fact]

@@ -113,7 +113,12 @@ namespace QuataNia.Services.Impl
             await GetProfilePicture();
         }
 
-        public async Task DeleteProfilePicture() => Keep(await _networkService.DeleteProfilePicture());
+        public async Task DeleteProfilePicture()
+        {
+            // As with an upload, the stored profile (the one the page edits) stays; it no longer has a picture.
+            if (await _networkService.DeleteProfilePicture() != null)
+                _dataService.GetInstance().Write(() => (UserProfile.ProfilePicture, UserProfile.ProfileImagePath) = (null, null));
+        }
 
         public Task SetOnboardingCompleted()
         {
