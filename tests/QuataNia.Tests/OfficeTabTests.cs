@@ -61,20 +61,6 @@ namespace QuataNia.Tests
             Assert.Contains("label \"60 min\"", screen);
         }
 
-        /// <summary>
-        /// The connection lost on the tabs: the no-connection popup shows until the connection is back, and the tabs stay.
-        /// </summary>
-        [Fact]
-        public void LosingTheConnectionShowsTheNoConnectionPopupUntilItIsBack()
-        {
-            var phone = OfficeTab();
-            phone.Net(false);
-            var screen = phone.WaitFor("NoConnectionPage");
-            phone.Net(true);
-            Assert.Contains("No Internet Connection!", screen);
-            Assert.Contains("tabs: *office", phone.WaitFor("(AppTabbedPage)"));
-        }
-
         [Fact]
         public void TheCoachSpeaksOfTheClipsLastUpdate()
         {

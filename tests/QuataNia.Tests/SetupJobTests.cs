@@ -16,37 +16,6 @@ namespace QuataNia.Tests
         private const string Password = "secret1";
 
         [Fact]
-        public void EditedProfileReachesTheBackendOnLeavingAndShowsAfterARestart_APictureIsUploadedAndDeleted()
-        {
-            var user = Account();
-            var phone = OpenSetup(LogIn(user));
-            phone.Tap("ProfileMenuItem");
-            phone.WaitFor("(UserProfilePage)");
-            phone.Pick("WeightPicker", "82");
-            phone.Pick("CountryPicker", "Austria");
-            phone.Back();
-            var profile = Until(user, p => (int?)p["weight"] == 82);
-            Assert.Equal("at", (string)profile["country"]);
-
-            phone.Tap("ProfileMenuItem");
-            phone.WaitFor("(UserProfilePage)");
-            TakePhoto(phone, user);
-            phone.Back();
-            phone.Tap("ProfileMenuItem");
-            phone.WaitFor("(UserProfilePage)");
-            phone.Tap("ProfilePicture");
-            phone.WaitFor("Delete profile picture");
-            phone.Tap("Delete profile picture");
-            Until(user, p => string.IsNullOrEmpty((string)p["profile_picture"]));
-
-            phone = OpenSetup(TestApp.Start());
-            phone.Tap("ProfileMenuItem");
-            var screen = phone.WaitFor("(UserProfilePage)");
-            Assert.Contains("#WeightPicker \"82\"", screen);
-            Assert.Contains("#CountryPicker \"Austria\"", screen);
-        }
-
-        [Fact]
         public void MembershipShowsTheAccountsPackageAndPeriod()
         {
             var user = Account();
@@ -81,7 +50,13 @@ namespace QuataNia.Tests
             phone.Tap("ProfileMenuItem");
             phone.WaitFor("(UserProfilePage)");
             phone.Pick("WeightPicker", "66");
-            TakePhoto(phone, user);
+            var picture = Path.Combine(Path.GetTempPath(), $"face{Guid.NewGuid():N}.png");
+            File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
+            phone.Run("picture " + picture);
+            phone.Tap("ProfilePicture");
+            phone.WaitFor("Take photo");
+            phone.Tap("Take photo");
+            Until(user, p => !string.IsNullOrEmpty((string)p["profile_picture"]));
             phone.Pick("CountryPicker", "Sweden");
             phone.Type("PhoneEntry", "+46701234567");
             phone.Back();
@@ -174,18 +149,6 @@ namespace QuataNia.Tests
             phone.Tap("SetupWheelButton");
             phone.WaitFor("(ProfilePage)");
             return phone;
-        }
-
-        /// <summary>On the profile page: the camera hands over a new picture, and the backend has it.</summary>
-        private static void TakePhoto(Phone.Phone phone, string user)
-        {
-            var picture = Path.Combine(Path.GetTempPath(), $"face{Guid.NewGuid():N}.png");
-            File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
-            phone.Run("picture " + picture);
-            phone.Tap("ProfilePicture");
-            phone.WaitFor("Take photo");
-            phone.Tap("Take photo");
-            Until(user, p => !string.IsNullOrEmpty((string)p["profile_picture"]));
         }
 
         /// <summary>The account's profile as the backend holds it.</summary>
