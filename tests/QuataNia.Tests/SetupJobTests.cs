@@ -2,8 +2,11 @@ using System;
 using System.IO;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using FFImageLoading.Forms;
+using Phone;
 using QuataNia.Services.Interfaces;
 using Splat;
+using Xamarin.Forms;
 using Xunit;
 
 namespace QuataNia.Tests
@@ -57,6 +60,7 @@ namespace QuataNia.Tests
             phone.WaitFor("Take photo");
             phone.Tap("Take photo");
             Until(user, p => !string.IsNullOrEmpty((string)p["profile_picture"]));
+            TestApp.Until(() => File.Exists(ShownPicture(phone)));
             phone.Pick("CountryPicker", "Sweden");
             phone.Type("PhoneEntry", "+46701234567");
             phone.Back();
@@ -64,13 +68,26 @@ namespace QuataNia.Tests
             Assert.Equal(66, (int)profile["weight"]);
             Assert.Equal("+46701234567", (string)profile["mobile_phone"]);
 
-            phone = OpenSetup(TestApp.Start());
+            // Another phone (its data in a home of its own) logs in as the same account: the picture shows, also after a
+            // save and a restart.
+            Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory("quatania-tests-").FullName);
+            phone = OpenSetup(LogIn(user));
             phone.Tap("ProfileMenuItem");
             Assert.Contains("#WeightPicker \"66\"", phone.WaitFor("(UserProfilePage)"));
+            Assert.True(File.Exists(ShownPicture(phone)));
+            phone.Pick("WeightPicker", "68");
+            phone.Back();
+            Until(user, p => (int)p["weight"] == 68 && !string.IsNullOrEmpty((string)p["profile_picture"]));
+            phone = OpenSetup(TestApp.Start());
+            phone.Tap("ProfileMenuItem");
+            Assert.Contains("#WeightPicker \"68\"", phone.WaitFor("(UserProfilePage)"));
+            var shown = ShownPicture(phone);
+            Assert.True(File.Exists(shown));
             phone.Tap("ProfilePicture");
             phone.WaitFor("Delete profile picture");
             phone.Tap("Delete profile picture");
             Until(user, p => string.IsNullOrEmpty((string)p["profile_picture"]));
+            TestApp.Until(() => ShownPicture(phone) != shown);
             phone.Pick("WeightPicker", "70");
             phone.Back();
             Until(user, p => (int)p["weight"] == 70 && string.IsNullOrEmpty((string)p["profile_picture"]));
@@ -150,6 +167,10 @@ namespace QuataNia.Tests
             phone.WaitFor("(ProfilePage)");
             return phone;
         }
+
+        /// <summary>The file the profile page's picture shows.</summary>
+        private static string ShownPicture(Phone.Phone phone) => phone.OnUi(() =>
+            (((CachedImage)Screen.Find(Screen.TopPage(Application.Current, null), "ProfilePicture")).Source as FileImageSource)?.File);
 
         /// <summary>The account's profile as the backend holds it.</summary>
         private static JsonObject Profile(string user)

@@ -13,6 +13,7 @@ namespace QuataNia.Model
         private DateTimeOffset? _periodStart;
         private DateTimeOffset? _periodEnd;
         private string _subStatus;
+        private string _profileImagePath;
 
         [JsonProperty("id")]
         public string Id { get; set; }
@@ -59,10 +60,14 @@ namespace QuataNia.Model
         /// <summary>
         /// The local picture file, or "default_profile_icon.svg".
         /// </summary>
-        [JsonIgnore]
-        public string ProfileImagePath { get; set; }
+        [JsonIgnore, WovenProperty]
+        public string ProfileImagePath
+        {
+            get => _profileImagePath;
+            set => Set(ref _profileImagePath, value, nameof(ProfileImagePath));
+        }
 
-        // The membership fields arrive after the page is shown, so they notify.
+        // The membership fields arrive after the page is shown, and the picture changes while it is shown, so they notify.
         [JsonProperty("package"), WovenProperty]
         public string Package
         {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -91,6 +92,9 @@ namespace QuataNia.Services.Impl
             var result = await _networkService.GetUserProfile();
             if (result.Item1 == LoginCode.OK)
                 Keep(result.Item2);
+            // The picture comes with the profile (the profile page counts on it): fetched when it is not on the phone.
+            if (result.Item1 == LoginCode.OK && !File.Exists(UserProfile?.ProfileImagePath))
+                await GetProfilePicture();
             return result;
         }
 
@@ -144,7 +148,7 @@ namespace QuataNia.Services.Impl
                 _fileService.StoreFile(stream, url);
             }
             var realm = _dataService.GetInstance();
-            realm.Write(() => UserProfile.ProfileImagePath = _fileService.GetFilePath(url));
+            realm.Write(() => UserProfile.ProfileImagePath = _fileService.ReturnFilePath(_fileService.GetFilePath(url)));
             return true;
         }
 
