@@ -23,6 +23,7 @@ namespace Rg.Plugins.Popup.Contracts
         Task PushAsync(PopupPage page);
         Task PopAsync();
         Task PopAllAsync(bool animate = true);
+        Task RemovePageAsync(PopupPage page, bool animate = true);
     }
 }
 
@@ -61,6 +62,13 @@ namespace Rg.Plugins.Popup.Services
         public Task PopAllAsync(bool animate = true)
         {
             while (pages.Count > 0) Remove(pages[pages.Count - 1]);
+            return Task.CompletedTask;
+        }
+
+        public Task RemovePageAsync(PopupPage page, bool animate = true)
+        {
+            if (!pages.Contains(page)) throw new InvalidOperationException("The popup is not shown");
+            Remove(page);
             return Task.CompletedTask;
         }
 

@@ -131,6 +131,15 @@ namespace QuataNia.Tests
             Assert.Contains("There you have it", phone.WaitFor("KpiFinishPage"));
             phone.Tap("CONTINUE");
             Assert.Contains("(AppTabbedPage)", phone.WaitFor("(AppTabbedPage)", 20));
+
+            // After the tour's end (tabs anew, the first tabs still listening) the connection back closes the no-connection
+            // popup only, not the calibration under it.
+            phone.Tap("CalibrationButton");
+            phone.WaitFor("#StartCalibration");
+            phone.Net(false);
+            Assert.Contains("No Internet Connection!", phone.WaitFor("NoConnectionPage"));
+            phone.Net(true);
+            Assert.Contains("#StartCalibration", phone.WaitFor("#StartCalibration"));
         }
 
         [Fact]

@@ -47,15 +47,16 @@ namespace QuataNia.Services.Impl
         public async Task ClosePopup()
         {
             // The flag is cleared before popping, so OpenPopup can show the popup again even if
-            // nothing is on the stack.
+            // nothing is on the stack. Only the no-connection popup is closed: not a popup above it,
+            // nor one in its stead when it was closed already (two tabs view models, or back).
             IsConnectivityDialogShown = false;
-            if (PopupNavigation.Instance.PopupStack.Count > 0)
-                await PopupNavigation.Instance.PopAsync();
+            if (PopupNavigation.Instance.PopupStack.LastOrDefault(popup => popup is NoConnectionPage) is NoConnectionPage page)
+                await PopupNavigation.Instance.RemovePageAsync(page);
         }
 
         /// <summary>
-        /// Pushes the popup without checking or setting the flag, so ClosePopup's stack count is
-        /// what guards the pop.
+        /// Pushes the popup without checking or setting the flag; ClosePopup finds it on the stack all
+        /// the same.
         /// </summary>
         public async Task OpenPopupWitoutCheck()
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using QuataNia.Services.Interfaces;
 using QuataNia.ViewModels;
+using QuataNia.Views;
 using Rg.Plugins.Popup.Contracts;
 using Sextant;
 
@@ -82,10 +83,11 @@ namespace QuataNia.Services.Impl
 
         public async Task ClosePopUp()
         {
-            // Pops only when something is open, so calling this with no popup does nothing.
-            if (_popupNavigationService.PopupStack.Any())
+            // Pops only when something is open, so calling this with no popup does nothing. The
+            // no-connection popup is left to ConnectionMonitor: the top one of the others is closed.
+            if (_popupNavigationService.PopupStack.LastOrDefault(x => !(x is NoConnectionPage)) is Rg.Plugins.Popup.Pages.PopupPage popup)
             {
-                await _popupNavigationService.PopAsync();
+                await _popupNavigationService.RemovePageAsync(popup);
             }
         }
     }
