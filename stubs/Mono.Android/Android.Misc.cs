@@ -296,7 +296,6 @@ namespace Android.Webkit
         public WebSettings Settings { get; } = new WebSettings();
         public string Url { get; private set; }
         public WebViewClient WebViewClient { get; private set; } = new WebViewClient();
-        public WebChromeClient WebChromeClient { get; private set; }
 
         public void LoadUrl(string url)
         {
@@ -306,7 +305,9 @@ namespace Android.Webkit
 
         public void SetWebViewClient(WebViewClient client) => WebViewClient = client;
 
-        public void SetWebChromeClient(WebChromeClient client) => WebChromeClient = client;
+        public void SetWebChromeClient(WebChromeClient client)
+        {
+        }
 
         // Not Android's API: the page follows a link (a tap, a form's redirect). As Android does, the client may
         // take the address (ShouldOverrideUrlLoading); otherwise the web view loads it.

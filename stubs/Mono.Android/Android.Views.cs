@@ -1,6 +1,6 @@
-// Stand-in for Android.Views of Mono.Android: views and view groups that hold their state (children, size,
-// padding, background, visibility, layout parameters), and a window that keeps its flags. Nothing is drawn: the
-// phone's screen shows the Forms pages.
+// Stand-in for Android.Views of Mono.Android: views and view groups that hold the state the app reads back
+// (children, size, side padding, visibility, layout parameters), and a window that keeps its flags. Nothing is
+// drawn: the phone's screen shows the Forms pages.
 using System;
 using System.Collections.Generic;
 using Android.Animation;
@@ -119,10 +119,7 @@ namespace Android.Views
         public int Width { get; private set; }
         public int Height { get; private set; }
         public int PaddingLeft { get; private set; }
-        public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
-        public int PaddingBottom { get; private set; }
-        public Drawable Background { get; private set; }
         public ColorStateList BackgroundTintList { get; set; }
         public StateListAnimator StateListAnimator { get; set; }
         public StatusBarVisibility SystemUiVisibility { get; set; }
@@ -163,14 +160,16 @@ namespace Android.Views
         public void SetPadding(int left, int top, int right, int bottom)
         {
             PaddingLeft = left;
-            PaddingTop = top;
             PaddingRight = right;
-            PaddingBottom = bottom;
         }
 
-        public void SetBackground(Drawable background) => Background = background;
+        public void SetBackground(Drawable background)
+        {
+        }
 
-        public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
+        public void SetBackgroundColor(Color color)
+        {
+        }
 
         public void SetWillNotDraw(bool willNotDraw)
         {

@@ -65,9 +65,9 @@ namespace Android.Widget
         {
         }
 
-        public int CurrentTextColor { get; private set; }
-
-        public void SetTextColor(Color color) => CurrentTextColor = color;
+        public void SetTextColor(Color color)
+        {
+        }
     }
 
     public class Button : TextView

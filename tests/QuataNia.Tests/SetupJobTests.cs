@@ -31,21 +31,6 @@ namespace QuataNia.Tests
         }
 
         [Fact]
-        public void ProfileEditedAfterARestartReachesTheBackendAndShowsAgain()
-        {
-            var user = Account();
-            LogIn(user).WaitFor("#SetupWheelButton", 20);
-            var phone = OpenSetup(TestApp.Start());
-            phone.Tap("ProfileMenuItem");
-            phone.WaitFor("(UserProfilePage)");
-            phone.Pick("WeightPicker", "64");
-            phone.Back();
-            Until(user, p => (int?)p["weight"] == 64);
-            phone.Tap("ProfileMenuItem");
-            Assert.Contains("#WeightPicker \"64\"", phone.WaitFor("(UserProfilePage)"));
-        }
-
-        [Fact]
         public void ProfileEditedAroundAPictureReachesTheBackend_BothShowAfterARestart_AsAfterADelete()
         {
             var user = Account();

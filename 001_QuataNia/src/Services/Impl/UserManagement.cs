@@ -91,10 +91,12 @@ namespace QuataNia.Services.Impl
         {
             var result = await _networkService.GetUserProfile();
             if (result.Item1 == LoginCode.OK)
+            {
                 Keep(result.Item2);
-            // The picture comes with the profile (the profile page counts on it): fetched when it is not on the phone.
-            if (result.Item1 == LoginCode.OK && !File.Exists(UserProfile?.ProfileImagePath))
-                await GetProfilePicture();
+                // The picture comes with the profile (the profile page counts on it): fetched when it is not on the phone.
+                if (!File.Exists(UserProfile.ProfileImagePath))
+                    await GetProfilePicture();
+            }
             return result;
         }
 
