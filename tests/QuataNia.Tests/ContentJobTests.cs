@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using Android.OS;
 using Plugin.BLE.Simulation;
 using Plugin.Settings;
 using QuataNia.Bluetooth;
 using QuataNia.Common.Enums;
+using QuataNia.Droid.Services;
 using QuataNia.Model;
 using QuataNia.Services.Interfaces;
 using Splat;
@@ -59,6 +61,16 @@ namespace QuataNia.Tests
             phone.WaitFor("tabs: *office");
             phone.Settle(1000);
             Assert.DoesNotContain("#DownloadSize", phone.Show());
+        }
+
+        [Fact]
+        public void AFileDownloadedAgainHoldsExactlyTheNewBytes()
+        {
+            var files = new FileService();
+            var url = $"http://example.org/media/{Guid.NewGuid():N}.mp4?v=1";
+            files.StoreFile(new MemoryStream(new byte[] { 1, 2, 3, 4, 5 }), url);
+            files.StoreFile(new MemoryStream(new byte[] { 9, 8, 7 }), url);
+            Assert.Equal(new byte[] { 9, 8, 7 }, File.ReadAllBytes(files.ReturnFilePath(files.GetFilePath(url))));
         }
 
         [Fact]

@@ -107,7 +107,7 @@ namespace QuataNia.Droid.Services
 			var filePath = Path.Combine(_cacheFolderPath, Path.GetFileName(url));
 			try
 			{
-				using (var fileStream = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write))
+				using (var fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write))
 				{
 					ReadWriteStream(stream, fileStream);
 				}
