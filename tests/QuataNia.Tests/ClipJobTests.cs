@@ -109,7 +109,7 @@ namespace QuataNia.Tests
         }
 
         [Fact]
-        public void ThePairingPopupShowsWhileSearchingAndAbortStopsTheSearch()
+        public void ThePairingPopupShowsWhileSearchingAndAbortStopsTheSearch_ASearchRunningOutUnderTheNoConnectionPopupClosesItToo()
         {
             var phone = OfficeTab($"abort{Guid.NewGuid():N}");
             phone.Run("clip off");
@@ -117,6 +117,16 @@ namespace QuataNia.Tests
             phone.Tap("Abort");
             Assert.Contains("label \"Disconnected\" #ClipStatus", phone.WaitFor("(ClipSettingsPage)"));
             Assert.False(CrossBluetoothLE.Current.Adapter.IsScanning);
+
+            phone.Back();
+            StartPairing(phone);
+            phone.Net(false);
+            phone.WaitFor("No Internet Connection!");
+            phone.WaitFor("Please connect your 8Sense Clip.", 30);
+            phone.Tap("OK");
+            Assert.Contains("No Internet Connection!", phone.Show());
+            phone.Net(true);
+            Assert.DoesNotContain("(ClipSettingsPopup)", phone.WaitFor("(ClipSettingsPage)"));
         }
 
         [Fact]

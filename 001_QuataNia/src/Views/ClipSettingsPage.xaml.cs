@@ -15,7 +15,8 @@ namespace QuataNia.Views
 
         /// <summary>
         /// ClipSettingsPopup shows the pairing with the page's view model as its binding context: it opens (and
-        /// fades in) when the view model starts pairing and closes when it ends, unless something replaced it.
+        /// fades in) when the view model starts pairing and closes when it ends, wherever it is in the popup stack (a
+        /// popup that is no longer shown is left alone).
         /// </summary>
         public ClipSettingsPage()
         {
@@ -28,9 +29,9 @@ namespace QuataNia.Views
                     await PopupNavigation.Instance.PushAsync(_popup);
                     _popup.IsOpened = true;
                 }
-                else if (_popup != null && PopupNavigation.Instance.PopupStack.LastOrDefault() == _popup)
+                else if (_popup != null && PopupNavigation.Instance.PopupStack.Contains(_popup))
                 {
-                    await PopupNavigation.Instance.PopAsync();
+                    await PopupNavigation.Instance.RemovePageAsync(_popup);
                 }
             });
         }
