@@ -23,7 +23,7 @@ namespace Rg.Plugins.Popup.Contracts
         Task PushAsync(PopupPage page);
         Task PopAsync();
         Task PopAllAsync(bool animate = true);
-        Task RemovePageAsync(PopupPage page, bool animate = true);
+        Task RemovePageAsync(PopupPage page);
     }
 }
 
@@ -65,7 +65,7 @@ namespace Rg.Plugins.Popup.Services
             return Task.CompletedTask;
         }
 
-        public Task RemovePageAsync(PopupPage page, bool animate = true)
+        public Task RemovePageAsync(PopupPage page)
         {
             if (!pages.Contains(page)) throw new InvalidOperationException("The popup is not shown");
             Remove(page);
