@@ -36,6 +36,7 @@ namespace QuataNia.Common
         /// </summary>
         public ObservableModuleWithExerciseGroupCollection(int dayNumber) : base(new List<Exercis>())
         {
+            _exercis = new List<Exercis>();
             DayNumber = dayNumber;
             IsLastDay = true;
         }
