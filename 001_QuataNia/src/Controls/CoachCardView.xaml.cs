@@ -14,7 +14,7 @@ namespace QuataNia.Controls
     {
         /// <summary>
         /// Holds the subscription to the page's CoachButtonAction from a non-null ParentContext
-        /// until it is set to null.
+        /// until it is set to null or replaced by another context.
         /// </summary>
         private CompositeDisposable disposables;
 
@@ -70,6 +70,7 @@ namespace QuataNia.Controls
             // and each one gets a fresh CompositeDisposable.
             if (newValue != oldValue && newValue != null)
             {
+                contentViewObject.disposables?.Dispose();
                 contentViewObject.disposables = new CompositeDisposable();
 
                 contentViewObject.ParentContext = newValue;
@@ -88,8 +89,8 @@ namespace QuataNia.Controls
                 }
             }
 
-            // Clearing ParentContext to null is the only way the subscription to the page's
-            // CoachButtonAction is ended.
+            // Clearing ParentContext to null, or replacing it, ends the subscription to the page's
+            // CoachButtonAction.
             if (newValue == null)
             {
                 try
