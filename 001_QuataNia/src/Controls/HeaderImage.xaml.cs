@@ -118,9 +118,9 @@ namespace QuataNia.Controls
             // Re-evaluates after a new binding context, since a bound SubTitle may resolve to the
             // same value and raise no change callback.
             IsSubtitleVisible = !string.IsNullOrEmpty(SubTitle);
-            // Sets the label directly as well as raising the change, so it is hidden at once
+            // Re-applies the label binding as well as raising the change, so it is hidden at once
             // without waiting on the binding.
-            SubTitleLabel.IsVisible = IsSubtitleVisible;
+            SubTitleLabel.SetBinding(IsVisibleProperty, new Binding("IsSubtitleVisible", source: this));
         }
     }
 }
