@@ -281,10 +281,12 @@ namespace QuataNia.Controls
                         // The badge is a 42-unit square at (8,10) with 20-unit corners, which
                         // makes it nearly round. The gradient rect covers the whole surface, and
                         // only the clipped part shows.
+                        canvas.Save();
                         canvas.ClipRoundRect(new SKRoundRect(new SKRect(8 * xRatio, 10 * xRatio, 50 * xRatio, 52 * xRatio), 20 * xRatio, 20 * xRatio), SKClipOperation.Intersect, true);
                         var rectRadiusClick = 5 * xRatio;
                         var rectRoundClick = new SKRoundRect(new SKRect(0, 0, width, height), rectRadiusClick, rectRadiusClick);
                         canvas.DrawRoundRect(rectRoundClick, paintRingBack);
+                        canvas.Restore();
                     }
                 }
             }
@@ -353,8 +355,8 @@ namespace QuataNia.Controls
             }
             else
             {
-                BackColor = ActiveBackColor;
-                TextColor = ActiveTextColor;
+                BackColor = InActiveBackColor;
+                TextColor = InActiveTextColor;
             }
 
             CanvasView.InvalidateSurface();
