@@ -98,10 +98,10 @@ namespace QuataNia.Controls
             // more repaint.
             if (Progress > 100) Progress = 100;
 
-            canvas.DrawLine(0, 0, args.Info.Width, 0, noProgressPaint);
+            canvas.DrawLine(0, noProgressPaint.StrokeWidth / 2, args.Info.Width, noProgressPaint.StrokeWidth / 2, noProgressPaint);
             // Fill length is a share of the pixel width, e.g. Progress 45 on 1000 px ends at 450
             // px.
-            canvas.DrawLine(0, 0, args.Info.Width / 100f * Progress, 0, progressPaint);
+            canvas.DrawLine(0, progressPaint.StrokeWidth / 2, args.Info.Width / 100f * Progress, progressPaint.StrokeWidth / 2, progressPaint);
             canvas.Flush();
         }
     }
