@@ -9,7 +9,7 @@ namespace QuataNia.Tests
     public class ProgramDescriptionTests
     {
         [Fact]
-        public void DescriptionsComeFromTheStoredCategoryOfTheOrderWithItsFirstModule()
+        public void DescriptionsComeFromTheProgramsOwnCategoryOfTheOrderWithItsFirstModule()
         {
             var data = new TempStore();
             Locator.SetLocator(new ModernDependencyResolver()); // not the container of an app a phone test started
@@ -17,17 +17,21 @@ namespace QuataNia.Tests
             var realm = data.GetInstance();
             var start = new Category { Name = "Start", Order = 0 };
             start.CategoryModules.Add(new Module { Name = "Warm-up" });
+            var program = new Program { Id = 1 };
+            program.Categories.Add(start);
+            program.Categories.Add(new Category { Name = "Back", Order = 40 });
+            var other = new Program { Id = 2 };
+            other.Categories.Add(new Category { Name = "Shoulders", Order = 30 });
             realm.Write(() =>
             {
-                realm.Add(start);
-                realm.Add(new Category { Name = "Back", Order = 40 });
+                realm.Add(program);
+                realm.Add(other);
             });
-            var program = new Program();
 
             Assert.Equal(Tuple.Create("Start", "Warm-up"), program.FirstProgramDescription);
             Assert.Equal(Tuple.Create("Back", ""), program.SecondProgramDescription);
 
-            realm.Write(() => realm.Add(new Category { Name = "Neck", Order = 30 }));
+            realm.Write(() => program.Categories.Add(new Category { Name = "Neck", Order = 30 }));
             Assert.Equal(Tuple.Create("Neck", ""), program.FirstProgramDescription);
 
             program.IsEndWeek = true;

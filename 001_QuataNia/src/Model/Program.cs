@@ -98,10 +98,8 @@ namespace QuataNia.Model
             {
                 return new Tuple<string, string>("", "");
             }
-            var dataservice = Locator.Current.GetService<Services.Interfaces.IDataService>();
-            var realm = dataservice.GetInstance();
-            // Searches every category in the realm, not only this program's Categories.
-            var categories = realm.All<Category>().ToList();
+            // Searches only this program's Categories.
+            var categories = Categories?.ToList();
             if (categories == null || !categories.Any())
             {
                 return new Tuple<string, string>("", "");
