@@ -161,6 +161,9 @@ namespace QuataNia.Services.Impl
                     Realm.DeleteRealm(_config);
                     return Realm.GetInstance(_config);
                 }
+
+                _logger.Trace(e.Message);
+                CrossFirebaseCrashlytics.Current.LogException(e);
             }
             catch (Exception e)
             {
