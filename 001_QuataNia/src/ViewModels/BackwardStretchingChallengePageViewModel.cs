@@ -41,6 +41,8 @@ namespace QuataNia.ViewModels
 
         private IWindowService WindowService => DependencyService.Get<IWindowService>();
         private IAppState _appState;
+        private IDisposable _clipConnectionSubscription;
+        private IDisposable _appStateSubscription;
 
         [Reactive] public CountdownMode CurrentCountdownMode { get; set; }
 
@@ -83,10 +85,10 @@ namespace QuataNia.ViewModels
 
             _appState = (IAppState)Application.Current;
 
-            // These subscriptions are never disposed, so they live as long as the clip service and
-            // application do.
-            _clipService.ClipConnectionStatusChanged.Subscribe(OnClipConnectionStatusChanged);
-            _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
+            // These subscriptions are disposed when the page is left and renewed when it is shown
+            // again.
+            _clipConnectionSubscription = _clipService.ClipConnectionStatusChanged.Subscribe(OnClipConnectionStatusChanged);
+            _appStateSubscription = _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
 
             StretchingBackwardChallengeCommand = ReactiveCommand.Create<object>(OnStretchingBackwardChallengeCommand);
 
@@ -297,6 +299,11 @@ namespace QuataNia.ViewModels
 
             WindowService?.KeepScreenOn(true);
 
+            if (_clipConnectionSubscription == null)
+                _clipConnectionSubscription = _clipService.ClipConnectionStatusChanged.Subscribe(OnClipConnectionStatusChanged);
+            if (_appStateSubscription == null)
+                _appStateSubscription = _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
+
             // Starting the challenge on arrival means each visit begins with a fresh calibration.
             StretchingBackwardChallengeCommand.Execute(ChallengeCommandType.start).Subscribe();
 
@@ -312,6 +319,12 @@ namespace QuataNia.ViewModels
             _clipService.IsChallengeInProgress = false;
             WindowService?.KeepScreenOn(false);
             DisposeTimer(ref keepNotificaitonsEnabledTimer);
+            DisposeCountdownTimer();
+            _clipService.UnsubscribeBackwardStretchingPosition();
+            _clipConnectionSubscription?.Dispose();
+            _clipConnectionSubscription = null;
+            _appStateSubscription?.Dispose();
+            _appStateSubscription = null;
             return base.WhenNavigatedFrom(parameters);
         }
 
