@@ -38,6 +38,8 @@ namespace QuataNia.ViewModels
         /// </summary>
         private static bool isFirstLoading = true;
 
+        private readonly ConnectivityChangedEventHandler connectivityHandler;
+
         [Reactive]
         public bool IsBusy { get; set; }
         
@@ -77,9 +79,10 @@ namespace QuataNia.ViewModels
                 .SubscribeSafe();
             
             // The handler is attached for the life of the instance and detached only in the
-            // finalizer, so the connectivity source keeps this view model reachable until the
-            // handler is removed.
-            ConnectionMonitor.Connectivity.ConnectivityChanged += OnConnectivityChanged;
+            // finalizer; it holds this view model only weakly, so the connectivity source does not
+            // keep it reachable.
+            connectivityHandler = CreateWeakConnectivityHandler(new WeakReference<BaseViewModel>(this));
+            ConnectionMonitor.Connectivity.ConnectivityChanged += connectivityHandler;
             // Sets IsOffline from the current connection type right away, so the banner is correct
             // before the first change event arrives.
             CheckConnection();
@@ -113,7 +116,18 @@ namespace QuataNia.ViewModels
 
         ~BaseViewModel()
         {
-            ConnectionMonitor.Connectivity.ConnectivityChanged -= OnConnectivityChanged;
+            ConnectionMonitor.Connectivity.ConnectivityChanged -= connectivityHandler;
+        }
+
+        private static ConnectivityChangedEventHandler CreateWeakConnectivityHandler(WeakReference<BaseViewModel> weakSelf)
+        {
+            return (sender, e) =>
+            {
+                if (weakSelf.TryGetTarget(out var target))
+                {
+                    target.OnConnectivityChanged(sender, e);
+                }
+            };
         }
 
         private void OnConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
