@@ -84,7 +84,7 @@ namespace QuataNia.ViewModels
             // continues.
             Task.Delay(350).ContinueWith((t)=>
             {
-                VideoOpacity = 1;
+                Device.BeginInvokeOnMainThread(() => VideoOpacity = 1);
             });
             await Task.Delay(1000);
 
