@@ -231,7 +231,7 @@ namespace QuataNia.ViewModels
 
         public override IObservable<Unit> WhenNavigatingTo(INavigationParameters parameters)
         {
-            if (parameters != null && parameters[DataKey.BackToStartPage] != null)
+            if (parameters != null && parameters.ContainsKey(DataKey.BackToStartPage) && parameters[DataKey.BackToStartPage] != null)
             {
                 // The value must be a bool, or the cast throws. If the key is absent, the previous
                 // value is kept.
