@@ -33,6 +33,10 @@ namespace QuataNia.ViewModels
 
         private RepeatableTimer countdownTimer;
 
+        private IDisposable _clipConnectionSubscription;
+
+        private IDisposable _appStateSubscription;
+
         protected virtual string ModelName => "backMobilisationChallenge";
 
         private RepeatableTimer keepNotificaitonsEnabledTimer;
@@ -111,11 +115,11 @@ namespace QuataNia.ViewModels
             CancelChallengeCommand = ReactiveCommand.Create(StopBackMobilisationChallenge);
 
             // A disconnect stops the challenge and navigates back.
-            _clipService.ClipConnectionStatusChanged
+            _clipConnectionSubscription = _clipService.ClipConnectionStatusChanged
                         .Subscribe(OnClipConnectionStatusChanged);
 
             // Only the Sleep state is acted on, in OnAppStateChanged.
-            _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
+            _appStateSubscription = _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
 
             NavBarTitle = AppResources.СountdownCalibrationСardTitle;
             CountdownTime = TimeSpan.FromSeconds(5);
@@ -316,6 +320,8 @@ namespace QuataNia.ViewModels
 
         public override IObservable<Unit> WhenNavigatedTo(INavigationParameters parameters)
         {
+            _clipConnectionSubscription = _clipConnectionSubscription ?? _clipService.ClipConnectionStatusChanged.Subscribe(OnClipConnectionStatusChanged);
+            _appStateSubscription = _appStateSubscription ?? _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
             if (parameters != null)
             {
                 // With a MessageExpire parameter, the current message is expired and the message
@@ -338,11 +344,17 @@ namespace QuataNia.ViewModels
 
         public override IObservable<Unit> WhenNavigatedFrom(INavigationParameters parameters)
         {
-            // Leaving the page stops the notification keep-alive writes and releases the screen,
-            // but the countdown timer is disposed only on stop or finish.
+            // Leaving the page stops the notification keep-alive writes, the countdown timer, the
+            // position tracking and the state subscriptions, and releases the screen.
             _clipService.IsChallengeInProgress = false;
             WindowService?.KeepScreenOn(false);
             DisposeTimer(ref keepNotificaitonsEnabledTimer);
+            DisposeCountdownTimer();
+            UnsubscribePosition();
+            _clipConnectionSubscription?.Dispose();
+            _clipConnectionSubscription = null;
+            _appStateSubscription?.Dispose();
+            _appStateSubscription = null;
             return base.WhenNavigatedFrom(parameters);
         }
 
