@@ -33,6 +33,8 @@ namespace QuataNia.ViewModels
         private IWindowService WindowService => DependencyService.Get<IWindowService>();
         private readonly IInfrastructureMessageService _infrastructureMessageService;
         private IAppState _appState;
+        private IDisposable _clipConnectionSubscription;
+        private IDisposable _appStateSubscription;
 
 
         [Reactive] public CountdownMode CurrentCountdownMode { get; set; }
@@ -80,8 +82,8 @@ namespace QuataNia.ViewModels
             CancelChallengeCommand = ReactiveCommand.Create(StopPostureChallenge);
             FinishPostureChallengeCommand = ReactiveCommand.CreateFromTask(FinishPostureChallenge);
 
-            _clipService.ClipConnectionStatusChanged.Subscribe(OnClipConnectionStatusChanged);
-            _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
+            _clipConnectionSubscription = _clipService.ClipConnectionStatusChanged.Subscribe(OnClipConnectionStatusChanged);
+            _appStateSubscription = _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
 
             NavBarTitle = AppResources.СountdownCalibrationСardTitle;
             PostureChallengeCoachMessage = AppResources.CoachBackMobilisationCalibrationText;
@@ -274,6 +276,13 @@ namespace QuataNia.ViewModels
                 _clipService.CoachMessageChanged.OnNext(_infrastructureMessageService.GetCurrentMessageById(0));
             }
 
+            if (_clipConnectionSubscription == null) {
+                _clipConnectionSubscription = _clipService.ClipConnectionStatusChanged.Subscribe(OnClipConnectionStatusChanged);
+            }
+            if (_appStateSubscription == null) {
+                _appStateSubscription = _appState.WhenAppStateChanged.Subscribe(OnAppStateChanged);
+            }
+
             WindowService?.KeepScreenOn(true);
 
             if (parameters != null && parameters.ContainsKey("challengeTime")) {
@@ -297,6 +306,12 @@ namespace QuataNia.ViewModels
             _clipService.IsChallengeInProgress = false;
             WindowService?.KeepScreenOn(false);
             DisposeTimer(ref keepNotificaitonsEnabledTimer);
+            DisposeCountdownTimer();
+            _clipService.UnsubscribeClipPosition();
+            _clipConnectionSubscription?.Dispose();
+            _clipConnectionSubscription = null;
+            _appStateSubscription?.Dispose();
+            _appStateSubscription = null;
             return base.WhenNavigatedFrom(parameters);
         }
 
