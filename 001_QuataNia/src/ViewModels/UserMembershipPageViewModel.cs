@@ -150,7 +150,8 @@ namespace QuataNia.ViewModels
                 IsSubscriptionActive = false;
             }
 
-            IsSubscriptionActive = ConvertSubStatusToToggle(UserProfile.SubStatus);
+            // Until the fetch ends, the switch shows the stored status, which leaving the page keeps.
+            IsSubscriptionActive = ConvertSubStatusToToggle(UserProfile.SubStatus ?? _dataService.GetInstance().All<UserProfile>().FirstOrDefault()?.SubStatus);
 
             return base.WhenNavigatingTo(parameters);
         }
