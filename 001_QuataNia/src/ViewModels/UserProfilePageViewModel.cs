@@ -575,7 +575,6 @@ namespace QuataNia.ViewModels
         /// </summary>
         private void  SetDefaultUserProfilePicture(){
             UserProfile.ProfileImagePath = "default_profile_icon.svg";
-            UserProfile.ProfilePicture = null;
         }
     }
 }
