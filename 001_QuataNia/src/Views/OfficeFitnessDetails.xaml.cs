@@ -27,6 +27,7 @@ namespace QuataNia.Views
         [Reactive]
         public IObservable<int> WhenPositionSelected { get; set; }
         readonly IDisposable WhenPositionSelectedSubscription;
+        IDisposable _dataSynchronizingSubscription;
         RepeatableTimer _finishSyncStatisticDataTimer;
 
         [Reactive]
@@ -163,25 +164,7 @@ namespace QuataNia.Views
             // disposed.
             WhenPositionSelectedSubscription = WhenPositionSelected.Subscribe((index) => { });
 
-            Splat.Locator.Current.GetService<IBackgroundService>()
-                 .WhenDataSynchronizing
-                 .Subscribe(async (inSync) =>
-                 {
-                     // The finish timer is stopped before the flag is raised. Otherwise a finish
-                     // step still pending from the previous sync could clear IsDataSynchronizing
-                     // while a new sync is running.
-                     if (inSync)
-                     {
-                         StopFinishSyncStatisticDataTimer();
-                         IsDataSynchronizing = true;
-                     }
-                     else
-                     {
-                         // Completion is handed to FinishSyncStatisticData rather than clearing
-                         // the flag here, so the end of a sync goes through the finish step.
-                         FinishSyncStatisticData();
-                     }
-                 });
+            _dataSynchronizingSubscription = SubscribeDataSynchronizing();
 
             CurrentStatisticDay = DateTime.Today;
             CurrentDayTitle.Text = Resx.AppResources.OfficeCoachTabTitle;
@@ -205,6 +188,37 @@ namespace QuataNia.Views
             CurrentWeekStatisticStartDay = DateTime.Now.StartOfWeek(DayOfWeek.Monday);
         }
 
+        private IDisposable SubscribeDataSynchronizing()
+        {
+            return Splat.Locator.Current.GetService<IBackgroundService>()
+                 .WhenDataSynchronizing
+                 .Subscribe(async (inSync) =>
+                 {
+                     // The finish timer is stopped before the flag is raised. Otherwise a finish
+                     // step still pending from the previous sync could clear IsDataSynchronizing
+                     // while a new sync is running.
+                     if (inSync)
+                     {
+                         StopFinishSyncStatisticDataTimer();
+                         IsDataSynchronizing = true;
+                     }
+                     else
+                     {
+                         // Completion is handed to FinishSyncStatisticData rather than clearing
+                         // the flag here, so the end of a sync goes through the finish step.
+                         FinishSyncStatisticData();
+                     }
+                 });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+
+            _dataSynchronizingSubscription?.Dispose();
+            _dataSynchronizingSubscription = null;
+        }
+
         ~OfficeFitnessDetails()
         {
             try
@@ -222,6 +236,11 @@ namespace QuataNia.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+
+            if (_dataSynchronizingSubscription == null)
+            {
+                _dataSynchronizingSubscription = SubscribeDataSynchronizing();
+            }
 
             // The carousel slide position is broadcast on every appearance. It is null when no
             // view model is bound yet, and receivers must accept that.
@@ -390,7 +409,7 @@ namespace QuataNia.Views
                 // ClipWearingTimeInDays can be NaN when no wearing time was recorded, and it is
                 // then shown as 0.
                 WearingDaysOfWeek = float.IsNaN(statisticWeekData.ClipWearingTimeInDays) ? 0 : statisticWeekData.ClipWearingTimeInDays;
-                WearingTimeWeekly = statisticWeekData.ClipWearingTime.ToString(@"hh\:mm");
+                WearingTimeWeekly = string.Format("{0:00}:{1:00}", (int)statisticWeekData.ClipWearingTime.TotalHours, statisticWeekData.ClipWearingTime.Minutes);
                 HighestOfficeFitnessWeekly = string.Format("{0}%", Convert.ToInt32(statisticWeekData.HighestAverageOfficeFitness));
                 // "dd/MM/yyyy" uses the current culture's date separator, so '/' is replaced
                 // afterwards to give a fixed form such as "Monday, 06.05.2024".
