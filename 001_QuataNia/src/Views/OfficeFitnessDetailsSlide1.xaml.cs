@@ -113,7 +113,7 @@ namespace QuataNia.Views
             // Throttle waits for Fitness to stay unchanged for 50 ms, so a burst of changes
             // triggers only one InitData and one count-up. The subscription then disposes itself,
             // so only the first settled value is handled here.
-            FitnessObservableSubscription = FitnessInitialized.Throttle(TimeSpan.FromMilliseconds(50)).Subscribe(async (b) =>
+            FitnessObservableSubscription = FitnessInitialized.Throttle(TimeSpan.FromMilliseconds(50)).Subscribe((b) => Device.BeginInvokeOnMainThread(async () =>
             {
                 InitData();
                 // This is set before the animation starts so FitnessPropertyChanged can push later
@@ -121,7 +121,7 @@ namespace QuataNia.Views
                 IsInitialized = true;
                 await AnimateProgress();
                 FitnessObservableSubscription.Dispose();
-            });
+            }));
             InitializeComponent();
 
             // The sender passes the index of the slide being shown. Only index 1 replays the
