@@ -28,7 +28,7 @@ namespace QuataNia.Views
             if (BindingContext is UpdatesPageViewModel vm)
             {
                 vm.WhenScreenStateChanged
-                  .Select(s => s == UpdatesPageViewModel.State.FinishedScreen)
+                  .Where(s => s == UpdatesPageViewModel.State.FinishedScreen)
                   .Subscribe(async (state) =>
                   {
                       // Reset to transparent first so the 600 ms fade always starts from zero,
