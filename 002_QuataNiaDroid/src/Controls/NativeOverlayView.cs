@@ -105,6 +105,7 @@ namespace QuataNia.Droid.Controls
                 if (windowFrame == null)
                 {
                     _opacityState = Opacity;
+                    isShapeFrameInited = false;
 
                     CreateWindowFrame();
                 }
