@@ -42,9 +42,9 @@ namespace QuataNia.Droid.Renderers
         {
             base.OnElementChanged(e);
 
-            // Once the native control exists, later element changes skip the status bar and
-            // disposal steps below. The native view itself is built only on a Source change.
-            if (Control is not null)
+            // Once the native control exists, element changes that detach nothing skip the status
+            // bar and disposal steps below. The native view is built on attach or on a Source change.
+            if (Control is not null && e.OldElement is null)
                 return;
 
             if (e.OldElement is not null)
@@ -59,6 +59,13 @@ namespace QuataNia.Droid.Renderers
             if (e.NewElement is not null)
             {
                 HideStatusBar();
+
+                if (!string.IsNullOrEmpty(e.NewElement.Source))
+                {
+                    SetVideoView();
+
+                    SetupSource();
+                }
             }
         }
 
