@@ -195,6 +195,7 @@ namespace QuataNia.Droid.Renderers
                             try
                             {
                                 mediaPlayer.SetDataSource(Context, Net.Uri.Parse(GetResourcePath(View.Source)));
+                                mediaPlayer.Prepare();
                             }
                             catch (Exception)
                             {
@@ -212,11 +213,8 @@ namespace QuataNia.Droid.Renderers
                     else
                     {
                         mediaPlayer.SetDataSource(Context, Net.Uri.Parse(View.Source));
-                    }
 
-                    // Prepare blocks the calling thread until the source is ready.
-                    if (View.SourceType == Common.Enums.VideoSourceType.FullUri)
-                    {
+                        // Prepare blocks the calling thread until the source is ready.
                         mediaPlayer.Prepare();
                     }
                 }
@@ -245,7 +243,7 @@ namespace QuataNia.Droid.Renderers
 
         private string GetResourcePath(string fromResourceName)
         {
-            return $"{ContentResolver.SchemeAndroidResource}://{Context.PackageName}/Resource.Raw.{fromResourceName}";
+            return $"{ContentResolver.SchemeAndroidResource}://{Context.PackageName}/raw/{fromResourceName}";
         }
     }
 }
