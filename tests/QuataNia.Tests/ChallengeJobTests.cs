@@ -80,6 +80,29 @@ namespace QuataNia.Tests
         }
 
         [Fact]
+        public void AnExerciseLeftDuringItsCountdownCalibratesNothingAndLeavesNoPageWhenTheClipGoes()
+        {
+            var phone = ExercisesTab("challenge-left");
+            var since = SimulatedBle.Clip.Received.Count;
+            foreach (var (exercise, page) in new[] { ("Upright challenge", "(UprightChallengePage)"), ("Back mobilisation", "(StretchingChallengePage)"), ("Backward stretching", "(BackwardStretchingChallengePage)") })
+            {
+                phone.Tap(exercise);
+                phone.WaitFor(page);
+                phone.Back();
+                phone.WaitFor("(AppTabbedPage)");
+            }
+            phone.Settle(7000);
+            Assert.False(ClipGot("000A00", since));
+
+            phone.Tap("office");
+            SetupJobTests.OpenSetup(phone).Tap("ProfileMenuItem");
+            phone.WaitFor("(UserProfilePage)");
+            phone.Run("clip off");
+            phone.Settle(1000);
+            Assert.Contains("(UserProfilePage)", phone.Show());
+        }
+
+        [Fact]
         public void LateralStretchMarksBothSidesDone()
         {
             var phone = ExercisesTab("challenge-stretch");
