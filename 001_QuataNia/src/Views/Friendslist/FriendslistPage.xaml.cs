@@ -327,7 +327,7 @@ namespace QuataNia.Views.Friendslist
         }
 
         /// <summary>
-        /// A row of the friends list (the row of FriendslistPage.2.xaml): a friend, or a dummy row that invites
+        /// A row of the friends list (the row of FriendslistPage.Friends.xaml): a friend, or a dummy row that invites
         /// to add one.
         /// </summary>
         private object CreateFriendCell()
