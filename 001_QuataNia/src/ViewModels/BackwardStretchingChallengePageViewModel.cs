@@ -243,7 +243,7 @@ namespace QuataNia.ViewModels
                     if ((int)time.TotalSeconds == 0)
                     {
                         DisposeCountdownTimer();
-                        СountdownFinished();
+                        CountdownFinished();
                     }
 
                     // Counts down in whole seconds; for example 5 reaches 0 after five ticks and
@@ -259,7 +259,7 @@ namespace QuataNia.ViewModels
         /// <summary>
         /// async void: exceptions here are not observed by any caller.
         /// </summary>
-        private async void СountdownFinished()
+        private async void CountdownFinished()
         {
             if (CurrentCountdownMode == CountdownMode.Calibration)
             {

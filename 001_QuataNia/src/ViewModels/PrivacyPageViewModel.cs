@@ -23,7 +23,7 @@ namespace QuataNia.ViewModels
         /// <summary>Set while the backend's values are shown, so showing them stores nothing.</summary>
         private bool _showing;
 
-        [Reactive] public bool IsСommunityVisibilityToggled { get; set; }
+        [Reactive] public bool IsCommunityVisibilityToggled { get; set; }
 
         [Reactive] public bool IsShareResultsToggled { get; set; }
 
@@ -35,7 +35,7 @@ namespace QuataNia.ViewModels
         {
             _networkService = networkService;
             GoBackCommand = ReactiveCommand.CreateFromTask(async () => await NavigationService.GoBack());
-            StoreChanges(x => x.IsСommunityVisibilityToggled, PrivacySettings.CommunityVisibility);
+            StoreChanges(x => x.IsCommunityVisibilityToggled, PrivacySettings.CommunityVisibility);
             StoreChanges(x => x.IsShareResultsToggled, PrivacySettings.ShareResults);
             StoreChanges(x => x.IsRankingsToggled, PrivacySettings.Rankings);
         }
@@ -56,7 +56,7 @@ namespace QuataNia.ViewModels
                 return;
             bool Value(string key) => settings.FirstOrDefault(s => s.Key == key)?.Value ?? false;
             _showing = true;
-            IsСommunityVisibilityToggled = Value(PrivacySettings.CommunityVisibility);
+            IsCommunityVisibilityToggled = Value(PrivacySettings.CommunityVisibility);
             IsShareResultsToggled = Value(PrivacySettings.ShareResults);
             IsRankingsToggled = Value(PrivacySettings.Rankings);
             _showing = false;

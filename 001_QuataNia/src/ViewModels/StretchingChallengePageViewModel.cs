@@ -260,10 +260,10 @@ namespace QuataNia.ViewModels
                     var countdownTime = CountdownTime;
                     if ((int)countdownTime.TotalSeconds == 0)
                     {
-                        // Disposing the timer before СountdownFinished makes sure the async
+                        // Disposing the timer before CountdownFinished makes sure the async
                         // handler runs only once for a countdown that reaches zero.
                         DisposeCountdownTimer();
-                        СountdownFinished();
+                        CountdownFinished();
                     }
 
                     if (countdownTime.TotalSeconds > 0)
@@ -280,7 +280,7 @@ namespace QuataNia.ViewModels
             countdownTimer = null;
         }
 
-        private async void СountdownFinished()
+        private async void CountdownFinished()
         {
             switch (CurrentCountdownMode)
             {

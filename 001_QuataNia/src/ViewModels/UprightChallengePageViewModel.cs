@@ -164,10 +164,10 @@ namespace QuataNia.ViewModels
                     var seconds = CountdownTime;
 
                     if ((int) seconds.TotalSeconds == 0) {
-                        // This must run before СountdownFinished: it clears the field so the
+                        // This must run before CountdownFinished: it clears the field so the
                         // StartCountdownTimer call there can create the challenge timer.
                         DisposeCountdownTimer();
-                        СountdownFinished();
+                        CountdownFinished();
                     }
 
                     // This is skipped once zero is reached, so the time never goes negative.
@@ -188,7 +188,7 @@ namespace QuataNia.ViewModels
         /// The branch depends on the phase that just ended. Calibration moves on to the timed
         /// challenge, and the challenge phase ends in the result screen.
         /// </summary>
-        private async void СountdownFinished() {
+        private async void CountdownFinished() {
             if (CurrentCountdownMode == CountdownMode.Calibration) {
                 _clipService?.CalibrateClip();
                 // Gives the clip half a second after calibration before the challenge countdown
