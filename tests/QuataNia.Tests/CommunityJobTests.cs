@@ -9,7 +9,7 @@ using static QuataNia.Tests.TestApp;
 namespace QuataNia.Tests
 {
     /// <summary>
-    /// Jobs 26-28 through the phone: the community feed, friends, privacy.
+    /// Through the phone: the community feed, friends, privacy.
     /// </summary>
     public class CommunityJobTests
     {

@@ -15,7 +15,7 @@ using Xunit;
 namespace QuataNia.Tests
 {
     /// <summary>
-    /// Jobs 10, 24, 25 and 35 through the phone: the start-up content download, the daily exercise reminder and the
+    /// Through the phone: the start-up content download, the daily exercise reminder and the
     /// clip's feedback pushes.
     /// </summary>
     public class ContentJobTests

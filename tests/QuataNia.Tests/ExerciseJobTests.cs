@@ -4,7 +4,7 @@ using Xunit;
 namespace QuataNia.Tests
 {
     /// <summary>
-    /// Jobs 21-22 through the phone: the exercises tab and a compensatory exercise.
+    /// Through the phone: the exercises tab and a compensatory exercise.
     /// </summary>
     public class ExerciseJobTests
     {

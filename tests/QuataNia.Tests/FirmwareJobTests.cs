@@ -14,7 +14,7 @@ using Xunit;
 namespace QuataNia.Tests
 {
     /// <summary>
-    /// Job 14 through the phone: the clip's firmware update over the air (Setup, Updates), with the backend
+    /// Through the phone: the clip's firmware update over the air (Setup, Updates), with the backend
     /// in-process and the simulated clip.
     /// </summary>
     public class FirmwareJobTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace QuataNia.Tests
 {
     /// <summary>
-    /// Jobs 2 and 3 through the phone, with the backend stand-in in this process: log in, register
+    /// Through the phone, with the backend stand-in in this process: log in, register
     /// in the web view, and stay logged in over a restart.
     /// </summary>
     public class LoginJobTests

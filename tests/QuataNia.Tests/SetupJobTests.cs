@@ -12,7 +12,7 @@ using Xunit;
 namespace QuataNia.Tests
 {
     /// <summary>
-    /// Jobs 15 and 29-32 through the phone: the Setup hub behind the office tab's gear and its pages.
+    /// Through the phone: the Setup hub behind the office tab's gear and its pages.
     /// </summary>
     public class SetupJobTests
     {

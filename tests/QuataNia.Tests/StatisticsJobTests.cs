@@ -11,7 +11,7 @@ using Xunit;
 namespace QuataNia.Tests
 {
     /// <summary>
-    /// Jobs 19 and 20 through the phone: the clip's event log synced into the office fitness statistics, uploaded
+    /// Through the phone: the clip's event log synced into the office fitness statistics, uploaded
     /// and restored.
     /// </summary>
     public class StatisticsJobTests

@@ -15,7 +15,7 @@ using Xunit;
 namespace QuataNia.Tests
 {
     /// <summary>
-    /// Job 9, the tutorials reminder at a start, through the phone. A class of its own: a process shows the busy overlay
+    /// The tutorials reminder at a start, through the phone. A class of its own: a process shows the busy overlay
     /// of the tabs' start once (a phone's start is a new process), and here no other test has opened the tabs before.
     /// A new user's next start: OnboardingJobTests.
     /// </summary>

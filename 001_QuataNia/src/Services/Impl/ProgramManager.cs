@@ -137,7 +137,7 @@ namespace QuataNia.Services.Impl
         }
 
         /// <summary>
-        /// A module keeps no progress of its own on this backend (job 33, the training programs, is not in this app).
+        /// A module keeps no progress of its own on this backend (the training programs are not in this app).
         /// </summary>
         public void FinishModule(Module _currentModule) =>
             throw new NotSupportedException("Modules keep no progress of their own.");

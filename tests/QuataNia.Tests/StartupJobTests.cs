@@ -8,10 +8,10 @@ using Xunit;
 namespace QuataNia.Tests
 {
     /// <summary>
-    /// What the app does when it starts, through the phone: job 4 (an app older than the backend accepts offers
-    /// the store) and job 9 (Setup's Tutorials entry).
+    /// What the app does when it starts, through the phone: an app older than the backend accepts offers
+    /// the store, and Setup's Tutorials entry.
     /// </summary>
-    public class StartupGapsJobTests
+    public class StartupJobTests
     {
         private static void MinAppVersion(string version)
         {
