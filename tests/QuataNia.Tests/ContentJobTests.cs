@@ -99,13 +99,14 @@ namespace QuataNia.Tests
         {
             var phone = LogIn(contentCached: true);
             phone.WaitFor("tabs: *office", 20);
-            // Today's window opens at the start of this minute.
+            // Today's window opens at the start of this minute and ends within today (a window is a time of day).
             phone.OnUi(() =>
             {
                 var realm = Locator.Current.GetService<IDataService>().GetInstance();
                 var window = realm.All<ExerciseScheduler>().Single().SchedulerEvents.First();
                 var start = DateTime.Now.TimeOfDay;
-                realm.Write(() => (window.TimeToStart, window.TimeToEnd) = (start.Ticks, start.Add(TimeSpan.FromMinutes(30)).Ticks));
+                var end = Math.Min(start.Add(TimeSpan.FromMinutes(30)).Ticks, TimeSpan.FromDays(1).Ticks - 1);
+                realm.Write(() => (window.TimeToStart, window.TimeToEnd) = (start.Ticks, end));
                 return true;
             });
 
