@@ -64,13 +64,25 @@ namespace QuataNia.Tests
         }
 
         [Fact]
-        public void AFileDownloadedAgainHoldsExactlyTheNewBytes()
+        public void AFileDownloadedAgainHoldsExactlyTheNewBytes_OneBrokenOffIsNotKeptAndFails()
         {
             var files = new FileService();
             var url = $"http://example.org/media/{Guid.NewGuid():N}.mp4?v=1";
             files.StoreFile(new MemoryStream(new byte[] { 1, 2, 3, 4, 5 }), url);
             files.StoreFile(new MemoryStream(new byte[] { 9, 8, 7 }), url);
             Assert.Equal(new byte[] { 9, 8, 7 }, File.ReadAllBytes(files.ReturnFilePath(files.GetFilePath(url))));
+
+            Assert.False(files.StoreFile(new BrokenOffStream(new byte[] { 6, 5 }), url));
+            Assert.False(files.FileExist(url));
+        }
+
+        // A download whose connection breaks after its first bytes.
+        private class BrokenOffStream : MemoryStream
+        {
+            public BrokenOffStream(byte[] bytes) : base(bytes) { }
+
+            public override int Read(byte[] buffer, int offset, int count) =>
+                Position < Length ? base.Read(buffer, offset, count) : throw new IOException("Connection reset");
         }
 
         [Fact]

@@ -102,7 +102,7 @@ namespace QuataNia.Droid.Services
 			return Path.Combine(_cacheFolderPath, name);
 		}
 
-		public void StoreFile(Stream stream, string url)
+		public bool StoreFile(Stream stream, string url)
 		{
 			var filePath = Path.Combine(_cacheFolderPath, Path.GetFileName(url));
 			try
@@ -115,7 +115,11 @@ namespace QuataNia.Droid.Services
 			catch (Exception e)
 			{
 				System.Console.WriteLine(e.StackTrace);
+				// A file left half written is not kept, so it is not taken for a download.
+				DeleteFileByFullPath(filePath);
+				return false;
 			}
+			return true;
 		}
 
 		private void ReadWriteStream(Stream readStream, Stream writeStream)

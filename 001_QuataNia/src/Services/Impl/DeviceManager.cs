@@ -113,7 +113,7 @@ namespace QuataNia.Services.Impl
             {
                 // The link itself is passed as the file key, matching the path that GetFilePath
                 // records for the slide.
-                _fileService.StoreFile(fileStream, slide.PortraitVideoLink);
+                if (!_fileService.StoreFile(fileStream, slide.PortraitVideoLink)) return false;
             }
             return true;
         }
@@ -124,7 +124,7 @@ namespace QuataNia.Services.Impl
             if (stream == null) return false;
             using (var fileStream = stream)
             {
-                _fileService.StoreFile(fileStream, url);
+                if (!_fileService.StoreFile(fileStream, url)) return false;
             }
             return true;
         }
@@ -140,7 +140,7 @@ namespace QuataNia.Services.Impl
             if (stream == null) return false;
             using (var fileStream = stream)
             {
-                _fileService.StoreFile(fileStream, slide.LandscapeVideoLink);
+                if (!_fileService.StoreFile(fileStream, slide.LandscapeVideoLink)) return false;
             }
 
             return true;
@@ -157,7 +157,7 @@ namespace QuataNia.Services.Impl
             // stored.
             using (var stream = await _networkService.DownloadThumbnail(slide.Thumbnail))
             {
-                _fileService.StoreFile(stream, slide.Thumbnail);
+                if (!_fileService.StoreFile(stream, slide.Thumbnail)) return false;
             }
 
             return true;

@@ -376,8 +376,7 @@ namespace QuataNia.Services.Impl
             {
                 if (stream == null)
                     return false;
-                _fileService.StoreFile(stream, url);
-                return true;
+                return _fileService.StoreFile(stream, url);
             }
         }
 

@@ -145,9 +145,8 @@ namespace QuataNia.Services.Impl
 
             using (var stream = await _networkService.DownloadThumbnail(url))
             {
-                if (stream == null)
+                if (stream == null || !_fileService.StoreFile(stream, url))
                     return false;
-                _fileService.StoreFile(stream, url);
             }
             var realm = _dataService.GetInstance();
             realm.Write(() => UserProfile.ProfileImagePath = _fileService.ReturnFilePath(_fileService.GetFilePath(url)));

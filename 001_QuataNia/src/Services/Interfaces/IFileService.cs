@@ -16,7 +16,7 @@ namespace QuataNia.Services.Interfaces
         /// </summary>
         bool FileExist(string url);
 
-        void StoreFile(Stream stream, string url);
+        bool StoreFile(Stream stream, string url);
 
         string GetFilePath(string url);
 
