@@ -31,14 +31,14 @@ namespace QuataNia.Services.Impl
                 // open popups are closed first, so only the new popup stays open.
                 if (!_popupNavigationService.PopupStack.Any(x => x.GetType() == popUpType))
                 {
+                    // The flag is set before the existing popups are closed. Any ShowPopUp call
+                    // made while this one closes them, then creates and pushes its page, returns at
+                    // once and is dropped, not queued.
+                    isBusy = true;
                     if (_popupNavigationService.PopupStack.Any())
                     {
                         await _popupNavigationService.PopAllAsync();
                     }
-                    // The flag is set only after the existing popups are closed. Any ShowPopUp
-                    // call made while this one creates and pushes its page returns at once and is
-                    // dropped, not queued.
-                    isBusy = true;
                     var popup = Activator.CreateInstance(popUpType);
                     if (popup is Rg.Plugins.Popup.Pages.PopupPage plupup)
                     {
