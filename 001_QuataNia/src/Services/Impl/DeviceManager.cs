@@ -66,13 +66,12 @@ namespace QuataNia.Services.Impl
                             // pointing at its parent.
                             slide.Device = deviceInfo;
                             instance.Add(slide, true);
+                            // The local file paths are set once for each slide, hints or none.
+                            slide.ThumbnailFilePath = _fileService.GetFilePath(slide.Thumbnail);
+                            slide.PortraitVideoFilePath = _fileService.GetFilePath(slide.PortraitVideoLink);
+                            slide.LandscapeVideoFilePath = _fileService.GetFilePath(slide.LandscapeVideoLink);
                             foreach (var hint in slide.Hints)
                             {
-                                // The local file paths are set inside the hint loop, so a slide
-                                // with no hints keeps them unset.
-                                slide.ThumbnailFilePath = _fileService.GetFilePath(slide.Thumbnail);
-                                slide.PortraitVideoFilePath = _fileService.GetFilePath(slide.PortraitVideoLink);
-                                slide.LandscapeVideoFilePath = _fileService.GetFilePath(slide.LandscapeVideoLink);
                                 hint.Slide = slide;
                                 instance.Add(hint, true);
                             }
